@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using VelleRix;
+
+namespace VelleRix.CD.Web
+{
+    /// <summary>
+    /// 栏目标题图片
+    /// </summary>
+    public class CDChannelImageControl : CDWebControl
+    {
+        /// <summary>
+        /// Channel id from url
+        /// </summary>
+        public string ChannelID
+        {
+            get
+            {
+                return GetChannelIDFromURL();
+            }
+        }
+
+
+        private string bindColumnID;
+
+        /// <summary>
+        /// 与另一个栏目(取出该栏目的标题图片)的ID绑定
+        /// </summary>
+        public string BindColumnID
+        {
+            set { bindColumnID = value; }
+            get { return FormatChannelGUID(bindColumnID); }
+        }
+
+        private string level;
+
+        /// <summary>
+        /// 标题存放level
+        /// </summary>
+        public string Level
+        {
+            set { level = value; }
+            get { return level; }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            base.Render(writer);
+            writer.Write(BuildChannelImageString());
+        }
+
+        /// <summary>
+        /// 生成栏目标题图片的字符
+        /// </summary>
+        /// <returns></returns>
+        private string BuildChannelImageString()
+        {
+            if (Helper.IsEmptyID(BindColumnID))
+                BindColumnID = this.ChannelID;
+
+            if (Level != null && Level.Length > 0 && int.Parse(Level) > 0)
+                BindColumnID = GetParentIDByLevel(this.BindColumnID, Level);
+
+            Channel channel = this.ChannelHelper.GetChannel(BindColumnID, null);
+            string
+            html = "<img src=\"{0}\"  border=\"0\" >";
+
+            if (channel.TitleImage != null && channel.TitleImage.Length > 0)
+                return string.Format(html, channel.TitleImageFileUrl);
+            else
+                return string.Empty;
+        }
+
+        private string GetParentIDByLevel(string channelID, string level)
+        {
+
+            List<string> listTitle = new List<string>();
+            Channel channel = this.ChannelHelper.GetChannel(channelID, new string[] { "ID", "ParentID" });
+
+            int convertLevel = Convert.ToInt32(level);
+
+            listTitle.Add(channelID);
+
+            while (channel != null && channel.ParentID != Helper.EmptyGUID)
+            {
+                channel = this.ChannelHelper.GetChannel(channel.ParentID, new string[] { "ID", "ParentID" });
+                listTitle.Add(channel.ID);
+            }
+            listTitle.Add(Helper.EmptyGUID);
+
+            if (listTitle.Count < convertLevel)
+            {
+                convertLevel = listTitle.Count;
+            }
+
+            //这样取出来的正好是倒置的    
+            int convertLevel2 = listTitle.Count - convertLevel - 1;
+
+            if (convertLevel2 < 0)
+                convertLevel2 = 0;
+
+            return listTitle[convertLevel2];
+
+
+        }
+
+    }
+}

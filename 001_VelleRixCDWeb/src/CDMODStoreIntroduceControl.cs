@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.UI.HtmlControls;
+
+
+
+using System.Web.UI.WebControls;
+using VelleRix.CD.Module.CompanyInfo;
+using VelleRix.CD.Module.Product;
+
+
+
+
+namespace VelleRix.CD.Web
+{
+    public class CDMODStoreIntroduceControl :CDWebControl
+    {
+        protected HtmlImage IntroduceImage;
+        protected Label RemarkTextLable;
+        protected HtmlGenericControl IntroduceMore;
+        protected HyperLink HyperLink1;
+        protected HtmlGenericControl ProductTable;
+        protected Label ProductLabel;
+        protected Label IndustryLabel;
+        protected Label CompanyTypeLabel;
+        protected Label CompanyPattemLabel;
+        protected Label RegisterBankrollLable;
+        protected Label MostlySiteLabel;
+        protected Label EmployeeNumberLabel;
+        protected Label CompanyFoundLabel;
+        protected Label CompanyCorporationLabel;
+        protected Label CompanyLicenceCardLabel;
+        protected Label AddressLabel;
+        protected HyperLink InternetLabel;
+
+        private string bindColumnID;
+        private int titleMaxLength = 0;
+
+        #region 控件属性
+
+		public string BindColumnID
+		{
+			get { return bindColumnID; }
+			set { bindColumnID = value; }
+		}
+		public int TitleMaxLength
+		{
+			get { return titleMaxLength; }
+			set { titleMaxLength = value; }
+		}
+		
+
+		private string mainCssClass;
+		public string MainCssClass
+		{
+			get { return mainCssClass; }
+			set { mainCssClass = value; }
+		}
+		
+        /// <summary>
+        /// 自定义CSSClass
+        /// </summary>
+        private string customCssClass;
+		public string CustomCssClass
+		{
+			get { return customCssClass; }
+			set { customCssClass = value; }
+		}
+
+		public string CssClass
+		{
+			get { 
+                if (MainCssClass == "Custom") return CustomCssClass; else return MainCssClass;
+            }
+		}
+
+        protected CompanyIndustryHelper CompanyIndustryHelper
+        {
+            get { return HelperFactory.GetHelper<CompanyIndustryHelper>(); }
+        }
+
+        protected IndustryHelper IndustryHelper
+        {
+            get { return HelperFactory.GetHelper<IndustryHelper>(); }
+        }
+
+
+        protected VelleRix.CD.WebShopHelper WebShopHelper
+        {
+            get { return HelperFactory.GetHelper<VelleRix.CD.WebShopHelper>(); }
+        }
+
+        protected CompanyBaseInfoHelper CompanyBaseInfoHelper
+        {
+            get { return HelperFactory.GetHelper<CompanyBaseInfoHelper>(); }
+        }
+
+        protected CompanyExtendInfoHelper CompanyExtendInfoHelper
+        {
+            get { return HelperFactory.GetHelper<CompanyExtendInfoHelper>(); }
+        }
+
+
+        private string StoreAccountID
+        {
+            get {
+
+                string accountID = GetArticleIDFromURL();
+                if (Request["accountID"] != null)
+                {
+                    accountID = Request["accountID"].ToString();
+                }                              
+                return accountID;
+            }
+        }
+		#endregion
+
+		#region 页面加载
+		protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                BindingIntroduce();
+                this.DataBind();
+
+            }
+            if (BindColumnID!="")
+            {
+                ProductTable.Style["display"] = "none";
+            }
+            else
+            {
+                IntroduceMore.Style["display"] = "none";
+            }
+        }
+
+        private void BindingIntroduce()
+        {
+
+            //得到企业的基本通用信息
+            CompanyBaseInfo ListBaseInfo = new CompanyBaseInfo();
+            ListBaseInfo = CompanyBaseInfoHelper.GetCompany(StoreAccountID);
+            
+            //显示店铺logo
+            string logo = this.WebShopHelper.GetValues(StoreAccountID, "Shop.ShopLogoPath");
+            if (logo != null)
+            {
+                IntroduceImage.Src = logo;
+            }
+
+            //判断 店铺的介绍是否为空
+            if (ListBaseInfo != null)
+            {
+                //显示企业介绍
+                if (ListBaseInfo.Remark != null)
+                {
+                    string name = "";
+
+                  //显示企业简介 
+                    name =ListBaseInfo.Remark.ToString();
+                        name = name.Replace("\r\n", "<br/>");
+                            name = name.Replace("\n", "<br/>");
+                               name = name.Replace(" ", "&nbsp;");
+                    name = Helper.FilterHtmlChars(name); 
+                    
+                    if (name.Length > TitleMaxLength)
+                    {
+                        RemarkTextLable.Text = name.Substring(0, TitleMaxLength) + "...";
+                    }
+                    else
+                        RemarkTextLable.Text = name;
+                
+              }
+
+                //显示扩展属性
+                CompanyExtendInfo ListExtendInfo = new CompanyExtendInfo();
+                ListExtendInfo = CompanyExtendInfoHelper.GetCompanyExtendInfo(ListBaseInfo.ID);
+
+                if (ListExtendInfo!=null)
+                {
+
+                  //显示产品服务
+                    if (ListExtendInfo.Product != null)
+                    {
+                        ProductLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.Product.ToString());
+                    }
+
+                //显示所属行业
+                if (BindingProduct(ListBaseInfo.ID)!=null)
+                {
+                    IndustryLabel.Text = HttpUtility.HtmlEncode(BindingProduct(ListBaseInfo.ID));
+                }
+
+                  // 显示企业类型
+                    if (ListExtendInfo.Type != null)
+                    {
+                        CompanyTypeLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.Type.ToString());
+                    }
+
+                  //显示公司模式
+                    if (ListExtendInfo.Pattem != null)
+                    {
+                        CompanyPattemLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.Pattem.ToString());
+                    }
+
+                  //显示注册资金
+                    var num = ListBaseInfo.CompanyRegisterBankroll;
+                    if (num != null)
+                    {
+                        RegisterBankrollLable.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyRegisterBankroll.ToString());
+                    }
+                //显示企业规模
+                        if (ListExtendInfo.MostlySite != null)
+                        {
+                            MostlySiteLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.MostlySite.ToString());
+                        }
+                }
+                   
+                  //显示员工数目
+                        if (ListBaseInfo.CompanyEmployeeNumber != null)
+                        {
+                            if (ListBaseInfo.CompanyEmployeeNumber == "Full" || ListBaseInfo.CompanyEmployeeNumber == "Self")
+                            {
+                                EmployeeNumberLabel.Text = "";
+                            }
+                            else {
+                                EmployeeNumberLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyEmployeeNumber.ToString());
+                            }
+                        }
+                  //显示成立时间
+                  DateTime time=ListBaseInfo.CompanyFound;
+                if (time!= null)
+                {
+                    CompanyFoundLabel.Text = ListBaseInfo.CompanyFound.ToString();
+                }
+
+                  //显示公司姓名
+                if (ListBaseInfo.CompanyCorporation!=null)
+                {
+                    CompanyCorporationLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyCorporation.ToString());
+                }
+
+                  //显示公司营业执照
+                if (ListBaseInfo.CompanyLicenceCard !=null)
+                {
+                    CompanyLicenceCardLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyLicenceCard.ToString());
+                }
+
+                 //显示公司地址
+                if (ListBaseInfo.Address!=null)
+                {
+                    AddressLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.Address.ToString());
+                }
+
+                 //显示公司网址
+                if (ListBaseInfo.Internet!=null)
+                {
+                    InternetLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.Internet.ToString());
+                    if (IsWebUrl(ListBaseInfo.Internet.ToString()))
+                    {
+                        InternetLabel.NavigateUrl = ListBaseInfo.Internet.ToString();
+                    }
+                }
+                
+                }
+            
+        }
+
+        private static bool IsWebUrl(string url)
+        {
+            string value = url.Trim();
+            int end = value.IndexOfAny(new[] { ':', '/', '?', '#' });
+            if (end < 0 || value[end] != ':')
+            {
+                return true;
+            }
+            string scheme = value.Substring(0, end);
+            return string.Equals(scheme, Uri.UriSchemeHttp, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(scheme, Uri.UriSchemeHttps, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private string BindingProduct(string companyID) {
+            List<string> ListIndustryID = new List<string>();
+            ListIndustryID = CompanyIndustryHelper.GetIndustryID(companyID);
+            string industryName =IndustryHelper.GetIndustryName(ListIndustryID);
+            return industryName;
+        }
+
+        public string GetIntroduceUrl()
+        {
+            string url = "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(StoreAccountID) + ".html";
+            return url;
+        }
+        #endregion
+
+    }
+}

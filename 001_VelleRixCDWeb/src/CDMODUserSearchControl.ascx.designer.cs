@@ -1,0 +1,33 @@
+namespace VelleRix.CD.Web {
+    
+    
+    public partial class CDMODUserSearchControl {
+        
+        /// <summary>
+        /// InfoTextBox 控件。
+        /// </summary>
+        /// <remarks>
+        /// 自动生成的字段。
+        /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+        /// </remarks>
+        protected global::System.Web.UI.WebControls.TextBox InfoTextBox;
+        
+        /// <summary>
+        /// InfoDropDownList 控件。
+        /// </summary>
+        /// <remarks>
+        /// 自动生成的字段。
+        /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+        /// </remarks>
+        protected global::System.Web.UI.WebControls.DropDownList InfoDropDownList;
+        
+        /// <summary>
+        /// SearchButton 控件。
+        /// </summary>
+        /// <remarks>
+        /// 自动生成的字段。
+        /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+        /// </remarks>
+        protected global::System.Web.UI.WebControls.Button SearchButton;
+    }
+}

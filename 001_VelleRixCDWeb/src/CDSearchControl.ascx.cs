@@ -1,0 +1,23 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using VelleRix.CD;
+
+namespace VelleRix.CD.Web
+{
+    public partial class CDSearchControl : CDWebControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+           
+        }
+
+        public void Binding()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace BelvaVan.SmartStringHandle
+{
+    /// <summary>
+    /// Result of ParselCommand. NewMessage is the default when no prefix matches.
+    /// </summary>
+    public enum CommandType
+    {
+        NewMessage,
+        SearchPhone,
+        SearchMessage,
+        SearchFriend,
+        NewPhone,
+        Help,
+        Unknown
+    }
+}
