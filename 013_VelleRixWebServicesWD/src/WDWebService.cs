@@ -268,6 +268,19 @@ namespace VelleRix.WebServices.WD {
             }
         }
         
+        private bool IsLocalFileSystemWebService(string url) {
+            if (((url == null) 
+                        || (url == string.Empty))) {
+                return false;
+            }
+            System.Uri wsUri = new System.Uri(url);
+            if (((wsUri.Port >= 1024) 
+                        && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
+                return true;
+            }
+            return false;
+        }
+        
         public event PingCompletedEventHandler PingCompleted;
         
         public event GetServerTimeCompletedEventHandler GetServerTimeCompleted;
@@ -336,12 +349,27 @@ namespace VelleRix.WebServices.WD {
         
         public event ListWebSitesCountCompletedEventHandler ListWebSitesCountCompleted;
         
+        /// <summary>
+        /// Each event here reports the end of the asynchronous call with the same name and carries
+        /// that call's outcome to its handlers. An event with no handler attached is null, so code
+        /// that raises it must check for null first. A call whose event has no handler still runs,
+        /// but nothing hears its result or its error.
+        /// </summary>
         public event IsExistWebSiteCompletedEventHandler IsExistWebSiteCompleted;
         
+        /// <summary>
+        /// Handlers attached to these events stay attached for the life of this client instance. If
+        /// a handler is added before every call and never removed, one completion runs it once for
+        /// each time it was added. Remove it after use, or use a new client for each call.
+        /// </summary>
         public event UpdateWebSiteCompletedEventHandler UpdateWebSiteCompleted;
         
         public event UpdateSiteServiceCompletedEventHandler UpdateSiteServiceCompleted;
         
+        /// <summary>
+        /// This event and UpdateWebSiteCompleted are separate events. A handler on one never hears
+        /// completions of the other. The same holds for the Ex pair below.
+        /// </summary>
         public event SyncUpdateWebsiteCompletedEventHandler SyncUpdateWebsiteCompleted;
         
         public event UpdateWebSiteExCompletedEventHandler UpdateWebSiteExCompleted;
@@ -386,6 +414,10 @@ namespace VelleRix.WebServices.WD {
         
         public event UpdateWebSitedCompletedEventHandler UpdateWebSitedCompleted;
         
+        /// <summary>
+        /// Several handlers may share one event. They run in the order they were added, and an
+        /// exception thrown by one stops the handlers after it.
+        /// </summary>
         public event GetWebSiteServiceTitleAndIDCompletedEventHandler GetWebSiteServiceTitleAndIDCompleted;
         
         public event GetAllWebSitesCompletedEventHandler GetAllWebSitesCompleted;
@@ -480,6 +512,10 @@ namespace VelleRix.WebServices.WD {
         
         public event GetAllSiteSuperAdminCompletedEventHandler GetAllSiteSuperAdminCompleted;
         
+        /// <summary>
+        /// To add an operation, declare its event in this list with the same name and handler-type
+        /// pattern as the others, so that callers can find it by that name.
+        /// </summary>
         public event InsertSiteCreationVerifyCompletedEventHandler InsertSiteCreationVerifyCompleted;
         
         public event GetMySiteVerifyCompletedEventHandler GetMySiteVerifyCompleted;
