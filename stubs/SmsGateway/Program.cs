@@ -1,0 +1,24 @@
+// Stands in for the SMS gateway (a device-side host) that hands each incoming text message to the
+// handler of 004 and sends its reply back: here the message comes from the command line and the
+// reply is printed.
+using System;
+using BelvaVan.SmartStringHandle;
+
+namespace SmsGateway
+{
+    public static class Program
+    {
+        /// <summary>Usage: SmsGateway.exe mobile text…</summary>
+        public static int Main(string[] args)
+        {
+            if (args.Length < 2)
+            {
+                Console.Error.WriteLine("usage: SmsGateway.exe mobile text");
+                return 1;
+            }
+            int flag = 0;
+            Console.WriteLine(SMUtil.SmartHandleMessage(args[0], "", "", string.Join(" ", args, 1, args.Length - 1), DateTime.Now.ToString("s"), ref flag));
+            return 0;
+        }
+    }
+}
