@@ -1,6 +1,6 @@
 // Stands in for the SMS gateway (a device-side host) that hands each incoming text message to the
 // handler of 004 and sends its reply back: here the message comes from the command line and the
-// reply is printed.
+// reply is printed and charged.
 using System;
 using BelvaVan.SmartStringHandle;
 
@@ -17,7 +17,11 @@ namespace SmsGateway
                 return 1;
             }
             int flag = 0;
-            Console.WriteLine(SMUtil.SmartHandleMessage(args[0], "", "", string.Join(" ", args, 1, args.Length - 1), DateTime.Now.ToString("s"), ref flag));
+            string reply = SMUtil.ConvertHtmlToText(SMUtil.SmartHandleMessage(args[0], "", "", string.Join(" ", args, 1, args.Length - 1), DateTime.Now.ToString("s"), ref flag));
+            // A reply is charged to the sender's account as it is sent.
+            if (reply != "")
+                SMUtil.CreateAccountLog(args[0], reply);
+            Console.WriteLine(reply);
             return 0;
         }
     }
