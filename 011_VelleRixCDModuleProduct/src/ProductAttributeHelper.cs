@@ -405,12 +405,12 @@ namespace VelleRix.CD.Module.Product
             Criteria articleCriteria = new Criteria(CriteriaType.Equals, "ID", articleID);
             // An empty string is returned when the article or its industry is missing. The
             // template is stored in the industry's Description.
-            if (Assistant.Count<VelleRix.CD.Common.Article>(articleCriteria) <= 0)
+            if (Assistant.Count<VelleRix.CD.Article>(articleCriteria) <= 0)
             {
                 return String.Empty;
             }
             // 获取当前文章所属的行业
-            string industryID = Assistant.List<VelleRix.CD.Common.Article>(articleCriteria, null)[0].IndustryID;
+            string industryID = Assistant.List<VelleRix.CD.Article>(articleCriteria, null)[0].IndustryID;
 
             Criteria industryCriteria = new Criteria(CriteriaType.Equals, "ID", industryID);
             if (Assistant.Count<Industry>(industryCriteria) <= 0)
