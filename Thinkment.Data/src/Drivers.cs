@@ -3,6 +3,7 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Globalization;
+using System.IO;
 using Mono.Data.Sqlite;
 
 namespace Thinkment.Data
@@ -31,6 +32,15 @@ namespace Thinkment.Data
 		public IConnection CreateConnection(string connectionString)
 		{
 			return new Connection(this, this, connectionString);
+		}
+
+		/// <summary>Creates the database file by running the schema's SQL when the file does not exist yet and the schema does.</summary>
+		internal void CreateDatabase(string connectionString, string schemaFile)
+		{
+			if (File.Exists(new SqliteConnectionStringBuilder(connectionString).DataSource) || !File.Exists(schemaFile))
+				return;
+			using (IConnection c = CreateConnection(connectionString))
+				c.Update(new SqlStatement(File.ReadAllText(schemaFile)));
 		}
 
 		public override string ToString()

@@ -62,6 +62,8 @@ namespace Thinkment.Data
 				string name = node.GetAttribute("name");
 				IDbDriver driver = CreateDriver(node.GetAttribute("driver"));
 				string connectionString = node.GetAttribute("connectionString");
+				if (driver is SqliteDriver)
+					((SqliteDriver)driver).CreateDatabase(connectionString, Path.ChangeExtension(file, ".sql"));
 				IDatabase found;
 				Database db;
 				if (databases.TryGetValue(name, out found))
