@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="VelleRix.CD.Web.Admin.CaptchaImage" %>
