@@ -35,6 +35,12 @@ namespace VelleRix.CD
 			return SiteConfig.SiteID;
 		}
 
+		/// <summary>True when the password is the built-in Administrator's (the site setting AdminPassword).</summary>
+		public bool AdminPasswordIsValid(string password)
+		{
+			return !string.IsNullOrEmpty(SiteConfig.AdminPassword) && SiteConfig.AdminPassword == AccountHelper.HashPassword(Helper.EmptyGUID, password);
+		}
+
 		/// <summary>True when the file's extension is one of the site's AttachmentTypes.</summary>
 		public bool CanUploadAttachment(string fileName)
 		{

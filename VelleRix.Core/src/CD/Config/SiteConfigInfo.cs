@@ -26,6 +26,7 @@ namespace VelleRix.CD.Config
 		{
 			EnableCache = "false";
 			AttachmentTypes = "";
+			MailPort = 25;
 			Parameters = new List<Parameter>();
 		}
 
@@ -49,6 +50,14 @@ namespace VelleRix.CD.Config
 		public string DefaultCompanyRole { get; set; }
 		/// <summary>File extensions that may be uploaded as attachments, e.g. ".jpg,.doc,.zip".</summary>
 		public string AttachmentTypes { get; set; }
+
+		/// <summary>The built-in Administrator's password, hashed as AccountHelper hashes an account's (account ID EmptyGUID); empty refuses it.</summary>
+		public string AdminPassword { get; set; }
+		/// <summary>The SMTP server (host and port) that notices go through, their sender and the address they go to.</summary>
+		public string MailServer { get; set; }
+		public int MailPort { get; set; }
+		public string MailFrom { get; set; }
+		public string NotifyMail { get; set; }
 
 		/// <summary>The system parameters by name (BaseHelper.GetSystemParameter).</summary>
 		[XmlArrayItem("Parameter")]
