@@ -114,7 +114,7 @@ namespace VelleRix.CD.Components
                             copyList.Add(ch);
                             // The sub-channel list is appended right after its top-level channel,
                             // so the file stays a flat list.
-                            List<Channel> subCh = helper.GetSubChannelList(ch.ParentID, true);
+                            List<Channel> subCh = helper.GetSubChannelList(ch.ID, true);
                             copyList.AddRange(subCh);
                         }
                     }

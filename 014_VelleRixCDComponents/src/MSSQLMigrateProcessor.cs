@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using System.IO;
 using Thinkment.Data;
+using VelleRix.SM;
 
 namespace VelleRix.CD.Components
 {

@@ -94,6 +94,7 @@ namespace VelleRix.CD.Components
                 xmlDoc.AppendChild(root);
 
                 string xmlPath = Path.Combine(Config.TargetPath, "channels.xml");
+                Directory.CreateDirectory(Config.TargetPath);
                 xmlDoc.Save(xmlPath);
             }
 
@@ -186,7 +187,7 @@ namespace VelleRix.CD.Components
 
         private void AddTag(ChannelTag tag)
         {
- 
+            helper.AddTag(tag);
         }
 
         /// <summary>

@@ -133,6 +133,13 @@ namespace VelleRix.CD
 			return Assistant.List<ChannelTag>(null);
 		}
 
+		/// <summary>Stores a tag: updates the tag with its ID, or inserts it when there is none.</summary>
+		public void AddTag(ChannelTag tag)
+		{
+			if (Assistant.Update(tag) == 0)
+				Assistant.Insert(tag);
+		}
+
 		/// <summary>The tree levels (top level 1) that occur below a channel, ascending, as text.</summary>
 		public List<string> GetNodeLevels(string parentID)
 		{
