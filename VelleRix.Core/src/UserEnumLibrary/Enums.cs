@@ -42,7 +42,11 @@ namespace VelleRix.UserEnumLibrary
 		Buy
 	}
 
-	/// <summary>Which side of a site partnership is asked for.</summary>
+	/// <summary>
+	/// Which side of a site partnership is asked for. It travels to the ID centre as an object, so its XML
+	/// type is named apart from the partnership records of the same name.
+	/// </summary>
+	[System.Xml.Serialization.XmlType("SitePartnershipSide")]
 	public enum SitePartnership
 	{
 		Subscriber,
