@@ -166,7 +166,7 @@ namespace VelleRix.CD.DataSharing
                         VelleRix.ID.Client.IndustryMapping mi = idClientHelper.GetIndustryMappingByIndustryID(iid);
                         if (mi != null)
                         {                            
-                            tags = mi.ID + "," + mi.IndustryName;                         
+                            tags = mi.TagID + "," + mi.IndustryName;                         
                         }
 
                         if (tags != "")
@@ -273,8 +273,7 @@ namespace VelleRix.CD.DataSharing
                 switch (validateStyle)
                 {
                     case VelleRix.UserEnumLibrary.SiteValidateStyle.Automatic:
-                        partnership = VelleRix.UserEnumLibrary.SitePartnership.Publisher;
-                        VelleRix.WebServices.ID.SitePartnership tmpSP = idHelper.GetSitePartnership(deliveryBill.FromSiteID, cp.ToSiteID, partnership);
+                        VelleRix.WebServices.ID.SitePartnership tmpSP = idHelper.GetSitePartnership(deliveryBill.FromSiteID, cp.ToSiteID, VelleRix.UserEnumLibrary.SitePartnership.Publisher);
                         if (tmpSP == null)
                             continue;
                         isSubscribed = true;

@@ -24,7 +24,7 @@ using VelleRix.CD.Data;
 namespace VelleRix.CD.DataSharing
 {
     [Serializable]
-    [Helper("VelleRix.DataSharing.DataAbstractHelper")]
+    [Helper("VelleRix.DataSharing.DataSubscribeHelper")]
     public class DataSubscribeHelper : BaseHelper
     {
         private DateTime curTime;

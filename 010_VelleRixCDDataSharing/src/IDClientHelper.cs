@@ -7,6 +7,7 @@ using System.Xml;
 using Thinkment.Data;
 
 using VelleRix.CD.Common;
+using VelleRix.Utils;
 using VelleRix.ID.Client;
 using VelleRix.ID;
 
