@@ -223,13 +223,13 @@ namespace VelleRix.CD.Module.HR
                 if (HRBridge != null)
                 {
                     Criteria c1 = new Criteria(CriteriaType.Null);
-                    // Adds one ID term per bridge row, so rows a and b give ID = a OR ID = b.
-                    // HRBridge is never empty here because GetCompanyPersonalID returns null
-                    // instead.
+                    // Adds one AccountID term per bridge row (the person AddGetResume stored),
+                    // so rows for a and b give AccountID = a OR AccountID = b. HRBridge is never
+                    // empty here because GetCompanyPersonalID returns null instead.
                     foreach (Bridge bri in HRBridge)
                     {
                         c1.Mode = CriteriaMode.Or;
-                        c1.AddOr(CriteriaType.Equals, "ID", bri.ID);
+                        c1.AddOr(CriteriaType.Equals, "AccountID", bri.HR_PersonalInformationID);
                     }
                     Order[] orders = new Order[] { new Order("CreateTime", OrderMode.DESC) };
                     if (Assistant.Count<HR_PersonalInformation>(c1) > 0)
@@ -278,7 +278,7 @@ namespace VelleRix.CD.Module.HR
                     foreach (Bridge bri in HRBridge)
                     {
                         c1.Mode = CriteriaMode.Or;
-                        c1.AddOr(CriteriaType.Equals, "ID", bri.ID);
+                        c1.AddOr(CriteriaType.Equals, "AccountID", bri.HR_PersonalInformationID);
                     }
                     return Assistant.Count<HR_PersonalInformation>(c1);
                 }

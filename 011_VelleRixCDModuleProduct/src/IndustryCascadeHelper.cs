@@ -87,9 +87,9 @@ namespace VelleRix.CD.Module.Product
 
             strHTML += "\r\n</script>";
 
-            curControl.Page.ClientScript.RegisterClientScriptInclude(this.GetType(), "IndustryCascade_clientScript", strHTML);
-            // Startup scripts run after the form markup, so initTopCategoryForm finds the list
-            // boxes already rendered.
+            curControl.Page.ClientScript.RegisterStartupScript(this.GetType(), "IndustryCascade_clientScript", strHTML);
+            // Startup scripts run after the form markup in the order registered, so the tree
+            // script finds the list boxes rendered and initTopCategoryForm finds the tree.
             curControl.Page.ClientScript.RegisterStartupScript(this.GetType(), "IndustryCascade_Init", "<script language=\"JavaScript\" type=\"text/javascript\">initTopCategoryForm();</script>");
         }
 

@@ -37,17 +37,20 @@ namespace VelleRix.CD.Module.Product
             // rather than an empty dictionary.
             Criteria create = new Criteria(CriteriaType.NotEquals, "NodeLevel", null);
 
-            // NodeLevel is the only field selected, with Distinct, so one row comes back per
-            // level.
-            ListField[] listFields = new ListField[1];
+            // NodeLevel and IfLeaf are selected, with Distinct, so one row comes back per level
+            // and leaf flag.
+            ListField[] listFields = new ListField[2];
             listFields[0] = new ListField();
             listFields[0].FieldName = "NodeLevel";
             listFields[0].Adorn = Adorns.Distinct;
+            listFields[1] = new ListField();
+            listFields[1].FieldName = "IfLeaf";
 
-            Order[] orders = new Order[1];
+            Order[] orders = new Order[2];
             orders[0] = new Order();
             orders[0].Name = "NodeLevel";
             orders[0].Mode = OrderMode.Asc;
+            orders[1] = new Order("IfLeaf");
 
             if (Assistant.Count<Industry>(create) > 0)
             {
@@ -55,9 +58,9 @@ namespace VelleRix.CD.Module.Product
                 Dictionary<string, string> nodeLevels = new Dictionary<string, string>();
                 foreach(Industry industry in industrys)
                 {
-                    // Dictionary.Add throws ArgumentException on a repeated key, so each NodeLevel
-                    // must appear only once in the list above.
-                    nodeLevels.Add(industry.NodeLevel , industry.IfLeaf);
+                    // A level holding both leaves and inner nodes keeps its last flag in IfLeaf
+                    // order, so it maps to "1" when any of its nodes is a leaf.
+                    nodeLevels[industry.NodeLevel] = industry.IfLeaf;
                 }
                 return nodeLevels;
             }

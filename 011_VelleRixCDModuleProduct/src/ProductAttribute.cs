@@ -163,8 +163,8 @@ namespace VelleRix.CD.Module.Product
         /// </summary>
         private decimal price;//单价
         /// <summary>
-        /// The numeric fields default to 0 when not set. EditOrInsertProduct updates SumAmount and
-        /// DeliveryDeadlines but not MinAmount.
+        /// The numeric fields default to 0 when not set. EditOrInsertProduct updates MinAmount,
+        /// SumAmount and DeliveryDeadlines.
         /// </summary>
         private int minAmount;//最小起订量
         private int sumAmount;//总数量

@@ -17,7 +17,7 @@ namespace VelleRix.CD.Module.Product
     /// ArticleID, the first one returned is used.
     /// </summary>
     [Serializable]
-    [HelperAttribute("VelleRix.TemporaryTableHelper")]
+    [HelperAttribute("VelleRix.ProductHelper")]
     public class ProductHelper : BaseHelper
     {
 
@@ -52,22 +52,20 @@ namespace VelleRix.CD.Module.Product
         public void EditOrInsertProduct(ProductInfo pi, string articleID)
         {
             Criteria create = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+            pi.ArticleID = articleID;
             //如果存在则更新该文章关联的产品信息。
             if (Assistant.Count<ProductInfo>(create) > 0)
             {
                 ProductInfo productResult = Assistant.List<ProductInfo>(create)[0];
                 // Reuses the stored row's ID so the update targets it. Only the listed columns are
-                // written, so Remark, IndustryID, MinAmount and Attributes keep their stored
-                // values.
+                // written, so Remark, IndustryID and Attributes keep their stored values.
                 pi.ID = productResult.ID;
-                Assistant.Update(pi, new string[] {"ArticleID","BinAmount","DeliveryDeadlines","EnumState","Price","SumAmount","Unit"});
+                Assistant.Update(pi, new string[] {"ArticleID","MinAmount","DeliveryDeadlines","EnumState","Price","SumAmount","Unit"});
             }
             else
             {
                 //如果文章ID不对应信息，则新建信息，并且和文章建立关联
                 pi.ID = Helper.CreateNewID();
-                // pi.ArticleID is stored as given. The caller must set it to articleID for later
-                // lookups by article to find this row.
                 Assistant.Insert(pi);
             }
         }

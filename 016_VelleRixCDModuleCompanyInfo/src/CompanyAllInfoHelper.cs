@@ -312,10 +312,11 @@ namespace VelleRix.CD.Module.CompanyInfo
                "CompanyFax",
                "Email",
                "Phone"}, null);
-                // Industry rows are replaced as a set: the old rows are removed by base info ID,
-                // then each entry is inserted. An empty list leaves the company with no industry
-                // rows. A null list throws inside the try, which leads to rollback and false.
-                CompanyIndustryHelper.DeleteIndustry(companyBaseInfo.ID);
+                // Industry rows are replaced as a set: the old rows are removed by base info ID on
+                // this connection, inside its transaction, then each entry is inserted. An empty
+                // list leaves the company with no industry rows. A null list throws inside the try,
+                // which leads to rollback and false.
+                base.Assistant.DeleteList<CompanyIndustry>(cmpInfoConnection, new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyBaseInfo.ID));
                 foreach (CompanyIndustry compindus in companyIndustryList)
                 {
                     base.Assistant.Insert(cmpInfoConnection, compindus, null);

@@ -1172,6 +1172,14 @@ namespace VelleRix.CD.Module.CompanyInfo
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
+            // Only the companies linked to the industry, as GetCompanyCounts(industryID) counts them.
+            List<CompanyIndustry> links = CompanyIndustryHelper.GetCompanyIndustrys(industryID);
+            if (links == null)
+                return null;
+            Criteria cr = new Criteria();
+            foreach (CompanyIndustry link in links)
+                cr.AddOr(CriteriaType.Equal, "ID", link.CompanyBaseInfoID);
+            criteria.Criterias.Add(cr);
 
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
 

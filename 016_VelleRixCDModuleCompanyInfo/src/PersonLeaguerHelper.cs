@@ -135,9 +135,9 @@ namespace VelleRix.CD.Module.CompanyInfo
                 personLeaguer.Created = DateTime.Now;
                 personLeaguer.Updated = DateTime.Now;
                 this.Assistant.Insert( connection, personLeaguer );
-                //分配角色
+                //分配角色 (on connection2, inside the account's transaction)
                 string accountId = account.ID;
-                AccountHelper.AssignAccountRole(accountId, roleID);
+                this.Assistant.Insert(connection2, new AccountRole { ID = Helper.CreateNewID(), AccountID = accountId, RoleID = roleID });
 
                 // The profile database commits before the account database.
                 connection.Commit();
