@@ -720,8 +720,9 @@ namespace VelleRix.CD.Module.Product
         {
             // Stores ProductsCount for each category as comma-separated totals, one per
             // ProductInfoType name in Enum.GetNames order. Each total sums article counts over all
-            // leaf IDs below the category. For example, three types with totals 4, 0 and 2 give
-            // "4,0,2". Returns the number of categories written.
+            // leaf IDs below the category (the category itself when it has no children). For
+            // example, three types with totals 4, 0 and 2 give "4,0,2". Returns the number of
+            // categories written.
             List<Industry> list = GetAllIndustry();
             int returnCount = 0;
             if (list != null)
@@ -734,10 +735,10 @@ namespace VelleRix.CD.Module.Product
                     {
                      List<string> subID = new List<string>();
                      // Reset on every pass so leaf IDs from earlier passes are not counted again.
-                     // A category that is itself a leaf collects no IDs, so all its totals are 0.
+                     // A category that is itself a leaf collects its own ID.
                      SubIDs = new List<string>();
                     //分别得到所有子
-                    subID = GetAllLastByParentID(industry.ID);
+                    subID = GetLastByParentID(industry.ID);
                     string count="0";
                     int allcount = 0;
                     foreach (string id in subID)

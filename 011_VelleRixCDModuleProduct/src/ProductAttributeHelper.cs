@@ -135,7 +135,9 @@ namespace VelleRix.CD.Module.Product
 
         private void OnValidateError(object sender, ValidationEventArgs e)
         {
-            isXmlValid = false;
+            // Only errors count: a document without a schema raises warnings only.
+            if (e.Severity == XmlSeverityType.Error)
+                isXmlValid = false;
         }
 
         public void InitControl(ref Control ctrl)

@@ -30,6 +30,11 @@ namespace VelleRix.Tests.Modules
 				using (IConnection c = Assistant.GetDatabases () [name.EndsWith ("CompanyInfo") ? name : "VelleRix.CD"].CreateConnection ())
 					c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Schema/" + name + ".sql"))));
 			Factory = new HelperFactory (Assistant);
+			// What the web host gives the application's domain, which Page and the request's Cache read.
+			AppDomain.CurrentDomain.SetData (".appPath", folder.Path + "/");
+			AppDomain.CurrentDomain.SetData (".appVPath", "/");
+			AppDomain.CurrentDomain.SetData (".hostingVirtualPath", "/");
+			AppDomain.CurrentDomain.SetData (".hostingInstallDir", "/usr/lib/mono/4.5");
 			HttpContext.Current = new HttpContext (new HttpRequest ("", "http://localhost/", ""), new HttpResponse (TextWriter.Null));
 			HttpContext.Current.Application [HelperFactory.ApplicationID] = Factory;
 		}
