@@ -87,6 +87,26 @@ namespace VelleRix
 			return sb.ToString();
 		}
 
+		/// <summary>
+		/// The URL with the query parameter name set to value (replacing the parameter when the URL has it).
+		/// The value goes in as given, so a format placeholder such as "{0}" stays usable.
+		/// </summary>
+		public static string AddParamToUrl(string url, string name, string value)
+		{
+			int q = url.IndexOf('?');
+			string query = "";
+			if (q >= 0)
+			{
+				foreach (string p in url.Substring(q + 1).Split('&'))
+				{
+					if (p != "" && p != name && !p.StartsWith(name + "=", StringComparison.OrdinalIgnoreCase))
+						query += p + "&";
+				}
+				url = url.Substring(0, q);
+			}
+			return url + "?" + query + name + "=" + value;
+		}
+
 		/// <summary>Copies a folder with all its files and subfolders; existing files are overwritten.</summary>
 		public static void CopyDirectory(string src, string dest)
 		{

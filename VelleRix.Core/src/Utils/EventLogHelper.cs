@@ -15,7 +15,13 @@ namespace VelleRix.Utils
 		/// <summary>Writes one entry: time, type, source and the exception with its stack.</summary>
 		public static void WriteToLog(string source, Exception ex, EventLogEntryType type)
 		{
-			string entry = string.Format("{0:yyyy-MM-dd HH:mm:ss} {1} {2}: {3}", DateTime.Now, type, source, ex);
+			WriteToLog(source, Convert.ToString(ex), type);
+		}
+
+		/// <summary>Writes one entry: time, type, source and the message.</summary>
+		public static void WriteToLog(string source, string message, EventLogEntryType type)
+		{
+			string entry = string.Format("{0:yyyy-MM-dd HH:mm:ss} {1} {2}: {3}", DateTime.Now, type, source, message);
 			Trace.WriteLine(entry);
 			try
 			{
