@@ -1,16 +1,22 @@
 #!/bin/bash
 # Starts or stops the web site: Mono's ASP.NET FastCGI server behind nginx, both on 127.0.0.1.
-#   bash site.sh start [PORT]   serves 001_VelleRixCDWeb/src on http://127.0.0.1:PORT/ (default 8080)
+#   bash site.sh start [PORT [WEBROOT]]   serves WEBROOT (default 001_VelleRixCDWeb/src) on http://127.0.0.1:PORT/
+#                                         (default port 8080); the site's data lives in WEBROOT/App_Data
 #   bash site.sh stop [PORT]
 # The FastCGI server listens on PORT+1. Run files and logs go to ${TMPDIR:-/tmp}/program-site-PORT.
 cd "$(dirname "$0")"
 port=${2:-8080}
-root=$(pwd)/001_VelleRixCDWeb/src
+root=${3:-$(pwd)/001_VelleRixCDWeb/src}
 run=${TMPDIR:-/tmp}/program-site-$port
 stop() {
-  [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null
-  [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid"
+  for f in "$run/nginx.pid" "$run/fastcgi.pid"; do
+    [ -f "$f" ] || continue
+    pid=$(cat "$f")
+    kill "$pid" 2>/dev/null
+    # Wait until it has gone, so that a new start finds the ports free.
+    for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.1; done
+    rm -f "$f"
+  done
 }
 case "$1" in
 start)
@@ -58,7 +64,7 @@ stop)
   echo "Stopped the site on port $port."
   ;;
 *)
-  echo "usage: bash site.sh start|stop [PORT]"
+  echo "usage: bash site.sh start [PORT [WEBROOT]] | stop [PORT]"
   exit 1
   ;;
 esac

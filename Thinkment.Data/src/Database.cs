@@ -7,6 +7,9 @@ namespace Thinkment.Data
 	{
 		internal readonly List<string> TypeNames = new List<string>();
 
+		/// <summary>The schemas (.sql) of the data-source files naming this database; run when it is first opened and its SQLite file does not exist yet.</summary>
+		internal readonly List<string> SchemaFiles = new List<string>();
+
 		internal Database(IDbDriver driver, string connectionString)
 		{
 			DbDriver = driver;
@@ -19,6 +22,12 @@ namespace Thinkment.Data
 
 		public IConnection CreateConnection()
 		{
+			lock (SchemaFiles)
+			{
+				if (SchemaFiles.Count > 0 && DbDriver is SqliteDriver)
+					((SqliteDriver)DbDriver).CreateDatabase(ConnectionString, SchemaFiles);
+				SchemaFiles.Clear();
+			}
 			return DbDriver.CreateConnection(ConnectionString);
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.SqlClient;
@@ -34,13 +35,14 @@ namespace Thinkment.Data
 			return new Connection(this, this, connectionString);
 		}
 
-		/// <summary>Creates the database file by running the schema's SQL when the file does not exist yet and the schema does.</summary>
-		internal void CreateDatabase(string connectionString, string schemaFile)
+		/// <summary>Creates the database file by running the schemas' SQL when the file does not exist yet.</summary>
+		internal void CreateDatabase(string connectionString, List<string> schemaFiles)
 		{
-			if (File.Exists(new SqliteConnectionStringBuilder(connectionString).DataSource) || !File.Exists(schemaFile))
+			if (File.Exists(new SqliteConnectionStringBuilder(connectionString).DataSource))
 				return;
 			using (IConnection c = CreateConnection(connectionString))
-				c.Update(new SqlStatement(File.ReadAllText(schemaFile)));
+				foreach (string schema in schemaFiles)
+					c.Update(new SqlStatement(File.ReadAllText(schema)));
 		}
 
 		public override string ToString()

@@ -52,18 +52,21 @@ namespace Thinkment.Data
 				throw new InvalidOperationException("No driver is given for database " + dbName + ".");
 		}
 
-		/// <summary>Loads one data-source file.</summary>
+		/// <summary>
+		/// Loads one data-source file. "{$App}" in its connection strings stands for the application's base folder
+		/// (the web root under ASP.NET). Its schema is the .sql file of the same name beside it: an SQLite database
+		/// whose file does not exist when it is first opened is created from the schemas of all files naming it.
+		/// </summary>
 		public void LoadFromFile(string file)
 		{
+			string schema = Path.ChangeExtension(file, ".sql");
 			XmlDocument doc = new XmlDocument();
 			doc.Load(file);
 			foreach (XmlElement node in doc.SelectNodes("/Objects/Database"))
 			{
 				string name = node.GetAttribute("name");
 				IDbDriver driver = CreateDriver(node.GetAttribute("driver"));
-				string connectionString = node.GetAttribute("connectionString");
-				if (driver is SqliteDriver)
-					((SqliteDriver)driver).CreateDatabase(connectionString, Path.ChangeExtension(file, ".sql"));
+				string connectionString = node.GetAttribute("connectionString").Replace("{$App}", AppFolder);
 				IDatabase found;
 				Database db;
 				if (databases.TryGetValue(name, out found))
@@ -80,7 +83,14 @@ namespace Thinkment.Data
 					int comma = type.IndexOf(',');
 					db.TypeNames.Add((comma < 0 ? type : type.Substring(0, comma)).Trim());
 				}
+				if (File.Exists(schema))
+					db.SchemaFiles.Add(schema);
 			}
+		}
+
+		static string AppFolder
+		{
+			get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'); }
 		}
 
 		/// <summary>The connection string and driver (its full type name) that the next LoadDataSource(folder, dbName) gives dbName.</summary>

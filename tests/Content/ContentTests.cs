@@ -25,7 +25,7 @@ namespace VelleRix.Tests.Content
 				.Replace ("{$App}/App_Data/CD.db", folder.File ("cd.db")));
 			oa.LoadDataSource (folder.Path);
 			using (IConnection c = oa.GetDatabases () ["VelleRix.CD"].CreateConnection ())
-				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Schema/VelleRix.CD.Content.sql"))));
+				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Xml/VelleRix.CD.Content.sql"))));
 		}
 
 		public void Dispose ()

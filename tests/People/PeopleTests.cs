@@ -24,7 +24,7 @@ namespace VelleRix.Tests.People
 				.Replace ("{$App}/App_Data/CD.db", folder.File ("cd.db")));
 			oa.LoadDataSource (folder.Path);
 			using (IConnection c = oa.GetDatabases () ["VelleRix.CD"].CreateConnection ())
-				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Schema/VelleRix.CD.People.sql"))));
+				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Xml/VelleRix.CD.People.sql"))));
 			BaseHelper.SiteRoot = folder.Path;
 			Directory.CreateDirectory (folder.File ("Config"));
 		}

@@ -15,6 +15,21 @@ namespace VelleRix.CD
 		/// </summary>
 		public static string GetDefaultTemplatePath(string alias)
 		{
+			return FindTemplatePath(alias, false);
+		}
+
+		/// <summary>
+		/// The virtual path of a channel's list template, or of its detail template (for an article's page):
+		/// the channel's own item (alias = its ID) in the groups, else the "[channel]" item; "" when neither names one.
+		/// </summary>
+		public static string GetChannelTemplatePath(string channelID, bool detail)
+		{
+			string path = FindTemplatePath(channelID, detail);
+			return path != "" ? path : FindTemplatePath("[channel]", detail);
+		}
+
+		static string FindTemplatePath(string alias, bool detail)
+		{
 			string templates = HostingEnvironment.MapPath("~/cgi-bin/templates")
 				?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cgi-bin/templates");
 			string groups = Path.Combine(templates, "groups");
@@ -27,8 +42,11 @@ namespace VelleRix.CD
 				TemplateGroup group = new TemplateGroup();
 				group.FromFile(groups, Path.GetFileName(file));
 				foreach (TemplateGroup.Item item in group.Items)
-					if (item.Alias == alias && item.Template != "")
-						return "/cgi-bin/templates/" + item.Template;
+				{
+					string template = detail ? item.DetailTemplate : item.Template;
+					if (item.Alias == alias && template != "")
+						return "/cgi-bin/templates/" + template;
+				}
 			}
 			return "";
 		}

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODVideoControl" %>
+<div class="<%= CssClass %>"><%= VideoCode %></div>

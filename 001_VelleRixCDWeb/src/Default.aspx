@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="VelleRix.CD.TemplatePage" %>

@@ -1,0 +1,1 @@
+<%@ Application Inherits="VelleRix.CD.SiteApplication" %>
