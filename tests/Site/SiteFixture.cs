@@ -10,8 +10,8 @@ using Xunit;
 namespace VelleRix.Tests.Site
 {
 	/// <summary>
-	/// The web site started as the README starts it, `bash site.sh start PORT WEBROOT`, on free loopback ports.
-	/// WEBROOT is a copy of 001_VelleRixCDWeb/src (as built) in a temp folder, so the site's database
+	/// The web site started as the README starts it, `bash site.sh start PORT`, on free loopback ports, with
+	/// SITE_ROOT naming a copy of 001_VelleRixCDWeb/src (as built) in a temp folder, so the site's database
 	/// (App_Data/CD.db, made from the schemas on first use) starts empty and goes away with the copy. Tests add
 	/// data through the product's helpers (Helpers, Assistant) on that same database file and request pages with
 	/// Get. One site serves every test class in the "Site" collection; its cache is off (Config/site.config of
@@ -48,7 +48,7 @@ namespace VelleRix.Tests.Site
 			Assistant.LoadDataSource (Path.Combine (Root, "App_Data/Xml"), "VelleRix.CD");
 			Helpers = new HelperFactory (Assistant);
 			Port = FreePort ();
-			SiteSh ("start " + Port + " " + Root);
+			SiteSh ("start " + Port);
 		}
 
 		public void Dispose ()
@@ -77,6 +77,7 @@ namespace VelleRix.Tests.Site
 		void SiteSh (string arguments)
 		{
 			ProcessStartInfo info = new ProcessStartInfo ("bash", Path.Combine (repo, "site.sh") + " " + arguments) { UseShellExecute = false };
+			info.EnvironmentVariables ["SITE_ROOT"] = Root;
 			using (Process p = Process.Start (info)) {
 				p.WaitForExit ();
 				Assert.Equal (0, p.ExitCode);
