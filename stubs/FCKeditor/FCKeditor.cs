@@ -6,6 +6,7 @@ using System.Web.UI;
 
 namespace FredCK.FCKeditorV2
 {
+    [ValidationProperty("Value")]
     public class FCKeditor : Control, IPostBackDataHandler
     {
         /// <summary>The edited text; kept in view state and replaced by the posted text.</summary>

@@ -20,18 +20,18 @@ namespace VelleRix.Tests.Site
 		{
 			string channel = VelleRix.Helper.CreateNewID ();
 			site.Assistant.Insert (new Channel { ID = channel, ParentID = VelleRix.Helper.EmptyGUID, Name = "站点新闻", ChannelName = "sitenews", State = 1, FullUrl = "/sitenews/" });
-			Article a = site.Helpers.GetHelper<ArticleHelper> ().AddArticles (new Article { Title = "t", OwnerID = channel, State = 1, VideoCode = "<b>video-1</b>" });
+			Article a = site.Helpers.GetHelper<ArticleHelper> ().AddArticles (new Article { Title = "站点文章", OwnerID = channel, State = 1, VideoCode = "<b>video-1</b>" });
 
 			Reply home = site.Get ("/");
 			Assert.Equal (200, home.Status);
 			Assert.Contains ("<a href=\"/sitenews/\" title=\"\"  >站点新闻</a>", home.Body);
 
 			Reply list = site.Get ("/sitenews/");
-			Assert.Contains ("<title>栏目</title>", list.Body);
+			Assert.Contains (">站点文章</a>", list.Body);
 			Assert.Contains ("action=\"/sitenews/\"", list.Body);
 
 			Reply detail = site.Get ("/sitenews/" + a.FullUrl);
-			Assert.Contains ("<div class=\"video\"><b>video-1</b></div>", detail.Body);
+			Assert.Contains ("<div class=\"plain\"><b>video-1</b></div>", detail.Body);
 			Assert.Contains ("action=\"/sitenews/" + a.FullUrl + "\"", detail.Body);
 		}
 

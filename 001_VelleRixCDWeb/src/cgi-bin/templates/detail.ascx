@@ -1,12 +1,19 @@
 <%@ Control Language="C#" %>
-<%@ Register TagPrefix="site" TagName="Video" Src="~/CDMODVideoControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODResourceValuesControl" Src="~/CDMODResourceValuesControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODVideoControl" Src="~/CDMODVideoControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDCommentsListControl" Src="~/CDCommentsListControl.ascx" %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>文章</title></head>
 <body>
 <form runat="server">
-  <web:CDNavigationControl ID="Navigation" runat="server" ParentID="{00000000-0000-0000-0000-000000000000}" MainCssClass="top" />
-  <site:Video ID="Video" runat="server" MainCssClass="video" />
+  <web:CDNavigationControl ID="CDNavigationControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
+  <%-- <site:CDArticleViewControl ID="CDArticleViewControl" runat="server" MainCssClass="plain" /> --%>
+  <%-- <site:CDMODProductViewControl ID="CDMODProductViewControl" runat="server" MainCssClass="plain" /> --%>
+  <site:CDMODResourceValuesControl ID="CDMODResourceValuesControl" runat="server" MainCssClass="plain" />
+  <site:CDMODVideoControl ID="CDMODVideoControl" runat="server" MainCssClass="plain" />
+  <%-- <site:CDMODResumeDetailControl ID="CDMODResumeDetailControl" runat="server" MainCssClass="plain" /> --%>
+  <site:CDCommentsListControl ID="CDCommentsListControl" runat="server" MainCssClass="plain" PageSize="10" />
 </form>
 </body>
 </html>

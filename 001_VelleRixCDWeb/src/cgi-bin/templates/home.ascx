@@ -1,10 +1,12 @@
 <%@ Control Language="C#" %>
+<%@ Register TagPrefix="site" TagName="CDSignWithMailControl" Src="~/CDSignWithMailControl.ascx" %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>首页</title></head>
 <body>
 <form runat="server">
-  <web:CDNavigationControl ID="Navigation" runat="server" ParentID="{00000000-0000-0000-0000-000000000000}" MainCssClass="top" />
+  <web:CDNavigationControl ID="CDNavigationControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
+  <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" />
 </form>
 </body>
 </html>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODADControl" %>
+<script type="text/javascript" src="<%= JSPath %>"></script>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODIndustryTypeCountControl" %>
+<asp:Panel ID="AddControl" runat="server"></asp:Panel>

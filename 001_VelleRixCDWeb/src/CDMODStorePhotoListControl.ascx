@@ -1,0 +1,5 @@
+<%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODStorePhotoListControl" %>
+<asp:DataList ID="ProductListDataList" runat="server"><ItemTemplate><a href='<%# Eval("LinkUrl") %>'><%# Eval("Title") %></a></ItemTemplate></asp:DataList>
+<div id="PagerDiv" runat="server"></div>
+<vr:Pager ID="PhotosPager" runat="server" OnFired="PhotosPager_Fired" />
+<asp:HyperLink ID="HyperLink3" runat="server" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDPhotoMarqueeControl" %>
+<%= string.Format(LayerFormatString, BuildPhotoMarqueeString()) %>

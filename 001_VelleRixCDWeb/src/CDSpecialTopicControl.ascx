@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDSpecialTopicControl" %>
+<%= BuildSpecialPhotoString() %>
