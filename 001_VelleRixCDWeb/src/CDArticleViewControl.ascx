@@ -6,6 +6,6 @@
 <div id="BtnBac" runat="server"></div>
 <div id="BtnForward" runat="server"></div>
 <div id="ToolDiv" runat="server" style="display:none"></div>
-<input type="hidden" id="CountLabel" runat="server" value="0" />
+<input type="text" id="CountLabel" runat="server" value="0" style="display:none" />
 <asp:LinkButton ID="AheadLinkButton" runat="server" Text="AheadLinkButton" OnClick="AheadLinkButton_Click" />
 <asp:LinkButton ID="NextLinkButton" runat="server" Text="NextLinkButton" OnClick="NextLinkButton_Click" />

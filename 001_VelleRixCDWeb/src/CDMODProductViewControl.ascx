@@ -2,10 +2,13 @@
 <img id="ProductImage" runat="server" alt="" />
 <div id="ProductNameDiv" runat="server"></div>
 <asp:Label ID="ProductName" runat="server" />
+<table id="ProductDateTable" runat="server"><tr><td></td></tr></table>
 <asp:Label ID="ProductDateLabel" runat="server" />
+<table id="ProductTypeAndName" runat="server"><tr><td></td></tr></table>
 <asp:Label ID="ProductTypes" runat="server" />
 <asp:Label ID="ProductNames" runat="server" />
 <div id="Div1" runat="server"></div>
+<table id="ProductDateAndCompany" runat="server"><tr><td></td></tr></table>
 <asp:Label ID="CompanyAdress" runat="server" />
 <asp:Label ID="ProductDate" runat="server" />
 <asp:Label ID="ProductCompany" runat="server" />

@@ -501,7 +501,10 @@ namespace VelleRix.CD.Module.Product
         {
             Add,
             Browse,
-            Modify
+            Modify,
+            // The read-only mode under the names the site's views use.
+            READ = Browse,
+            Show = Browse
         }
 
         #endregion

@@ -1,6 +1,9 @@
 <%@ Control Language="C#" %>
+<%@ Register TagPrefix="site" TagName="CDArticleViewControl" Src="~/CDArticleViewControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODProductViewControl" Src="~/CDMODProductViewControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODResourceValuesControl" Src="~/CDMODResourceValuesControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODVideoControl" Src="~/CDMODVideoControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODResumeDetailControl" Src="~/CDMODResumeDetailControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDCommentsListControl" Src="~/CDCommentsListControl.ascx" %>
 <!DOCTYPE html>
 <html>
@@ -8,11 +11,11 @@
 <body>
 <form runat="server">
   <web:CDNavigationControl ID="CDNavigationControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
-  <%-- <site:CDArticleViewControl ID="CDArticleViewControl" runat="server" MainCssClass="plain" /> --%>
-  <%-- <site:CDMODProductViewControl ID="CDMODProductViewControl" runat="server" MainCssClass="plain" /> --%>
+  <site:CDArticleViewControl ID="CDArticleViewControl" runat="server" MainCssClass="plain" />
+  <site:CDMODProductViewControl ID="CDMODProductViewControl" runat="server" MainCssClass="plain" />
   <site:CDMODResourceValuesControl ID="CDMODResourceValuesControl" runat="server" MainCssClass="plain" />
   <site:CDMODVideoControl ID="CDMODVideoControl" runat="server" MainCssClass="plain" />
-  <%-- <site:CDMODResumeDetailControl ID="CDMODResumeDetailControl" runat="server" MainCssClass="plain" /> --%>
+  <site:CDMODResumeDetailControl ID="CDMODResumeDetailControl" runat="server" MainCssClass="plain" />
   <site:CDCommentsListControl ID="CDCommentsListControl" runat="server" MainCssClass="plain" PageSize="10" />
 </form>
 </body>

@@ -4,11 +4,22 @@
 <%@ Register TagPrefix="site" TagName="CDSpecialTopicControl" Src="~/CDSpecialTopicControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODResourceListControl" Src="~/CDMODResourceListControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODSwatchListControl" Src="~/CDMODSwatchListControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODProductListControl" Src="~/CDMODProductListControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODProductListByCompanyControl" Src="~/CDMODProductListByCompanyControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODStorePhotoMarqueeControl" Src="~/CDMODStorePhotoMarqueeControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODStoreIntroduceControl" Src="~/CDMODStoreIntroduceControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODCompanyListControl" Src="~/CDMODCompanyListControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODCompanyTypeControl" Src="~/CDMODCompanyTypeControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODIndustryTypeCountControl" Src="~/CDMODIndustryTypeCountControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODRecruitingListControl" Src="~/CDMODRecruitingListControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODRecruitingListByCompanyControl" Src="~/CDMODRecruitingListByCompanyControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODResumeListControl" Src="~/cgi_bin/templates/controls/CDMODResumeListControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDAdviceListControl" Src="~/CDAdviceListControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDCommissionerDirectCarControl" Src="~/CDCommissionerDirectCarControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODChannelStatisticsControl" Src="~/CDMODChannelStatisticControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDSearchControl" Src="~/CDSearchControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDArticleAddControl" Src="~/CDArticleAddControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODCompanyInfoControl" Src="~/CDMODCompanyInfoControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDUpdateCommissionerDirectCarControl" Src="~/CDUpdateCommissionerDirectCarControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDSignWithMailControl" Src="~/CDSignWithMailControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDLoginOutSiteControl" Src="~/CDLoginOutSiteControl.ascx" %>
@@ -34,28 +45,28 @@
   <site:CDSpecialTopicControl ID="CDSpecialTopicControl" runat="server" MainCssClass="plain" ImagesCount="5" />
   <site:CDMODResourceListControl ID="CDMODResourceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODSwatchListControl ID="CDMODSwatchListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <%-- <site:CDMODProductListControl ID="CDMODProductListControl" runat="server" MainCssClass="plain" PageSize="10" AllowPager="-1" /> --%>
+  <site:CDMODProductListControl ID="CDMODProductListControl" runat="server" MainCssClass="plain" PageSize="10" AllowPager="-1" />
   <site:CDMODProductListByCompanyControl ID="CDMODProductListByCompanyControl" runat="server" MainCssClass="plain" PageSize="10" />
   <%-- CDMODStorePhotoListControl: needs a shop URL ({account}AccountHelper{key}.html or ?accountID=) --%>
-  <%-- <site:CDMODStorePhotoMarqueeControl ID="CDMODStorePhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" /> --%>
+  <site:CDMODStorePhotoMarqueeControl ID="CDMODStorePhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" />
   <%-- CDMODStoreNavigationControl: needs a shop URL and Configuration/ShopManage/ChannelTag.xml --%>
-  <%-- <site:CDMODStoreIntroduceControl ID="CDMODStoreIntroduceControl" runat="server" MainCssClass="plain" /> --%>
-  <%-- <site:CDMODCompanyListControl ID="CDMODCompanyListControl" runat="server" MainCssClass="plain" PageSize="10" /> --%>
-  <%-- <site:CDMODCompanyTypeControl ID="CDMODCompanyTypeControl" runat="server" MainCssClass="plain" /> --%>
-  <%-- <site:CDMODIndustryTypeCountControl ID="CDMODIndustryTypeCountControl" runat="server" MainCssClass="plain" /> --%>
-  <%-- <web:CDMODCompanyByProvinceControl ID="CDMODCompanyByProvinceControl" runat="server" MainCssClass="plain" /> --%>
-  <%-- <site:CDMODRecruitingListControl ID="CDMODRecruitingListControl" runat="server" MainCssClass="plain" PageSize="10" /> --%>
-  <%-- <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" /> --%>
-  <%-- <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" /> --%>
+  <site:CDMODStoreIntroduceControl ID="CDMODStoreIntroduceControl" runat="server" MainCssClass="plain" />
+  <site:CDMODCompanyListControl ID="CDMODCompanyListControl" runat="server" MainCssClass="plain" PageSize="10" />
+  <site:CDMODCompanyTypeControl ID="CDMODCompanyTypeControl" runat="server" MainCssClass="plain" />
+  <site:CDMODIndustryTypeCountControl ID="CDMODIndustryTypeCountControl" runat="server" MainCssClass="plain" />
+  <web:CDMODCompanyByProvinceControl ID="CDMODCompanyByProvinceControl" runat="server" MainCssClass="plain" />
+  <site:CDMODRecruitingListControl ID="CDMODRecruitingListControl" runat="server" MainCssClass="plain" PageSize="10" />
+  <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" />
+  <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <%-- CDIxraFenListControl: needs cgi-bin/contentmodels/c-index.xml and its query XML --%>
   <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <%-- <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" /> --%>
+  <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
   <site:CDMODChannelStatisticsControl ID="CDMODChannelStatisticsControl" runat="server" MainCssClass="plain" />
   <%-- CDSESearchResultControl: needs the search server (stubs/SearchService) at a configured address --%>
   <site:CDSearchControl ID="CDSearchControl" runat="server" MainCssClass="plain" />
   <%-- CDAddAdviceControl: needs BindTypeID naming an advice type with a content model --%>
   <site:CDArticleAddControl ID="CDArticleAddControl" runat="server" MainCssClass="plain" />
-  <%-- <site:CDMODCompanyInfoControl ID="CDMODCompanyInfoControl" runat="server" MainCssClass="plain" /> --%>
+  <site:CDMODCompanyInfoControl ID="CDMODCompanyInfoControl" runat="server" MainCssClass="plain" />
   <site:CDUpdateCommissionerDirectCarControl ID="CDUpdateCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
   <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" />
   <site:CDLoginOutSiteControl ID="CDLoginOutSiteControl" runat="server" MainCssClass="plain" />
