@@ -20,7 +20,7 @@ namespace VelleRix.Tests.Site
 		{
 			string channel = VelleRix.Helper.CreateNewID ();
 			site.Assistant.Insert (new Channel { ID = channel, ParentID = VelleRix.Helper.EmptyGUID, Name = "站点新闻", ChannelName = "sitenews", State = 1, FullUrl = "/sitenews/" });
-			Article a = site.Helpers.GetHelper<ArticleHelper> ().AddArticles (new Article { Title = "站点文章", OwnerID = channel, State = 1, VideoCode = "<b>video-1</b>" });
+			Article a = site.Helpers.GetHelper<ArticleHelper> ().AddArticles (new Article { Title = "站点文章", OwnerID = channel, State = 1, VideoCode = "<b>video-1</b>", Content = "站点正文" });
 
 			Reply home = site.Get ("/");
 			Assert.Equal (200, home.Status);
@@ -32,6 +32,7 @@ namespace VelleRix.Tests.Site
 
 			Reply detail = site.Get ("/sitenews/" + a.FullUrl);
 			Assert.Contains ("<div class=\"plain\"><b>video-1</b></div>", detail.Body);
+			Assert.Contains (">站点正文</span>", detail.Body);
 			Assert.Contains ("action=\"/sitenews/" + a.FullUrl + "\"", detail.Body);
 		}
 
