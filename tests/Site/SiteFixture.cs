@@ -44,8 +44,10 @@ namespace VelleRix.Tests.Site
 			// Controls show the data as it is now: the copy runs with the cache off.
 			string config = Path.Combine (Root, "Config/site.config");
 			File.WriteAllText (config, File.ReadAllText (config).Replace ("<EnableCache>true</EnableCache>", "<EnableCache>false</EnableCache>"));
-			Assistant.LoadDBConnectionString ("Data Source=" + Path.Combine (Root, "App_Data/CD.db") + ";Version=3", "Thinkment.Data.SqliteDriver");
-			Assistant.LoadDataSource (Path.Combine (Root, "App_Data/Xml"), "VelleRix.CD");
+			// The copy's data sources name their files in full, for the site and for Assistant alike.
+			foreach (string xml in Directory.GetFiles (Path.Combine (Root, "App_Data/Xml"), "*.xml"))
+				File.WriteAllText (xml, File.ReadAllText (xml).Replace ("{$App}", Root));
+			Assistant.LoadDataSource (Path.Combine (Root, "App_Data/Xml"));
 			Helpers = new HelperFactory (Assistant);
 			Port = FreePort ();
 			SiteSh ("start " + Port);
