@@ -9,9 +9,14 @@ port=${2:-8080}
 root=${SITE_ROOT:-$(pwd)/001_VelleRixCDWeb/src}
 run=${TMPDIR:-/tmp}/program-site-$port
 stop() {
-  [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null
-  [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid"
+  for f in "$run/nginx.pid" "$run/fastcgi.pid"; do
+    [ -f "$f" ] || continue
+    pid=$(cat "$f")
+    kill "$pid" 2>/dev/null
+    # Wait until it has gone, so that a new start finds the ports free.
+    for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.1; done
+    rm -f "$f"
+  done
 }
 case "$1" in
 start)

@@ -100,8 +100,8 @@ namespace VelleRix.Tests.DataSharing
 				File.WriteAllText (folder.File ("Xml/" + name + ".xml"), File.ReadAllText (Path.Combine (appData, "Xml/" + name + ".xml"))
 					.Replace ("{$App}", folder.Path));
 			oa.LoadDataSource (folder.File ("Xml"));
-			Schema ("VelleRix.CD", Path.Combine (appData, "Schema/VelleRix.CD.Content.sql"));
-			Schema ("VelleRix.ID.Client", Path.Combine (appData, "Schema/VelleRix.ID.Client.sql"));
+			Schema ("VelleRix.CD", Path.Combine (appData, "Xml/VelleRix.CD.Content.sql"));
+			Schema ("VelleRix.ID.Client", Path.Combine (appData, "Xml/VelleRix.ID.Client.sql"));
 
 			BaseHelper.SiteRoot = folder.Path;
 			Directory.CreateDirectory (folder.File ("Config"));

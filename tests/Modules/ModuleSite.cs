@@ -28,7 +28,7 @@ namespace VelleRix.Tests.Modules
 			Assistant.LoadDataSource (folder.Path);
 			foreach (string name in Sources)
 				using (IConnection c = Assistant.GetDatabases () [name.EndsWith ("CompanyInfo") ? name : "VelleRix.CD"].CreateConnection ())
-					c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Schema/" + name + ".sql"))));
+					c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Xml/" + name + ".sql"))));
 			Factory = new HelperFactory (Assistant);
 			// What the web host gives the application's domain, which Page and the request's Cache read.
 			AppDomain.CurrentDomain.SetData (".appPath", folder.Path + "/");
