@@ -34,16 +34,16 @@ namespace VelleRix.Tests.Components
 			return Repo ("014_VelleRixCDComponents/manifests/" + name + ".xml");
 		}
 
-		/// <summary>A site as the processors need it: its settings, data-source file and a database made from the schema.</summary>
+		/// <summary>A site as the processors need it: its settings, data-source file and schema.</summary>
 		string Site (string name)
 		{
 			string site = temp.File (name), web = Repo ("001_VelleRixCDWeb/src");
 			Directory.CreateDirectory (Path.Combine (site, "Config"));
 			Directory.CreateDirectory (Path.Combine (site, "App_Data/Xml"));
-			foreach (string f in new [] { "Config/db.config", "Config/site.config", "App_Data/Xml/VelleRix.CD.Content.xml" })
+			// The database is made from the schema beside the data-source file when it is first opened.
+			foreach (string f in new [] { "Config/db.config", "Config/site.config", "App_Data/Xml/VelleRix.CD.Content.xml", "App_Data/Xml/VelleRix.CD.Content.sql" })
 				File.Copy (Path.Combine (web, f), Path.Combine (site, f));
-			using (IConnection c = Assistant (site).GetDatabases () ["VelleRix.CD"].CreateConnection ())
-				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (web, "App_Data/Schema/VelleRix.CD.Content.sql"))));
+			Assistant (site).Count<Channel> (null);
 			return site;
 		}
 
