@@ -40,9 +40,9 @@ namespace VelleRix.VideoUtil
                 return "";
             }
             System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
-            // The quotes keep a mapped folder that contains spaces as one token.
-            myProcess.StartInfo.FileName = "\"" + HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("mencoder")) + "\"";
-            myProcess.StartInfo.FileName = "\"" + HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("mencoder")) + "\"";
+            // The mapped path is the whole FileName, so a folder with spaces needs no quotes.
+            myProcess.StartInfo.FileName = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("mencoder"));
+            myProcess.StartInfo.FileName = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("mencoder"));
             // Keeps the encoder from opening a console window on the server.
             myProcess.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             myProcess.StartInfo.CreateNoWindow = true;
@@ -55,7 +55,7 @@ namespace VelleRix.VideoUtil
             // ten-thousandths of a second, plus .flv, inside the playfile folder. The arguments
             // that follow put the source first, then -o with this path, then the caller's options
             // pasted on directly, which is why those options start with a space.
-            myFlashVideo.PhysicalPath = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("playfile")) + "\\" +
+            myFlashVideo.PhysicalPath = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("playfile")) + Path.DirectorySeparatorChar +
                              System.DateTime.Now.ToString("yyyyMMddHHmmssffff") + ".flv";
 
             //生成进程参数
@@ -102,7 +102,7 @@ namespace VelleRix.VideoUtil
                 return "";
             }
             System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
-            myProcess.StartInfo.FileName = "\"" + HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("ffmpeg")) + "\"";
+            myProcess.StartInfo.FileName = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("ffmpeg"));
             myProcess.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             myProcess.StartInfo.CreateNoWindow = true;
 
@@ -113,7 +113,7 @@ namespace VelleRix.VideoUtil
             // The still goes to the imgfile folder with the same 18-digit time name and .jpg.
             // imageStartMinute is passed to -ss unchanged, -vframes 1 writes a single frame, and
             // the size is the CatchFlvImgSize config text.
-            myVideoImage.PhysicalPath = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("imgfile")) + "\\" +
+            myVideoImage.PhysicalPath = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("imgfile")) + Path.DirectorySeparatorChar +
                                        System.DateTime.Now.ToString("yyyyMMddHHmmssffff") + ".jpg";
 
             //生成进程参数
@@ -170,7 +170,7 @@ namespace VelleRix.VideoUtil
                 return "";
             }
             System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
-            myProcess.StartInfo.FileName = "\"" + HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("ffmpeg")) + "\"";
+            myProcess.StartInfo.FileName = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("ffmpeg"));
             myProcess.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             myProcess.StartInfo.CreateNoWindow = true;
 
@@ -178,7 +178,7 @@ namespace VelleRix.VideoUtil
 
             VideoImage myVideoImage = new VideoImage();
 
-            myVideoImage.PhysicalPath = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("imgfile")) + "\\" +
+            myVideoImage.PhysicalPath = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("imgfile")) + Path.DirectorySeparatorChar +
                                        System.DateTime.Now.ToString("yyyyMMddHHmmssffff") + ".jpg";
 
             //生成进程参数

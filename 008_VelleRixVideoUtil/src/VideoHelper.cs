@@ -29,7 +29,7 @@ namespace VelleRix.VideoUtil
             // second, scaled to widthSize:heightSize from config.
             myMencoder.Arguments
 
-            = " -of lavf -oac mp3lame -lameopts abr:br=56 -ovc lavc -lavcopts vcodec=flv:vbitrate=700:mbd=2:mv0:trell:v4mv:cbp:last_pred=3:dia=-1:cmp=0:vb_strategy=1 -vf scale=" + ConfigHelper.GetXmlFileValue("widthSize") 
+            = " -of lavf -oac mp3lame -lameopts abr:br=56 -ovc lavc -lavcopts vcodec=flv:vbitrate=700:mbd=2:o=mpv_flags=+mv0+cbp_rd:trell:v4mv:last_pred=3:dia=-1:cmp=0 -vf scale=" + ConfigHelper.GetXmlFileValue("widthSize") 
 
             + ":" + ConfigHelper.GetXmlFileValue("heightSize") + " -ofps 12 -srate 22050";
 
@@ -56,7 +56,7 @@ namespace VelleRix.VideoUtil
             myMencoder.Arguments
 
             = " -of lavf -oac mp3lame -lameopts abr:br=56 -ovc lavc -lavcopts vcodec=flv:vbitrate=" + videoBitRate + 
-            ":mbd=" + mbd + ":mv0:trell:v4mv:cbp:last_pred=" + last_pred +  ":dia=-1:cmp=0:vb_strategy=1 -vf scale=" +
+            ":mbd=" + mbd + ":o=mpv_flags=+mv0+cbp_rd:trell:v4mv:last_pred=" + last_pred +  ":dia=-1:cmp=0 -vf scale=" +
             ConfigHelper.GetXmlFileValue("widthSize") + ":" + ConfigHelper.GetXmlFileValue("heightSize") + " -ofps 12 -srate 22050";
 
             return ProcessHelper.GetVideoPhysicalPathByMencoder(fileName, myMencoder.Arguments);
@@ -73,7 +73,7 @@ namespace VelleRix.VideoUtil
             myMencoder.Arguments
 
             = " -of lavf -oac mp3lame -lameopts abr:br=56 -ovc lavc -lavcopts vcodec=flv:vbitrate=" + videoBitRate +
-            ":mbd=" + mbd + ":mv0:trell:v4mv:cbp:last_pred=" + last_pred + ":dia=-1:cmp=0:vb_strategy=1 -vf scale=" +
+            ":mbd=" + mbd + ":o=mpv_flags=+mv0+cbp_rd:trell:v4mv:last_pred=" + last_pred + ":dia=-1:cmp=0 -vf scale=" +
             intWidthSize + ":" + intHeightSize + " -ofps 12 -srate 22050";
 
             return ProcessHelper.GetVideoPhysicalPathByMencoder(fileName, myMencoder.Arguments);
@@ -89,7 +89,7 @@ namespace VelleRix.VideoUtil
             // mbd=2 and last_pred=3.
             myMencoder.Arguments
 
-            = " -of lavf -oac mp3lame -lameopts abr:br=56 -ovc lavc -lavcopts vcodec=flv:vbitrate=700:mbd=4:mv0:trell:v4mv:cbp:last_pred=1:dia=-1:cmp=0:vb_strategy=1 -vf scale=" + intWidthSize +
+            = " -of lavf -oac mp3lame -lameopts abr:br=56 -ovc lavc -lavcopts vcodec=flv:vbitrate=700:mbd=4:o=mpv_flags=+mv0+cbp_rd:trell:v4mv:last_pred=1:dia=-1:cmp=0 -vf scale=" + intWidthSize +
             ":" + intHeightSize + " -ofps 12 -srate 22050";
 
 

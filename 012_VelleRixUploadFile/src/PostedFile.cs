@@ -62,7 +62,7 @@ namespace VelleRix.UploadFile
                 !app.Request.ContentType.StartsWith("multipart/form-data")) return;
 
             byte[] buff = workerRequest.GetPreloadedEntityBody();
-            if (buff == null || !workerRequest.HasEntityBody()) return;
+            if (buff == null || (buff.Length == 0 && !workerRequest.HasEntityBody())) return;
             long readBytes = 0;
             long readLength = 0;
 
