@@ -135,7 +135,9 @@ namespace VelleRix.CD.Module.Product
 
         private void OnValidateError(object sender, ValidationEventArgs e)
         {
-            isXmlValid = false;
+            // Only errors count: a document without a schema raises warnings only.
+            if (e.Severity == XmlSeverityType.Error)
+                isXmlValid = false;
         }
 
         public void InitControl(ref Control ctrl)
@@ -501,7 +503,10 @@ namespace VelleRix.CD.Module.Product
         {
             Add,
             Browse,
-            Modify
+            Modify,
+            // The read-only mode under the names the site's views use.
+            READ = Browse,
+            Show = Browse
         }
 
         #endregion
