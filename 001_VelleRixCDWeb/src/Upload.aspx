@@ -15,7 +15,7 @@
 	}
 </script>
 <html>
-<head><title>Upload</title></head>
+<head><meta charset="utf-8" /><title>上传</title></head>
 <body>
 <script type="text/javascript" src="js/XmlHttpPool.js"></script>
 <script type="text/javascript"><%= HttpUploadModule.RegisterUploadScript (UploadID, this) %></script>

@@ -23,7 +23,7 @@
 	}
 </script>
 <html>
-<head><title>Video</title></head>
+<head><meta charset="utf-8" /><title>视频</title></head>
 <body>
 <form id="VideoForm" runat="server" enctype="multipart/form-data">
 	<input type="file" id="VideoFile" runat="server" />
