@@ -20,7 +20,23 @@ namespace Thinkment.Data
 
 		public string ConnectionString { get; internal set; }
 
+		/// <summary>The driver for callers that open their own connections on ConnectionString: the database is made first, as by CreateConnection.</summary>
+		IDbDriver IDatabase.DbDriver
+		{
+			get
+			{
+				Make();
+				return DbDriver;
+			}
+		}
+
 		public IConnection CreateConnection()
+		{
+			Make();
+			return DbDriver.CreateConnection(ConnectionString);
+		}
+
+		void Make()
 		{
 			lock (SchemaFiles)
 			{
@@ -28,7 +44,6 @@ namespace Thinkment.Data
 					((SqliteDriver)DbDriver).CreateDatabase(ConnectionString, SchemaFiles);
 				SchemaFiles.Clear();
 			}
-			return DbDriver.CreateConnection(ConnectionString);
 		}
 	}
 }

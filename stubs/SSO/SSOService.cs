@@ -1,7 +1,6 @@
 // Stands in for the generated SOAP client proxy of the SSO (single sign-on) server,
 // SSO.Proxy.SSO.SSOService, which is not available. It is a plain SOAP 1.1 client in the form
-// wsdl.exe writes, with the methods the site calls; the server side is built elsewhere and must
-// offer them under the namespace below.
+// wsdl.exe writes, with the methods the site calls; the server's stand-in is SSOService.asmx beside it.
 using System.Web.Services;
 using System.Web.Services.Protocols;
 
@@ -10,14 +9,14 @@ namespace SSO.Proxy.SSO
 	[WebServiceBinding(Name = "SSOServiceSoap", Namespace = "http://tempuri.org/")]
 	public class SSOService : SoapHttpClientProtocol
 	{
-		/// <summary>Opens a session on the SSO server for this site.</summary>
+		/// <summary>Signs this site in on the SSO server; the server refuses wrong credentials.</summary>
 		[SoapDocumentMethod("http://tempuri.org/CreateConnection")]
 		public void CreateConnection(string servername, string username, string password, string domain)
 		{
 			Invoke("CreateConnection", new object[] { servername, username, password, domain });
 		}
 
-		/// <summary>Signs the session in; the server refuses it when the credentials are wrong.</summary>
+		/// <summary>Tests the sign-in.</summary>
 		[SoapDocumentMethod("http://tempuri.org/SSOLoginTest")]
 		public void SSOLoginTest()
 		{

@@ -75,7 +75,7 @@ namespace VelleRix.Tests.DataSharing
 		const string Ch = "{C0000000-0000-0000-0000-000000000000}";
 
 		/// <summary>A request whose virtual paths map into the temporary site folder (Server.MapPath).</summary>
-		class Worker : SimpleWorkerRequest
+		internal class Worker : SimpleWorkerRequest
 		{
 			readonly string root;
 
