@@ -480,9 +480,9 @@ namespace VelleRix.CD.Web
             {
                 criteria.Add(Thinkment.Data.CriteriaType.Equals, "ParentID", GetParentIDByLevel(channelID, Level));
             }
-            else if (ChannelID != null && ChannelID.Length > 0)
+            else if (channelID != null && channelID.Length > 0)
             {
-                criteria.Add(Thinkment.Data.CriteriaType.Equals, "ParentID", ChannelID);
+                criteria.Add(Thinkment.Data.CriteriaType.Equals, "ParentID", channelID);
             }
             // OrderIndex "-1" sorts by Name instead of Index.
             if (OrderIndex != null && OrderIndex == "-1")

@@ -241,12 +241,12 @@ namespace VelleRix.CD.Web
                 // The current channel, or an ancestor of it, is rendered as a span without a link.
                 if (IsActiveChannel(item.ID))
                 {
-                    sb.Append(string.Format("<li  {1}><span class=\"active\" >{0}</span></li>",
+                    sb.Append(string.Format("<li  {1}><span class=\"active\" >{0}</span>",
                         item.Name, liclass));
                 }
                 else
                 {
-                    sb.Append(string.Format("<li {1}><a  href=\"{2}\">{3}</a>  </li> ",
+                    sb.Append(string.Format("<li {1}><a  href=\"{2}\">{3}</a>  ",
                       item.ID ,liclass ,item.RealUrl,item.Name));
                 }
 
@@ -256,6 +256,7 @@ namespace VelleRix.CD.Web
                     // Nesting starts at depth 1 under the top row.
                     sb.Append(this.BuildSubMenu(item.ID,1));
                 }
+                sb.Append("</li>");
             }
 
 
@@ -294,10 +295,11 @@ namespace VelleRix.CD.Web
                      }
 
                     // Submenu items link to FullUrl, while the top row uses RealUrl.
-                    sb.Append(string.Format("<li {2}><a    href=\"{0}\">{1}</a></li>",
+                    sb.Append(string.Format("<li {2}><a    href=\"{0}\">{1}</a>",
                         list[i].FullUrl, list[i].Name,liclass));
 
                     if (liclass != "") sb.Append(this.BuildSubMenu(list[i].ID, j + 1));
+                    sb.Append("</li>");
 
                 }
 

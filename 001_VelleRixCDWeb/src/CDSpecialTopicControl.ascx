@@ -1,2 +1,2 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDSpecialTopicControl" %>
-<%= BuildSpecialPhotoString() %>
+<table class="special_topic_<%= CssClass %>"><%= BuildSpecialPhotoString() %></table>

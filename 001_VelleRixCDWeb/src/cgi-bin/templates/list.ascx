@@ -28,28 +28,40 @@
 <%@ Register TagPrefix="site" TagName="CDMODUserSearchControl" Src="~/CDMODUserSearchControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODADControl" Src="~/CDMODADControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDRsstControl" Src="~/cgi_bin/templates/controls/CDRsstControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDMODStoreNavigationControl" Src="~/CDMODStoreNavigationControl.ascx" %>
+<script runat="server">
+	// The channel pickers offer the site's channel tree, as IDClientWebService.GetRemoteChannels gives it.
+	protected void Page_Load(object sender, EventArgs e)
+	{
+		VelleRix.CD.ChannelHelper helper = ((VelleRix.Utils.HelperFactory)Application[VelleRix.Utils.HelperFactory.ApplicationID]).GetHelper<VelleRix.CD.ChannelHelper>();
+		LocalChannelCascade.NodeLevelList = ChannelCascade.NodeLevelList = helper.GetNodeLevels(VelleRix.Helper.EmptyGUID).ToArray();
+		LocalChannelCascade.ChannelList = ChannelCascade.ChannelList = helper.GetRemoteSubChannelList(VelleRix.Helper.EmptyGUID);
+	}
+</script>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>栏目</title></head>
 <body>
 <form runat="server">
   <web:CDNavigationControl ID="CDNavigationControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
-  <web:CDPopmenuControl ID="CDPopmenuControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
-  <web:CDSlideMenuControl ID="CDSlideMenuControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
-  <web:CDBannerImageControl ID="CDBannerImageControl" runat="server" MainCssClass="plain" />
+  <web:CDNavigationControl ID="SubNavigation" runat="server" MainCssClass="sub" DisplayParentChannel="-1" ShowToolTip="-1" />
+  <web:CDPopmenuControl ID="CDPopmenuControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" Level="1" />
+  <web:CDSlideMenuControl ID="CDSlideMenuControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" MaxClass="2" />
+  <web:CDBannerImageControl ID="CDBannerImageControl" runat="server" MainCssClass="plain" Level="1" ImagePath="/cgi-bin/templates/images/" ImageNamePrefix="banner_" DefaultImageFile="default.gif" />
   <web:CDChannelImageControl ID="CDChannelImageControl" runat="server" MainCssClass="plain" />
   <site:CDSearchArticlesControl ID="CDSearchArticlesControl" runat="server" MainCssClass="plain" PageSize="10" />
   <web:CDMarqueeBoardControl ID="CDMarqueeBoardControl" runat="server" MainCssClass="plain" PageSize="10" TitleMaxLength="30" />
   <site:CDPhotoMarqueeControl ID="CDPhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" TitleMaxLength="30" />
   <web:CDFlashImageControl ID="CDFlashImageControl" runat="server" MainCssClass="plain" Count="5" TitleMaxLength="30" />
-  <site:CDSpecialTopicControl ID="CDSpecialTopicControl" runat="server" MainCssClass="plain" ImagesCount="5" />
+  <site:CDSpecialTopicControl ID="CDSpecialTopicControl" runat="server" MainCssClass="plain" ImagesCount="5" Tag="专题" />
   <site:CDMODResourceListControl ID="CDMODResourceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODSwatchListControl ID="CDMODSwatchListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODProductListControl ID="CDMODProductListControl" runat="server" MainCssClass="plain" PageSize="10" AllowPager="-1" />
   <site:CDMODProductListByCompanyControl ID="CDMODProductListByCompanyControl" runat="server" MainCssClass="plain" PageSize="10" />
   <%-- CDMODStorePhotoListControl: needs a shop URL ({account}AccountHelper{key}.html or ?accountID=) --%>
   <site:CDMODStorePhotoMarqueeControl ID="CDMODStorePhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" />
-  <%-- CDMODStoreNavigationControl: needs a shop URL and Configuration/ShopManage/ChannelTag.xml --%>
+  <%-- The shop menu of the account that ?accountID= (or the URL's file name) gives --%>
+  <site:CDMODStoreNavigationControl ID="CDMODStoreNavigationControl" runat="server" MainCssClass="plain" />
   <site:CDMODStoreIntroduceControl ID="CDMODStoreIntroduceControl" runat="server" MainCssClass="plain" />
   <site:CDMODCompanyListControl ID="CDMODCompanyListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODCompanyTypeControl ID="CDMODCompanyTypeControl" runat="server" MainCssClass="plain" />
@@ -61,7 +73,7 @@
   <%-- CDIxraFenListControl: needs cgi-bin/contentmodels/c-index.xml and its query XML --%>
   <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
-  <site:CDMODChannelStatisticsControl ID="CDMODChannelStatisticsControl" runat="server" MainCssClass="plain" />
+  <site:CDMODChannelStatisticsControl ID="CDMODChannelStatisticsControl" runat="server" MainCssClass="plain" ChannelTitle="公司新闻，行业动态" />
   <%-- CDSESearchResultControl: needs the search server (stubs/SearchService) at a configured address --%>
   <site:CDSearchControl ID="CDSearchControl" runat="server" MainCssClass="plain" />
   <%-- CDAddAdviceControl: needs BindTypeID naming an advice type with a content model --%>
@@ -69,13 +81,13 @@
   <site:CDMODCompanyInfoControl ID="CDMODCompanyInfoControl" runat="server" MainCssClass="plain" />
   <site:CDUpdateCommissionerDirectCarControl ID="CDUpdateCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
   <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" />
-  <site:CDLoginOutSiteControl ID="CDLoginOutSiteControl" runat="server" MainCssClass="plain" />
+  <site:CDLoginOutSiteControl ID="CDLoginOutSiteControl" runat="server" MainCssClass="plain" UserTitle="用户名" UserName="username" PasswordTitle="密码" PasswordName="password" SubmitTitle="登录" PostUrl="/login.aspx" />
   <site:CDMODSearchOneTypeControl ID="CDMODSearchOneTypeControl" runat="server" MainCssClass="plain" />
   <site:CDMODSearchExhibitionControl ID="CDMODSearchExhibitionControl" runat="server" MainCssClass="plain" />
   <site:CDMODUserSearchControl ID="CDMODUserSearchControl" runat="server" MainCssClass="plain" />
   <site:CDMODADControl ID="CDMODADControl" runat="server" MainCssClass="plain" />
-  <site:CDRsstControl ID="CDRsstControl" runat="server" MainCssClass="plain" />
-  <cd:CDMenuControl ID="CDMenuControl" runat="server" ParentID="{99999}" />
+  <site:CDRsstControl ID="CDRsstControl" runat="server" MainCssClass="plain" ImagePath="/cgi-bin/templates/images/rss.gif" PageSize="10" />
+  <cd:CDMenuControl ID="CDMenuControl" runat="server" ParentID="{00000000-0000-0000-0000-000000000000}" ClassID="plain" />
   <cd:LocalChannelCascade ID="LocalChannelCascade" runat="server" />
   <cd:ChannelCascade ID="ChannelCascade" runat="server" />
 </form>
