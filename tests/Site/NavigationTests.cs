@@ -118,7 +118,7 @@ namespace VelleRix.Tests.Site
 		}
 
 		[Fact]
-		public void LoginBoxPostsToItsUrlAndSearchBoxAndRssIconShow ()
+		public void LoginBoxPostsToItsUrlAndSearchBoxShows ()
 		{
 			Channel ch = AddChannel (null, "登录", "loginbox");
 			string body = site.Get (ch.FullUrl).Body;
@@ -126,7 +126,17 @@ namespace VelleRix.Tests.Site
 			Assert.Contains ("<input type=\"password\" name=\"password\" />", body);
 			Assert.Contains ("value=\"登录\" onclick=\"WebForm_DoPostback(&quot;ctl00$CDLoginOutSiteControl$SubmitButton&quot;,&quot;&quot;,&quot;/login.aspx&quot;", body);
 			Assert.Contains ("<input type=\"text\" name=\"ctl00$CDSearchControl$Header\"", body);
-			Assert.Contains ("<a id=\"ctl00_CDRsstControl_RssHyperLink\" href=\"../Go/Rss.aspx?ColoumnID=&amp;Tag=&amp;ShowAtHome=&amp;PageSize=10\"><img id=\"ctl00_CDRsstControl_RssImage\" src=\"/cgi-bin/templates/images/rss.gif\" /></a>", body);
+		}
+
+		[Fact]
+		public void RssIconLinksTheFeedOfTheNewestArticles ()
+		{
+			Channel ch = AddChannel (null, "订阅", "rssfeed");
+			Article a = site.Helpers.GetHelper<ArticleHelper> ().AddArticles (new Article { Title = "订阅文章", OwnerID = ch.ID, State = 1 });
+			Assert.Contains ("<a id=\"ctl00_CDRsstControl_RssHyperLink\" href=\"../Go/Rss.aspx?ColoumnID=&amp;Tag=&amp;ShowAtHome=&amp;PageSize=10\"><img id=\"ctl00_CDRsstControl_RssImage\" src=\"/cgi-bin/templates/images/rss.gif\" /></a>", site.Get (ch.FullUrl).Body);
+			Reply feed = site.Get ("/Go/Rss.aspx?ColoumnID=" + Uri.EscapeDataString (ch.ID) + "&Tag=&ShowAtHome=&PageSize=10");
+			Assert.Contains ("<channel><title>订阅</title>", feed.Body);
+			Assert.Contains ("<item><title>订阅文章</title><link>http://127.0.0.1:" + site.Port + "/rssfeed/" + a.FullUrl + "</link>", feed.Body);
 		}
 
 		[Fact]
