@@ -347,6 +347,10 @@ namespace VelleRix.CD.Web
             {
                 advice.IsShow =0;
             }
+            else
+            {
+                advice.IsShow = 1;
+            }
 
             string[] strColumns;
             strColumns = new string[] { "IsShow", "MyQueryPwd" };

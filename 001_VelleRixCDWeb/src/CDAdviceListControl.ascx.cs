@@ -212,8 +212,9 @@ namespace VelleRix.CD.Web
         {
             string sn = SearchSNTextBox.Text;
             string title =SearchTitleTextBox.Text;
-            CurrentQuery.IsShow = 9999;
+            ViewState.Remove(ID + "CurrentQuery");//每次查询按新输入的条件
             CurrentQuery = CurrentQuery;
+            CurrentQuery.IsShow = 9999;
             if (title != null && title != "")
             {
                 LoadAdvice();

@@ -148,6 +148,7 @@ namespace VelleRix.CD.Web
         private void LoadAdvices()
         {
             var accountID = CurrentAccount;  
+            Pager.RecorderCount = accountID == null ? 0 : AdviceHelper.GetAdviceCountByAccount(accountID);
 
             if (Pager.Count < 0)
             {
@@ -158,6 +159,11 @@ namespace VelleRix.CD.Web
             if (Pager.Count <= 0)
             {
                 DataGridView.DataSource =null;
+                DataGridView.DataBind();
+            }
+            else
+            {
+                DataGridView.DataSource = AdviceHelper.GetAdvicesByAccount(accountID, Pager.Begin, Pager.Count);
                 DataGridView.DataBind();
             }
         }

@@ -52,11 +52,13 @@ namespace VelleRix.CD.Web
                 // advice is fetched but nothing is shown.
                 if (Session["Sequence"] != null && Session["Sequence"].ToString() == "0")
                 {
+                    ShowTitle.Text = ad.Title;
                     ShowOver.Text = ad.CreateDate.ToString();
                     ShowEditor.Value = ad.Content;
                 }
                 if (Session["Sequence"] != null && Session["Sequence"].ToString() == "1")
                 {
+                    TitleTextBox.Text = ad.Title;
                     TxtContent.Value = ad.Content;
                 }
             }
@@ -70,16 +72,25 @@ namespace VelleRix.CD.Web
             //获取当前登录用户
             string aID = CurrentAccount;
             Advice ad = new Advice();
+            ad.Title = TitleTextBox.Text;
+            ad.Content = TxtContent.Value;
 
             // 判断是添加还是修改
             if (Session["AdviceID"] == null || Session["AdviceID"].ToString() == "")
             {
+                ad.UserID = aID;
+                ad.State = -1;
+                ad.IsShow = 1;
+                ad.SN = this.AdviceHelper.CreateArticleSN();
+                ad.CreateDate = DateTime.Now;
+                ad.Updated = ad.CreateDate;
                 this.AdviceHelper.AddAdvice(ad);//添加
             }
             if (Session["AdviceID"] != null && Session["AdviceID"].ToString() != "")
             {
                 string adviceID = Session["AdviceID"].ToString();
                 ad.ID = adviceID;
+                this.AdviceHelper.UpdateAdvice(ad, new string[] { "Title", "Content" });
             }
             
             MessageLabel.Text = string.Format("您已经成功保存1条记录");//显示提示框 

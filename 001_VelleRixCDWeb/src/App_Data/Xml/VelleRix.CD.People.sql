@@ -80,6 +80,14 @@ CREATE TABLE IF NOT EXISTS [AdviceType] (
   [ModelXml] TEXT
 );
 
+-- The site's advice type: its form (a content model) asks for a title and a text, which are stored
+-- in the advice's Title and Content (KeyItem Name). The advice forms and lists of the templates name it.
+INSERT OR IGNORE INTO [AdviceType] ([ID], [Title], [ModelXml]) VALUES ('{ad71ce00-0000-0000-0000-000000000001}', '留言反馈',
+'<Document xmlns="urn:contentmodel"><Items>'
+|| '<Item><Label>标题</Label><Control Type="TextBox" ID="AdviceTitle" /><Content /><KeyItem Input="false" Name="Title" /></Item>'
+|| '<Item><Label>内容</Label><Control Type="TextBox" ID="AdviceContent" TextMode="MultiLine" Rows="6" /><Content /><KeyItem Input="false" Name="Content" /></Item>'
+|| '</Items></Document>');
+
 CREATE TABLE IF NOT EXISTS [ProcessHistory] (
   [ID] TEXT PRIMARY KEY,
   [ObjectID] TEXT,

@@ -6,7 +6,7 @@
 <body>
 <form runat="server">
   <web:CDNavigationControl ID="CDNavigationControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
-  <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" />
+  <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" UserTitle="帐号" PasswordTitle="密码" SubmitTitle="登录" LogoutTitle="退出" AdminTitle="管理" PostBackUrl="/webmail/" MailFormUser="user" MailFormPassword="password" />
 </form>
 </body>
 </html>

@@ -15,6 +15,7 @@
 <%@ Register TagPrefix="site" TagName="CDMODRecruitingListByCompanyControl" Src="~/CDMODRecruitingListByCompanyControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODResumeListControl" Src="~/cgi_bin/templates/controls/CDMODResumeListControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDAdviceListControl" Src="~/CDAdviceListControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDAddAdviceControl" Src="~/CDAddAdviceControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDCommissionerDirectCarControl" Src="~/CDCommissionerDirectCarControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODChannelStatisticsControl" Src="~/CDMODChannelStatisticControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDSearchControl" Src="~/CDSearchControl.ascx" %>
@@ -59,16 +60,16 @@
   <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" />
   <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <%-- CDIxraFenListControl: needs cgi-bin/contentmodels/c-index.xml and its query XML --%>
-  <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
+  <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" BindColumnID="{ad71ce00-0000-0000-0000-000000000001}" />
+  <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" PublishColumnID="{ad71ce00-0000-0000-0000-000000000001}" />
   <site:CDMODChannelStatisticsControl ID="CDMODChannelStatisticsControl" runat="server" MainCssClass="plain" />
   <%-- CDSESearchResultControl: needs the search server (stubs/SearchService) at a configured address --%>
   <site:CDSearchControl ID="CDSearchControl" runat="server" MainCssClass="plain" />
-  <%-- CDAddAdviceControl: needs BindTypeID naming an advice type with a content model --%>
+  <site:CDAddAdviceControl ID="CDAddAdviceControl" runat="server" MainCssClass="plain" BindTypeID="{ad71ce00-0000-0000-0000-000000000001}" ISValidate="-1" />
   <site:CDArticleAddControl ID="CDArticleAddControl" runat="server" MainCssClass="plain" />
   <site:CDMODCompanyInfoControl ID="CDMODCompanyInfoControl" runat="server" MainCssClass="plain" />
   <site:CDUpdateCommissionerDirectCarControl ID="CDUpdateCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
-  <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" />
+  <site:CDSignWithMailControl ID="CDSignWithMailControl" runat="server" MainCssClass="plain" UserTitle="帐号" PasswordTitle="密码" SubmitTitle="登录" LogoutTitle="退出" AdminTitle="管理" PostBackUrl="/webmail/" MailFormUser="user" MailFormPassword="password" />
   <site:CDLoginOutSiteControl ID="CDLoginOutSiteControl" runat="server" MainCssClass="plain" />
   <site:CDMODSearchOneTypeControl ID="CDMODSearchOneTypeControl" runat="server" MainCssClass="plain" />
   <site:CDMODSearchExhibitionControl ID="CDMODSearchExhibitionControl" runat="server" MainCssClass="plain" />

@@ -39,6 +39,18 @@ namespace VelleRix.CD
 			Assistant.Update(advice, f.ToArray());
 		}
 
+		/// <summary>The number of advices the account has written.</summary>
+		public int GetAdviceCountByAccount(string accountID)
+		{
+			return Assistant.Count<Advice>(new Criteria(CriteriaType.Equals, "UserID", accountID));
+		}
+
+		/// <summary>A page of the account's advices, newest first; never null.</summary>
+		public List<Advice> GetAdvicesByAccount(string accountID, int from, int count)
+		{
+			return Assistant.List<Advice>(new Criteria(CriteriaType.Equals, "UserID", accountID), new Order[] { new Order("CreateDate", OrderMode.Desc) }, from, count);
+		}
+
 		public void DeleteAdvice(List<string> ids)
 		{
 			foreach (string id in ids)
