@@ -47,6 +47,8 @@ namespace VelleRix.CD.Web
                 adviceID = Session["AdviceID"].ToString();
 
                 Advice ad = this.AdviceHelper.GetAdvice(adviceID);
+                if (ad == null)
+                    return;
 
                 // "0" fills the read-only view and "1" fills the editor. With any other value the
                 // advice is fetched but nothing is shown.

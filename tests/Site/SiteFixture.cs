@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using Thinkment.Data;
 using VelleRix.Utils;
 using Xunit;
@@ -62,9 +65,22 @@ namespace VelleRix.Tests.Site
 		/// <summary>The reply to a GET of the path (redirects are not followed).</summary>
 		public Reply Get (string path)
 		{
+			return Post (path, null);
+		}
+
+		/// <summary>The reply to a form post of the fields to the path, or to a GET when fields is null (redirects are not followed).</summary>
+		public Reply Post (string path, IDictionary<string, string> fields)
+		{
 			HttpWebRequest request = (HttpWebRequest) WebRequest.Create ("http://127.0.0.1:" + Port + path);
 			request.AllowAutoRedirect = false;
 			request.CookieContainer = Cookies;
+			if (fields != null) {
+				byte [] form = Encoding.UTF8.GetBytes (string.Join ("&", fields.Select (f => WebUtility.UrlEncode (f.Key) + "=" + WebUtility.UrlEncode (f.Value))));
+				request.Method = "POST";
+				request.ContentType = "application/x-www-form-urlencoded";
+				using (Stream s = request.GetRequestStream ())
+					s.Write (form, 0, form.Length);
+			}
 			HttpWebResponse response;
 			try {
 				response = (HttpWebResponse) request.GetResponse ();
