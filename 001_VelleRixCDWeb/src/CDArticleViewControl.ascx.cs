@@ -522,7 +522,7 @@ namespace VelleRix.CD.Web
                 if (article.ModelXml != null)
                 {
                     xml = article.ModelXml;
-                    ProductAttributeHelper.AppMode = ProductAttributeHelper.ProductAttrMode.READ;
+                    ProductAttributeHelper.AppMode = ProductAttributeHelper.ProductAttrMode.Browse;
                     if (xml != null && xml != "")
                     {
                         ProductAttributeHelper.DataXml = xml;

@@ -336,7 +336,7 @@ namespace VelleRix.CD.Web
             string aXmlDoc = "";
             aXmlDoc = ProductAttributeHelper.GetProductAttr(ArticleID);
 
-            ProductAttributeHelper.AppMode = ProductAttributeHelper.ProductAttrMode.Show;
+            ProductAttributeHelper.AppMode = ProductAttributeHelper.ProductAttrMode.Browse;
             if (aXmlDoc != null && aXmlDoc != "")
             {
                 ProductAttributeHelper.DataXml = aXmlDoc;

@@ -503,10 +503,7 @@ namespace VelleRix.CD.Module.Product
         {
             Add,
             Browse,
-            Modify,
-            // The read-only mode under the names the site's views use.
-            READ = Browse,
-            Show = Browse
+            Modify
         }
 
         #endregion
