@@ -197,9 +197,9 @@ namespace VelleRix.CD.Web
             string channelId = DDLChannel.SelectedValue;
             Channel channel = ChannelHelper.GetChannel(channelId, columns);
 
-            string path = string.Format("\\{0}", Constants.ChannelPath);
+            string path = string.Format("{0}", Constants.ChannelPath);
 
-            return path = string.Format("{0}\\{1}\\Attachment", path, channel.ChannelFolder);
+            return path = string.Format("{0}/{1}/Attachment", path, channel.ChannelFolder);
 
         }
 

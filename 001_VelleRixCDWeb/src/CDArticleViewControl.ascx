@@ -1,11 +1,14 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDArticleViewControl" %>
+<div class="<%= CssClass %>">
+<h1><%= Title %></h1>
+<div><%= SubTitle %> <%= CreateDate %> <%= Author %> <%= Source %> <%= Submiter %></div>
+<div><%= Summary %></div>
 <asp:Label ID="RemarkTextLable" runat="server" />
-<div id="PagerDiv" runat="server"></div>
-<vr:Pager ID="Pager" runat="server" OnFired="Pager_Fired" />
+<div id="PagerDiv" runat="server"><vr:Pager ID="Pager" runat="server" OnFired="Pager_Fired" /></div>
+<div><%= AttachmentHtml %></div>
 <div id="AttributesDiv" runat="server"></div>
-<div id="BtnBac" runat="server"></div>
-<div id="BtnForward" runat="server"></div>
-<div id="ToolDiv" runat="server" style="display:none"></div>
+<div id="BtnBac" runat="server"><asp:LinkButton ID="AheadLinkButton" runat="server" Text="上一篇" OnClick="AheadLinkButton_Click" /></div>
+<div id="BtnForward" runat="server"><asp:LinkButton ID="NextLinkButton" runat="server" Text="下一篇" OnClick="NextLinkButton_Click" /></div>
+<div id="ToolDiv" runat="server" style="display:none"><%= Tool %></div>
 <input type="text" id="CountLabel" runat="server" value="0" style="display:none" />
-<asp:LinkButton ID="AheadLinkButton" runat="server" Text="AheadLinkButton" OnClick="AheadLinkButton_Click" />
-<asp:LinkButton ID="NextLinkButton" runat="server" Text="NextLinkButton" OnClick="NextLinkButton_Click" />
+</div>

@@ -345,6 +345,7 @@ namespace VelleRix.CD.Web
             {
                 if (this.AutoNextTitle != null && this.AutoNextTitle == "-1")
                 {
+                    this.BtnBac.Style["display"] = "";
                 }
                 else
                 {
@@ -362,13 +363,20 @@ namespace VelleRix.CD.Web
             {
                 BindingRemark();
             }
+        }
 
+        /// <summary>
+        /// 上一篇、下一篇按钮按点击之后的当前信息数显示
+        /// </summary>
+        protected void Page_PreRender(object sender, EventArgs e)
+        {
             //隐藏前进按钮
             int CurArticleCount;
             string strCurCount = CountLabel.Value;
             int curCount = int.Parse(strCurCount);
             if (curCount > 0)
             {
+                this.AheadLinkButton.Visible = true;
                 CurArticleCount = curCount;
             }
             else
@@ -378,12 +386,8 @@ namespace VelleRix.CD.Web
             }
             //当前栏目下的信息数量
             int ArticleCount;
-            ArticleCount = ArticleHelper.QueryArtilceCount(this.BindColumnID, true);
-            if (CurArticleCount == ArticleCount - 2)
-            {
-                this.NextLinkButton.Visible = false;
-                
-            }
+            ArticleCount = ArticleHelper.QueryArtilceCount(Helper.IsEmptyID(this.BindColumnID) ? ChannelID : this.BindColumnID, true);
+            this.NextLinkButton.Visible = CurArticleCount < ArticleCount - 1;
 
         }
 
@@ -636,6 +640,7 @@ namespace VelleRix.CD.Web
             curCount = curCount - 1;
             CountLabel.Value = curCount.ToString();
             BuildArticleString();
+            BindingRemark();
 
         }
         protected void NextLinkButton_Click(object sender, EventArgs e)
@@ -645,6 +650,7 @@ namespace VelleRix.CD.Web
              curCount = curCount + 1;
              CountLabel.Value = curCount.ToString();
              BuildArticleString();
+             BindingRemark();
 
         }
     }

@@ -464,7 +464,7 @@ namespace VelleRix.CD.Web
                 CurrentQuery.State = ArticleStates.All;
                 // pager
                 ArticleUPager.PageIndex = PageNumber;
-                ArticleUPager.ItemCount = ArticleHelper.QueryArtilceCountByAll(CurrentQuery);
+                ArticleUPager.ItemCount = ArticleHelper.QueryArtilcesByChannel(CurrentQuery, 0, 0, headers, QueryXML, queryPath).Rows.Count;
                 // Braces already in the URL are doubled so the pager can use it as a format string
                 // with {0} standing for the page number.
                 ArticleUPager.UrlFormat = Helper.AddParamToUrl(Request.RawUrl.Replace("{", "{{").Replace("}", "}}"), "pg", "{0}");

@@ -1,2 +1,2 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODADControl" %>
-<script type="text/javascript" src="<%= JSPath %>"></script>
+<% string js = JSPath; if (js != "") { %><script type="text/javascript" src="<%= js %>"></script><% } %>

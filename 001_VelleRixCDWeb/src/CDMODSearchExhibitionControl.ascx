@@ -1,6 +1,8 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODSearchExhibitionControl" %>
-<asp:TextBox ID="SearcherTitleTextBox" runat="server" />
-<asp:TextBox ID="SearcheraddressTextBox" runat="server" />
-<input type="text" id="StartTimeText" runat="server" />
-<input type="text" id="FinishTimeText" runat="server" />
-<asp:Button ID="SaveButton" runat="server" Text="SaveButton" OnClick="SaveButton_Click" />
+<div class="<%= CssClass %>">
+展会：<asp:TextBox ID="SearcherTitleTextBox" runat="server" />
+地点：<asp:TextBox ID="SearcheraddressTextBox" runat="server" />
+开始：<input type="text" id="StartTimeText" runat="server" />
+结束：<input type="text" id="FinishTimeText" runat="server" />
+<asp:Button ID="SaveButton" runat="server" Text="搜索展会" OnClick="SaveButton_Click" />
+</div>

@@ -227,7 +227,7 @@ namespace VelleRix.CD.Web
                 a.Title = a.Title.Substring(0, TitleMaxLength);
             }
 
-            a.LinkUrl = a.ChannelFullUrl;
+            a.LinkUrl = a.GetFullUrlWithChannel(a.ChannelFullUrl);
 
 
             if (this.DateFormat == null || this.DateFormat == "")

@@ -216,7 +216,7 @@ namespace VelleRix.CD.Web
 
                 if (articles == null && flag == We7Cache.CacheFlag.None)
                 {
-                    if (BindColumnID == string.Empty) BindColumnID = OwnerID;
+                    if (string.IsNullOrEmpty(BindColumnID)) BindColumnID = OwnerID;
                     int articleSource = 1;
                     if (ShowAtHome != null && ShowAtHome == "-1") articleSource += 100;
 
@@ -266,7 +266,7 @@ namespace VelleRix.CD.Web
             }
             else
             {
-                if (BindColumnID == string.Empty) BindColumnID = OwnerID;
+                if (string.IsNullOrEmpty(BindColumnID)) BindColumnID = OwnerID;
                 int articleSource = 1;
                 if (ShowAtHome != null && ShowAtHome == "-1") articleSource += 100;
 

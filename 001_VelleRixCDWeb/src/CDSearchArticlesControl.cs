@@ -335,7 +335,7 @@ namespace VelleRix.CD.Web
                 //保存数据源状态的变量,用变量来判断是否有缓存权限
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.CacheState;
                 string cacheKey = string.Format(CacheKeyConstants.Para_CDSearchArticlesControl_Aritcle, this.ID,
-                    ArticlesPager.PageIndex);
+                    ArticlesPager.PageIndex) + string.Join("|", ChannelID, KeyWord, Author, BeginDate, EndDate);
                 list = cacheService.RetrieveObject(cacheKey) as List<Article>;
 
                 object objCacheFlag = cacheService.RetrieveOriginObject(cacheKey + "flag");

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using Thinkment.Data;
 using VelleRix.Utils;
 using Xunit;
@@ -62,9 +65,20 @@ namespace VelleRix.Tests.Site
 		/// <summary>The reply to a GET of the path (redirects are not followed).</summary>
 		public Reply Get (string path)
 		{
+			return Send ("GET", path, null, null);
+		}
+
+		Reply Send (string method, string path, string contentType, byte[] content)
+		{
 			HttpWebRequest request = (HttpWebRequest) WebRequest.Create ("http://127.0.0.1:" + Port + path);
 			request.AllowAutoRedirect = false;
 			request.CookieContainer = Cookies;
+			request.Method = method;
+			if (content != null) {
+				request.ContentType = contentType;
+				using (Stream s = request.GetRequestStream ())
+					s.Write (content, 0, content.Length);
+			}
 			HttpWebResponse response;
 			try {
 				response = (HttpWebResponse) request.GetResponse ();
@@ -74,6 +88,53 @@ namespace VelleRix.Tests.Site
 			using (response)
 			using (StreamReader reader = new StreamReader (response.GetResponseStream ()))
 				return new Reply { Status = (int) response.StatusCode, Body = reader.ReadToEnd (), Location = response.Headers ["Location"] };
+		}
+
+		/// <summary>
+		/// The reply to a postback of the page's form to path: the given name/value pairs, then the page's other
+		/// field values. A name, or a value, that starts with '$' stands for the page's full control name ending
+		/// so ("$TxtTitle"); a value "file:NAME" uploads a small file NAME.
+		/// </summary>
+		public Reply Post (string path, Reply page, params string[] fields)
+		{
+			string boundary = "----" + Guid.NewGuid ().ToString ("N");
+			StringBuilder body = new StringBuilder ();
+			List<string> pairs = new List<string> ();
+			foreach (string field in fields)
+				pairs.Add (FullName (page.Body, field));
+			// What a browser sends besides: the values of the form's hidden and text inputs and its lists' selections.
+			foreach (Match m in Regex.Matches (page.Body, "<input[^>]*type=\"(hidden|text)\"[^>]*>|<select[^>]*>.*?</select>", RegexOptions.Singleline)) {
+				string name = Attribute (m.Value, "name");
+				Match option = Regex.Match (m.Value, "<option selected=\"selected\"[^>]*>");
+				option = option.Success ? option : Regex.Match (m.Value, "<option[^>]*>");
+				string tag = m.Value.StartsWith ("<select") ? option.Value : m.Value;
+				if (name != "" && tag != "" && !pairs.Contains (name))
+					pairs.AddRange (new [] { name, WebUtility.HtmlDecode (Attribute (tag, "value")) });
+			}
+			for (int i = 0; i < pairs.Count; i += 2) {
+				string name = pairs [i], value = pairs [i + 1];
+				body.Append ("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + name + "\"");
+				if (value.StartsWith ("file:"))
+					body.Append ("; filename=\"" + value.Substring (5) + "\"\r\nContent-Type: application/octet-stream\r\n\r\n" + value + "\r\n");
+				else
+					body.Append ("\r\n\r\n" + value + "\r\n");
+			}
+			body.Append ("--" + boundary + "--\r\n");
+			return Send ("POST", path, "multipart/form-data; boundary=" + boundary, Encoding.UTF8.GetBytes (body.ToString ()));
+		}
+
+		static string Attribute (string tag, string name)
+		{
+			Match m = Regex.Match (tag, "\\s" + name + "=\"([^\"]*)\"");
+			return m.Success ? m.Groups [1].Value : "";
+		}
+
+		static string FullName (string html, string name)
+		{
+			if (!name.StartsWith ("$"))
+				return name;
+			Match m = Regex.Match (html, "[\\w$]*" + Regex.Escape (name) + "(?![\\w$])");
+			return m.Success ? m.Value : name;
 		}
 
 		void SiteSh (string arguments)
@@ -87,7 +148,7 @@ namespace VelleRix.Tests.Site
 		}
 
 		/// <summary>A port that is free, and so is the next one (the FastCGI server's).</summary>
-		static int FreePort ()
+		internal static int FreePort ()
 		{
 			while (true) {
 				TcpListener l = new TcpListener (IPAddress.Loopback, 0);

@@ -11,7 +11,7 @@
 <body>
 <form runat="server">
   <web:CDNavigationControl ID="CDNavigationControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
-  <site:CDArticleViewControl ID="CDArticleViewControl" runat="server" MainCssClass="plain" />
+  <site:CDArticleViewControl ID="CDArticleViewControl" runat="server" MainCssClass="plain" ShowDate="-1" DateFormat="yyyy-MM-dd" ShowAuthor="-1" ShowSource="-1" ShowSubmiter="-1" AttachmentNum="10" AttachmentViewStyle="{0} ({1} 字节)" />
   <site:CDMODProductViewControl ID="CDMODProductViewControl" runat="server" MainCssClass="plain" />
   <site:CDMODResourceValuesControl ID="CDMODResourceValuesControl" runat="server" MainCssClass="plain" />
   <site:CDMODVideoControl ID="CDMODVideoControl" runat="server" MainCssClass="plain" />

@@ -27,6 +27,7 @@
 <%@ Register TagPrefix="site" TagName="CDMODSearchExhibitionControl" Src="~/CDMODSearchExhibitionControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODUserSearchControl" Src="~/CDMODUserSearchControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODADControl" Src="~/CDMODADControl.ascx" %>
+<%@ Register TagPrefix="site" TagName="CDIxraFenListControl" Src="~/CDIxraFenListControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDRsstControl" Src="~/cgi_bin/templates/controls/CDRsstControl.ascx" %>
 <!DOCTYPE html>
 <html>
@@ -38,10 +39,11 @@
   <web:CDSlideMenuControl ID="CDSlideMenuControl" runat="server" MainCssClass="plain" ParentID="{00000000-0000-0000-0000-000000000000}" />
   <web:CDBannerImageControl ID="CDBannerImageControl" runat="server" MainCssClass="plain" />
   <web:CDChannelImageControl ID="CDChannelImageControl" runat="server" MainCssClass="plain" />
-  <site:CDSearchArticlesControl ID="CDSearchArticlesControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <web:CDMarqueeBoardControl ID="CDMarqueeBoardControl" runat="server" MainCssClass="plain" PageSize="10" TitleMaxLength="30" />
-  <site:CDPhotoMarqueeControl ID="CDPhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" TitleMaxLength="30" />
-  <web:CDFlashImageControl ID="CDFlashImageControl" runat="server" MainCssClass="plain" Count="5" TitleMaxLength="30" />
+  <site:CDSearchArticlesControl ID="CDSearchArticlesControl" runat="server" MainCssClass="plain" PageSize="10" ShowMessage="-1" ShowDate="-1" ShowAuthor="-1" />
+  <%-- The board shows the site's notice channel {00000000-0000-0000-0000-00000000A001}. --%>
+  <web:CDMarqueeBoardControl ID="CDMarqueeBoardControl" runat="server" MainCssClass="plain" PageSize="10" TitleMaxLength="30" BindColumnID="{00000000-0000-0000-0000-00000000A001}" />
+  <site:CDPhotoMarqueeControl ID="CDPhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" TitleMaxLength="30" ShowTitle="-1" />
+  <web:CDFlashImageControl ID="CDFlashImageControl" runat="server" MainCssClass="plain" Count="5" TitleMaxLength="30" FilterByImageOption="-1" ImageWidth="300" ImageHeight="200" TitleHeight="20" />
   <site:CDSpecialTopicControl ID="CDSpecialTopicControl" runat="server" MainCssClass="plain" ImagesCount="5" />
   <site:CDMODResourceListControl ID="CDMODResourceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODSwatchListControl ID="CDMODSwatchListControl" runat="server" MainCssClass="plain" PageSize="10" />
@@ -58,11 +60,11 @@
   <site:CDMODRecruitingListControl ID="CDMODRecruitingListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" />
   <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <%-- CDIxraFenListControl: needs cgi-bin/contentmodels/c-index.xml and its query XML --%>
+  <site:CDIxraFenListControl ID="CDIxraFenListControl" runat="server" MainCssClass="plain" InformationType="0" AllowPager="-1" PageSize="10" />
   <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
   <site:CDMODChannelStatisticsControl ID="CDMODChannelStatisticsControl" runat="server" MainCssClass="plain" />
-  <%-- CDSESearchResultControl: needs the search server (stubs/SearchService) at a configured address --%>
+  <%-- CDSESearchResultControl: on its own page, /search.aspx?sekeyword=…, as it needs the search server --%>
   <site:CDSearchControl ID="CDSearchControl" runat="server" MainCssClass="plain" />
   <%-- CDAddAdviceControl: needs BindTypeID naming an advice type with a content model --%>
   <site:CDArticleAddControl ID="CDArticleAddControl" runat="server" MainCssClass="plain" />
@@ -72,7 +74,8 @@
   <site:CDLoginOutSiteControl ID="CDLoginOutSiteControl" runat="server" MainCssClass="plain" />
   <site:CDMODSearchOneTypeControl ID="CDMODSearchOneTypeControl" runat="server" MainCssClass="plain" />
   <site:CDMODSearchExhibitionControl ID="CDMODSearchExhibitionControl" runat="server" MainCssClass="plain" />
-  <site:CDMODUserSearchControl ID="CDMODUserSearchControl" runat="server" MainCssClass="plain" />
+  <%-- Supply searches go to the site's supply channel {…A002}, news searches to its notice channel {…A001}. --%>
+  <site:CDMODUserSearchControl ID="CDMODUserSearchControl" runat="server" MainCssClass="plain" Provide="{00000000-0000-0000-0000-00000000A002}" NewInfo="{00000000-0000-0000-0000-00000000A001}" />
   <site:CDMODADControl ID="CDMODADControl" runat="server" MainCssClass="plain" />
   <site:CDRsstControl ID="CDRsstControl" runat="server" MainCssClass="plain" />
   <cd:CDMenuControl ID="CDMenuControl" runat="server" ParentID="{99999}" />
