@@ -251,6 +251,12 @@ namespace VelleRix.CD.Web
         CompanyBaseInfo companyBaseInfo = new CompanyBaseInfo();
         companyBaseInfo.CompanyName = this.CompanyNameTextBox.Text.ToString();
 
+        HttpCookie code = Request.Cookies["AreYouHuman"];
+        if (code == null || ValidateTextBox.Text != code.Value)
+        {
+            throw new Exception("验证码不正确，请重新输入！");
+        }
+
         bool b = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text.ToString());
         if (b == true)
         {

@@ -1,4 +1,3 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODProductListByCompanyControl" %>
-<asp:DataList ID="ProductListDataList" runat="server"><ItemTemplate><a href='<%# Eval("LinkUrl") %>'><%# Eval("Title") %></a></ItemTemplate></asp:DataList>
-<div id="PagerDiv" runat="server"></div>
-<vr:Pager ID="PhotosPager" runat="server" OnFired="PhotosPager_Fired" />
+<asp:DataList ID="ProductListDataList" runat="server" CssClass='<%# CssClass %>'><ItemTemplate><a href='<%# Eval("LinkUrl") %><%# Eval("FullUrl") %>'><%# Eval("Title") %></a> <%# Eval("Description") %></ItemTemplate></asp:DataList>
+<div id="PagerDiv" runat="server"><vr:Pager ID="PhotosPager" runat="server" OnFired="PhotosPager_Fired" /></div>

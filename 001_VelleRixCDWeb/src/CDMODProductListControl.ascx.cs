@@ -439,6 +439,8 @@ namespace VelleRix.CD.Web
             #region 对Industry进行处理
             // Industry is looked up with IndustryTypeID as it stands on entry. The value read from
             // the URL is only assigned to IndustryTypeID at the end of this method.
+            // The industry is the one the URL names.
+            IndustryTypeID = GetArticleIDFromURL();
             VelleRix.CD.Module.Product.Industry _Industry = null;
 
             We7Cache.CacheFlag flag;

@@ -1,5 +1,5 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODResumeDetailControl" %>
-<asp:Repeater ID="PerInfoRp" runat="server" OnItemDataBound="PerInfoRp_ItemDataBound"><ItemTemplate><asp:Image ID="Image2" runat="server" /><asp:Repeater ID="Job_Rp" runat="server"></asp:Repeater><asp:Repeater ID="Education_Rp" runat="server"></asp:Repeater></ItemTemplate></asp:Repeater>
-<asp:Button ID="ExportsBtn" runat="server" Text="ExportsBtn" OnClick="ExportsBtn_Click" />
-<asp:HyperLink ID="ReturnHyperLink" runat="server" />
-<asp:Image ID="ReturnImage" runat="server" />
+<asp:Repeater ID="PerInfoRp" runat="server" OnItemDataBound="PerInfoRp_ItemDataBound"><ItemTemplate><table><tr><td>姓名</td><td><%# Eval("Name") %></td><td rowspan="4"><asp:Image ID="Image2" runat="server" ImageUrl='<%# Eval("ImageAddress") %>' /></td></tr><tr><td>性别</td><td><%# Eval("Sex") %></td></tr><tr><td>年龄</td><td><%# Eval("Age") %></td></tr><tr><td>求职意向</td><td><%# Eval("JobAim") %></td></tr><tr><td>电话</td><td colspan="2"><%# Eval("Telephone") %></td></tr><tr><td>电子邮件</td><td colspan="2"><%# Eval("Email") %></td></tr><tr><td>工作经历</td><td colspan="2"><asp:Repeater ID="Job_Rp" runat="server"><ItemTemplate><%# Eval("JobStartTime", "{0:yyyy-MM}") %> <%# Eval("Company") %> <%# Eval("Department") %> <%# Eval("DutyDescribe") %><br /></ItemTemplate></asp:Repeater></td></tr><tr><td>教育经历</td><td colspan="2"><asp:Repeater ID="Education_Rp" runat="server"><ItemTemplate><%# Eval("StartTime", "{0:yyyy-MM}") %> <%# Eval("School") %> <%# Eval("Subject") %><br /></ItemTemplate></asp:Repeater></td></tr><tr><td>自我评价</td><td colspan="2"><%# Eval("Evaluation") %></td></tr></table></ItemTemplate></asp:Repeater>
+<asp:Button ID="ExportsBtn" runat="server" Text="导出" OnClick="ExportsBtn_Click" />
+<asp:HyperLink ID="ReturnHyperLink" runat="server" NavigateUrl="javascript:history.back()" Text="返回" />
+<asp:Image ID="ReturnImage" runat="server" Visible="false" />

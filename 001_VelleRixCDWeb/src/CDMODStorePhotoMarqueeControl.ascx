@@ -1,2 +1,2 @@
 <%@ Control Language="C#" Inherits="VelleRix.CD.Web.CDMODStorePhotoMarqueeControl" %>
-<%= string.Format(LayerFormatString, BuildPhotoMarqueeString()) %>
+<div class="<%= CssClass %>"><%= string.Format(LayerFormatString, BuildPhotoMarqueeString()) %></div>

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using Thinkment.Data;
 using VelleRix.Utils;
 using Xunit;
@@ -62,9 +63,30 @@ namespace VelleRix.Tests.Site
 		/// <summary>The reply to a GET of the path (redirects are not followed).</summary>
 		public Reply Get (string path)
 		{
+			return Send (path, null);
+		}
+
+		/// <summary>The reply to a POST of the form (name=value pairs, URL-encoded here) to the path.</summary>
+		public Reply Post (string path, params string[] form)
+		{
+			StringBuilder body = new StringBuilder ();
+			for (int i = 0; i + 1 < form.Length; i += 2)
+				body.Append (i == 0 ? "" : "&").Append (Uri.EscapeDataString (form [i])).Append ('=').Append (Uri.EscapeDataString (form [i + 1]));
+			return Send (path, body.ToString ());
+		}
+
+		Reply Send (string path, string form)
+		{
 			HttpWebRequest request = (HttpWebRequest) WebRequest.Create ("http://127.0.0.1:" + Port + path);
 			request.AllowAutoRedirect = false;
 			request.CookieContainer = Cookies;
+			if (form != null) {
+				request.Method = "POST";
+				request.ContentType = "application/x-www-form-urlencoded";
+				byte[] data = Encoding.UTF8.GetBytes (form);
+				using (Stream s = request.GetRequestStream ())
+					s.Write (data, 0, data.Length);
+			}
 			HttpWebResponse response;
 			try {
 				response = (HttpWebResponse) request.GetResponse ();
@@ -73,7 +95,7 @@ namespace VelleRix.Tests.Site
 			}
 			using (response)
 			using (StreamReader reader = new StreamReader (response.GetResponseStream ()))
-				return new Reply { Status = (int) response.StatusCode, Body = reader.ReadToEnd (), Location = response.Headers ["Location"] };
+				return new Reply { Status = (int) response.StatusCode, Body = reader.ReadToEnd (), Location = response.Headers ["Location"], ContentType = response.ContentType };
 		}
 
 		void SiteSh (string arguments)
@@ -110,6 +132,7 @@ namespace VelleRix.Tests.Site
 		public int Status;
 		public string Body;
 		public string Location;
+		public string ContentType;
 	}
 
 	[CollectionDefinition ("Site")]

@@ -45,19 +45,19 @@
   <site:CDSpecialTopicControl ID="CDSpecialTopicControl" runat="server" MainCssClass="plain" ImagesCount="5" />
   <site:CDMODResourceListControl ID="CDMODResourceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODSwatchListControl ID="CDMODSwatchListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <site:CDMODProductListControl ID="CDMODProductListControl" runat="server" MainCssClass="plain" PageSize="10" AllowPager="-1" />
+  <site:CDMODProductListControl ID="CDMODProductListControl" runat="server" MainCssClass="plain" PageSize="10" AllowPager="-1" ShowCompanyName="-1" ShowCompanyAddress="-1" />
   <site:CDMODProductListByCompanyControl ID="CDMODProductListByCompanyControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <%-- CDMODStorePhotoListControl: needs a shop URL ({account}AccountHelper{key}.html or ?accountID=) --%>
-  <site:CDMODStorePhotoMarqueeControl ID="CDMODStorePhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" />
+  <%-- CDMODStorePhotoListControl: needs a shop URL ({account}AccountHelper{key}.html or ?accountID=); on shop.ascx --%>
+  <site:CDMODStorePhotoMarqueeControl ID="CDMODStorePhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" ShowTitle="-1" TitleMaxLength="30" />
   <%-- CDMODStoreNavigationControl: needs a shop URL and Configuration/ShopManage/ChannelTag.xml --%>
-  <site:CDMODStoreIntroduceControl ID="CDMODStoreIntroduceControl" runat="server" MainCssClass="plain" />
-  <site:CDMODCompanyListControl ID="CDMODCompanyListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <site:CDMODCompanyTypeControl ID="CDMODCompanyTypeControl" runat="server" MainCssClass="plain" />
-  <site:CDMODIndustryTypeCountControl ID="CDMODIndustryTypeCountControl" runat="server" MainCssClass="plain" />
+  <site:CDMODStoreIntroduceControl ID="CDMODStoreIntroduceControl" runat="server" MainCssClass="plain" TitleMaxLength="200" />
+  <site:CDMODCompanyListControl ID="CDMODCompanyListControl" runat="server" MainCssClass="plain" PageSize="10" BindParentID="{11111111-0000-0000-0000-000000000002}" />
+  <site:CDMODCompanyTypeControl ID="CDMODCompanyTypeControl" runat="server" MainCssClass="plain" BindColumnID="{11111111-0000-0000-0000-000000000001}" />
+  <site:CDMODIndustryTypeCountControl ID="CDMODIndustryTypeCountControl" runat="server" MainCssClass="plain" IndustryType="产品分类" BindColumnID="{11111111-0000-0000-0000-000000000001}" />
   <web:CDMODCompanyByProvinceControl ID="CDMODCompanyByProvinceControl" runat="server" MainCssClass="plain" />
   <site:CDMODRecruitingListControl ID="CDMODRecruitingListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" />
-  <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" />
+  <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" BindColumnID="{11111111-0000-0000-0000-000000000003}" />
   <%-- CDIxraFenListControl: needs cgi-bin/contentmodels/c-index.xml and its query XML --%>
   <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" />
   <site:CDCommissionerDirectCarControl ID="CDCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
