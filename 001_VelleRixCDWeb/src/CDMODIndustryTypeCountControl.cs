@@ -72,9 +72,9 @@ namespace VelleRix.CD.Web
                 bool EnableCache = this.CDHelper.Config.EnableCache == "true";
                 List<Industry> Industrys = null;
 
+                IndustryHelper.SubIndustry = new List<Industry>();
                 if (EnableCache)
                 {
-                    IndustryHelper.SubIndustry = new List<Industry>();
                     We7Cache cacheService = We7Cache.GetCacheService();
                     We7Cache.CacheFlag cacheFlag = We7Cache.CacheFlag.None;
                     string cacheKey = string.Format(CacheKeyConstants.Para_CDMODIndustryTypeCountControl_ListIndustry, IndustryType);

@@ -248,7 +248,8 @@ namespace VelleRix.CD.Web
             // binds empty.
             if (PhotosPager.RecorderCount < 1)
             {
-                return null;
+                // The empty list: Mono's DataList bound to null fails on the next postback.
+                return articleList;
             }
             PhotosPager.PageSize = PageSize;
             PhotosPager.FreshMyself();
