@@ -76,6 +76,15 @@ namespace VelleRix.Tests.Site
 			return Send ("POST", path, "application/x-www-form-urlencoded", form);
 		}
 
+		/// <summary>The reply to a form post of name, value, name, value… to the path.</summary>
+		public Reply Post (string path, params string[] form)
+		{
+			var fields = new Dictionary<string, string> ();
+			for (int i = 0; i + 1 < form.Length; i += 2)
+				fields [form [i]] = form [i + 1];
+			return Post (path, fields);
+		}
+
 		Reply Send (string method, string path, string contentType, byte[] content)
 		{
 			HttpWebRequest request = (HttpWebRequest) WebRequest.Create ("http://127.0.0.1:" + Port + path);
@@ -95,7 +104,7 @@ namespace VelleRix.Tests.Site
 			}
 			using (response)
 			using (StreamReader reader = new StreamReader (response.GetResponseStream ()))
-				return new Reply { Status = (int) response.StatusCode, Body = reader.ReadToEnd (), Location = response.Headers ["Location"] };
+				return new Reply { Status = (int) response.StatusCode, Body = reader.ReadToEnd (), Location = response.Headers ["Location"], ContentType = response.ContentType };
 		}
 
 		/// <summary>
@@ -179,6 +188,7 @@ namespace VelleRix.Tests.Site
 		public int Status;
 		public string Body;
 		public string Location;
+		public string ContentType;
 	}
 
 	[CollectionDefinition ("Site")]
