@@ -240,6 +240,8 @@ namespace VelleRix.Tests.Site
 			Attachment file = site.Helpers.GetHelper<AttachmentHelper> ().GetAttachments (a.ID) [0];
 			Assert.Contains (file.ID + " 附件.txt", page.Body);
 			Assert.True (File.Exists (Path.Combine (site.Root, "_data/Channels/submit/Attachment/附件.txt")));
+			// The article view's attachment link downloads it.
+			Assert.Equal ("file:附件.txt", site.Get ("/go/AttachmentDownload.aspx?id=" + a.ID + "&type=.txt&fileName=" + Uri.EscapeDataString ("附件.txt")).Body);
 
 			page = site.Post ("/submit/", page, "$AttachmentFileUpload", "file:tool.exe", "$AttachmentUpload", "上传附件");
 			Assert.Contains ("不支持上传该类型的文件。", page.Body);
