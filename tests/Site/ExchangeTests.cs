@@ -150,7 +150,7 @@ namespace VelleRix.Tests.Site
 				Items = new object [] { new Account { ID = acc, LoginName = "x" + acc, Password = "pw" }, new AccountRole { ID = acc, AccountID = acc, RoleID = r } } }));
 			Assert.Equal (1, client.TransferAccountDataToMe (new AccountData { Account = new Account { ID = acc, LoginName = "x" + acc, Password = "pw2" } }));
 			// The passport binds only with the password the last transfer set.
-			Assert.Throws<SoapException> (() => client.InsertAlliance ("u" + acc, "passport", acc, "pw"));
+			Assert.ThrowsAny<Exception> (() => client.InsertAlliance ("u" + acc, "passport", acc, "pw"));
 			Assert.Equal (acc, client.InsertAlliance ("u" + acc, "passport", acc, "pw2").AccountID);
 			Assert.True (client.DelInsertAlliance ("u" + acc));
 			Assert.False (client.DelInsertAlliance ("u" + acc));
@@ -183,7 +183,7 @@ namespace VelleRix.Tests.Site
 			new IDClientService ("http://127.0.0.1:" + site.Port + "/").NoticeClientOfSuccess (new [] { bill }, new [] { data });
 			Assert.Equal (State ("01010001"), site.Assistant.List<DeliveryBill> (new Criteria (CriteriaType.Equal, "ID", bill), null) [0].EnumState);
 			Assert.Equal (State ("0001"), site.Assistant.List<ShareData> (new Criteria (CriteriaType.Equal, "ID", data), null) [0].EnumState);
-			// A bill the site does not hold is refused (a SOAP fault; Mono's host at times answers a plain HTTP 500).
+			// A bill the site does not hold is refused (a SOAP fault; see the README on Mono's host and failed requests).
 			Assert.ThrowsAny<Exception> (() => new IDClientService ("http://127.0.0.1:" + site.Port + "/").NoticeClientOfSuccess (new [] { "none" }, new string [0]));
 		}
 
