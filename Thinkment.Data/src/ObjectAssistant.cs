@@ -195,12 +195,10 @@ namespace Thinkment.Data
 		{
 			Type type = obj.GetType();
 			Mapping map = Mapping.Of(type);
-			PropertyInfo key = map.RequireKey();
-			Criteria byID = new Criteria(CriteriaType.Equal, key.Name, key.GetValue(obj, null));
 			using (Connection c = Open(type))
 			{
 				List<object> values = new List<object>();
-				string sql = SelectSql(map, map.Select(fields), false, byID, null, values, c.Dialect);
+				string sql = SelectSql(map, map.Select(fields), false, ByID(obj, map), null, values, c.Dialect);
 				using (DbCommand command = c.Command(sql, values))
 				using (DbDataReader reader = command.ExecuteReader())
 					if (reader.Read())
