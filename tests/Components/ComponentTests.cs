@@ -21,23 +21,15 @@ namespace VelleRix.Tests.Components
 			temp.Dispose ();
 		}
 
-		static string Repo (string path)
-		{
-			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists (Path.Combine (d.FullName, "001_VelleRixCDWeb")))
-				d = d.Parent;
-			return Path.Combine (d.FullName, path);
-		}
-
 		static string Manifest (string name)
 		{
-			return Repo ("014_VelleRixCDComponents/manifests/" + name + ".xml");
+			return Repository.Path ("014_VelleRixCDComponents/manifests/" + name + ".xml");
 		}
 
 		/// <summary>A site as the processors need it: its settings, data-source file and schema.</summary>
 		string Site (string name)
 		{
-			string site = temp.File (name), web = Repo ("001_VelleRixCDWeb/src");
+			string site = temp.File (name), web = Repository.Path ("001_VelleRixCDWeb/src");
 			Directory.CreateDirectory (Path.Combine (site, "Config"));
 			Directory.CreateDirectory (Path.Combine (site, "App_Data/Xml"));
 			// The database is made from the schema beside the data-source file when it is first opened.

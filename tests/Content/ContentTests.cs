@@ -20,25 +20,12 @@ namespace VelleRix.Tests.Content
 
 		public ContentTests ()
 		{
-			string appData = AppData ();
-			File.WriteAllText (folder.File ("content.xml"), File.ReadAllText (Path.Combine (appData, "Xml/VelleRix.CD.Content.xml"))
-				.Replace ("{$App}/App_Data/CD.db", folder.File ("cd.db")));
-			oa.LoadDataSource (folder.Path);
-			using (IConnection c = oa.GetDatabases () ["VelleRix.CD"].CreateConnection ())
-				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Xml/VelleRix.CD.Content.sql"))));
+			oa.LoadDataSource (Repository.DataSources (folder.Path, "VelleRix.CD.Content"));
 		}
 
 		public void Dispose ()
 		{
 			folder.Dispose ();
-		}
-
-		static string AppData ()
-		{
-			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists (Path.Combine (d.FullName, "001_VelleRixCDWeb")))
-				d = d.Parent;
-			return Path.Combine (d.FullName, "001_VelleRixCDWeb/src/App_Data");
 		}
 
 		T Helper<T> () where T : BaseHelper, new ()

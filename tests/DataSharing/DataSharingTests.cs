@@ -30,7 +30,7 @@ namespace VelleRix.Tests.DataSharing
 			Directory.CreateDirectory (root.File ("App_Data"));
 			foreach (string dll in new [] { "IDCentre", "VelleRix.ID", "VelleRix.Core", "Thinkment.Data" })
 				File.Copy (Path.Combine (AppDomain.CurrentDomain.BaseDirectory, dll + ".dll"), root.File ("bin/" + dll + ".dll"));
-			File.Copy (Path.Combine (DataSharingTests.Repository (), "stubs/IDCentre/IDService.asmx"), root.File ("IDService.asmx"));
+			File.Copy (Repository.Path ("stubs/IDCentre/IDService.asmx"), root.File ("IDService.asmx"));
 			Site ("start");
 		}
 
@@ -46,7 +46,7 @@ namespace VelleRix.Tests.DataSharing
 
 		void Site (string command)
 		{
-			ProcessStartInfo p = new ProcessStartInfo ("bash", Path.Combine (DataSharingTests.Repository (), "site.sh") + " " + command + " " + port) { UseShellExecute = false, RedirectStandardOutput = true };
+			ProcessStartInfo p = new ProcessStartInfo ("bash", Repository.Path ("site.sh") + " " + command + " " + port) { UseShellExecute = false, RedirectStandardOutput = true };
 			p.EnvironmentVariables ["SITE_ROOT"] = root.Path;
 			using (Process process = Process.Start (p)) {
 				process.StandardOutput.ReadToEnd ();
@@ -93,15 +93,7 @@ namespace VelleRix.Tests.DataSharing
 		public DataSharingTests (CentreHost centre)
 		{
 			this.centre = centre;
-			string appData = Path.Combine (Repository (), "001_VelleRixCDWeb/src/App_Data");
-			Directory.CreateDirectory (folder.File ("Xml"));
-			Directory.CreateDirectory (folder.File ("App_Data"));
-			foreach (string name in new [] { "VelleRix.CD.Content", "VelleRix.ID.Client" })
-				File.WriteAllText (folder.File ("Xml/" + name + ".xml"), File.ReadAllText (Path.Combine (appData, "Xml/" + name + ".xml"))
-					.Replace ("{$App}", folder.Path));
-			oa.LoadDataSource (folder.File ("Xml"));
-			Schema ("VelleRix.CD", Path.Combine (appData, "Xml/VelleRix.CD.Content.sql"));
-			Schema ("VelleRix.ID.Client", Path.Combine (appData, "Xml/VelleRix.ID.Client.sql"));
+			oa.LoadDataSource (Repository.DataSources (folder.Path, "VelleRix.CD.Content", "VelleRix.ID.Client"));
 
 			BaseHelper.SiteRoot = folder.Path;
 			Directory.CreateDirectory (folder.File ("Config"));
@@ -122,20 +114,6 @@ namespace VelleRix.Tests.DataSharing
 			HttpContext.Current = null;
 			BaseHelper.SiteRoot = null;
 			folder.Dispose ();
-		}
-
-		void Schema (string db, string file)
-		{
-			using (IConnection c = oa.GetDatabases () [db].CreateConnection ())
-				c.Update (new SqlStatement (File.ReadAllText (file)));
-		}
-
-		internal static string Repository ()
-		{
-			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists (Path.Combine (d.FullName, "001_VelleRixCDWeb")))
-				d = d.Parent;
-			return d.FullName;
 		}
 
 		internal static int FreePort ()

@@ -21,14 +21,7 @@ namespace VelleRix.Tests.Modules
 
 		public ModuleSite ()
 		{
-			string appData = AppData ();
-			foreach (string name in Sources)
-				File.WriteAllText (folder.File (name + ".xml"), File.ReadAllText (Path.Combine (appData, "Xml/" + name + ".xml"))
-					.Replace ("{$App}/App_Data", folder.Path));
-			Assistant.LoadDataSource (folder.Path);
-			foreach (string name in Sources)
-				using (IConnection c = Assistant.GetDatabases () [name.EndsWith ("CompanyInfo") ? name : "VelleRix.CD"].CreateConnection ())
-					c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Xml/" + name + ".sql"))));
+			Assistant.LoadDataSource (Repository.DataSources (folder.Path, Sources));
 			Factory = new HelperFactory (Assistant);
 			// What the web host gives the application's domain, which Page and the request's Cache read.
 			AppDomain.CurrentDomain.SetData (".appPath", folder.Path + "/");
@@ -48,14 +41,6 @@ namespace VelleRix.Tests.Modules
 		{
 			HttpContext.Current = null;
 			folder.Dispose ();
-		}
-
-		static string AppData ()
-		{
-			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists (Path.Combine (d.FullName, "001_VelleRixCDWeb")))
-				d = d.Parent;
-			return Path.Combine (d.FullName, "001_VelleRixCDWeb/src/App_Data");
 		}
 	}
 }

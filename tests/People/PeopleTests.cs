@@ -19,12 +19,7 @@ namespace VelleRix.Tests.People
 
 		public PeopleTests ()
 		{
-			string appData = AppData ();
-			File.WriteAllText (folder.File ("people.xml"), File.ReadAllText (Path.Combine (appData, "Xml/VelleRix.CD.People.xml"))
-				.Replace ("{$App}/App_Data/CD.db", folder.File ("cd.db")));
-			oa.LoadDataSource (folder.Path);
-			using (IConnection c = oa.GetDatabases () ["VelleRix.CD"].CreateConnection ())
-				c.Update (new SqlStatement (File.ReadAllText (Path.Combine (appData, "Xml/VelleRix.CD.People.sql"))));
+			oa.LoadDataSource (Repository.DataSources (folder.Path, "VelleRix.CD.People"));
 			BaseHelper.SiteRoot = folder.Path;
 			Directory.CreateDirectory (folder.File ("Config"));
 		}
@@ -33,14 +28,6 @@ namespace VelleRix.Tests.People
 		{
 			BaseHelper.SiteRoot = null;
 			folder.Dispose ();
-		}
-
-		static string AppData ()
-		{
-			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists (Path.Combine (d.FullName, "001_VelleRixCDWeb")))
-				d = d.Parent;
-			return Path.Combine (d.FullName, "001_VelleRixCDWeb/src/App_Data");
 		}
 
 		T Helper<T> () where T : BaseHelper, new ()

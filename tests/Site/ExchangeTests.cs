@@ -67,7 +67,7 @@ namespace VelleRix.Tests.Site
 		public ExchangeFixture ()
 		{
 			string root = Path.GetDirectoryName (Path.GetDirectoryName (Centre.DataFile));
-			File.Copy (Path.Combine (DataSharingTests.Repository (), "stubs/SSO/SSOService.asmx"), Path.Combine (root, "SSOService.asmx"));
+			File.Copy (Repository.Path ("stubs/SSO/SSOService.asmx"), Path.Combine (root, "SSOService.asmx"));
 			ExchangeTests.Configure (A.Root, c => {
 				c.SiteID = "A";
 				c.RootUrl = "http://127.0.0.1:" + A.Port + "/";

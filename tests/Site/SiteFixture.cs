@@ -37,10 +37,7 @@ namespace VelleRix.Tests.Site
 
 		public SiteFixture ()
 		{
-			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!File.Exists (Path.Combine (d.FullName, "site.sh")))
-				d = d.Parent;
-			repo = d.FullName;
+			repo = Repository.Root;
 			Root = Path.Combine (folder.Path, "src");
 			VelleRix.Helper.CopyDirectory (Path.Combine (repo, "001_VelleRixCDWeb/src"), Root);
 			foreach (string db in Directory.GetFiles (Path.Combine (Root, "App_Data"), "*.db"))
