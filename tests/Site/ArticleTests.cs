@@ -33,13 +33,13 @@ namespace VelleRix.Tests.Site
 			return id;
 		}
 
-		/// <summary>A new channel /name/ whose list (or article) pages are a template of the copy holding just the control (~/control.ascx).</summary>
-		string ChannelWith (string name, string control, string attributes = "", bool detail = false)
+		/// <summary>A new channel /name/ whose list pages are a template of the copy holding just the control (~/control.ascx).</summary>
+		string ChannelWith (string name, string control, string attributes = "")
 		{
 			string id = Channel (name), templates = Path.Combine (site.Root, "cgi-bin/templates");
 			File.WriteAllText (Path.Combine (templates, name + ".ascx"), "<%@ Control Language=\"C#\" %>\n<%@ Register TagPrefix=\"site\" TagName=\"" + control + "\" Src=\"~/" + control + ".ascx\" %>\n"
 				+ "<form runat=\"server\"><site:" + control + " ID=\"" + control + "\" runat=\"server\" MainCssClass=\"plain\" " + attributes + " /></form>");
-			File.WriteAllText (Path.Combine (templates, "groups", name + ".xml"), "<TemplateGroup name='" + name + "'><Item alias='" + id + "' template='" + (detail ? "list" : name) + ".ascx' detailTemplate='" + (detail ? name : "detail") + ".ascx' /></TemplateGroup>");
+			File.WriteAllText (Path.Combine (templates, "groups", name + ".xml"), "<TemplateGroup name='" + name + "'><Item alias='" + id + "' template='" + name + ".ascx' detailTemplate='detail.ascx' /></TemplateGroup>");
 			return id;
 		}
 
@@ -81,7 +81,8 @@ namespace VelleRix.Tests.Site
 		[Fact]
 		public void ArticleViewNextAndPreviousStepThroughTheChannel ()
 		{
-			string ch = ChannelWith ("avsteps", "CDArticleViewControl", "AutoNextTitle=\"-1\"");
+			// The article channel's page (article.ascx) shows its articles one at a time.
+			string ch = Channel ("avsteps", "{00000000-0000-0000-0000-00000000C001}");
 			Article old = Add (ch, "旧文章", x => x.Content = "旧的正文");
 			old.Updated = DateTime.Now.AddDays (-1);
 			Articles.UpdateArticle (old, new [] { "Updated" });
@@ -167,15 +168,14 @@ namespace VelleRix.Tests.Site
 		[Fact]
 		public void ResourceListAndValuesShowTheDownloadsModelFields ()
 		{
-			Article a = Add (Channel ("downloads"), "工具软件", x => { x.Content = "软件介绍"; x.ModelXml = Model ("Kind", "软件类别：", "工具", "License", "软件授权：", "免费", "Size", "软件大小：", "2MB"); });
+			Article a = Add (Channel ("downloads", "{00000000-0000-0000-0000-00000000B001}"), "工具软件", x => { x.Content = "软件介绍"; x.ModelXml = Model ("Kind", "软件类别：", "工具", "License", "软件授权：", "免费", "Size", "软件大小：", "2MB"); });
 
 			Reply list = site.Get ("/downloads/");
 			Assert.Contains ("<a href='" + a.FullUrl + "'>工具软件</a>", list.Body);
 			Assert.Contains ("类别：工具 授权：免费 大小：2MB", list.Body);
 
-			// Its article pages show the values (a template of their own: the article view takes ModelXml for product attributes).
-			Article b = Add (ChannelWith ("download", "CDMODResourceValuesControl", "", true), "工具软件", x => { x.Content = "软件介绍"; x.ModelXml = a.ModelXml; });
-			Reply detail = site.Get ("/download/" + b.FullUrl);
+			// Its page shows the values: a content-model channel's article pages are resource.ascx.
+			Reply detail = site.Get ("/downloads/" + a.FullUrl);
 			Assert.Contains ("<li>工具</li><li>免费</li><li>2MB</li>", detail.Body);
 			Assert.Contains ("<div>软件介绍</div>", detail.Body);
 		}
