@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using VelleRix.CD;
 using Xunit;
 
@@ -114,6 +115,20 @@ namespace VelleRix.Tests.Site
 			Assert.Contains ("<a href='/sanews/" + a.FullUrl + "'>搜索目标甲文</a>", page.Body);
 			Assert.Contains ("李四", page.Body);
 			Assert.Contains ("共得到 <b>0</b> 篇文章", site.Get ("/sanews/?KeyWord=nothing-like-this").Body);
+		}
+
+		[Fact]
+		public void SearchBoxListsTheApprovedArticlesMatchingItsText ()
+		{
+			string ch = Channel ("sbnews");
+			Add (ch, "SB框甲文");
+			Add (ch, "SB框乙文", x => x.State = 0);
+			Add (ch, "SB无关文");
+			Reply page = site.Post ("/sbnews/", site.Get ("/sbnews/"), "$Header", "SB框", "$Button1", "搜索");
+			string grid = Regex.Match (page.Body, "CDSearchControl_GridView1.*?</table>", RegexOptions.Singleline).Value;
+			Assert.Contains ("<td>SB框甲文</td>", grid);
+			Assert.DoesNotContain ("乙文", grid);
+			Assert.DoesNotContain ("无关", grid);
 		}
 
 		[Fact]
