@@ -187,7 +187,7 @@ namespace VelleRix.CD.Web
             MessageLabel.Visible = false;
         }
 
-        protected void LoginButton_Click(object sender, EventArgs e)
+        public void LoginButton_Click(object sender, EventArgs e)
         {
             string userName = LoginNameTextBox.Text.Trim();
             string password = PasswordTextBox.Text;

@@ -151,6 +151,18 @@ namespace VelleRix.Tests.Site
 			SignOut ();
 		}
 
+		[Fact]
+		public void LoginPageSignsInTheAccountThatTheOtherSignInBoxPosts ()
+		{
+			site.Helpers.GetHelper<AccountHelper> ().AddAccount (new Account { LoginName = "login-page", Password = "secret", FirstName = "四", LastName = "李", State = 1 });
+			site.Assistant.Insert (new Channel { ID = VelleRix.Helper.CreateNewID (), ParentID = VelleRix.Helper.EmptyGUID, Name = "登录页", ChannelName = "loginpage", State = 1, FullUrl = "/loginpage/" });
+			Reply list = site.Get ("/loginpage/");
+			Func<string, Reply> post = password => site.Post ("/login.aspx", list, "username", "login-page", "password", password, "$CDLoginOutSiteControl$SubmitButton", "登录");
+			Assert.Contains ("密码不正确。", post ("bad").Body);
+			Assert.Contains ("AccountLabel\">李 四(login-page)</span>", post ("secret").Body);
+			SignOut ();
+		}
+
 		/// <summary>Posts the page's form back to its own URL (/advice/ or /) with its hidden fields and these name/value pairs.</summary>
 		Reply Submit (Reply page, params string [] nameValues)
 		{
