@@ -60,7 +60,6 @@ namespace VelleRix.Tests.Site
 		[Fact]
 		public void AdviceFormRefusesAWrongCaptchaAndAFilteredWord ()
 		{
-			File.WriteAllText (Path.Combine (site.Root, "Config/KeyWords.xml"), "<KeyWordGroup><Item Words=\"违禁\" /></KeyWordGroup>");
 			Reply wrong = Submit (site.Get ("/advice/"), Add + "AdviceContentModelControl$AdviceTitle", "验证码错", Add + "AdviceContentModelControl$AdviceContent", "x",
 				Add + "ValidateTextBox", "wrong", Add + "SaveButton", "提交");
 			Assert.Contains ("您输入的验证码不正确", wrong.Body);
