@@ -53,7 +53,7 @@
   <web:CDChannelImageControl ID="CDChannelImageControl" runat="server" MainCssClass="plain" />
   <site:CDSearchArticlesControl ID="CDSearchArticlesControl" runat="server" MainCssClass="plain" PageSize="10" ShowMessage="-1" ShowDate="-1" ShowAuthor="-1" />
   <%-- The board shows the site's notice channel {00000000-0000-0000-0000-00000000A001}. --%>
-  <web:CDMarqueeBoardControl ID="CDMarqueeBoardControl" runat="server" MainCssClass="plain" PageSize="10" TitleMaxLength="30" BindColumnID="{00000000-0000-0000-0000-00000000A001}" />
+  <web:CDMarqueeBoardControl ID="CDMarqueeBoardControl" runat="server" MainCssClass="plain" PageSize="10" TitleMaxLength="30" MarqueeWidth="300" MarqueeHeight="150" BindColumnID="{00000000-0000-0000-0000-00000000A001}" />
   <site:CDPhotoMarqueeControl ID="CDPhotoMarqueeControl" runat="server" MainCssClass="plain" ImagesCount="5" TitleMaxLength="30" ShowTitle="-1" />
   <web:CDFlashImageControl ID="CDFlashImageControl" runat="server" MainCssClass="plain" Count="5" TitleMaxLength="30" FilterByImageOption="-1" ImageWidth="300" ImageHeight="200" TitleHeight="20" />
   <site:CDSpecialTopicControl ID="CDSpecialTopicControl" runat="server" MainCssClass="plain" ImagesCount="5" Tag="专题" />
@@ -71,7 +71,8 @@
   <site:CDMODIndustryTypeCountControl ID="CDMODIndustryTypeCountControl" runat="server" MainCssClass="plain" IndustryType="产品分类" BindColumnID="{11111111-0000-0000-0000-000000000001}" />
   <web:CDMODCompanyByProvinceControl ID="CDMODCompanyByProvinceControl" runat="server" MainCssClass="plain" />
   <site:CDMODRecruitingListControl ID="CDMODRecruitingListControl" runat="server" MainCssClass="plain" PageSize="10" />
-  <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" />
+  <%-- Jobs link to the jobs channel {11111111-0000-0000-0000-000000000004}, companies to their shops in the shop channel. --%>
+  <site:CDMODRecruitingListByCompanyControl ID="CDMODRecruitingListByCompanyControl" runat="server" MainCssClass="plain" PageSize="5" ParentID="{11111111-0000-0000-0000-000000000004}" BindingID="{11111111-0000-0000-0000-000000000002}" />
   <site:CDMODResumeListControl ID="CDMODResumeListControl" runat="server" MainCssClass="plain" PageSize="10" BindColumnID="{11111111-0000-0000-0000-000000000003}" />
   <site:CDIxraFenListControl ID="CDIxraFenListControl" runat="server" MainCssClass="plain" InformationType="0" AllowPager="-1" PageSize="10" />
   <site:CDAdviceListControl ID="CDAdviceListControl" runat="server" MainCssClass="plain" PageSize="10" BindColumnID="{ad71ce00-0000-0000-0000-000000000001}" />
