@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Text;
 using VelleRix.CD;
 using Xunit;
@@ -122,6 +123,7 @@ namespace VelleRix.Tests.Site
 			Article a = Add (notices, "公告一则");
 			Reply page = site.Get ("/notices/");
 			Assert.Contains ("<marquee", page.Body);
+			Assert.Contains ("height=\"150\" width=\"300\"", page.Body);
 			Assert.Contains ("<li><a href=\"/notices/" + a.FullUrl + "\">公告一则</a></li>", page.Body);
 		}
 
@@ -162,6 +164,20 @@ namespace VelleRix.Tests.Site
 			page = site.Post ("/dealers/", page, "$ProvinceTextBox", "上海市", "$DownButton", "查询");
 			Assert.Contains (">上海经销商</a>", page.Body);
 			Assert.DoesNotContain (">北京经销商</a>", page.Body);
+		}
+
+		[Fact]
+		public void IxraFenListsTheDealersOfTheProvincePickedInItsSelect ()
+		{
+			string ch = Channel ("pickdealers");
+			Add (ch, "广东经销商", x => { x.ContentType = "00"; x.ModelXml = Model ("Province", "省份", "广东", "City", "城市", "广州", "CompanyType", "类型", "0"); });
+			Add (ch, "江苏经销商", x => { x.ContentType = "00"; x.ModelXml = Model ("Province", "省份", "江苏", "City", "城市", "南京", "CompanyType", "类型", "0"); });
+			Reply page = site.Get ("/pickdealers/");
+			// Picking a province writes it, and its first city, into the text boxes that 查询 reads.
+			Assert.Contains ("document.getElementById('ctl00_CDIxraFenListControl_ProvinceTextBox').value=o.value;document.getElementById('ctl00_CDIxraFenListControl_CityTextBox').value=c.value;", WebUtility.HtmlDecode (page.Body));
+			page = site.Post ("/pickdealers/", page, "$SelectProvinceCity$Province", "广东", "$ProvinceTextBox", "广东", "$CityTextBox", "广州", "$DownButton", "查询");
+			Assert.Contains (">广东经销商</a> 广东 广州</div>", page.Body);
+			Assert.DoesNotContain (">江苏经销商</a> 江苏 南京</div>", page.Body);
 		}
 
 		[Fact]
