@@ -78,6 +78,22 @@ namespace VelleRix.Tests.Site
 		}
 
 		[Fact]
+		public void SlideMenuIncludesScriptsThatOpenItsSubListsOnHover ()
+		{
+			string body = site.Get (AddChannel (null, "滑动脚本", "slidescripts").FullUrl).Body, js = "";
+			foreach (string name in new [] { "jquery-1.1.2.js", "jquery.bgiframe.js", "jquery.dimensions.js", "jquery.jdMenu.js", "SlideMenuReady.js" }) {
+				Assert.Contains ("<script src=\"/cgi-bin/templates/controls/js/" + name + "\"", body);
+				Reply script = site.Get ("/cgi-bin/templates/controls/js/" + name);
+				Assert.Equal (200, script.Status);
+				js += script.Body;
+			}
+			Assert.Contains ("jQuery JavaScript Library", js);
+			Assert.Contains ("$.fn.jdMenu = function", js);
+			Assert.Contains ("$(menu).find('li').hover(", js);
+			Assert.Contains ("$('ul.jd_menu, ul.jd_menu_vertical').jdMenu();", js);
+		}
+
+		[Fact]
 		public void SpecialTopicShowsTheTitleImagesOfTheChannelsTaggedAsTopics ()
 		{
 			Channel ch = AddChannel (null, "专题频道", "topic");
