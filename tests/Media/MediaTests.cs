@@ -37,10 +37,11 @@ namespace VelleRix.Tests.Media
 		public void UploadProgressReadsComplete ()
 		{
 			using (var temp = new TempFolder ()) {
-				File.WriteAllBytes (temp.File ("blob.bin"), new byte[200000]);
+				// Above the 4 MB that ASP.NET lets through unless Web.config says more.
+				File.WriteAllBytes (temp.File ("blob.bin"), new byte[5000000]);
 				string action;
 				string page = PostFile ("Upload.aspx", "UploadedFile", "Send", temp.File ("blob.bin"), out action);
-				Assert.Contains ("blob.bin: 200000 bytes", page);
+				Assert.Contains ("blob.bin: 5000000 bytes", page);
 				Assert.Contains ("<script>pb.UploadComplete()</script>", page);
 				string id = action.Substring (action.IndexOf ("UploadID=") + 9);
 				Assert.Equal ("pb.UploadComplete();ClearTimer();", Client.GetStringAsync (Site + "Ajax/UploadFile.aspx?UploadID=" + id + "&t=0.5").Result.Trim ());
