@@ -116,7 +116,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         public List<CompanyAllInfo> GetCompanyInfos(string loginName, int from, int count, string orderKey, bool up)
         {
-            List<Account> accountList = AccountHelper.GetAccountByCompanyState(from, count, orderKey, up, 1);
+            List<Account> accountList = AccountHelper.GetAccountByCompanyState(loginName, from, count, orderKey, up, 1);
             CompanyBaseInfo info = null;
             CompanyContact contact = null;
             List<CompanyAllInfo> infoList = new List<CompanyAllInfo>();
@@ -156,7 +156,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         public List<CompanyAllInfo> GetCompanyInfos(string loginName, int from, int count, string orderKey, bool up,string searcherName)
         {
-            List<Account> accountList = AccountHelper.GetAccountByCompanyState(from, count, orderKey, up, 1);
+            List<Account> accountList = AccountHelper.GetAccountByCompanyState(loginName, from, count, orderKey, up, 1);
             CompanyBaseInfo info = null;
             CompanyContact contact = null;
             List<CompanyAllInfo> infoList = new List<CompanyAllInfo>();
@@ -207,6 +207,17 @@ namespace VelleRix.CD.Module.CompanyInfo
                 if (contact != null)
                 {
                     CompanyAllInfo allInfo = new CompanyAllInfo();
+                    allInfo.AccountID = info.AccountID;
+                    allInfo.CompanyName = info.CompanyName;
+                    allInfo.Name = contact.Name;
+                    allInfo.Created = info.Created;
+                    allInfo.Updated = info.Updated;
+                    allInfo.State = info.State;
+                    allInfo.EnumState = info.EnumState;
+                    allInfo.ID = info.ID;
+                    allInfo.Address = info.Address;
+                    allInfo.Remark = info.Remark;
+                    allInfo.CompanyIcon = info.CompanyIcon;
                     infolist.Add(allInfo);
                 }
 
@@ -349,7 +360,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         public List<CompanyAllInfo> GetCompanyInfo(string loginName, int from, int count, string orderKey,string emueState, bool up)
         {
-            List<Account> accountList = AccountHelper.GetAccountByCompanyState(from, count, orderKey, up, 1);
+            List<Account> accountList = AccountHelper.GetAccountByCompanyState(loginName, from, count, orderKey, up, 1);
             CompanyBaseInfo info = null;
             CompanyContact contact = null;
             List<CompanyAllInfo> infoList = new List<CompanyAllInfo>();
@@ -382,7 +393,7 @@ namespace VelleRix.CD.Module.CompanyInfo
          /// </summary>
          public List<CompanyAllInfo> GetCompanyInfo(string loginName, int from, int count, string orderKey,string emueState, bool up,string industryID)
         {
-            List<Account> accountList = AccountHelper.GetAccountByCompanyState(from, count, orderKey, up, 1);
+            List<Account> accountList = AccountHelper.GetAccountByCompanyState(loginName, from, count, orderKey, up, 1);
             CompanyBaseInfo info = null;
             CompanyContact contact = null;
             List<CompanyAllInfo> infoList = new List<CompanyAllInfo>();

@@ -1096,8 +1096,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             criteria.Length = 2;
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
             
-            // With an industry, from is not applied and rows are matched in memory. Without one,
-            // from and count page in the store.
+            // With an industry, rows are matched and paged in memory. Without one, from and count
+            // page in the store.
             if (industryID != "")
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -1107,11 +1107,11 @@ namespace VelleRix.CD.Module.CompanyInfo
                     {
                         if (CompanyIndustryHelper.ExistCompany(c.ID, industryID))
                         {
-                            list.Add(c);
+                            // The first from matches are skipped; returns once count companies are listed.
+                            if (recordCount >= from)
+                                list.Add(c);
                             recordCount++;
-                            // Returns once recordCount exceeds count, so a count of 10 can yield
-                            // up to 11 companies.
-                            if (recordCount > count)
+                            if (recordCount >= from + count)
                                 return list;
 
                         }
@@ -1367,13 +1367,13 @@ namespace VelleRix.CD.Module.CompanyInfo
                             if (CompanyIndustryHelper.ExistCompany(c.ID, str))
                             {
                                 // A company is added at most once, and the inner loop stops at its
-                                // first matching industry. The same count-plus-one limit as the
-                                // single-industry overload applies, and from is not used.
+                                // first matching industry. Paged as in the single-industry overload.
                                 if (!list.Contains(c))
                                 {
-                                    list.Add(c);
+                                    if (recordCount >= from)
+                                        list.Add(c);
                                     recordCount++;
-                                    if (recordCount > count)
+                                    if (recordCount >= from + count)
                                         return list;
                                     break;
                                 }

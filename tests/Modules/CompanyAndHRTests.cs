@@ -160,6 +160,38 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
+		public void AdminRowsFilteredByLoginName ()
+		{
+			Register ("acme", "Acme", "浙江杭州", "i1");
+			Register ("bolt", "Bolt", "浙江宁波", "i1");
+			CompanyAllInfoHelper all = site.Get<CompanyAllInfoHelper> ();
+			foreach (List<CompanyAllInfo> rows in new[] { all.GetCompanyInfos ("bo", 0, 10, "LoginName", true), all.GetCompanyInfos ("bo", 0, 10, "LoginName", true, ""),
+				all.GetCompanyInfo ("bo", 0, 10, "LoginName", "01", true), all.GetCompanyInfo ("bo", 0, 10, "LoginName", "01", true, "i1") })
+				Assert.Equal ("Bolt", Assert.Single (rows).CompanyName);
+		}
+
+		[Fact]
+		public void OneCompanysRowFilledFromItsRecords ()
+		{
+			Account bolt = Register ("bolt", "Bolt", "浙江宁波", "i1");
+			CompanyAllInfo row = Assert.Single (site.Get<CompanyAllInfoHelper> ().GetCompanyInfo (Companies.GetID (bolt.ID)));
+			Assert.Equal (bolt.ID + "/Bolt/Contact bolt/浙江宁波/" + Enabled, row.AccountID + "/" + row.CompanyName + "/" + row.Name + "/" + row.Address + "/" + row.EnumState);
+		}
+
+		[Fact]
+		public void IndustryPagesInMemoryTakeFromAndCount ()
+		{
+			foreach (string name in new[] { "A", "B", "C" })
+				Register (name.ToLower (), name, "浙江杭州", "i1");
+			Register ("d", "D", "浙江杭州", "i2");
+			Func<List<CompanyBaseInfo>, string> names = l => string.Join (",", l.ConvertAll (c => c.CompanyName).ToArray ());
+			Assert.Equal ("B", names (Companies.GetCompanyByindustryID (1, 1, "01", "i1", "CompanyName")));
+			Assert.Equal ("A", names (Companies.GetCompanyByindustryID (2, 5, "01", "i1", "CompanyName")));
+			Assert.Equal ("D,C", names (Companies.GetCompanyByindustryID (0, 2, "01", new List<string> { "i1", "i2" }, "CompanyName")));
+			Assert.Equal ("B,A", names (Companies.GetCompanyByindustryID (2, 2, "01", new List<string> { "i1", "i2" }, "CompanyName")));
+		}
+
+		[Fact]
 		public void J14_PersonMembers ()
 		{
 			PersonLeaguerHelper people = site.Get<PersonLeaguerHelper> ();
