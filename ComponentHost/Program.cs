@@ -4,8 +4,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using VelleRix;
-using VelleRix.CD;
 using VelleRix.SM;
 
 namespace ComponentHost
@@ -55,14 +55,32 @@ namespace ComponentHost
             // Without arguments Arguments stays null, which the processors take as "all".
             if (arguments.Count > 0)
                 config.Arguments = arguments.ToArray();
-            // What the components log goes to the site's own log.
-            BaseHelper.SiteRoot = config.WebPath;
+            // The components run as under the site: in an application domain of the site folder, which
+            // is thus "{$App}" of its data-source files and the folder of its log, with the assemblies of
+            // its bin; those the bin lacks (the processors) come from beside the host.
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = config.WebPath;
+            setup.PrivateBinPath = "bin";
+            AppDomain site = AppDomain.CreateDomain(config.WebPath, null, setup);
+            try
+            {
+                // CodeBase: the host's own file, where a runner that shadow-copies it has put a copy alone.
+                site.CreateInstanceFrom(new Uri(typeof(HostAssemblies).Assembly.CodeBase).LocalPath, typeof(HostAssemblies).FullName);
+                Run(site, args[0], command, config, output);
+            }
+            finally
+            {
+                AppDomain.Unload(site);
+            }
+        }
 
-            foreach (CompFile.Comp comp in Load(args[0]))
+        static void Run(AppDomain site, string file, ComponentCommands command, Configuration config, TextWriter output)
+        {
+            foreach (CompFile.Comp comp in Load(file))
             {
                 foreach (CompFile.Codon codon in comp.Codons)
                 {
-                    ISiteComponent component = (ISiteComponent)Activator.CreateInstance(codon.AssemblyName, codon.ClassName).Unwrap();
+                    ISiteComponent component = (ISiteComponent)site.CreateInstanceAndUnwrap(codon.AssemblyName, codon.ClassName);
                     component.Config = config;
                     component.Command = command;
                     component.Execute();
@@ -88,6 +106,20 @@ namespace ComponentHost
             CompFile manifest = new CompFile(file);
             manifest.Load();
             return manifest.Components;
+        }
+    }
+
+    /// <summary>Made in the site's domain: loads there the assemblies beside the host that the site's bin lacks.</summary>
+    public class HostAssemblies
+    {
+        public HostAssemblies()
+        {
+            string folder = Path.GetDirectoryName(typeof(HostAssemblies).Assembly.Location);
+            AppDomain.CurrentDomain.AssemblyResolve += delegate(object sender, ResolveEventArgs e)
+            {
+                string file = Path.Combine(folder, new AssemblyName(e.Name).Name);
+                return File.Exists(file + ".dll") ? Assembly.LoadFrom(file + ".dll") : File.Exists(file + ".exe") ? Assembly.LoadFrom(file + ".exe") : null;
+            };
         }
     }
 }

@@ -97,7 +97,7 @@ namespace VelleRix.CD.Components
         {
             // 首先导入模板
             string src_path = this.Config.SourcePath;
-            string dest_path = this.Config.WebPath;
+            string dest_path = TempaltePath;
 
             // Template files are copied before any parameter is applied.
             Helper.CopyDirectory(src_path, dest_path);

@@ -108,16 +108,26 @@ namespace VelleRix.Tests.Components
 			Assert.Contains ("news.xml\tNews\tNews pages\n", listed);
 			Assert.Contains ("other.xml\tOther\t\n", listed);
 
-			// Only the named group, with the templates, controls and files it needs.
-			Host (Manifest ("Templates"), "Export", site, "-target", Path.Combine (package, "cgi-bin/templates"), "NEWS.xml");
-			string exported = Path.Combine (package, "cgi-bin/templates");
+			// Only the named group, with the templates, controls and files it needs, laid out as cgi-bin/templates.
+			Host (Manifest ("Templates"), "Export", site, "-target", package, "NEWS.xml");
 			foreach (string f in new [] { "groups/news.xml", "home.ascx", "article.ascx.xml", "controls/list.ascx.xml", "templates/site.css", "templates/controls/js/list.js" })
-				Assert.True (File.Exists (Path.Combine (exported, f)), f);
-			Assert.False (File.Exists (Path.Combine (exported, "groups/other.xml")));
+				Assert.True (File.Exists (Path.Combine (package, f)), f);
+			Assert.False (File.Exists (Path.Combine (package, "groups/other.xml")));
 
 			Host (Manifest ("Templates"), "Import", other, "-source", package, "CD.RootUrl;http://cms.example/");
 			Assert.Contains ("news.xml\tNews\tNews pages\n", Host (Manifest ("Templates"), "Query", other));
+			Assert.True (File.Exists (Path.Combine (other, "cgi-bin/templates/home.ascx")));
 			Assert.Contains ("http://cms.example/", File.ReadAllText (Path.Combine (other, "Config/site.config")));
+
+			// The shipped group carries every template it names.
+			string shipped = Site ("shipped");
+			VelleRix.Helper.CopyDirectory (Repository.Path ("001_VelleRixCDWeb/src/cgi-bin/templates"), Path.Combine (shipped, "cgi-bin/templates"));
+			Host (Manifest ("Templates"), "Export", shipped, "-target", temp.File ("plain"));
+			TemplateGroup plain = new TemplateGroup ();
+			plain.FromFile (temp.File ("plain/groups"), "plain.xml");
+			foreach (TemplateGroup.Item i in plain.Items)
+				foreach (string t in new [] { i.Template, i.DetailTemplate })
+					Assert.True (t == "" || File.Exists (temp.File ("plain/" + t + ".xml")), t);
 		}
 
 		[Fact]
@@ -183,7 +193,9 @@ namespace VelleRix.Tests.Components
 		{
 			string site = Site ("site"), data = temp.File ("data");
 			string conn = "Data Source=" + site + "/App_Data/CD.db;Version=3";
-			Write (site, "App_Data/DB/CD.XML", "<Objects><Database name=\"VelleRix.CD\" driver=\"Thinkment.Data.SqliteDriver\" connectionString=\"" + conn + "\"/></Objects>");
+			// The site's own list of its databases, whose "{$App}" is the site folder.
+			Directory.CreateDirectory (Path.Combine (site, "App_Data/DB"));
+			File.Copy (Repository.Path ("001_VelleRixCDWeb/src/App_Data/DB/CD.XML"), Path.Combine (site, "App_Data/DB/CD.XML"));
 			Write (data, "DB/Content.xml", "<Objects><Database name=\"VelleRix.CD\" driver=\"Thinkment.Data.SqlDbDriver\" connectionString=\"Server=.\"><Object type=\"VelleRix.CD.Channel, VelleRix.Core\"/></Database></Objects>",
 				"Update.XML", "<Update><Database db=\"VelleRix.CD\" driver=\"Thinkment.Data.SqliteDriver\"><Sql>NOT SQL</Sql><Sql>INSERT INTO [Channel] ([ID]) VALUES ('new')</Sql></Database>" +
 				"<Database db=\"VelleRix.CD\" driver=\"Thinkment.Data.SqlDbDriver\"><Sql>INSERT INTO [Channel] ([ID]) VALUES ('other')</Sql></Database></Update>");
@@ -209,6 +221,25 @@ namespace VelleRix.Tests.Components
 				"<Database><ConfigFile>App_Data\\Xml\\VelleRix.CD.Content.xml</ConfigFile></Database></Install>");
 			Assert.Equal ("MSSQLMigrate / MSSQLMigrateProcessor: Query\nApp_Data\\Access\\Modules.xml\ta;b\t总共2个数据库需要更新。\nReturnCode: 0, Message: \n",
 				Host (Manifest ("MSSQLMigrate"), "Query", site, "-data", data));
+		}
+
+		/// <summary>Reports where the type its argument names is found, looked up as the migration's Import looks up a data type.</summary>
+		public class TypeLookup : VelleRix.CD.Components.BaseProcessor
+		{
+			protected override void Query ()
+			{
+				data.Add (new ComponentData { ID = Type.GetType (Config.Arguments [0]).Assembly.Location });
+			}
+		}
+
+		[Fact]
+		public void MigrationFindsModuleTypesInSiteBin ()
+		{
+			string site = Site ("site");
+			VelleRix.Helper.CopyDirectory (Repository.Path ("001_VelleRixCDWeb/src/bin"), Path.Combine (site, "bin"));
+			Write (temp.Path, "lookup.xml", "<Components><Component name=\"Lookup\" version=\"1\"><Codon name=\"TypeLookup\" class=\"" + typeof (TypeLookup).FullName + "\" assembly=\"VelleRix.Tests\"/></Component></Components>");
+			Assert.Contains (Path.Combine (site, "bin", "VelleRix.CD.Module.CompanyInfo.dll") + "\t",
+				Host (temp.File ("lookup.xml"), "Query", site, "VelleRix.CD.Module.CompanyInfo.CompanyBaseInfo, VelleRix.CD.Module.CompanyInfo"));
 		}
 	}
 }
