@@ -271,6 +271,7 @@ namespace VelleRix.CD.Web
         {
             companyIndustry.IndustryID = this.IndustryDropDownList.SelectedValue.ToString();
             companyIndustry.IndustryText = this.IndustryDropDownList.SelectedItem.ToString();
+            companyBaseInfo.IndustryID = companyIndustry.IndustryID;
         }
 
         CompanyContact enterprisecontact = new CompanyContact();

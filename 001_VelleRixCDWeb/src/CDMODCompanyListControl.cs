@@ -457,7 +457,7 @@ namespace VelleRix.CD.Web
                 if (industryID != null && industryID != "")
                 {
 
-                    companyAllInfoList = CompanyBaseInfoHelper.GetCompanyByIndustry(CompanyPager.Begin, CompanyPager.Count,province);
+                    companyAllInfoList = CompanyBaseInfoHelper.GetCompanyByIndustry(CompanyPager.Begin, CompanyPager.Count,province,industryID);
                 }
                 else
                 {

@@ -87,6 +87,7 @@ namespace VelleRix.CD.Web
                     }
                     if (Industrys == null && cacheFlag == We7Cache.CacheFlag.None)
                     {
+                        IndustryHelper.UpdateProductsCount();
                         Industrys = IndustryHelper.GetAllChildIndustrysByParentID(IndustryType);
                         //第三个参数说明保存json结果到文件
                         cacheService.AddObject(cacheKey, Industrys, true);
@@ -94,6 +95,7 @@ namespace VelleRix.CD.Web
                 }
                 else
                 {
+                    IndustryHelper.UpdateProductsCount();
                     Industrys = IndustryHelper.GetAllChildIndustrysByParentID(IndustryType);
                 }
 
@@ -120,7 +122,7 @@ namespace VelleRix.CD.Web
                         System.Text.StringBuilder sb = new System.Text.StringBuilder();
                         
                         sb.Append("[");
-                        sb.Append(industry.ProductsCount.ToString());
+                        sb.Append(industry.ProductsCount);
                         sb.Append("]&nbsp;&nbsp;&nbsp;");
                         lab.Text = sb.ToString();
 

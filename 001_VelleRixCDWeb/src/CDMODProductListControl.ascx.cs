@@ -346,12 +346,9 @@ namespace VelleRix.CD.Web
         {
 
             #region 页面初始化
-            // Initilize fills Industry, SearcherKey and IndustryTypeID, and it runs only on the
-            // first request, not on postbacks.
-            if (!IsPostBack)
-            {
-                Initilize();
-            }
+            // Initilize fills Industry, SearcherKey and IndustryTypeID from the URL on every
+            // request, so a pager postback keeps the industry and the search.
+            Initilize();
             #endregion
 
             #region 分页处理
@@ -978,8 +975,8 @@ namespace VelleRix.CD.Web
         /// </summary>
         protected void PhotosPager_Fired(object sender, EventArgs e)
         {
-            // Only an empty IndustryTypeID selects the unfiltered list. A null one goes to
-            // BindingArticle, which binds nothing when Industry is null.
+            // Only an empty IndustryTypeID selects the unfiltered list. An ID that names no
+            // industry goes to BindingArticle, which binds nothing when Industry is null.
             if (IndustryTypeID == "")
             {
                 BindingData();
@@ -1209,6 +1206,7 @@ namespace VelleRix.CD.Web
             public void Import(Article it)
             {
                 this.Created = it.Created;
+                this.Updated = it.Updated;
                 this.Description = it.Description;
                 this.ID = it.ID;
                 this.Title = it.Title;

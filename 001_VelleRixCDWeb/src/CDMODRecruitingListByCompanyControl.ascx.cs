@@ -335,10 +335,10 @@ namespace VelleRix.CD.Web
                     c1.CompanyIcon = c.CompanyIcon;
                     c1.CompanyName = c.CompanyName;
                     // The company link is built only when BindingID is set. It is the full URL of
-                    // that channel followed by the company's formatted GUID and ".html".
+                    // that channel followed by the company's formatted account GUID and ".html".
                     if (BindingID != null && BindingID.Length > 0)
                     {
-                        c1.LinkCompany = string.Format("{0}{1}", ChannelHelper.GetFullUrl(BindingID), Helper.GUIDToFormatString(c.ID) + ".html");
+                        c1.LinkCompany = string.Format("{0}{1}", ChannelHelper.GetFullUrl(BindingID), Helper.GUIDToFormatString(c.AccountID) + ".html");
                     }
                     cs.Add(c1);
                 }

@@ -130,11 +130,11 @@ namespace VelleRix.CD.Web
             {
                 Entities.Query query = new Entities.Query();
                 query.Keywords = SeSearchWord;
-                query.PageCount = 20;
+                query.PageCount = recordSum;
                 int pageIndex = 1;
                 if (this.PhotosPager.PageIndex != 0)
                 {
-                    pageIndex = this.PhotosPager.PageIndex;
+                    pageIndex = this.PhotosPager.PageIndex + 1;
                 }
                 query.PageIndex = pageIndex;
                 Entities.SearchResult searchResult = service.SimpleSearch(query);

@@ -880,8 +880,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             List<CompanyBaseInfo> other = new List<CompanyBaseInfo>();
             // Loads every company that passes the state test, then filters and pages in memory.
-            // Cost grows with the total number of companies, plus one ExistCompany call per
-            // address match.
+            // Cost grows with the total number of companies.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
@@ -891,17 +890,28 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 List<CompanyBaseInfo> o = new List<CompanyBaseInfo>();
                 o = Assistant.List<CompanyBaseInfo>(criteria, order);
+                // The companies that GetComanyCountByAdress counts: the first two characters of
+                // the address, and industryID as an industry number prefix ("001" takes in
+                // "001-002").
+                List<string> companyIDs = new List<string>();
+                IConnection connection = Assistant.GetDatabases()["VelleRix.CD.Module.CompanyInfo"].CreateConnection();
+                try
+                {
+                    SqlStatement statement = new SqlStatement("select CI.CompanyBaseInfoID from CompanyBaseInfo CBI Inner Join CompanyIndustry CI On CBI.[ID]=CI.CompanyBaseinfoID Where substring(CBI.Address,1,2)=@address and CI.IndustryID In (Select [ID] from Industry Where substring(Number,1," + industryID.Length + ")=@industryID)");
+                    statement.SetParameter("address", address.Substring(0, 2));
+                    statement.SetParameter("industryID", industryID);
+                    foreach (DataRow row in connection.Query(statement).Rows)
+                        companyIDs.Add(row[0].ToString());
+                }
+                finally
+                {
+                    connection.Dispose();
+                }
                 foreach (CompanyBaseInfo c in o)
                 {
-                    // Contains matches address anywhere in Address, unlike the two-character
-                    // prefix used by GetComanyCountByAdress.
-                    if (c.Address.Contains(address))
+                    if (companyIDs.Contains(c.ID))
                     {
-                        
-                        if (CompanyIndustryHelper.ExistCompany(c.ID, industryID))
-                        {
-                            other.Add(c);
-                        }
+                        other.Add(c);
                     }
                 }
                 // Paging happens after filtering: 25 matches with begin 20 and count 10 give

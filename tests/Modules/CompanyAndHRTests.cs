@@ -136,7 +136,7 @@ namespace VelleRix.Tests.Modules
 			// The given SQL reads Industry.Number as a prefix: "001" takes in "001-001".
 			Assert.Equal (1, Companies.GetComanyCountByAdress ("浙江", tea.NO));
 			Assert.Equal (2, Companies.GetCompanyByIndustry (0, 10, "浙江").Count);
-			Assert.Equal (new[] { "Acme" }, Companies.GetCompanyByIndustry (0, 10, "浙江", green.ID).ConvertAll (c => c.CompanyName).ToArray ());
+			Assert.Equal (new[] { "Acme" }, Companies.GetCompanyByIndustry (0, 10, "浙江", tea.NO).ConvertAll (c => c.CompanyName).ToArray ());
 
 			// The industry list and its count agree, and the list pages.
 			Assert.Equal (2, Companies.GetCompanyCounts (green.ID));

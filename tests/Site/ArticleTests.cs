@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using VelleRix.CD;
 using Xunit;
 
@@ -261,23 +262,49 @@ namespace VelleRix.Tests.Site
 			Assert.Contains ("共有评论1条", site.Get ("/talk/" + a.FullUrl).Body);
 		}
 
-		[Fact]
-		public void SearchResultsComeFromTheSearchServer ()
+		/// <summary>Runs the steps while the search-server stand-in serves the site's database at the site's Search.Url.</summary>
+		void WithSearchServer (Action steps)
 		{
-			Article a = Add (Channel ("sesearch"), "全文检索文章", x => x.Description = "检索摘要");
 			int port = SiteFixture.FreePort ();
 			string server = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SearchServer/bin/Debug/net48/SearchServer.exe");
 			using (Process p = Process.Start (new ProcessStartInfo ("mono", "\"" + server + "\" \"" + site.Root + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true })) {
 				try {
 					p.StandardOutput.ReadLine ();
 					site.Helpers.GetHelper<CDHelper> ().UpdateSystemParameter ("Search.Url", "tcp://127.0.0.1:" + port + "/IndexService", site.Root);
-					Reply page = site.Get ("/search.aspx?sekeyword=" + Uri.EscapeDataString ("全文检索"));
-					Assert.Contains ("<a href='/sesearch/" + a.FullUrl + "'>全文检索文章</a> 检索摘要", page.Body);
-					Assert.DoesNotContain ("<a href=", site.Get ("/search.aspx?sekeyword=").Body);
+					steps ();
 				} finally {
 					p.Kill ();
 				}
 			}
+		}
+
+		[Fact]
+		public void SearchResultsComeFromTheSearchServer ()
+		{
+			Article a = Add (Channel ("sesearch"), "全文检索文章", x => x.Description = "检索摘要");
+			WithSearchServer (() => {
+				Reply page = site.Get ("/search.aspx?sekeyword=" + Uri.EscapeDataString ("全文检索"));
+				Assert.Contains ("<a href='/sesearch/" + a.FullUrl + "'>全文检索文章</a> 检索摘要", page.Body);
+				Assert.DoesNotContain ("<a href=", site.Get ("/search.aspx?sekeyword=").Body);
+			});
+		}
+
+		[Fact]
+		public void SearchResultsArePagedByThePageSize ()
+		{
+			string ch = Channel ("sepages");
+			for (int i = 1; i <= 13; i++)
+				Add (ch, "分页检索" + i);
+			WithSearchServer (() => {
+				string url = "/search.aspx?sekeyword=" + Uri.EscapeDataString ("分页检索");
+				Reply page = site.Get (url);
+				Reply next = site.Post (url, page, "__EVENTTARGET", "$PhotosPager", "__EVENTARGUMENT", "1");
+				// 13 matches, PageSize 10: ten on page 1, the other three on page 2.
+				Assert.Equal (10, Regex.Matches (page.Body, ">分页检索\\d+</a>").Count);
+				Assert.Equal (3, Regex.Matches (next.Body, ">分页检索\\d+</a>").Count);
+				foreach (Match m in Regex.Matches (next.Body, ">分页检索\\d+</a>"))
+					Assert.DoesNotContain (m.Value, page.Body);
+			});
 		}
 	}
 }
