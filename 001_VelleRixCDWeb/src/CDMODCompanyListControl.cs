@@ -481,9 +481,9 @@ namespace VelleRix.CD.Web
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
                 Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
-                // The key holds only the page index and the control ID; the filter comes from this
-                // control's properties.
-                string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridView, CompanyPager.PageIndex, this.ID);
+                // The key holds the page index, the control ID and the search term; the other
+                // filters come from this control's properties.
+                string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridView, CompanyPager.PageIndex, this.ID, SearcherKey);
 
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);
 

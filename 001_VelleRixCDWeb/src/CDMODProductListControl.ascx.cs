@@ -486,9 +486,8 @@ namespace VelleRix.CD.Web
             if (enableCache)
             {
                 flag = We7Cache.CacheFlag.NullFlag;
-                // This key holds only the control ID, so one cached search term serves every
-                // request to this control while the entry lives.
-                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_SearcherKey, this.ID);
+                // This key holds the control ID and the URL's search term.
+                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_SearcherKey, this.ID, GetSearcherFromURL());
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
 
@@ -534,7 +533,7 @@ namespace VelleRix.CD.Web
                 flag = We7Cache.CacheFlag.NullFlag;
                 // The industryKey and _SearcherKey locals are reused here for the industry type ID
                 // and its key.
-                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_IndustryTypeID, this.ID);
+                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_IndustryTypeID, this.ID, IndustryTypeID);
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
 
@@ -579,7 +578,7 @@ namespace VelleRix.CD.Web
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                 string _IndustryID = VelleRix.Helper.RemoveBrarket(industryID);
                 //在没有筛选的情况下数据到首页
-                string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_AritcleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex);
+                string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_AritcleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex, SearcherKey);
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(articleListKey, ZXWeCacheProvider);
 
@@ -914,7 +913,7 @@ namespace VelleRix.CD.Web
                     We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                     string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
-                    String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyName, _AccountID);
+                    String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyAddress, _AccountID);
                     //检查缓存是否文件失效
                     CachesFileMonitor.CheckAndRemoveCache(companyNameKey, ZXWeCacheProvider);
 

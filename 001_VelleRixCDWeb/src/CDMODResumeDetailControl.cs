@@ -128,7 +128,7 @@ namespace VelleRix.CD.Web
                 We7Cache cacheService = We7Cache.GetCacheService();
                 //保存数据源状态的变量,用变量来判断是否有缓存权限
                 Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.CacheState;
-                string cacheKey = string.Format(CacheKeyConstants.Para_CDMODResumeDetailControl_GetPerInfo, ID);
+                string cacheKey = string.Format(CacheKeyConstants.Para_CDMODResumeDetailControl_GetPerInfo, ID, id);
 
                 CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);
 
@@ -181,7 +181,7 @@ namespace VelleRix.CD.Web
                     We7Cache cacheService = We7Cache.GetCacheService();
                     //保存数据源状态的变量,用变量来判断是否有缓存权限
                     Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.CacheState;
-                    string cacheKey = string.Format(CacheKeyConstants.Para_CDMODResumeDetailControl_GetEducation, ID);
+                    string cacheKey = string.Format(CacheKeyConstants.Para_CDMODResumeDetailControl_GetEducation, ID, id);
 
                     CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);
 
@@ -198,6 +198,7 @@ namespace VelleRix.CD.Web
                         cacheService.AddObject(cacheKey, educationList, true);
                     }
 
+                    cacheKey = string.Format(CacheKeyConstants.Para_CDMODResumeDetailControl_GetJob, ID, id);
                     jobList = cacheService.RetrieveObject(cacheKey) as List<HR_JobExperience>;
                      flag = We7Cache.CacheFlag.CacheState;
                      objCacheFlag = cacheService.RetrieveOriginObject(cacheKey + "flag");

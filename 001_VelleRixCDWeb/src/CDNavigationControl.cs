@@ -203,7 +203,7 @@ namespace VelleRix.CD.Web
             {
                 cache = Jalterel.Cache.We7Cache.GetCacheService();
                 cacheValue = Jalterel.Cache.We7Cache.CacheFlag.ToDo;
-                CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDNavigationControl_BuildNavString, ID);
+                CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDNavigationControl_BuildNavString, ID, ChannelID);
                 // This runs before the read so that any entry it removes is not served below.
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 htmlString = cache.RetrieveObject(CacheKey) as string;
@@ -326,7 +326,7 @@ namespace VelleRix.CD.Web
             {
                 cache = Jalterel.Cache.We7Cache.GetCacheService();
                 cacheValue = Jalterel.Cache.We7Cache.CacheFlag.ToDo;
-                CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDNavigationControl_BuildImageMenuString, ID);
+                CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDNavigationControl_BuildImageMenuString, ID, ChannelID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 htmlString = cache.RetrieveObject(CacheKey) as string;
                 object cf = cache.RetrieveOriginObject(CacheKey + "flag");

@@ -17,7 +17,7 @@ namespace VelleRix.Tests.Site
 		}
 
 		/// <summary>A channel under the parent (the top level for null), its URL folder named as given; returns it.</summary>
-		Channel AddChannel (Channel parent, string name, string folder)
+		internal Channel AddChannel (Channel parent, string name, string folder)
 		{
 			Channel ch = new Channel { ID = VelleRix.Helper.CreateNewID (), ParentID = parent == null ? VelleRix.Helper.EmptyGUID : parent.ID,
 				Name = name, ChannelName = folder, Index = 100, FullUrl = (parent == null ? "/" : parent.FullUrl) + folder + "/" };
@@ -161,6 +161,35 @@ namespace VelleRix.Tests.Site
 				Assert.Contains (id + "Arr2=new " + id + "ChCategory(" + id + "Arr1, \"" + sub.ID + "\",\"级联子\")", body);
 				Assert.Contains (id + "initTopCategoryForm();</script>", body);
 			}
+		}
+	}
+
+	/// <summary>The navigation bars with the shipped cache setting (on).</summary>
+	[Collection ("CachedSite")]
+	public class CachedNavigationTests
+	{
+		readonly SiteFixture site;
+
+		public CachedNavigationTests (CachedSiteFixture site)
+		{
+			this.site = site;
+		}
+
+		[Fact]
+		public void EachPageMarksItsOwnBranchAndListsItsOwnSubChannels ()
+		{
+			NavigationTests channels = new NavigationTests (site);
+			Channel a = channels.AddChannel (null, "缓存甲", "cachea");
+			Channel b = channels.AddChannel (a, "缓存乙", "cacheb");
+			channels.AddChannel (b, "缓存子", "cachex");
+			Channel c = channels.AddChannel (null, "缓存丙", "cachec");
+			site.Get ("/");
+			string body = site.Get (b.FullUrl).Body;
+			Assert.Contains ("<li><a href=\"/cachea/\"  title=\"\"  ><span class=\"active\">缓存甲</span></a></li>", body);
+			Assert.Contains ("<div class=\"conmmon_menu_sub\"><ul><li><a href=\"/cachea/cacheb/cachex/\" title=\"缓存子\"  >缓存子</a></li></ul></div>", body);
+			body = site.Get (c.FullUrl).Body;
+			Assert.Contains ("<li><a href=\"/cachec/\"  title=\"\"  ><span class=\"active\">缓存丙</span></a></li>", body);
+			Assert.Contains ("<div class=\"conmmon_menu_sub\"><ul></ul></div>", body);
 		}
 	}
 }

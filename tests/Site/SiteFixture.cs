@@ -21,7 +21,7 @@ namespace VelleRix.Tests.Site
 	/// Get. One site serves every test class in the "Site" collection; its cache is off (Config/site.config of
 	/// the copy), and each test should use data of its own.
 	/// </summary>
-	public sealed class SiteFixture : IDisposable
+	public class SiteFixture : IDisposable
 	{
 		readonly TempFolder folder = new TempFolder ();
 		readonly string repo;
@@ -35,7 +35,12 @@ namespace VelleRix.Tests.Site
 		/// <summary>The session cookie and any others the site sets.</summary>
 		public readonly CookieContainer Cookies = new CookieContainer ();
 
-		public SiteFixture ()
+		public SiteFixture () : this (false)
+		{
+		}
+
+		/// <summary>The site; with shippedCache, Config/site.config stays as shipped (cache on).</summary>
+		protected SiteFixture (bool shippedCache)
 		{
 			repo = Repository.Root;
 			Root = Path.Combine (folder.Path, "src");
@@ -44,7 +49,8 @@ namespace VelleRix.Tests.Site
 				File.Delete (db);
 			// Controls show the data as it is now: the copy runs with the cache off.
 			string config = Path.Combine (Root, "Config/site.config");
-			File.WriteAllText (config, File.ReadAllText (config).Replace ("<EnableCache>true</EnableCache>", "<EnableCache>false</EnableCache>"));
+			if (!shippedCache)
+				File.WriteAllText (config, File.ReadAllText (config).Replace ("<EnableCache>true</EnableCache>", "<EnableCache>false</EnableCache>"));
 			// The copy's data sources name their files in full, for the site and for Assistant alike.
 			foreach (string xml in Directory.GetFiles (Path.Combine (Root, "App_Data/Xml"), "*.xml"))
 				File.WriteAllText (xml, File.ReadAllText (xml).Replace ("{$App}", Root));
@@ -190,6 +196,19 @@ namespace VelleRix.Tests.Site
 
 	[CollectionDefinition ("Site")]
 	public class SiteCollection : ICollectionFixture<SiteFixture>
+	{
+	}
+
+	/// <summary>A second site as SiteFixture starts it, with the shipped cache setting (on), for the tests of the cache.</summary>
+	public sealed class CachedSiteFixture : SiteFixture
+	{
+		public CachedSiteFixture () : base (true)
+		{
+		}
+	}
+
+	[CollectionDefinition ("CachedSite")]
+	public class CachedSiteCollection : ICollectionFixture<CachedSiteFixture>
 	{
 	}
 }
