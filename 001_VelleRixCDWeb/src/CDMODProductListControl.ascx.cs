@@ -346,12 +346,9 @@ namespace VelleRix.CD.Web
         {
 
             #region 页面初始化
-            // Initilize fills Industry, SearcherKey and IndustryTypeID, and it runs only on the
-            // first request, not on postbacks.
-            if (!IsPostBack)
-            {
-                Initilize();
-            }
+            // Initilize fills Industry, SearcherKey and IndustryTypeID from the URL on every
+            // request, so a pager postback keeps the industry and the search.
+            Initilize();
             #endregion
 
             #region 分页处理
@@ -489,9 +486,8 @@ namespace VelleRix.CD.Web
             if (enableCache)
             {
                 flag = We7Cache.CacheFlag.NullFlag;
-                // This key holds only the control ID, so one cached search term serves every
-                // request to this control while the entry lives.
-                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_SearcherKey, this.ID);
+                // This key holds the control ID and the URL's search term.
+                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_SearcherKey, this.ID, GetSearcherFromURL());
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
 
@@ -537,7 +533,7 @@ namespace VelleRix.CD.Web
                 flag = We7Cache.CacheFlag.NullFlag;
                 // The industryKey and _SearcherKey locals are reused here for the industry type ID
                 // and its key.
-                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_IndustryTypeID, this.ID);
+                industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_IndustryTypeID, this.ID, IndustryTypeID);
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
 
@@ -582,7 +578,7 @@ namespace VelleRix.CD.Web
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                 string _IndustryID = VelleRix.Helper.RemoveBrarket(industryID);
                 //在没有筛选的情况下数据到首页
-                string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_AritcleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex);
+                string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_AritcleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex, SearcherKey);
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(articleListKey, ZXWeCacheProvider);
 
@@ -917,7 +913,7 @@ namespace VelleRix.CD.Web
                     We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                     string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
-                    String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyName, _AccountID);
+                    String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyAddress, _AccountID);
                     //检查缓存是否文件失效
                     CachesFileMonitor.CheckAndRemoveCache(companyNameKey, ZXWeCacheProvider);
 
@@ -978,8 +974,8 @@ namespace VelleRix.CD.Web
         /// </summary>
         protected void PhotosPager_Fired(object sender, EventArgs e)
         {
-            // Only an empty IndustryTypeID selects the unfiltered list. A null one goes to
-            // BindingArticle, which binds nothing when Industry is null.
+            // Only an empty IndustryTypeID selects the unfiltered list. An ID that names no
+            // industry goes to BindingArticle, which binds nothing when Industry is null.
             if (IndustryTypeID == "")
             {
                 BindingData();
@@ -1209,6 +1205,7 @@ namespace VelleRix.CD.Web
             public void Import(Article it)
             {
                 this.Created = it.Created;
+                this.Updated = it.Updated;
                 this.Description = it.Description;
                 this.ID = it.ID;
                 this.Title = it.Title;
