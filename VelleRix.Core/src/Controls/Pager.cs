@@ -1,6 +1,7 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Jalterel.Cache;
 
 namespace VelleRix.Controls
 {
@@ -26,11 +27,19 @@ namespace VelleRix.Controls
 			set { ViewState["PageSize"] = value; }
 		}
 
-		/// <summary>Rows in the whole list.</summary>
+		/// <summary>
+		/// Rows in the whole list. A list that comes from the site's cache does not count its rows again,
+		/// so the count last set for this pager on the same URL stands until it is set anew.
+		/// </summary>
 		public int RecorderCount
 		{
-			get { object o = ViewState["RecorderCount"]; return o == null ? 0 : (int)o; }
-			set { ViewState["RecorderCount"] = value; }
+			get { object o = ViewState["RecorderCount"] ?? We7Cache.GetCacheService().RetrieveObject(CountKey); return o == null ? 0 : (int)o; }
+			set { ViewState["RecorderCount"] = value; We7Cache.GetCacheService().AddObject(CountKey, value, false); }
+		}
+
+		string CountKey
+		{
+			get { return "Pager_" + Context.Request.RawUrl + "_" + UniqueID; }
 		}
 
 		/// <summary>The current page, counted from 0.</summary>
