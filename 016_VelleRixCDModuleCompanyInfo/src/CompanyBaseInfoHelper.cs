@@ -892,12 +892,13 @@ namespace VelleRix.CD.Module.CompanyInfo
                 o = Assistant.List<CompanyBaseInfo>(criteria, order);
                 // The companies that GetComanyCountByAdress counts: the first two characters of
                 // the address, and industryID as an industry number prefix ("001" takes in
-                // "001-002").
+                // "001-002"), with substring starting at 0 on the OLE DB driver and at 1 otherwise, as there.
                 List<string> companyIDs = new List<string>();
                 IConnection connection = Assistant.GetDatabases()["VelleRix.CD.Module.CompanyInfo"].CreateConnection();
                 try
                 {
-                    SqlStatement statement = new SqlStatement("select CI.CompanyBaseInfoID from CompanyBaseInfo CBI Inner Join CompanyIndustry CI On CBI.[ID]=CI.CompanyBaseinfoID Where substring(CBI.Address,1,2)=@address and CI.IndustryID In (Select [ID] from Industry Where substring(Number,1," + industryID.Length + ")=@industryID)");
+                    int start = connection.Driver.GetType().ToString() == "Thinkment.Data.OleDbDriver" ? 0 : 1;
+                    SqlStatement statement = new SqlStatement("select CI.CompanyBaseInfoID from CompanyBaseInfo CBI Inner Join CompanyIndustry CI On CBI.[ID]=CI.CompanyBaseinfoID Where substring(CBI.Address," + start + ",2)=@address and CI.IndustryID In (Select [ID] from Industry Where substring(Number," + start + "," + industryID.Length + ")=@industryID)");
                     statement.SetParameter("address", address.Substring(0, 2));
                     statement.SetParameter("industryID", industryID);
                     foreach (DataRow row in connection.Query(statement).Rows)
