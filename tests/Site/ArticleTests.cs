@@ -28,7 +28,7 @@ namespace VelleRix.Tests.Site
 		}
 
 		/// <summary>A new channel at the root with the URL /name/ (and the given ID, else a new one).</summary>
-		string Channel (string name, string id = null)
+		internal string Channel (string name, string id = null)
 		{
 			id = id ?? VelleRix.Helper.CreateNewID ();
 			site.Assistant.Insert (new Channel { ID = id, ParentID = VelleRix.Helper.EmptyGUID, Name = name, ChannelName = name, State = 1, FullUrl = "/" + name + "/", ChannelFolder = name });
@@ -45,7 +45,7 @@ namespace VelleRix.Tests.Site
 			return id;
 		}
 
-		Article Add (string channel, string title, Action<Article> set = null)
+		internal Article Add (string channel, string title, Action<Article> set = null)
 		{
 			Article a = new Article { Title = title, OwnerID = channel, State = 1 };
 			if (set != null)
@@ -335,6 +335,36 @@ namespace VelleRix.Tests.Site
 				foreach (Match m in Regex.Matches (next.Body, ">分页检索\\d+</a>"))
 					Assert.DoesNotContain (m.Value, page.Body);
 			});
+		}
+	}
+
+	/// <summary>The article controls with the shipped cache setting (on).</summary>
+	[Collection ("CachedSite")]
+	public class CachedArticleTests
+	{
+		readonly SiteFixture site;
+		readonly ArticleTests data;
+
+		public CachedArticleTests (CachedSiteFixture site)
+		{
+			this.site = site;
+			data = new ArticleTests (site);
+		}
+
+		[Fact]
+		public void EachPageKeepsItsOwnViewsAndAPostbackShowsWhatItSaved ()
+		{
+			data.Add (data.Channel ("kanews"), "甲图", x => x.Thumbnail = "/img/ka.jpg");
+			Article b = data.Add (data.Channel ("kbnews"), "乙图", x => x.Thumbnail = "/img/kb.jpg");
+			Assert.Contains ("<img src='/img/ka.jpg'>", site.Get ("/kanews/").Body);
+			string other = site.Get ("/kbnews/").Body;
+			Assert.Contains ("<img src='/img/kb.jpg'>", other);
+			Assert.DoesNotContain ("<img src='/img/ka.jpg'>", other);
+			// A view has cached the article's empty comment list: a posted comment shows at once, and on the next view.
+			string url = "/kbnews/" + b.FullUrl;
+			Assert.Contains ("没有相关评论", site.Get (url).Body);
+			Assert.Contains ("访客：写得好", site.Post (url, site.Get (url), "$Name_txt", "访客", "$ContentTxt", "写得好", "$SaveCommentBtn", "发表评论").Body);
+			Assert.Contains ("访客：写得好", site.Get (url).Body);
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace VelleRix.Controls
 
 		string CountKey
 		{
-			get { return "Pager_" + Context.Request.RawUrl + "_" + UniqueID; }
+			get { return "Pager_" + UniqueID; }
 		}
 
 		/// <summary>The current page, counted from 0.</summary>

@@ -1,12 +1,14 @@
 using System;
 using System.Runtime.Caching;
+using System.Web;
 
 namespace Jalterel.Cache
 {
 	/// <summary>
 	/// The site's cache of computed views and query results. A value lives for Duration; a null
 	/// result can be remembered through the flag entry key+"flag", so it is not fetched again
-	/// while that flag lives.
+	/// while that flag lives. In a request, entries are kept per request URL, so each page keeps its own; a
+	/// postback reads none of them, so the controls fetch their data afresh and store it again.
 	/// </summary>
 	public class We7Cache
 	{
@@ -53,6 +55,9 @@ namespace Jalterel.Cache
 		/// <summary>The value stored under the key, or null.</summary>
 		public object RetrieveObject(string key)
 		{
+			HttpContext context = HttpContext.Current;
+			if (context != null && context.Request.HttpMethod == "POST")
+				return null;
 			Entry e = GetEntry(key);
 			return e != null ? e.Value : null;
 		}
@@ -78,19 +83,26 @@ namespace Jalterel.Cache
 		/// <summary>Removes the value and its flag.</summary>
 		internal void RemoveObject(string key)
 		{
-			store.Remove(key);
-			store.Remove(key + "flag");
+			store.Remove(UrlKey(key));
+			store.Remove(UrlKey(key + "flag"));
 		}
 
 		internal Entry GetEntry(string key)
 		{
-			return store.Get(key) as Entry;
+			return store.Get(UrlKey(key)) as Entry;
+		}
+
+		/// <summary>The key under the current request's URL.</summary>
+		static string UrlKey(string key)
+		{
+			HttpContext context = HttpContext.Current;
+			return context == null ? key : context.Request.RawUrl + "|" + key;
 		}
 
 		void Put(string key, object value)
 		{
 			Entry e = new Entry { Value = value, Stored = DateTime.UtcNow };
-			store.Set(key, e, DateTimeOffset.UtcNow.Add(Duration));
+			store.Set(UrlKey(key), e, DateTimeOffset.UtcNow.Add(Duration));
 		}
 	}
 }
