@@ -3,6 +3,8 @@
 set -o pipefail
 cd "$(dirname "$0")"
 dotnet build Program.sln -nologo -v q -clp:NoSummary || exit 1
+# jsdom, the desktop browser that the site tests press buttons in (tests/package.json).
+[ -d tests/node_modules/jsdom ] || npm ci --prefix tests --no-audit --no-fund >/dev/null || exit 1
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all

@@ -5,8 +5,8 @@
 标题：<asp:TextBox ID="TxtTitle" runat="server" />
 作者：<asp:TextBox ID="TxtAuthor" runat="server" />
 <FCKeditorV2:FCKeditor ID="TxtContent" runat="server" />
-<asp:RequiredFieldValidator ID="ContentValidator" runat="server" ControlToValidate="TxtContent" ErrorMessage="*" />
-<asp:Button ID="SubmitBtn" runat="server" Text="提交文章" OnClick="SubmitBtn_Click" />
+<asp:RequiredFieldValidator ID="ContentValidator" runat="server" ValidationGroup="CDArticleAddControl" ControlToValidate="TxtContent" ErrorMessage="*" />
+<asp:Button ID="SubmitBtn" runat="server" ValidationGroup="CDArticleAddControl" Text="提交文章" OnClick="SubmitBtn_Click" />
 <div id="conbox" runat="server">
 <asp:GridView ID="DataGridView" runat="server" AutoGenerateColumns="false" ShowHeader="false"><Columns><asp:TemplateField><ItemTemplate><%# Eval("ID") %> <%# Eval("FileName") %> <%# Eval("FileSize") %></ItemTemplate></asp:TemplateField></Columns></asp:GridView>
 附件：<asp:FileUpload ID="AttachmentFileUpload" runat="server" />

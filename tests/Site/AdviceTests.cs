@@ -162,6 +162,20 @@ namespace VelleRix.Tests.Site
 			SignOut ();
 		}
 
+		[Fact]
+		public void ButtonsPostInABrowserCheckingTheirOwnFormsFieldsAlone ()
+		{
+			string channel = VelleRix.Helper.CreateNewID ();
+			site.Assistant.Insert (new Channel { ID = channel, ParentID = VelleRix.Helper.EmptyGUID, Name = "浏览器", ChannelName = "browser", State = 1, FullUrl = "/browser/" });
+			site.Helpers.GetHelper<ArticleHelper> ().AddArticles (new Article { Title = "浏览器搜到的文", OwnerID = channel, State = 1 });
+			Assert.Contains ("<td>浏览器搜到的文</td>", site.Press ("/browser/", "CDSearchControl_Button1", "CDSearchControl_Header=浏览器搜"));
+			Assert.StartsWith ("POSTED http://127.0.0.1:" + site.Port + "/login.aspx 200", site.Press ("/browser/", "CDLoginOutSiteControl_SubmitButton"));
+			// The article form's button still checks its own required text.
+			Assert.Equal ("STOPPED\n", site.Press ("/browser/", "CDArticleAddControl_SubmitBtn"));
+			Assert.Contains ("您输入的验证码不正确", site.Press ("/advice/", "CDAddAdviceControl_SaveButton", "AdviceTitle=标题", "AdviceContent=内容", "ValidateTextBox=0"));
+			Assert.Contains ("指定的用户不存在", site.Press ("/advice/", "CDSignWithMailControl_LoginButton", "LoginNameTextBox=无此人"));
+		}
+
 		/// <summary>Posts the page's form back to its own URL (/advice/ or /) with its hidden fields and these name/value pairs.</summary>
 		Reply Submit (Reply page, params string [] nameValues)
 		{

@@ -143,6 +143,21 @@ namespace VelleRix.Tests.Site
 			return Send ("POST", path, "multipart/form-data; boundary=" + boundary, Encoding.UTF8.GetBytes (body.ToString ()));
 		}
 
+		/// <summary>
+		/// A press of the button on the page in a desktop browser (tests/Site/browser.js: jsdom, the page's scripts
+		/// running) after filling the fields ("IdEnd=value"): "POSTED url status" and the reply, or "STOPPED".
+		/// </summary>
+		public string Press (string path, string button, params string[] fields)
+		{
+			string arguments = string.Join (" ", new [] { Repository.Path ("tests/Site/browser.js"), "http://127.0.0.1:" + Port + path, button }.Concat (fields).Select (a => "\"" + a + "\""));
+			ProcessStartInfo info = new ProcessStartInfo ("node", arguments) { UseShellExecute = false, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8 };
+			using (Process p = Process.Start (info)) {
+				string output = p.StandardOutput.ReadToEnd ();
+				p.WaitForExit ();
+				return output;
+			}
+		}
+
 		static string Attribute (string tag, string name)
 		{
 			Match m = Regex.Match (tag, "\\s" + name + "=\"([^\"]*)\"");
