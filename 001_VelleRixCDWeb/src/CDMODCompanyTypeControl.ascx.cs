@@ -218,6 +218,7 @@ namespace VelleRix.CD.Web
         private List<Industry> GetIndustryListFromDB()
         {
             List<Industry> firstIndustrys = null;
+            IndustryHelper.UpdateProductsCount();
             if (IndustryType != null && IndustryType != "")
             {
                 string aSuccessType = IndustryHelper.GetIndustryID(IndustryType);
