@@ -41,7 +41,7 @@ namespace VelleRix.UploadFile
             {
                 if (String.IsNullOrEmpty(HttpContext.Current.Request.QueryString["UploadID"])) return;
                 Progress progress = (sender as System.Web.HttpApplication).Application[HttpContext.Current.Request.QueryString["UploadID"]] as Progress;
-                if (progress == null) return;
+                if (progress == null || progress.State == UploadState.Error) return;
                 progress.State = UploadState.Complete;
              }
         }

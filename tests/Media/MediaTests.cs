@@ -50,6 +50,17 @@ namespace VelleRix.Tests.Media
 		}
 
 		[Fact]
+		public void UploadProgressReadsErrorWhenTheUploadsPageFails ()
+		{
+			string id = Guid.NewGuid ().ToString ();
+			var content = new MultipartFormDataContent ();
+			content.Add (new StringContent ("not view state"), "__VIEWSTATE");
+			content.Add (new ByteArrayContent (new byte[1000]), "UploadedFile", "blob.bin");
+			Assert.Equal (500, (int) Client.PostAsync (Site + "Upload.aspx?UploadID=" + id, content).Result.StatusCode);
+			Assert.Equal ("pb.UploadError();ClearTimer();", Client.GetStringAsync (Site + "Ajax/UploadFile.aspx?UploadID=" + id + "&t=0.5").Result.Trim ());
+		}
+
+		[Fact]
 		public void VideoIsConvertedWithStillAndPlayerCode ()
 		{
 			using (var temp = new TempFolder ()) {
