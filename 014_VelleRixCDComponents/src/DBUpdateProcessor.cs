@@ -24,6 +24,8 @@ namespace VelleRix.CD.Components
                 return;
 
             Thinkment.Data.ObjectAssistant assitant = new Thinkment.Data.ObjectAssistant();
+            // The site's data sources first: their schemas make a database that the site has not made yet.
+            assitant.LoadDataSource(Path.Combine(Config.WebPath, @"App_Data\Xml"));
             assitant.LoadDataSource(Path.Combine(Config.WebPath, @"App_Data\DB"));
             // Read from the site's existing files before they are overwritten, so each database
             // keeps its current driver and connection string in the new files.

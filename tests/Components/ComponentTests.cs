@@ -212,6 +212,25 @@ namespace VelleRix.Tests.Components
 		}
 
 		[Fact]
+		public void DatabaseUpdateOnASiteNotVisitedYetMakesItsDatabasesFirst ()
+		{
+			string site = temp.File ("fresh"), data = temp.File ("data");
+			foreach (string folder in new [] { "Config", "App_Data" })
+				VelleRix.Helper.CopyDirectory (Repository.Path ("001_VelleRixCDWeb/src/" + folder), Path.Combine (site, folder));
+			foreach (string db in Directory.GetFiles (Path.Combine (site, "App_Data"), "*.db"))
+				File.Delete (db);
+			Write (data, "Update.XML", "<Update><Database db=\"VelleRix.CD.Module.CompanyInfo\" driver=\"Thinkment.Data.SqliteDriver\">" +
+				"<Sql>INSERT INTO [Industry] ([ID], [Title]) VALUES ('new', '新行业')</Sql></Database></Update>");
+			Host (Manifest ("DBUpdate"), "Update", site, "-data", data);
+			// The site then opens its database, with its tables and the update's row.
+			string xml = Path.Combine (site, "App_Data/Xml/VelleRix.CD.Module.CompanyInfo.xml");
+			File.WriteAllText (xml, File.ReadAllText (xml).Replace ("{$App}", site));
+			var oa = new ObjectAssistant ();
+			oa.LoadFromFile (xml);
+			Assert.Equal ("新行业", oa.List<VelleRix.CD.Module.Product.Industry> (null, null) [0].Title);
+		}
+
+		[Fact]
 		public void MigrationQueryListsOleDbDatabases ()
 		{
 			string site = Site ("site"), data = temp.File ("data");
