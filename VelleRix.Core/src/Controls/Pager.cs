@@ -29,11 +29,11 @@ namespace VelleRix.Controls
 
 		/// <summary>
 		/// Rows in the whole list. A list that comes from the site's cache does not count its rows again,
-		/// so the count last set for this pager on the same URL stands until it is set anew.
+		/// so the count last set for this pager on the same URL stands until it is set anew, on a postback too.
 		/// </summary>
 		public int RecorderCount
 		{
-			get { object o = ViewState["RecorderCount"] ?? We7Cache.GetCacheService().RetrieveObject(CountKey); return o == null ? 0 : (int)o; }
+			get { We7Cache.Entry e = We7Cache.GetCacheService().GetEntry(CountKey); object o = ViewState["RecorderCount"] ?? (e == null ? null : e.Value); return o == null ? 0 : (int)o; }
 			set { ViewState["RecorderCount"] = value; We7Cache.GetCacheService().AddObject(CountKey, value, false); }
 		}
 

@@ -15,7 +15,6 @@
 <%@ Register TagPrefix="site" TagName="CDMODRecruitingListByCompanyControl" Src="~/CDMODRecruitingListByCompanyControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODResumeListControl" Src="~/cgi_bin/templates/controls/CDMODResumeListControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDAdviceListControl" Src="~/CDAdviceListControl.ascx" %>
-<%@ Register TagPrefix="site" TagName="CDAddAdviceControl" Src="~/CDAddAdviceControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDCommissionerDirectCarControl" Src="~/CDCommissionerDirectCarControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDMODChannelStatisticsControl" Src="~/CDMODChannelStatisticControl.ascx" %>
 <%@ Register TagPrefix="site" TagName="CDSearchControl" Src="~/CDSearchControl.ascx" %>
@@ -80,7 +79,6 @@
   <site:CDMODChannelStatisticsControl ID="CDMODChannelStatisticsControl" runat="server" MainCssClass="plain" ChannelTitle="公司新闻，行业动态" />
   <%-- CDSESearchResultControl: on its own page, /search.aspx?sekeyword=…, as it needs the search server --%>
   <site:CDSearchControl ID="CDSearchControl" runat="server" MainCssClass="plain" />
-  <site:CDAddAdviceControl ID="CDAddAdviceControl" runat="server" MainCssClass="plain" BindTypeID="{ad71ce00-0000-0000-0000-000000000001}" ISValidate="-1" />
   <site:CDArticleAddControl ID="CDArticleAddControl" runat="server" MainCssClass="plain" />
   <site:CDMODCompanyInfoControl ID="CDMODCompanyInfoControl" runat="server" MainCssClass="plain" />
   <site:CDUpdateCommissionerDirectCarControl ID="CDUpdateCommissionerDirectCarControl" runat="server" MainCssClass="plain" />
