@@ -33,7 +33,16 @@ namespace VelleRix.Controls
 		/// </summary>
 		public int RecorderCount
 		{
-			get { We7Cache.Entry e = We7Cache.GetCacheService().GetEntry(CountKey); object o = ViewState["RecorderCount"] ?? (e == null ? null : e.Value); return o == null ? 0 : (int)o; }
+			get
+			{
+				object o = ViewState["RecorderCount"];
+				if (o == null)
+				{
+					We7Cache.Entry e = We7Cache.GetCacheService().GetEntry(CountKey);
+					o = e == null ? null : e.Value;
+				}
+				return o == null ? 0 : (int)o;
+			}
 			set { ViewState["RecorderCount"] = value; We7Cache.GetCacheService().AddObject(CountKey, value, false); }
 		}
 
