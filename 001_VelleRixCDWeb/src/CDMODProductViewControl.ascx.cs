@@ -180,7 +180,11 @@ namespace VelleRix.CD.Web
         private string GetProductType()
         {
             Article EditArticle = ArticleHelper.GetArticle(this.ArticleID);
-            
+            if (EditArticle == null)
+            {
+                return "";
+            }
+
             string StateName = StateManagement.GetStateName(
                 EditArticle.EnumState,
                 Business.CompanyProduct).ToString();
@@ -195,6 +199,10 @@ namespace VelleRix.CD.Web
         {
             Article EditArticle = new Article();
             EditArticle = ArticleHelper.GetArticle(this.ArticleID);
+            if (EditArticle == null)
+            {
+                return;
+            }
 
             ProductName.Text = HttpUtility.HtmlEncode(EditArticle.Title);
             ProductNames.Text = HttpUtility.HtmlEncode(EditArticle.Title);
@@ -265,7 +273,7 @@ namespace VelleRix.CD.Web
         /// </summary>
         private void BindingCompany()
         {
-            string EditAccountID = ArticleHelper.GetArticle(this.ArticleID).AccountID;
+            string EditAccountID = CompanyShop();
             CompanyBaseInfo EditCompany = new CompanyBaseInfo();
             EditCompany = CompanyBaseInfoHelper.GetCompany(EditAccountID);
 
@@ -278,9 +286,14 @@ namespace VelleRix.CD.Web
 
                 string address = EditCompany.Address;
                 StringBuilder sb = new StringBuilder();
-                sb.Append(address.Split('-')[0]);
-                sb.Append(">");
-                sb.Append(address.Split('-')[1]);
+                // The region ("省>市") comes from an address with at least two parts; a company
+                // registered through the site has none.
+                if (address != null && address.Split('-').Length > 1)
+                {
+                    sb.Append(address.Split('-')[0]);
+                    sb.Append(">");
+                    sb.Append(address.Split('-')[1]);
+                }
                 CompanyAdress.Text = HttpUtility.HtmlEncode(sb.ToString());
                 CompanyAddressLabel.Text = HttpUtility.HtmlEncode(EditCompany.Address);
                 CompanyAddress.Text =HttpUtility.HtmlEncode(sb.ToString());
