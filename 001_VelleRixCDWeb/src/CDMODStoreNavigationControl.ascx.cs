@@ -110,8 +110,8 @@ namespace VelleRix.CD.Web
             if (enableCache)
             {
                 // Caching is used only when the EnableCache setting is exactly "true", compared
-                // case-sensitively. The cached list is already filtered by InformationName and
-                // truncated by TitleMaxLength, yet the key varies only by control ID.
+                // case-sensitively. The cached list is already filtered by InformationName, yet
+                // the key varies only by control ID (and, as every cache entry, by the page URL).
                 Jalterel.Cache.We7Cache cacheService = Jalterel.Cache.We7Cache.GetCacheService();
 
                 Jalterel.Cache.We7Cache.CacheFlag flag = Jalterel.Cache.We7Cache.CacheFlag.NormalObject;
@@ -160,13 +160,8 @@ namespace VelleRix.CD.Web
                         // the file; Index is stored but never used for sorting.
                         if (informationName == "" || informationName == InformationName)
                         {
-                            // The truncated name is also what ends up in the link and in the
-                            // active-channel comparison. With a maximum of 4, "Products" becomes
-                            // "Prod..." everywhere.
-                            if (TitleMaxLength > 0 && channelName.Length > TitleMaxLength)
-                            {
-                                channelName = channelName.Substring(0, TitleMaxLength) + "...";
-                            }
+                            // The full name goes into the link and the active-channel comparison;
+                            // BuildNavString shortens only the text shown to TitleMaxLength.
                             setting.ChannelName = channelName;
                             setting.Index = index;
                             entity.Add(setting);
@@ -200,10 +195,6 @@ namespace VelleRix.CD.Web
                     string informationName = items.Attributes["informationName"].Value;
                     if (informationName == "" || informationName == InformationName)
                     {
-                        if (TitleMaxLength > 0 && channelName.Length > TitleMaxLength)
-                        {
-                            channelName = channelName.Substring(0, TitleMaxLength) + "...";
-                        }
                         setting.ChannelName = channelName;
                         setting.Index = index;
                         entity.Add(setting);
@@ -235,7 +226,13 @@ namespace VelleRix.CD.Web
                 // Builds /shop/{channel}/{formatted company ID}.html. HtmlAttributeEncode escapes
                 // the string for the attribute only; the channel name is not URL-encoded.
                 string href = HttpUtility.HtmlAttributeEncode("/shop/" + item.ChannelName + "/" + VelleRix.Helper.GUIDToFormatString(this.CompanyID) + ".html");
-                string channelText = HttpUtility.HtmlEncode(item.ChannelName);
+                // With a maximum of 4, "products" is shown as "prod...".
+                string channelText = item.ChannelName;
+                if (TitleMaxLength > 0 && channelText.Length > TitleMaxLength)
+                {
+                    channelText = channelText.Substring(0, TitleMaxLength) + "...";
+                }
+                channelText = HttpUtility.HtmlEncode(channelText);
                 string channelTitle = HttpUtility.HtmlAttributeEncode(item.ChannelName);
 
                 // Exact, case-sensitive comparison with the channel name from the URL.
