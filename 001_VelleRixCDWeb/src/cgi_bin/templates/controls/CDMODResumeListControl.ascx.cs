@@ -692,6 +692,8 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
                 // The key includes the page index, so each page of the list is cached separately.
                 string cacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.
                     Para_CDMODResumeListControl_PersonalInformationList, this.ID, this.HRPersonLeaguerPager.PageIndex);
+                // The pager pages by PageSize (10 when it is 0 or less) for a list from the cache too.
+                this.HRPersonLeaguerPager.PageSize = this.PageSize > 0 ? this.PageSize : 10;
                 // Runs before the read so that any entry this check removes is not returned below.
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(cacheKey, cache);
                 personalInformationList = cache.RetrieveObject(cacheKey) as List<HR_PersonalInformation>;
