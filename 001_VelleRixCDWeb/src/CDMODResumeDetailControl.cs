@@ -237,10 +237,15 @@ namespace VelleRix.CD.Web
 
         private void Export(string FileType, string FileName)
         {
+            // A page without a resume (an article's) has nothing to export.
+            if (this.PerInfoRp.Items.Count == 0)
+            {
+                return;
+            }
             ((Image)this.PerInfoRp.Items[0].FindControl("Image2")).Visible = false;
 
             Response.Charset = "GB2312";
-            Response.ContentEncoding = System.Text.Encoding.UTF8;
+            Response.ContentEncoding = System.Text.Encoding.GetEncoding("GB2312");
             Response.AppendHeader("Content-Disposition", "attachment;filename=" + HttpUtility.UrlEncode(FileName, System.Text.Encoding.UTF8).ToString());
             Response.ContentType = FileType;
 
