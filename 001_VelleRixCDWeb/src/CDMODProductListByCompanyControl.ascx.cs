@@ -194,8 +194,8 @@ namespace VelleRix.CD.Web
                     flag = (We7Cache.CacheFlag)temp;
                 }
 
-                // On a cache hit GetArticleList is skipped, so RecorderCount is not refreshed on
-                // that path.
+                // On a cache hit GetArticleList is skipped; PhotosPager then reads the
+                // RecorderCount it stored for this URL.
                 if (articleList == null && flag == We7Cache.CacheFlag.NullFlag)
                 {
 

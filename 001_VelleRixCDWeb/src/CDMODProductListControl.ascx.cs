@@ -434,8 +434,6 @@ namespace VelleRix.CD.Web
             #region 对Industry进行处理，是否使用缓存的标识
 
             #region 对Industry进行处理
-            // Industry is looked up with IndustryTypeID as it stands on entry. The value read from
-            // the URL is only assigned to IndustryTypeID at the end of this method.
             // The industry is the one the URL names.
             IndustryTypeID = GetArticleIDFromURL();
             VelleRix.CD.Module.Product.Industry _Industry = null;
@@ -589,8 +587,8 @@ namespace VelleRix.CD.Web
                     flag = (We7Cache.CacheFlag)temp;
                 }
 
-                // On a cache hit GetArticleList is skipped, so PhotosPager.RecorderCount is not
-                // set on that path.
+                // On a cache hit GetArticleList is skipped; PhotosPager then reads the
+                // RecorderCount it stored for this URL.
                 if (articleList == null && flag == We7Cache.CacheFlag.NullFlag)
                 {
 

@@ -327,9 +327,9 @@ namespace VelleRix.CD.Web
             {
             }
 
-            // This check runs on every request, including cache hits where GetRecruitingList never
-            // set the count. It is strictly greater, so when the count equals the page size this
-            // check leaves the pager as it is.
+            // This check runs on every request, including cache hits, where the pager reads the
+            // count it stored for this URL. It is strictly greater, so when the count equals the
+            // page size this check leaves the pager as it is.
             if (RecruitingPager.PageSize > RecruitingPager.RecorderCount)
             {
                 PagerDiv.Visible = false;
