@@ -145,7 +145,6 @@ namespace VelleRix.CD.Web
             if (this.ISValidate != null && this.ISValidate == "-1")
             {
                 string code = CaptchaImage.GenerateRandomCode();
-                this.Response.Cookies["AreYouHuman"].Value = code;
                 Session["AreYouHuman"] = code;
             }
         }
@@ -184,6 +183,10 @@ namespace VelleRix.CD.Web
 
             }
             SaveArticleModel();
+            if (AdviceID == "")//未能保存
+            {
+                return;
+            }
             InvalidMsgLabel.Text = "尊敬的用户,您的信息已成功提交。 <br> 为防止人为恶意刷屏,请退出本浏览器重新登陆后方可在此发表言论。";
             this.AdviceContentModelControl.Visible = false;
             this.SaveButton.Visible = false;
@@ -270,7 +273,7 @@ namespace VelleRix.CD.Web
             }
             catch (Exception)
             {
-                this.InvalidMsgLabel.Text = "";
+                this.InvalidMsgLabel.Text = "错误：您的信息未能保存，请稍后重试！";
             }
 
 

@@ -157,9 +157,10 @@ namespace VelleRix.CD.Web
                     query.AdviceTypeID = BindColumnID;
                     query.State = 0;
                     query.IsShow = 1;
-                    if (SearchSNTextBox.Text != null && SearchSNTextBox.Text != "")
+                    int sn;
+                    if (int.TryParse(SearchSNTextBox.Text, out sn))
                     {
-                        query.SN = Convert.ToInt32(SearchSNTextBox.Text);
+                        query.SN = sn;
                     }
                     if (SearchTitleTextBox.Text != null && SearchTitleTextBox.Text != "")
                     {
@@ -177,9 +178,9 @@ namespace VelleRix.CD.Web
         /// <param name="e"></param>
         protected void SubButton_Click(object sender, EventArgs e)
         {
+            CurrentQuery = CurrentQuery;
             CurrentQuery.MyQueryPwd = PwdTextBox.Text;
             CurrentQuery.IsShow = 9999;
-            CurrentQuery = CurrentQuery;
             if (AdviceHelper.QueryAdviceCountByAll(CurrentQuery) > 0)
             {
                 AdviceListGridView.Style["display"] = "";

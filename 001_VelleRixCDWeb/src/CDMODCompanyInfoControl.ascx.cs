@@ -214,7 +214,7 @@ namespace VelleRix.CD.Web
     {
         //生成验证码   
         string storeRandomCode = CaptchaImage.GenerateRandomCode();
-        Response.Cookies["AreYouHuman"].Value = storeRandomCode;
+        Session["AreYouHuman"] = storeRandomCode;
     }
     protected void RegisterButton_Click(object sender, EventArgs e)
     {
@@ -222,6 +222,12 @@ namespace VelleRix.CD.Web
         {
             if (!Finished)
             {
+                object expectedCode = Session["AreYouHuman"];
+                if (expectedCode == null || this.ValidateTextBox.Text != expectedCode.ToString())
+                {
+                    GenerateRandomCode();
+                    throw new Exception("您输入的验证码不正确，请重新输入！");
+                }
                 this.RegisterCompany();
                 this.Finished = true;
                 Response.Redirect("/login.aspx");

@@ -623,7 +623,7 @@ namespace Jalterel.Core.ContentModel
                 if (urlStr.Length == 2 && Helper.IsGUID(urlStr[1]))
                 {
                     HyperLink hpl = new HyperLink();
-                    hpl.Text = txt;
+                    hpl.Text = HttpUtility.HtmlEncode(txt);
                     string url = this.Page.Request.RawUrl.ToLower();
                     // Takes the segment between the last '/' and ".html" of the lowercased URL and
                     // replaces it with the formatted GUID. For example, in "/news/abc.html", i is
@@ -640,7 +640,7 @@ namespace Jalterel.Core.ContentModel
                 else
                 {
                     Label l = new Label();
-                    l.Text = txt;
+                    l.Text = HttpUtility.HtmlEncode(txt);
                     c = l;
                 }
             }
@@ -860,7 +860,8 @@ namespace Jalterel.Core.ContentModel
                     XmlNode contentNode = itemLabel.SelectSingleNode("../fw:Additional/fw:Content", nsmgr);
                     WebControl c = (WebControl)ctrls[id];
 
-                    XmlNodeList selectedNodeList = contentNode.SelectNodes("fw:SelectedItem", nsmgr);
+                    ArrayList selectedNodeList = new ArrayList();
+                    foreach (XmlNode selectedNodeTemp in contentNode.SelectNodes("fw:SelectedItem", nsmgr)) selectedNodeList.Add(selectedNodeTemp);
                     //如果选择多个要先把所有行放到一个List中，然后在循环移除每行，不能在第一循环中就移除，不够所有行一次也没
                     //移除掉
                     foreach (XmlNode selectedNodeTemp in selectedNodeList)
@@ -938,7 +939,8 @@ namespace Jalterel.Core.ContentModel
                     XmlNode contentNode = itemLabel.SelectSingleNode("../fw:Content", nsmgr);
                     WebControl c = (WebControl)ctrls[id];
 
-                    XmlNodeList selectedNodeList = contentNode.SelectNodes("fw:SelectedItem", nsmgr);
+                    ArrayList selectedNodeList = new ArrayList();
+                    foreach (XmlNode selectedNodeTemp in contentNode.SelectNodes("fw:SelectedItem", nsmgr)) selectedNodeList.Add(selectedNodeTemp);
                     //如果选择多个要先把所有行放到一个List中，然后在循环移除每行，不能在第一循环中就移除，不够所有行一次也没
                     //移除掉
                     foreach (XmlNode selectedNodeTemp in selectedNodeList)

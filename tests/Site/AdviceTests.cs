@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -58,7 +59,7 @@ namespace VelleRix.Tests.Site
 		}
 
 		[Fact]
-		public void AdviceFormRefusesAWrongCaptchaAndAFilteredWord ()
+		public void AdviceFormRefusesAWrongCaptchaAndAFilteredWordAndTellsOfAFailedSave ()
 		{
 			Reply wrong = Submit (site.Get ("/advice/"), Add + "AdviceContentModelControl$AdviceTitle", "验证码错", Add + "AdviceContentModelControl$AdviceContent", "x",
 				Add + "ValidateTextBox", "wrong", Add + "SaveButton", "提交");
@@ -67,19 +68,29 @@ namespace VelleRix.Tests.Site
 				Add + "ValidateTextBox", Captcha (), Add + "SaveButton", "提交");
 			Assert.Contains ("不能包括违禁关键字", filtered.Body);
 			Assert.Equal (0, site.Assistant.Count<Advice> (new Criteria (CriteriaType.Like, "Title", "%违禁%")) + site.Assistant.Count<Advice> (new Criteria (CriteriaType.Equals, "Title", "验证码错")));
+			// The database refuses the advice: the form says so and stays.
+			Sql ("CREATE TRIGGER NoAdvice BEFORE INSERT ON [Advice] WHEN NEW.[Title] = '存不下' BEGIN SELECT RAISE(ABORT, 'full'); END");
+			try {
+				Reply failed = Submit (site.Get ("/advice/"), Add + "AdviceContentModelControl$AdviceTitle", "存不下", Add + "AdviceContentModelControl$AdviceContent", "x",
+					Add + "ValidateTextBox", Captcha (), Add + "SaveButton", "提交");
+				Assert.Contains ("您的信息未能保存", failed.Body);
+				Assert.Contains (Add + "SaveButton", failed.Body);
+			} finally {
+				Sql ("DROP TRIGGER NoAdvice");
+			}
 		}
 
 		[Fact]
 		public void AdviceListShowsAnsweredAdvicesWithTheirHistoryAndFindsAHiddenOneByNumberAndPassword ()
 		{
 			AdviceHelper helper = site.Helpers.GetHelper<AdviceHelper> ();
-			Advice open = helper.AddAdvice (new Advice { TypeID = AdviceType, Title = "公开的留言", SN = helper.CreateArticleSN (), State = 0, IsShow = 1, CreateDate = DateTime.Now });
+			Advice open = helper.AddAdvice (new Advice { TypeID = AdviceType, Title = "公开的留言<i>", SN = helper.CreateArticleSN (), State = 0, IsShow = 1, CreateDate = DateTime.Now });
 			Advice hidden = helper.AddAdvice (new Advice { TypeID = AdviceType, Title = "不公开的留言", SN = helper.CreateArticleSN (), State = -1, IsShow = 0, MyQueryPwd = "pw", CreateDate = DateTime.Now });
 			site.Assistant.Insert (new ProcessHistory { ID = VelleRix.Helper.CreateNewID (), ObjectID = open.ID, CurLayerNO = "1", ProcessDirectionText = "转交", ProcessText = "受理", ProcessAccountID = VelleRix.Helper.EmptyGUID, Remark = "已转", UpdateDate = DateTime.Now.AddHours (-1) });
 			site.Assistant.Insert (new ProcessHistory { ID = VelleRix.Helper.CreateNewID (), ObjectID = open.ID, CurLayerNO = "2", ProcessDirectionText = "办结", ProcessText = "已修复", ProcessAccountID = VelleRix.Helper.EmptyGUID, Remark = "", UpdateDate = DateTime.Now });
 
 			Reply list = site.Get ("/advice/");
-			Assert.Contains ("<a href='/advice/" + VelleRix.Helper.GUIDToFormatString (open.ID) + ".html'>公开的留言</a>", list.Body);
+			Assert.Contains ("<a href='/advice/" + VelleRix.Helper.GUIDToFormatString (open.ID) + ".html'>公开的留言&lt;i&gt;</a>", list.Body);
 			Assert.Contains ("1.第1级处理，转第2级:管理员于", list.Body);
 			Assert.Contains ("完成动作：转交受理，并发表意见：已转<br />2.第2级处理，办结:管理员于", list.Body);
 			Assert.DoesNotContain ("不公开的留言", list.Body);
@@ -88,6 +99,28 @@ namespace VelleRix.Tests.Site
 			Assert.Contains ("CDAdviceListControl_pwdDiv\" style=\"display:;\"", asked.Body);
 			Assert.Contains ("请输入正确的查询密码", Submit (asked, List + "PwdTextBox", "bad", List + "SubButton", "确定").Body);
 			Assert.Contains (">不公开的留言</a>", Submit (asked, List + "PwdTextBox", "pw", List + "SubButton", "确定").Body);
+			// The password sent with the number at once finds it too; a number that is no number finds nothing.
+			Assert.Contains (">不公开的留言</a>", Submit (list, List + "SearchSNTextBox", hidden.SN.ToString (), List + "PwdTextBox", "pw", List + "SubButton", "确定").Body);
+			Assert.Equal (200, Submit (list, List + "SearchSNTextBox", "1a", List + "QueryButton", "查询").Status);
+		}
+
+		[Fact]
+		public void ContentModelShowsBrowsedTextAsTextAndOutputsTheNewSelectionsAlone ()
+		{
+			File.WriteAllText (Path.Combine (site.Root, "content-model.aspx"), @"<%@ Page Language=""C#"" %>
+<script runat=""server"">
+void Page_Load (object s, EventArgs e) {
+	string model = ""<Document xmlns='urn:m'><Items><Item><Label>名称</Label><Control Type='TextBox'/><Content>{0}</Content></Item></Items></Document>"";
+	Simple.InputXml = string.Format (model, ""<SelectedItem Text='&lt;b&gt;粗' Value='v'/>"");
+	Edit.InputXml = string.Format (model, ""<SelectedItem Text='一' Value='一'/><SelectedItem Text='二' Value='二'/><SelectedItem Text='三' Value='三'/>"");
+}
+</script>
+<form runat=""server""><cm:ContentModelControl ID=""Simple"" runat=""server"" AppMode=""BrowseSimple"" /><cm:ContentModelControl ID=""Edit"" runat=""server"" AppMode=""Modify"" />
+<%= Server.HtmlEncode (Edit.OutputXml) %></form>");
+			string page = site.Get ("/content-model.aspx").Body;
+			Assert.Contains ("<span>&lt;b&gt;粗</span>", page);
+			Assert.Single (Regex.Matches (page, "&lt;SelectedItem Text=&quot;一&quot; Value=&quot;一&quot; /&gt;&lt;/Content&gt;"));
+			Assert.Single (Regex.Matches (page, "SelectedItem"));
 		}
 
 		[Fact]
@@ -189,7 +222,53 @@ namespace VelleRix.Tests.Site
 
 		string Captcha ()
 		{
-			return site.Cookies.GetCookies (new Uri ("http://127.0.0.1:" + site.Port + "/")) ["AreYouHuman"].Value;
+			return Captcha (site);
+		}
+
+		/// <summary>
+		/// The captcha code of the site's session, which no cookie carries: a page added to the site's copy reads it,
+		/// and the session's captcha image must draw it where the handler draws text (dark blue over white and grey lines).
+		/// </summary>
+		internal static string Captcha (SiteFixture site)
+		{
+			Uri root = new Uri ("http://127.0.0.1:" + site.Port + "/");
+			Assert.Null (site.Cookies.GetCookies (root) ["AreYouHuman"]);
+			string reader = Path.Combine (site.Root, "captcha-code.aspx");
+			if (!File.Exists (reader))
+				File.WriteAllText (reader, "<%@ Page Language=\"C#\" %><%= Session [\"AreYouHuman\"] %>");
+			string code = site.Get ("/captcha-code.aspx").Body.Trim ();
+			HttpWebRequest request = (HttpWebRequest) WebRequest.Create (new Uri (root, "Admin/CaptchaImage.ashx"));
+			request.CookieContainer = site.Cookies;
+			MemoryStream png = new MemoryStream ();
+			using (WebResponse response = request.GetResponse ())
+				response.GetResponseStream ().CopyTo (png);
+			using (Bitmap shown = new Bitmap (png), drawn = new Bitmap (80, 30))
+			using (Graphics g = Graphics.FromImage (drawn))
+			using (Font font = new Font (FontFamily.GenericSansSerif, 16, FontStyle.Bold, GraphicsUnit.Pixel)) {
+				g.Clear (Color.White);
+				g.DrawString (code, font, Brushes.DarkBlue, 8, 5);
+				int text = 0, differ = 0;
+				for (int x = 0; x < 80; x++)
+					for (int y = 0; y < 30; y++) {
+						bool expected = Blue (drawn.GetPixel (x, y));
+						text += expected ? 1 : 0;
+						differ += expected != Blue (shown.GetPixel (x, y)) ? 1 : 0;
+					}
+				Assert.True (code.Length == 4 && differ * 10 < text, code + ": " + differ + " of " + text + " pixels differ");
+			}
+			return code;
+		}
+
+		static bool Blue (Color c)
+		{
+			return c.B - c.R > 60;
+		}
+
+		/// <summary>Runs SQL on the site's database.</summary>
+		void Sql (string sql)
+		{
+			using (IConnection c = site.Assistant.GetDatabases () ["VelleRix.CD"].CreateConnection ())
+				c.Update (new SqlStatement (sql));
 		}
 
 		Advice AdviceBySN (int sn)

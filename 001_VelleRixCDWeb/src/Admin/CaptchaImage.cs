@@ -3,15 +3,16 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Web;
+using System.Web.SessionState;
 
 namespace VelleRix.CD.Web.Admin
 {
     /// <summary>
-    /// The captcha. A form makes a code with GenerateRandomCode and keeps it in the cookie (and
-    /// Session) "AreYouHuman"; its image points at this handler, which draws the code from that
-    /// cookie as a PNG picture.
+    /// The captcha. A form makes a code with GenerateRandomCode and keeps it in the Session
+    /// "AreYouHuman"; its image points at this handler, which draws the code from that session
+    /// as a PNG picture.
     /// </summary>
-    public class CaptchaImage : IHttpHandler
+    public class CaptchaImage : IHttpHandler, IReadOnlySessionState
     {
         const string Digits = "0123456789";
         static readonly Random random = new Random();
@@ -33,11 +34,11 @@ namespace VelleRix.CD.Web.Admin
             get { return true; }
         }
 
-        /// <summary>Draws the code of the request's "AreYouHuman" cookie, with a few noise lines.</summary>
+        /// <summary>Draws the code of the session's "AreYouHuman", with a few noise lines.</summary>
         public void ProcessRequest(HttpContext context)
         {
-            HttpCookie cookie = context.Request.Cookies["AreYouHuman"];
-            string code = cookie == null ? "" : cookie.Value;
+            object stored = context.Session["AreYouHuman"];
+            string code = stored == null ? "" : stored.ToString();
 
             using (Bitmap bitmap = new Bitmap(80, 30))
             using (Graphics g = Graphics.FromImage(bitmap))
