@@ -119,7 +119,8 @@ void Page_Load (object s, EventArgs e) {
 <%= Server.HtmlEncode (Edit.OutputXml) %></form>");
 			string page = site.Get ("/content-model.aspx").Body;
 			Assert.Contains ("<span>&lt;b&gt;粗</span>", page);
-			Assert.Single (Regex.Matches (page, "&lt;SelectedItem Text=&quot;一&quot; Value=&quot;一&quot; /&gt;&lt;/Content&gt;"));
+			// The edited item's output holds the text box's value alone, none of the three old selections.
+			Assert.Contains ("&lt;Content&gt;&lt;SelectedItem Text=&quot;一&quot; Value=&quot;一&quot; /&gt;&lt;/Content&gt;", page);
 			Assert.Single (Regex.Matches (page, "SelectedItem"));
 		}
 
