@@ -186,6 +186,7 @@ namespace VelleRix.CD.DataSharing
             byte[] bytes = Convert.FromBase64String(sourceString);
             MemoryStream ms = new MemoryStream(bytes);
             IFormatter serializer = new BinaryFormatter();
+            serializer.Binder = new ShareDataBinder(typeof(T1));
             T1 obj = (T1)serializer.Deserialize(ms);
 
             return obj;
@@ -254,7 +255,12 @@ namespace VelleRix.CD.DataSharing
             {
                 urlPath = urlPath.Substring(1);
             }
-            string filePath = Path.Combine(rootDirectory, urlPath);
+            string filePath = Path.GetFullPath(Path.Combine(rootDirectory, urlPath));
+            //附件只能写在站点目录之内
+            if (!filePath.StartsWith(Path.GetFullPath(rootDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+            {
+                throw new Exception("附件路径不在站点目录之内：" + urlPath);
+            }
             //目录
             String path = Path.GetDirectoryName(filePath);
 
@@ -281,7 +287,7 @@ namespace VelleRix.CD.DataSharing
             String dllbaseDir = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath;
             dllbaseDir = System.IO.Path.GetDirectoryName(dllbaseDir);
             string eee = typeAssembly.Substring(0, typeAssembly.IndexOf(','));
-            String dllPath = System.IO.Path.Combine(dllbaseDir, eee + ".dll");
+            String dllPath = System.IO.Path.Combine(dllbaseDir, System.IO.Path.GetFileName(eee) + ".dll");
             //dll名称得截掉逗号后面的东西
             Assembly assembly = Assembly.LoadFrom(dllPath);
             //如typeName为VelleRix.CD.NavigateBar
@@ -305,6 +311,7 @@ namespace VelleRix.CD.DataSharing
             MemoryStream ms = new MemoryStream(bytes);
 
             IFormatter serializer = new BinaryFormatter();
+            serializer.Binder = new ShareDataBinder(typeof(T1));
             object temp = serializer.Deserialize(ms);
 
             if (temp.GetType().IsArray)

@@ -281,6 +281,7 @@ namespace VelleRix.CD.DataSharing
 
 
             IFormatter formatterD = new BinaryFormatter();
+            formatterD.Binder = new ShareDataBinder(typeof(VelleRix.ID.ShareData));
             trmsD.Position = 0;
             VelleRix.ID.ShareData[] shareDatas = (VelleRix.ID.ShareData[])formatterD.Deserialize(trmsD);
             List<string> shareDataIDs = new List<string>();
@@ -345,6 +346,7 @@ namespace VelleRix.CD.DataSharing
             }
 
             IFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new ShareDataBinder(typeof(VelleRix.ID.DeliveryBill));
             trms.Position = 0;
             VelleRix.ID.DeliveryBill deliveryBill = (VelleRix.ID.DeliveryBill)formatter.Deserialize(trms);
             deliveryBill.EnumState = deliveryBill.EnumState.Substring(0, 4) + "01" + deliveryBill.EnumState.Substring(6);
