@@ -31,12 +31,18 @@ namespace VelleRix.CD.DataSharing
 
         DateTime curTime;
 
-        private static DataAbstractHelper curInstance;
+        //每个请求装箱用自己的实例
+        private static DataAbstractHelper curInstance
+        {
+            get { return System.Web.HttpContext.Current.Items[typeof(DataAbstractHelper)] as DataAbstractHelper; }
+            set { System.Web.HttpContext.Current.Items[typeof(DataAbstractHelper)] = value; }
+        }
         private static object lockHelper = new object();
         private static DataAbstractHelper GetInstance()
         {
             HelperFactory hf = (HelperFactory)System.Web.HttpContext.Current.Application[VelleRix.Utils.HelperFactory.ApplicationID];
-            var myHelper = hf.GetHelper<DataAbstractHelper>();
+            var myHelper = new DataAbstractHelper();
+            myHelper.Assistant = hf.GetHelper<DataAbstractHelper>().Assistant;
             return myHelper;
         }
 

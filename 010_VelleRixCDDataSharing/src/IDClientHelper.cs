@@ -223,7 +223,9 @@ namespace VelleRix.CD.DataSharing
                 DataTable dataTable = dataSet.Tables[tableName];
                 string strSQL = "Select * From " + dataTable.TableName;
                 dbCommand.CommandText = strSQL;
-                DataTable dataTableSchema = dbCommand.ExecuteReader().GetSchemaTable();
+                DataTable dataTableSchema;
+                using (IDataReader reader = dbCommand.ExecuteReader())
+                    dataTableSchema = reader.GetSchemaTable();
                 return dataTableSchema;
             }
             catch (Exception ex)
@@ -245,7 +247,9 @@ namespace VelleRix.CD.DataSharing
                 DataTable dataTable = dataSet.Tables[tableIndex];
                 string strSQL = "Select * From " + dataTable.TableName;
                 dbCommand.CommandText = strSQL;
-                DataTable dataTableSchema = DBCommand.ExecuteReader().GetSchemaTable();
+                DataTable dataTableSchema;
+                using (IDataReader reader = DBCommand.ExecuteReader())
+                    dataTableSchema = reader.GetSchemaTable();
                 return dataTableSchema;
             }
             catch (Exception ex)
@@ -450,7 +454,8 @@ namespace VelleRix.CD.DataSharing
                 DataRow[] dr_columnIntroduce = ds_columnIntroduce.Tables[tableName].Select(str_id);
                 for (int j = ds_columnIntroduce.Tables[tableName].Rows.Count - 1; j >= 0; j--)
                 {
-                    if (ds_columnIntroduce.Tables[tableName].Rows[j]["ID"].ToString() == id)
+                    if (ds_columnIntroduce.Tables[tableName].Rows[j].RowState != DataRowState.Deleted
+                        && ds_columnIntroduce.Tables[tableName].Rows[j]["ID"].ToString() == id)
                     {
                         if (functionType == "删除")
                         {

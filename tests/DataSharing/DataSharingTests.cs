@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -195,6 +196,58 @@ namespace VelleRix.Tests.DataSharing
 				return kept.Bills.Count == 2 && kept.Data.Count == 1;
 			});
 			Assert.Equal (shared.ID, CentreData.Load (centre.DataFile).Data [0].ID);
+		}
+
+		[Fact]
+		public void TwoRequestsPackageAtTheSameTime ()
+		{
+			CentreData data = new CentreData ();
+			data.Subscribers.Add (Site ("B", "00"));
+			data.Publishers.Add (Site ("B", "00"));
+			data.ChannelPartnerships.Add (Link ("B", "01"));
+			data.Save (centre.DataFile);
+			foreach (string id in new [] { "a1", "a2" })
+				oa.Insert (new Article { ID = id, OwnerID = Ch, Title = id, Overdue = DateTime.Now.AddDays (1) });
+
+			// The first request starts; a second one packages a2 from start to stop meanwhile.
+			HttpContext first = HttpContext.Current;
+			DataAbstractHelper.PackagingStart ();
+			HttpContext.Current = new HttpContext (new Worker (folder.Path));
+			DataAbstractHelper.PackagingStart ();
+			Assert.True (DataAbstractHelper.DataPackaging ("a2"));
+			DataAbstractHelper.PackagingStop ();
+			HttpContext.Current = first;
+			Assert.True (DataAbstractHelper.DataPackaging ("a1"));
+			DataAbstractHelper.PackagingStop ();
+
+			List<ShareData> shared = oa.List<ShareData> (null, new [] { new Order ("Title") });
+			Assert.Equal (new [] { "a1", "a2" }, shared.ConvertAll (d => Read<Article> (d.SharingData).ID).ToArray ());
+			Assert.NotEqual (shared [0].DeliveryBillID, shared [1].DeliveryBillID);
+			Assert.Equal (2, oa.Count<DeliveryBill> (null));
+		}
+
+		[Fact]
+		public void SchemasOfTablesReadOneAfterAnotherAndRowsDeletedByIDs ()
+		{
+			DataAccess access = new DataAccess ();
+			access.DBConnection = (IDbConnection)Activator.CreateInstance (Type.GetType ("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "Data Source=:memory:");
+			access.DBConnection.Open ();
+			access.DBCommand = access.DBConnection.CreateCommand ();
+			access.DBCommand.CommandText = "CREATE TABLE A (ID TEXT); CREATE TABLE B (N INT, M INT)";
+			access.DBCommand.ExecuteNonQuery ();
+			DataSet ds = new DataSet ();
+			ds.Tables.Add ("A").Columns.Add ("ID");
+			ds.Tables.Add ("B");
+			Assert.Single (access.GetDataTableSchema (ds, "A").Rows);
+			Assert.Equal (2, access.GetDataTableSchema (ds, 1).Rows.Count);
+			Assert.Single (access.GetDataTableSchema (ds, "A").Rows);
+			access.DisposeConnection ();
+
+			foreach (string id in new [] { "1", "2", "3" })
+				ds.Tables ["A"].Rows.Add (id);
+			ds.AcceptChanges ();
+			access.UpdateState (new [] { "1", "3" }, ds, "A", "删除");
+			Assert.Equal ("2", Assert.Single (ds.Tables ["A"].Select ()) ["ID"]);
 		}
 
 		[Fact]
