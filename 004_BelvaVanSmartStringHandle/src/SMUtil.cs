@@ -207,12 +207,17 @@ namespace BelvaVan.SmartStringHandle
         }
         /// <summary>
         /// Unlike the other handlers there is no try block, so lookup or parse errors reach the
-        /// caller. An account that can't pay gets "".
+        /// caller. An unbound phone gets MOBILENOTBINED, as a text it sends to be saved does; an
+        /// account that can't pay gets "".
         /// </summary>
         public static string HelpMessage(string mobile)
         {
             BlogConfig conf = Config.GetConfigByMobile(mobile);
             decimal moneyPerMessage = decimal.Parse(Globals.GetWebConfig("DOGMONEYPERMESSAGE", "0.1"));
+            if (conf == null)
+            {
+                return MOBILENOTBINED;
+            }
             if (conf.CanPay(moneyPerMessage))
             {
                 string message = "";

@@ -62,6 +62,7 @@ namespace VelleRix.Tests.Sms
 		public void UnboundMobileIsRefused ()
 		{
 			Assert.Equal (SMUtil.MOBILENOTBINED, Handle ("13800000009", "你好"));
+			Assert.Equal (SMUtil.MOBILENOTBINED, Handle ("13800000009", "?"));
 			Assert.Equal (0, Entries ().Count);
 		}
 
