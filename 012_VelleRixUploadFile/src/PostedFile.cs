@@ -93,9 +93,11 @@ namespace VelleRix.UploadFile
                     readBytes = contentLength - readLength;
                     buff = new byte[readBytes];
                 }
-                workerRequest.ReadEntityBody(buff, (int)readBytes);
-                System.Buffer.BlockCopy(buff, 0, newBuff, (int)readLength, (int)readBytes);
-                readLength += readBytes;
+                // A read may return fewer bytes than asked (a network chunk); only those are copied.
+                int chunk = workerRequest.ReadEntityBody(buff, (int)readBytes);
+                if (chunk <= 0) break;
+                System.Buffer.BlockCopy(buff, 0, newBuff, (int)readLength, chunk);
+                readLength += chunk;
                 prog.ReadBytes = readLength;
                 SetProgress(app.Application, prog, guid);
             }

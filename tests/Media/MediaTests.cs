@@ -1,9 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Web;
 using VelleRix.Tests.Site;
+using VelleRix.UploadFile;
 using Xunit;
 
 namespace VelleRix.Tests.Media
@@ -61,6 +65,30 @@ namespace VelleRix.Tests.Media
 		}
 
 		[Fact]
+		public void UploadModuleKeepsABodyThatArrivesInChunksSmallerThanAsked ()
+		{
+			byte[] body = Enumerable.Range (0, 1000).Select (i => (byte) i).ToArray ();
+			var worker = new System.Web.Hosting.ISAPIWorkerRequest (body);
+			// The module reads the request of a started application (Mono's factory flag), as a host hands it over.
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+			Type factory = typeof (HttpApplication).Assembly.GetType ("System.Web.HttpApplicationFactory");
+			object theFactory = factory.GetField ("theFactory", flags).GetValue (null);
+			FieldInfo startNeeded = factory.GetField ("app_start_needed", flags);
+			object was = startNeeded.GetValue (theFactory);
+			var app = new HttpApplication ();
+			AppDomain.CurrentDomain.SetData (".appVPath", "/");
+			typeof (HttpApplication).GetField ("context", flags).SetValue (app, HttpContext.Current = new HttpContext (worker));
+			try {
+				startNeeded.SetValue (theFactory, false);
+				typeof (HttpUploadModule).GetMethod ("context_BeginRequest", flags).Invoke (new HttpUploadModule (), new object[] { app, EventArgs.Empty });
+			} finally {
+				startNeeded.SetValue (theFactory, was);
+				HttpContext.Current = null;
+			}
+			Assert.Equal (body, worker.Cached);
+		}
+
+		[Fact]
 		public void VideoIsConvertedWithStillAndPlayerCode ()
 		{
 			using (var temp = new TempFolder ()) {
@@ -87,6 +115,51 @@ namespace VelleRix.Tests.Media
 				string action;
 				Assert.Contains ("视频转换失败", PostFile ("Video.aspx", "VideoFile", "Convert", temp.File ("junk.avi"), out action));
 			}
+		}
+	}
+}
+
+namespace System.Web.Hosting
+{
+	/// <summary>
+	/// A worker request of the class name whose private fields the upload module fills with the body it read (IIS's):
+	/// 100 bytes preloaded, the rest handed out at most 30 bytes a read.
+	/// </summary>
+	public class ISAPIWorkerRequest : SimpleWorkerRequest
+	{
+		readonly byte[] body;
+		int read = 100;
+		int _contentAvailLength, _contentTotalLength;
+		byte[] _preloadedContent;
+		bool _preloadedContentRead;
+
+		public ISAPIWorkerRequest (byte[] body) : base ("/", Path.GetTempPath (), "Upload.aspx", "UploadID=chunks", TextWriter.Null)
+		{
+			this.body = body;
+		}
+
+		public byte[] Cached
+		{
+			get { return _preloadedContentRead && _contentAvailLength == _contentTotalLength ? _preloadedContent : null; }
+		}
+
+		public override string MapPath (string path) { return Path.Combine (Path.GetTempPath (), path.TrimStart ('/')); }
+		public override string GetHttpVerbName () { return "POST"; }
+		public override bool IsClientConnected () { return true; }
+		public override bool IsEntireEntityBodyIsPreloaded () { return false; }
+		public override byte[] GetPreloadedEntityBody () { return body.Take (100).ToArray (); }
+
+		public override string GetKnownRequestHeader (int index)
+		{
+			return index == HeaderContentLength ? body.Length.ToString () : index == HeaderContentType ? "multipart/form-data; boundary=b" : null;
+		}
+
+		public override int ReadEntityBody (byte[] buffer, int size)
+		{
+			int n = Math.Min (Math.Min (size, 30), body.Length - read);
+			Array.Copy (body, read, buffer, 0, n);
+			read += n;
+			return n;
 		}
 	}
 }
