@@ -123,7 +123,14 @@ namespace VelleRix.CD.DataSharing
         private void DataSynchResult(IAsyncResult ar)
         {
             DelegateForAsync delegateForAsync = (DelegateForAsync)ar.AsyncState;
-            delegateForAsync.EndInvoke(ar);            
+            try
+            {
+                delegateForAsync.EndInvoke(ar);
+            }
+            catch (Exception)
+            {
+                //ShareDataUpload已记录异常；回调线程上未处理的异常会结束整个站点进程
+            }
         }
 
 

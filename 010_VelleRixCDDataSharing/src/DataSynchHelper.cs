@@ -251,7 +251,14 @@ namespace VelleRix.CD.DataSharing
         private void SubscribeResult(IAsyncResult ar)
         {
             DelegateForAsync delegateForAsync = (DelegateForAsync)ar.AsyncState;
-            delegateForAsync.EndInvoke(ar);
+            try
+            {
+                delegateForAsync.EndInvoke(ar);
+            }
+            catch (Exception)
+            {
+                //ShareDataSubscribe已记录异常；回调线程上未处理的异常会结束整个站点进程
+            }
         }
 
         private void server_UpdateDownloadedStateCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)

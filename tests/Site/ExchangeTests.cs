@@ -191,15 +191,20 @@ namespace VelleRix.Tests.Site
 		public void DataDownloadPutsTheArticleIntoTheReceivingChannel ()
 		{
 			Channel ch = NewChannel (site);
-			string id = VelleRix.Helper.CreateNewID ();
-			VelleRix.ID.DeliveryBill bill = new VelleRix.ID.DeliveryBill { ID = id, BillID = id, FromSiteID = "elsewhere", ToChannelID = ch.ID, EnumState = State ("0101"), Overdue = DateTime.Now.AddDays (1), Updated = DateTime.Now };
-			Article article = new Article { ID = id, OwnerID = "theirs", Title = "下载文章", State = 1, EnumState = State (""), Overdue = DateTime.Now.AddDays (1) };
-			System.IO.MemoryStream ms = new System.IO.MemoryStream ();
-			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter ().Serialize (ms, article);
-			VelleRix.ID.ShareData data = new VelleRix.ID.ShareData { ID = id, DeliveryBillID = id, EntryType = typeof (Article).FullName, EntryAssembly = typeof (Article).Assembly.FullName,
-				SharingData = Convert.ToBase64String (ms.ToArray ()), EnumState = State (""), Overdue = DateTime.Now.AddDays (1), Updated = DateTime.Now };
+			string id = null;
+			// An article that expired on its way leaves nothing to distribute; the site lives on and takes the next one.
+			foreach (int days in new [] { -1, 1 }) {
+				id = VelleRix.Helper.CreateNewID ();
+				VelleRix.ID.DeliveryBill bill = new VelleRix.ID.DeliveryBill { ID = id, BillID = id, FromSiteID = "elsewhere", ToChannelID = ch.ID, EnumState = State ("0101"), Overdue = DateTime.Now.AddDays (days), Updated = DateTime.Now };
+				Article article = new Article { ID = id, OwnerID = "theirs", Title = "下载文章", State = 1, EnumState = State (""), Overdue = DateTime.Now.AddDays (days) };
+				System.IO.MemoryStream ms = new System.IO.MemoryStream ();
+				new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter ().Serialize (ms, article);
+				VelleRix.ID.ShareData data = new VelleRix.ID.ShareData { ID = id, DeliveryBillID = id, EntryType = typeof (Article).FullName, EntryAssembly = typeof (Article).Assembly.FullName,
+					SharingData = Convert.ToBase64String (ms.ToArray ()), EnumState = State (""), Overdue = DateTime.Now.AddDays (days), Updated = DateTime.Now };
 
-			new IDClientService ("http://127.0.0.1:" + site.Port + "/").DataDownload (IDService.Pack (bill), IDService.Pack (new [] { data }));
+				new IDClientService ("http://127.0.0.1:" + site.Port + "/").DataDownload (IDService.Pack (bill), IDService.Pack (new [] { data }));
+				Thread.Sleep (1000);
+			}
 
 			WaitFor (() => site.Get (ch.FullUrl).Body.Contains (">下载文章</a>"));
 			Assert.Equal (ch.ID, site.Assistant.List<Article> (new Criteria (CriteriaType.Equal, "ID", id), null) [0].OwnerID);
