@@ -251,7 +251,14 @@ namespace VelleRix.CD.DataSharing
         private void SubscribeResult(IAsyncResult ar)
         {
             DelegateForAsync delegateForAsync = (DelegateForAsync)ar.AsyncState;
-            delegateForAsync.EndInvoke(ar);
+            try
+            {
+                delegateForAsync.EndInvoke(ar);
+            }
+            catch (Exception)
+            {
+                //ShareDataSubscribe已记录异常；回调线程上未处理的异常会结束整个站点进程
+            }
         }
 
         private void server_UpdateDownloadedStateCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
@@ -281,6 +288,7 @@ namespace VelleRix.CD.DataSharing
 
 
             IFormatter formatterD = new BinaryFormatter();
+            formatterD.Binder = new ShareDataBinder(typeof(VelleRix.ID.ShareData));
             trmsD.Position = 0;
             VelleRix.ID.ShareData[] shareDatas = (VelleRix.ID.ShareData[])formatterD.Deserialize(trmsD);
             List<string> shareDataIDs = new List<string>();
@@ -345,6 +353,7 @@ namespace VelleRix.CD.DataSharing
             }
 
             IFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new ShareDataBinder(typeof(VelleRix.ID.DeliveryBill));
             trms.Position = 0;
             VelleRix.ID.DeliveryBill deliveryBill = (VelleRix.ID.DeliveryBill)formatter.Deserialize(trms);
             deliveryBill.EnumState = deliveryBill.EnumState.Substring(0, 4) + "01" + deliveryBill.EnumState.Substring(6);
