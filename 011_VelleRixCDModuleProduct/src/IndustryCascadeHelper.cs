@@ -57,9 +57,9 @@ namespace VelleRix.CD.Module.Product
                 }
             }
             // onSelectCatForm writes the chosen value into SelFormValue and the leaf flag ("1" or
-            // "0") into SelFormLeaf, looked up by these ids.
-            strHTML += "\r\n<input type=\"text\" id=\"SelFormValue\" runat=\"server\" />";
-            strHTML += "\r\n<input type=\"text\" id=\"SelFormLeaf\" runat=\"server\" />";
+            // "0") into SelFormLeaf, looked up by these ids; the form posts them under the same names.
+            strHTML += "\r\n<input type=\"text\" id=\"SelFormValue\" name=\"SelFormValue\" runat=\"server\" />";
+            strHTML += "\r\n<input type=\"text\" id=\"SelFormLeaf\" name=\"SelFormLeaf\" runat=\"server\" />";
 
             // Replaces whatever markup the control already held.
             curControl.InnerHtml = strHTML;
@@ -121,7 +121,7 @@ namespace VelleRix.CD.Module.Product
                 // parent.
                 if(_industry.ParentID == VelleRix.Helper.EmptyGUID)
                 {
-                    strJsStore += "\r\n CatArr" + _industry.NodeLevel + "=new Category(null, \"" + _industry.ID + "\",\"" + _industry.Title + "\")";
+                    strJsStore += "\r\n CatArr" + _industry.NodeLevel + "=new Category(null, \"" + _industry.ID + "\",\"" + HttpUtility.JavaScriptStringEncode(_industry.Title) + "\")";
                 }
                 else
                 {
@@ -129,11 +129,11 @@ namespace VelleRix.CD.Module.Product
                     // browser; any other value is treated as having children.
                     if (_industry.IfLeaf == "1")
                     {
-                        strJsStore += "\r\n CatArr" + _industry.NodeLevel + "=new Category(CatArr" + strParent + ", \"" + _industry.ID + "\",\"" + _industry.Title + "\",\"true\")";
+                        strJsStore += "\r\n CatArr" + _industry.NodeLevel + "=new Category(CatArr" + strParent + ", \"" + _industry.ID + "\",\"" + HttpUtility.JavaScriptStringEncode(_industry.Title) + "\",\"true\")";
                     }
                     else
                     {
-                        strJsStore += "\r\n CatArr" + _industry.NodeLevel + "=new Category(CatArr" + strParent + ", \"" + _industry.ID + "\",\"" + _industry.Title + "\")";
+                        strJsStore += "\r\n CatArr" + _industry.NodeLevel + "=new Category(CatArr" + strParent + ", \"" + _industry.ID + "\",\"" + HttpUtility.JavaScriptStringEncode(_industry.Title) + "\")";
                     }
                 }
                 // Every node is added to its level's array, which onChangeCatForm searches by id.
@@ -196,7 +196,8 @@ namespace VelleRix.CD.Module.Product
             strjs += "\r\n for(var j =0;j<curCatArr.length;j++){";
             strjs += "\r\n if(curObj.options[curObj.selectedIndex].value == curCatArr[j].id){";
             strjs += "\r\n selectedCategory = curCatArr[j];}}";
-            strjs += "\r\n var subOptions = selectedCategory.getChildOptions();";
+            // A leaf has no getChildOptions: its lower list is only cleared.
+            strjs += "\r\n var subOptions = selectedCategory.getChildOptions ? selectedCategory.getChildOptions() : [];";
             strjs += "\r\n var len = subObj.options.length;";
             strjs += "\r\n for (var i = len - 1; i > beginIndex - 1; i--) {";
             strjs += "\r\n subObj.options[i] = null;}";
@@ -217,8 +218,9 @@ namespace VelleRix.CD.Module.Product
                     strjs += "\r\n CatForm" + nodeLevels[ i] + ".options[i + beginIndex] = TopCatArr" + nodeLevels[ i] + "[i].option;}";
                     if (i != nodeLevels.Count - 1)
                     {
-                        strjs += "\r\n onChangeCatForm(CatForm" + nodeLevels[ i] + ",CatForm" + nodeLevels[ i + 1] + ",TopCatArr" + nodeLevels[ i] + ");}";
+                        strjs += "\r\n onChangeCatForm(CatForm" + nodeLevels[ i] + ",CatForm" + nodeLevels[ i + 1] + ",TopCatArr" + nodeLevels[ i] + ");";
                     }
+                    strjs += "}";
                 }
 
                 strjs += "\r\n var TopCatArr" + nodeLevels[ i] + "=new Array();";

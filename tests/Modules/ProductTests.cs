@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Web;
 using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -223,6 +226,67 @@ namespace VelleRix.Tests.Modules
 			Assert.True (page.ClientScript.IsStartupScriptRegistered (typeof (IndustryCascadeHelper), "IndustryCascade_clientScript"));
 			Assert.True (page.ClientScript.IsStartupScriptRegistered (typeof (IndustryCascadeHelper), "IndustryCascade_Init"));
 			Assert.False (page.ClientScript.IsClientScriptIncludeRegistered (typeof (IndustryCascadeHelper), "IndustryCascade_clientScript"));
+		}
+
+		/// <summary>A page with the picker in its form, as the site renders one.</summary>
+		class PickerPage : Page
+		{
+			protected override void OnInit (EventArgs e)
+			{
+				HtmlForm form = new HtmlForm ();
+				HtmlGenericControl div = new HtmlGenericControl ("div");
+				Controls.Add (form);
+				form.Controls.Add (div);
+				IndustryCascadeHelper cascade = ((VelleRix.Utils.HelperFactory)HttpContext.Current.Application [VelleRix.Utils.HelperFactory.ApplicationID]).GetHelper<IndustryCascadeHelper> ();
+				cascade.InitSelectFrame (ref div);
+				cascade.InitJavascript (ref div);
+			}
+		}
+
+		const string Browser = "const w = new (require('jsdom').JSDOM) (require('fs').readFileSync (0, 'utf8'), { runScripts: 'dangerously' }).window;"
+			+ "for (const p of process.argv.slice (1)) { const s = w.document.getElementById (p.split ('=') [0]); s.value = p.split ('=') [1];"
+			+ " s.dispatchEvent (new w.Event ('change')); s.dispatchEvent (new w.Event ('blur')); }"
+			+ "console.log ([...new w.FormData (w.document.forms [0])].filter (f => /^(Cat|Sel)/.test (f [0])).map (f => f.join ('=')).join (';'));";
+
+		/// <summary>
+		/// The picker's page in a desktop browser (jsdom, its scripts running): picks each "list=value" in turn as a
+		/// user does (change, then leave the list) and gives the fields the form then posts, "name=value;…".
+		/// </summary>
+		string Pick (params string[] picks)
+		{
+			StringWriter html = new StringWriter ();
+			HttpContext context = new HttpContext (new HttpRequest ("", "http://localhost/", ""), new HttpResponse (html));
+			new PickerPage ().ProcessRequest (context);
+			context.Response.Flush ();
+			ProcessStartInfo info = new ProcessStartInfo ("node", "-e \"" + Browser + "\" " + string.Join (" ", picks)) {
+				WorkingDirectory = Repository.Path ("tests"), UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+			using (Process p = Process.Start (info)) {
+				p.StandardInput.Write (html.ToString ());
+				p.StandardInput.Close ();
+				string fields = p.StandardOutput.ReadToEnd ().Trim ();
+				p.WaitForExit ();
+				return fields;
+			}
+		}
+
+		[Fact]
+		public void J13_PickerListsTitlesAsTextAndWorksWithOneLevel ()
+		{
+			Industry tea = Tree.AddIndustry (new Industry { Title = "Tea \"1\" </script><script>x", IfLeaf = "0", EnumState = "00" }, VelleRix.Helper.EmptyGUID);
+			Tree.AddIndustry (new Industry { Title = "Coffee", IfLeaf = "0", EnumState = "00" }, VelleRix.Helper.EmptyGUID);
+			Assert.Equal ("CatForm1=" + tea.ID + ";SelFormValue=" + tea.ID + ";SelFormLeaf=1", Pick ("CatForm1=" + tea.ID));
+			Tree.AddIndustry (new Industry { Title = "Green", IfLeaf = "1", EnumState = "00" }, tea.ID);
+			Assert.StartsWith ("CatForm1=" + tea.ID + ";", Pick ("CatForm1=" + tea.ID));
+		}
+
+		[Fact]
+		public void J13_PickerPostsTheChosenLeafOfAMiddleList ()
+		{
+			Grow ();
+			Industry oolong = Tree.AddIndustry (new Industry { Title = "Oolong", IfLeaf = "0", EnumState = "00" }, tea.ID);
+			Tree.AddIndustry (new Industry { Title = "Tieguanyin", IfLeaf = "1", EnumState = "00" }, oolong.ID);
+			Assert.Equal ("CatForm1=" + tea.ID + ";CatForm2=" + green.ID + ";SelFormValue=" + green.ID + ";SelFormLeaf=1",
+				Pick ("CatForm1=" + tea.ID, "CatForm2=" + oolong.ID, "CatForm2=" + green.ID));
 		}
 	}
 }
