@@ -347,9 +347,11 @@ namespace VelleRix.CD.Module.Product
 
                 // 删除当前 Content 节点下所有原始值节点
                 XmlNodeList oldValues = itemNode.SelectNodes(@"fw:Value", nsMgr);
-                foreach (XmlNode nd in oldValues)
+                // Count reads the whole selection before the first node is removed, so a removal
+                // cannot cut the selection short.
+                for (int i = oldValues.Count - 1; i >= 0; i--)
                 {
-                    itemNode.RemoveChild(nd);
+                    itemNode.RemoveChild(oldValues[i]);
                 }
 
                 // 如果是 ListControl
