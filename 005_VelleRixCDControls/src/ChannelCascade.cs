@@ -206,7 +206,7 @@ namespace VelleRix.CD.Controls
 				OutputJavascript(output,ChannelList);
 				output.WriteLine("</script>");
 				//输出初始化代码
-				this.Page.ClientScript.RegisterStartupScript(this.GetType(),"ChannelCascade_clientScript","<script language=\"JavaScript\" type=\"text/javascript\">"+this.initTopCategoryForm+"();</script>");		
+				this.Page.ClientScript.RegisterStartupScript(this.GetType(),this.initTopCategoryForm,"<script language=\"JavaScript\" type=\"text/javascript\">"+this.initTopCategoryForm+"();</script>");		
 		}
 		/// <summary>
 		/// 输出select框
@@ -230,10 +230,10 @@ namespace VelleRix.CD.Controls
 
 				}
 				// Hidden fields for the chosen channel id and its leaf flag, set by the change
-				// handler.
+				// handler and posted under their ids.
 				output.WriteLine("<div style=\"display:none\">");
-				output.WriteLine("<input type=\"text\" id=\""+selformvalue+"\" runat=\"server\" />");
-				output.WriteLine("<input type=\"text\" id=\""+selformleaf+"\" runat=\"server\" />");
+				output.WriteLine("<input type=\"text\" id=\""+selformvalue+"\" name=\""+selformvalue+"\" runat=\"server\" />");
+				output.WriteLine("<input type=\"text\" id=\""+selformleaf+"\" name=\""+selformleaf+"\" runat=\"server\" />");
 				output.WriteLine("</div>");
 			}
 			
@@ -375,7 +375,7 @@ namespace VelleRix.CD.Controls
 				}
 				output.WriteLine("var "+TopArr+this.NodeLevelList[i]+"=new Array();");
 				output.WriteLine("var "+Arr+this.NodeLevelList[i]+";");
-				output.WriteLine("var "+form+this.NodeLevelList[i]+"= document.getElementById(\""+this.form+this.NodeLevelList[i]+"\");");
+				output.WriteLine("var "+form+this.NodeLevelList[i]+"= document.getElementById(\""+this.form+this.NodeLevelList[i].Trim()+"\");");
 				output.WriteLine(formObjs+"["+i+"]="+form+this.NodeLevelList[i]+";");
 			}
 		}

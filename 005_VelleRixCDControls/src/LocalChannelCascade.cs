@@ -25,8 +25,8 @@ namespace VelleRix.CD.Controls
         public string[] NodeLevelList
         {
             // Each entry names one level and must equal the string form of some
-            // RemoteChannel.NodeLevel. The select ids use the trimmed entry but the script uses it
-            // untrimmed, so the two match only when entries carry no surrounding whitespace.
+            // RemoteChannel.NodeLevel. The select ids use the trimmed entry, and the script looks
+            // the selects up by it.
             get
             {
                 string tmpStr = this.ID + "NodeLevelList";
@@ -228,9 +228,9 @@ namespace VelleRix.CD.Controls
             OutputJavascript(output, ChannelList);
             output.WriteLine("</script>");
             // The startup script runs after the page markup, so the top list is filled once every
-            // array exists. The key is fixed per type, so when two of these controls share a page
-            // only the first registration is written.
-            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "ChannelCascade_clientScript", "<script language=\"JavaScript\" type=\"text/javascript\">" + initTopCategoryForm + "();</script>");
+            // array exists. The key is the control's own init function, so each of these controls
+            // on a page registers its call.
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), initTopCategoryForm, "<script language=\"JavaScript\" type=\"text/javascript\">" + initTopCategoryForm + "();</script>");
         }
 
         /// <param name="output"></param>
@@ -251,10 +251,10 @@ namespace VelleRix.CD.Controls
             }
 
             output.WriteLine("<div style=\"display:none\">");
-            // These inputs have an id but no name, so the browser does not submit them; the script
-            // writes the chosen channel id and the leaf flag into them.
-            output.WriteLine("<input type=\"text\" id=\"" + selformvalue + "\" runat=\"server\" />");
-            output.WriteLine("<input type=\"text\" id=\"" + selformleaf + "\" runat=\"server\" />");
+            // The script writes the chosen channel id and the leaf flag into these inputs, which the
+            // browser submits under their ids.
+            output.WriteLine("<input type=\"text\" id=\"" + selformvalue + "\" name=\"" + selformvalue + "\" runat=\"server\" />");
+            output.WriteLine("<input type=\"text\" id=\"" + selformleaf + "\" name=\"" + selformleaf + "\" runat=\"server\" />");
             output.WriteLine("</div>");
         }
 
@@ -387,7 +387,7 @@ namespace VelleRix.CD.Controls
                 }
                 output.WriteLine("var " + TopArr + NodeLevelList[i] + "=new Array();");
                 output.WriteLine("var " + Arr + NodeLevelList[i] + ";");
-                output.WriteLine("var " + form + NodeLevelList[i] + "= document.getElementById(\"" + form + NodeLevelList[i] + "\");");
+                output.WriteLine("var " + form + NodeLevelList[i] + "= document.getElementById(\"" + form + NodeLevelList[i].Trim() + "\");");
                 output.WriteLine(formObjs + "[" + i + "]=" + form + NodeLevelList[i] + ";");
             }
         }

@@ -178,6 +178,35 @@ namespace VelleRix.Tests.Site
 				Assert.Contains (id + "initTopCategoryForm();</script>", body);
 			}
 		}
+
+		/// <summary>
+		/// In a desktop browser, picks the channel in the top list of each of the pickers A, B (ChannelCascade), C and D
+		/// (LocalChannelCascade) on one page, their levels ending in pad, and gives the picker fields posted.
+		/// </summary>
+		string PickInFourPickers (string id, string pad)
+		{
+			File.WriteAllText (Path.Combine (site.Root, "pickers.aspx"), "<%@ Page Language=\"C#\" %><script runat=\"server\">\n"
+				+ "protected void Page_Load(object sender, EventArgs e) {\n"
+				+ " VelleRix.CD.ChannelHelper h = ((VelleRix.Utils.HelperFactory)Application[VelleRix.Utils.HelperFactory.ApplicationID]).GetHelper<VelleRix.CD.ChannelHelper>();\n"
+				+ " A.NodeLevelList = B.NodeLevelList = C.NodeLevelList = D.NodeLevelList = h.GetNodeLevels(VelleRix.Helper.EmptyGUID).ConvertAll(l => l + \"" + pad + "\").ToArray();\n"
+				+ " A.ChannelList = B.ChannelList = C.ChannelList = D.ChannelList = h.GetRemoteSubChannelList(VelleRix.Helper.EmptyGUID);\n"
+				+ " foreach (string k in Request.Form) if (k.Contains(\"Form\") && !k.StartsWith(\"_\")) Response.Write(k + \"=\" + Request.Form[k] + \";\"); }\n"
+				+ "</script><form runat=\"server\"><cd:ChannelCascade ID=\"A\" runat=\"server\" /><cd:ChannelCascade ID=\"B\" runat=\"server\" />"
+				+ "<cd:LocalChannelCascade ID=\"C\" runat=\"server\" /><cd:LocalChannelCascade ID=\"D\" runat=\"server\" />"
+				+ "<input type=\"submit\" value=\"Go\" onclick=\"document.querySelectorAll('select').forEach(function (s) { if (s.value) s.dispatchEvent(new Event('change')); })\" /></form>");
+			return site.Press ("/pickers.aspx", "Go", "AForm1=" + id, "BForm1=" + id, "CForm1=" + id, "DForm1=" + id);
+		}
+
+		[Fact]
+		public void EachOfTwoPickersOfAKindOnAPagePostsTheChosenChannel ()
+		{
+			foreach (string pad in new[] { "", " " }) {
+				Channel ch = AddChannel (null, "选择" + pad.Length, "pickers" + pad.Length);
+				string posted = PickInFourPickers (ch.ID, pad);
+				foreach (string p in new[] { "A", "B", "C", "D" })
+					Assert.Contains (p + "Form1=" + ch.ID + ";" + p + "SelFormValue=" + ch.ID + ";" + p + "SelFormLeaf=1;", posted);
+			}
+		}
 	}
 
 	/// <summary>The navigation bars with the shipped cache setting (on).</summary>
