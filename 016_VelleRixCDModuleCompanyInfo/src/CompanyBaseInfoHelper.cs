@@ -659,14 +659,14 @@ namespace VelleRix.CD.Module.CompanyInfo
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
             // Each ID is added as an OR condition. A null list throws here, and an empty list
-            // leaves only the EnumState test.
+            // gives null, as no company is asked for.
             foreach (string id in CompanyIDS)
             {
                 criteria.Mode = CriteriaMode.Or;
                 criteria.AddOr(CriteriaType.Equal, "ID", id);
             }
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
-            if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
+            if (CompanyIDS.Count > 0 && Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
                 all = Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
                 
@@ -818,8 +818,8 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             List<CompanyBaseInfo> all = new List<CompanyBaseInfo>();
             // Counts companies whose AccountID belongs to any holder of the role titled
-            // companyType. With no role or no holder, criteria gets no AccountID condition before
-            // counting.
+            // companyType. With no role or no holder, criteria gets no AccountID condition and the
+            // count is 0, as GetCompanyByIndustry(companyType, ...) then lists none.
             Role companyRole = AccountHelper.GetRoleBytitle(companyType);
             List<AccountRole> accountRoles = new List<AccountRole>();
             if (companyRole != null)
@@ -837,7 +837,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 }
             }
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
-            return Assistant.Count<CompanyBaseInfo>(criteria);
+            return criteria.Criterias.Count > 0 ? Assistant.Count<CompanyBaseInfo>(criteria) : 0;
         }
 
         /// <summary>

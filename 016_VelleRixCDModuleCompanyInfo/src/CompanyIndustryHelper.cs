@@ -122,7 +122,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 criTableOr.Criterias.Add( criCom );
             }
 
-            if ( this.Assistant.Count<CompanyIndustry>( criTableOr ) > 0 )
+            if ( listString.Count > 0 && this.Assistant.Count<CompanyIndustry>( criTableOr ) > 0 )
             {
                 List<CompanyIndustry> listCompanyIndustry = this.Assistant.List<CompanyIndustry>( criTableOr, null );
                 if ( listCompanyIndustry != null )
@@ -173,7 +173,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 criTableOr.Criterias.Add( criCom );
             }
 
-            if ( this.Assistant.Count<CompanyIndustry>( criTableOr ) > 0 )
+            if ( listString.Count > 0 && this.Assistant.Count<CompanyIndustry>( criTableOr ) > 0 )
             {
                 List<CompanyIndustry> listCompanyIndustry = this.Assistant.List<CompanyIndustry>( criTableOr, null );
                 if ( listCompanyIndustry != null )
@@ -224,7 +224,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 criTableOr.Criterias.Add(criCom);
             }
 
-            if (this.Assistant.Count<CompanyIndustry>(criTableOr) > 0)
+            if (listString.Count > 0 && this.Assistant.Count<CompanyIndustry>(criTableOr) > 0)
             {
                 List<CompanyIndustry> listCompanyIndustry = this.Assistant.List<CompanyIndustry>(criTableOr, null);
                 if (listCompanyIndustry != null)

@@ -192,6 +192,25 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
+		public void EmptyIdListsAndUnknownRolesGiveNoCompanies ()
+		{
+			Account acme = Register ("acme", "Acme", "浙江杭州", "i1");
+			Register ("bolt", "Bolt", "浙江宁波", "i2");
+			string id = Companies.GetID (acme.ID);
+			CompanyIndustryHelper links = site.Get<CompanyIndustryHelper> ();
+			List<string> none = new List<string> ();
+			Assert.Equal ("0/0/0/1", links.GetCompanyCount (none) + "/" + links.GetCompanyIDList (none).Count + "/" + links.GetCompanyCounts (none) + "/" + links.GetCompanyCount (new List<string> { "i1" }));
+			Assert.Null (Companies.GetCompanyByIndustry (none, 0, 10));
+			Assert.Equal ("Acme", Assert.Single (Companies.GetCompanyByIndustry (new List<string> { id }, 0, 10)).CompanyName);
+			Assert.Equal (0, Companies.GetCompanyCountByVip ("no such role"));
+
+			// A failed update (no industry list) leaves the company's industries as they were.
+			CompanyBaseInfo c = Companies.GetCompany (acme.ID);
+			Assert.False (site.Get<CompanyAllInfoHelper> ().UpdateCompanyInfo (c, site.Get<CompanyContactHelper> ().GetContact (id), site.Get<CompanyExtendInfoHelper> ().GetCompanyExtendInfo (id), null));
+			Assert.Equal (new[] { "i1" }, links.GetIndustryID (id).ToArray ());
+		}
+
+		[Fact]
 		public void J14_PersonMembers ()
 		{
 			PersonLeaguerHelper people = site.Get<PersonLeaguerHelper> ();
