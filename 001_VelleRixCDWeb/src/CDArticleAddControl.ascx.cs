@@ -214,7 +214,8 @@ namespace VelleRix.CD.Web
         {
             string attachmentID = AttachmentIDTextBox.Text;
 
-            AttachmentHelper.DeleteAttachment(attachmentID);
+            if (AttachmentHelper.GetAttachments(ArticleID).Exists(a => a.ID == attachmentID))
+                AttachmentHelper.DeleteAttachment(attachmentID);
 
             BindAttachmentList();
         }

@@ -498,7 +498,7 @@ namespace VelleRix.CD.Web
                             + "&fileName=" + Context.Server.UrlEncode(attachments[j].FileName);
                             string viewURL = string.Format(
                    this.AttachmentViewStyle,
-                   attachments[j].FileName,
+                   HttpUtility.HtmlEncode(attachments[j].FileName),
                    attachments[j].FileSize,
                    attachments[j].FileType)
               ;

@@ -132,7 +132,7 @@ namespace VelleRix.CD.Web
             for(int i=0;i<list.Count; i++)
             {
                 if (list[i].Thumbnail != null && list[i].Thumbnail.Length > 0)
-                    imagesStr = imagesStr + list[i].Thumbnail + "|";
+                    imagesStr = imagesStr + VelleRix.Helper.FilterJSChars(list[i].Thumbnail) + "|";
             }
             if (imagesStr.EndsWith("|")) imagesStr = imagesStr.Remove(imagesStr.Length - 1);
             return imagesStr;
@@ -144,7 +144,7 @@ namespace VelleRix.CD.Web
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i].Thumbnail != null && list[i].Thumbnail.Length > 0)
-                    imagesStr = imagesStr + list[i].LinkUrl + "|";
+                    imagesStr = imagesStr + VelleRix.Helper.FilterJSChars(list[i].LinkUrl) + "|";
             }
             if (imagesStr.EndsWith("|")) imagesStr = imagesStr.Remove(imagesStr.Length - 1);
             return imagesStr;

@@ -376,6 +376,9 @@ namespace VelleRix.CD.Web
         {
             get
             {
+                // Without a query form (InformationType -1) nothing is selected.
+                if (ContentLoadingQueryXML == String.Empty)
+                    return String.Empty;
                 // load
                 XmlDocument xmldoc0 = new XmlDocument();
                 xmldoc0.XmlResolver = null;

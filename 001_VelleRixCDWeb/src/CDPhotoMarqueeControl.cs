@@ -188,7 +188,7 @@ namespace VelleRix.CD.Web
             var photos = LoadPhotos();
             for (var i = 0; i < photos.Count; i++)
             {
-                photoMarqueeRuntimeString += string.Format(tdFormat, photos[i].LinkUrl, photos[i].Thumbnail, BuildTitle(photos[i]));
+                photoMarqueeRuntimeString += string.Format(tdFormat, photos[i].LinkUrl, HttpUtility.HtmlAttributeEncode(photos[i].Thumbnail), BuildTitle(photos[i]));
             }
 
             return photoMarqueeRuntimeString;

@@ -68,12 +68,14 @@ namespace VelleRix.Tests.Site
 			string ch = Channel ("avnews");
 			Article a = Add (ch, "详细文章", x => { x.Author = "张三"; x.Source = "本站"; x.Content = "第一页正文【分页符】第二页正文"; x.VideoCode = "<i>av-video</i>"; });
 			site.Helpers.GetHelper<AttachmentHelper> ().AddAttachment (new Attachment { ArticleID = a.ID, FileName = "说明.txt", FileType = ".txt", FileSize = 12 });
+			site.Helpers.GetHelper<AttachmentHelper> ().AddAttachment (new Attachment { ArticleID = a.ID, FileName = "<b>报告</b>.txt", FileType = ".txt", FileSize = 3 });
 
 			Reply page = site.Get ("/avnews/" + a.FullUrl);
 			Assert.Contains ("<h1>详细文章</h1>", page.Body);
 			Assert.Contains ("作者：张三 来源：本站 编辑：管理员", page.Body);
 			Assert.Contains (">第一页正文</span>", page.Body);
 			Assert.Contains ("fileName=%e8%af%b4%e6%98%8e.txt'>说明.txt (12 字节)</a>", page.Body);
+			Assert.Contains (">&lt;b&gt;报告&lt;/b&gt;.txt (3 字节)</a>", page.Body);
 			Assert.Contains ("<i>av-video</i>", page.Body);
 
 			page = site.Post ("/avnews/" + a.FullUrl, page, "__EVENTTARGET", "$CDArticleViewControl$Pager", "__EVENTARGUMENT", "1");
@@ -93,6 +95,7 @@ namespace VelleRix.Tests.Site
 			Reply page = site.Get ("/avsteps/");
 			Assert.Contains ("<h1>新文章</h1>", page.Body);
 			Assert.DoesNotContain ("上一篇</a>", page.Body);
+			Assert.Contains ("下一篇</a>", page.Body);
 			page = site.Post ("/avsteps/", page, "__EVENTTARGET", "$NextLinkButton");
 			Assert.Contains ("<h1>旧文章</h1>", page.Body);
 			Assert.Contains (">旧的正文</span>", page.Body);
@@ -149,13 +152,15 @@ namespace VelleRix.Tests.Site
 			string ch = Channel ("photos");
 			Article a = Add (ch, "风景图", x => x.Thumbnail = "/img/view.jpg");
 			Add (Channel ("otherphotos"), "别处的图", x => x.Thumbnail = "/img/other.jpg");
+			Article q = Add (ch, "引号图", x => x.Thumbnail = "/img/it's.jpg");
 
 			Reply page = site.Get ("/photos/");
 			Assert.Contains ("<td><a href='/photos/" + a.FullUrl + "'><img src='/img/view.jpg'></a><div class='title'><a href='/photos/" + a.FullUrl + "' >风景图</a></div></td>", page.Body);
 			Assert.DoesNotContain ("<img src='/img/other.jpg'>", page.Body);
 			// The slideshow takes the site's newest pictures.
-			Assert.Contains ("var pics='/img/other.jpg|/img/view.jpg", page.Body);
-			Assert.Contains ("var links='/otherphotos/", page.Body);
+			Assert.Contains ("var pics='/img/its.jpg|/img/other.jpg|/img/view.jpg", page.Body);
+			Assert.Contains ("var links='/photos/" + q.FullUrl + "|/otherphotos/", page.Body);
+			Assert.Contains ("<img src='/img/it&#39;s.jpg'>", page.Body);
 			Assert.Contains ("focusviewer.swf", page.Body);
 			Assert.StartsWith ("FWS", site.Get ("/cgi-bin/templates/controls/images/focusviewer.swf").Body);
 		}
@@ -180,6 +185,14 @@ namespace VelleRix.Tests.Site
 			page = site.Post ("/dealers/", page, "$ProvinceTextBox", "上海市", "$DownButton", "查询");
 			Assert.Contains (">上海经销商</a>", page.Body);
 			Assert.DoesNotContain (">北京经销商</a>", page.Body);
+		}
+
+		[Fact]
+		public void IxraFenOfEveryTypeListsTheChannelsArticles ()
+		{
+			string ch = ChannelWith ("alltypes", "CDIxraFenListControl", "InformationType=\"-1\"");
+			Article a = Add (ch, "各类信息");
+			Assert.Contains ("<a href='/alltypes/" + a.FullUrl + "'>各类信息</a>", site.Get ("/alltypes/").Body);
 		}
 
 		[Fact]
@@ -274,8 +287,18 @@ namespace VelleRix.Tests.Site
 			// The article view's attachment link downloads it.
 			Assert.Equal ("file:附件.txt", site.Get ("/go/AttachmentDownload.aspx?id=" + a.ID + "&type=.txt&fileName=" + Uri.EscapeDataString ("附件.txt")).Body);
 
+			page = site.Post ("/submit/", page, "$AttachmentFileUpload", "file:注<一>.txt", "$AttachmentUpload", "上传附件");
+			Assert.Contains (" 注&lt;一&gt;.txt", page.Body);
 			page = site.Post ("/submit/", page, "$AttachmentFileUpload", "file:tool.exe", "$AttachmentUpload", "上传附件");
 			Assert.Contains ("不支持上传该类型的文件。", page.Body);
+
+			// 删除附件 removes an attachment of the article just submitted, not another article's.
+			Attachment other = new Attachment { ArticleID = Add (ch, "别的文章").ID, FileName = "别的.txt" };
+			site.Helpers.GetHelper<AttachmentHelper> ().AddAttachment (other);
+			site.Post ("/submit/", page, "$AttachmentIDTextBox", other.ID, "$DeleteAttachmentButton", "删除附件");
+			Assert.Single (site.Helpers.GetHelper<AttachmentHelper> ().GetAttachments (other.ArticleID));
+			site.Post ("/submit/", page, "$AttachmentIDTextBox", file.ID, "$DeleteAttachmentButton", "删除附件");
+			Assert.DoesNotContain (site.Helpers.GetHelper<AttachmentHelper> ().GetAttachments (a.ID), x => x.ID == file.ID);
 		}
 
 		[Fact]
