@@ -124,6 +124,17 @@ namespace VelleRix.CD.Web
                     comments = GetCommentsListFromDB();
                     cache.AddObject(CacheKey, comments, true);
                 }
+                // A list from the cache shows the count the pager keeps for this page.
+                else if (Pager.RecorderCount < 1)
+                {
+                    CommentsList_Gv.Visible = false;
+                    CommentsCount_lb.Visible = false;
+                    CommentsList_lb.Text = "没有相关评论";
+                }
+                else
+                {
+                    CommentsCount_lb.Text = "共有评论" + Pager.RecorderCount + "条";
+                }
             }
             else
             {

@@ -349,10 +349,6 @@ namespace VelleRix.CD.Web
                     this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll(
                         ChannelID, KeyWord, Author, BeginDate, EndDate, 0, 1, true);
 
-                    if (PageSize > 0)
-                    {
-                        this.PagerDiv.Visible = this.ArticlesPager.RecorderCount > PageSize;
-                    }
                     //Updated递减
                     list = ArticleHelper.QueryArtilcesByAll(ChannelID, KeyWord, Author, BeginDate, EndDate,
                         0, 1, true, ArticlesPager.Begin, ArticlesPager.Count, null, "Updated", false);
@@ -385,6 +381,12 @@ namespace VelleRix.CD.Web
                     }
                     //加入缓存
                     cacheService.AddObject(cacheKey, list, true);
+                }
+
+                //缓存的列表也按其记录数显示分页
+                if (PageSize > 0)
+                {
+                    this.PagerDiv.Visible = this.ArticlesPager.RecorderCount > PageSize;
                 }
             }
             else

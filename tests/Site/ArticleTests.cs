@@ -386,8 +386,28 @@ namespace VelleRix.Tests.Site
 			// A view has cached the article's empty comment list: a posted comment shows at once, and on the next view.
 			string url = "/kbnews/" + b.FullUrl;
 			Assert.Contains ("没有相关评论", site.Get (url).Body);
+			Assert.Contains ("没有相关评论", site.Get (url).Body);
 			Assert.Contains ("访客：写得好", site.Post (url, site.Get (url), "$Name_txt", "访客", "$ContentTxt", "写得好", "$SaveCommentBtn", "发表评论").Body);
-			Assert.Contains ("访客：写得好", site.Get (url).Body);
+			string cached = site.Get (url).Body;
+			Assert.Contains ("访客：写得好", cached);
+			Assert.Contains ("共有评论1条", cached);
+		}
+
+		[Fact]
+		public void ListsServedFromTheCacheKeepTheirCountsAndPageLinks ()
+		{
+			string ch = data.Channel ("kclist");
+			for (int i = 1; i <= 11; i++)
+				data.Add (ch, "缓存列表" + i);
+			string search = "/kclist/?KeyWord=" + Uri.EscapeDataString ("缓存列表1");
+			for (int i = 0; i < 2; i++) {
+				// The channel's resource list: 11 articles on two pages; the search: 缓存列表1, 10 and 11 on one.
+				Assert.Contains ("CDMODResourceListControl$ArticlesPager','1')\">2</a>", site.Get ("/kclist/").Body);
+				string body = site.Get (search).Body;
+				Assert.Contains ("共得到 <b>3</b> 篇文章", body);
+				Assert.DoesNotContain ("CDSearchArticlesControl_PagerDiv", body);
+				Assert.Contains ("共得到 <b>1</b> 篇文章", site.Get ("/kclist/?KeyWord=" + Uri.EscapeDataString ("缓存列表2")).Body);
+			}
 		}
 	}
 }
