@@ -499,7 +499,7 @@ namespace VelleRix.CD.Web
                 Thinkment.Data.Criteria findCriteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.Equals, "ID", channelID);
                 //查找父栏目的父栏目
                 List<Channel> parentChannel = ChannelHelper.Assistant.List<Channel>(findCriteria, null);
-                if (parentChannel != null)
+                if (parentChannel != null && parentChannel.Count > 0)
                 {
                     string targetParentID = parentChannel[0].ParentID;
                     if (targetParentID != Helper.EmptyGUID)
