@@ -38,10 +38,8 @@ namespace VelleRix.Tests.Site
 		/// <summary>A new channel /name/ whose list pages are a template of the copy holding just the control (~/control.ascx).</summary>
 		string ChannelWith (string name, string control, string attributes = "")
 		{
-			string id = Channel (name), templates = Path.Combine (site.Root, "cgi-bin/templates");
-			File.WriteAllText (Path.Combine (templates, name + ".ascx"), "<%@ Control Language=\"C#\" %>\n<%@ Register TagPrefix=\"site\" TagName=\"" + control + "\" Src=\"~/" + control + ".ascx\" %>\n"
-				+ "<form runat=\"server\"><site:" + control + " ID=\"" + control + "\" runat=\"server\" MainCssClass=\"plain\" " + attributes + " /></form>");
-			File.WriteAllText (Path.Combine (templates, "groups", name + ".xml"), "<TemplateGroup name='" + name + "'><Item alias='" + id + "' template='" + name + ".ascx' detailTemplate='detail.ascx' /></TemplateGroup>");
+			string id = Channel (name);
+			site.ControlTemplate (id, name, control, attributes);
 			return id;
 		}
 

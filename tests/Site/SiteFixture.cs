@@ -158,6 +158,18 @@ namespace VelleRix.Tests.Site
 			}
 		}
 
+		/// <summary>
+		/// Makes the channel's list pages a template of the copy, cgi-bin/templates/name.ascx, holding just the control
+		/// (~/control.ascx, its ID the control's file name) with the attributes.
+		/// </summary>
+		public void ControlTemplate (string channelID, string name, string control, string attributes)
+		{
+			string templates = Path.Combine (Root, "cgi-bin/templates");
+			File.WriteAllText (Path.Combine (templates, name + ".ascx"), "<%@ Control Language=\"C#\" %>\n<%@ Register TagPrefix=\"site\" TagName=\"X\" Src=\"~/" + control + ".ascx\" %>\n"
+				+ "<form runat=\"server\"><site:X ID=\"" + Path.GetFileName (control) + "\" runat=\"server\" MainCssClass=\"plain\" " + attributes + " /></form>");
+			File.WriteAllText (Path.Combine (templates, "groups", name + ".xml"), "<TemplateGroup name='" + name + "'><Item alias='" + channelID + "' template='" + name + ".ascx' detailTemplate='detail.ascx' /></TemplateGroup>");
+		}
+
 		static string Attribute (string tag, string name)
 		{
 			Match m = Regex.Match (tag, "\\s" + name + "=\"([^\"]*)\"");
