@@ -1,12 +1,12 @@
 #!/bin/bash
 # Starts or stops the web site: Mono's ASP.NET FastCGI server behind nginx, both on 127.0.0.1.
-#   bash site.sh start [PORT]   serves 001_VelleRixCDWeb/src on http://127.0.0.1:PORT/ (default 8080)
+#   bash site.sh start [PORT]   serves VelleRix.CD.Web/src on http://127.0.0.1:PORT/ (default 8080)
 #   bash site.sh stop [PORT]
 # SITE_ROOT, when set, is served instead (the tests serve the ID-centre stand-in so).
 # The FastCGI server listens on PORT+1. Run files and logs go to ${TMPDIR:-/tmp}/program-site-PORT.
 cd "$(dirname "$0")"
 port=${2:-8080}
-root=${SITE_ROOT:-$(pwd)/001_VelleRixCDWeb/src}
+root=${SITE_ROOT:-$(pwd)/VelleRix.CD.Web/src}
 run=${TMPDIR:-/tmp}/program-site-$port
 stop() {
   for f in "$run/nginx.pid" "$run/fastcgi.pid"; do

@@ -12,7 +12,7 @@ namespace VelleRix.Tests
 		static string Find ()
 		{
 			DirectoryInfo d = new DirectoryInfo (AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists (System.IO.Path.Combine (d.FullName, "001_VelleRixCDWeb")))
+			while (!Directory.Exists (System.IO.Path.Combine (d.FullName, "VelleRix.CD.Web")))
 				d = d.Parent;
 			return d.FullName;
 		}
@@ -33,7 +33,7 @@ namespace VelleRix.Tests
 			string xml = System.IO.Path.Combine (site, "App_Data/Xml");
 			Directory.CreateDirectory (xml);
 			foreach (string name in names) {
-				string from = Path ("001_VelleRixCDWeb/src/App_Data/Xml/" + name);
+				string from = Path ("VelleRix.CD.Web/src/App_Data/Xml/" + name);
 				File.WriteAllText (System.IO.Path.Combine (xml, name + ".xml"), File.ReadAllText (from + ".xml").Replace ("{$App}", site));
 				File.Copy (from + ".sql", System.IO.Path.Combine (xml, name + ".sql"));
 			}

@@ -23,13 +23,13 @@ namespace VelleRix.Tests.Components
 
 		static string Manifest (string name)
 		{
-			return Repository.Path ("014_VelleRixCDComponents/manifests/" + name + ".xml");
+			return Repository.Path ("VelleRix.CD.Components/manifests/" + name + ".xml");
 		}
 
 		/// <summary>A site as the processors need it: its settings, data-source file and schema.</summary>
 		string Site (string name)
 		{
-			string site = temp.File (name), web = Repository.Path ("001_VelleRixCDWeb/src");
+			string site = temp.File (name), web = Repository.Path ("VelleRix.CD.Web/src");
 			Directory.CreateDirectory (Path.Combine (site, "Config"));
 			Directory.CreateDirectory (Path.Combine (site, "App_Data/Xml"));
 			// The database is made from the schema beside the data-source file when it is first opened.
@@ -121,7 +121,7 @@ namespace VelleRix.Tests.Components
 
 			// The shipped group carries every template it names.
 			string shipped = Site ("shipped");
-			VelleRix.Helper.CopyDirectory (Repository.Path ("001_VelleRixCDWeb/src/cgi-bin/templates"), Path.Combine (shipped, "cgi-bin/templates"));
+			VelleRix.Helper.CopyDirectory (Repository.Path ("VelleRix.CD.Web/src/cgi-bin/templates"), Path.Combine (shipped, "cgi-bin/templates"));
 			Host (Manifest ("Templates"), "Export", shipped, "-target", temp.File ("plain"));
 			TemplateGroup plain = new TemplateGroup ();
 			plain.FromFile (temp.File ("plain/groups"), "plain.xml");
@@ -195,7 +195,7 @@ namespace VelleRix.Tests.Components
 			string conn = "Data Source=" + site + "/App_Data/CD.db;Version=3";
 			// The site's own list of its databases, whose "{$App}" is the site folder.
 			Directory.CreateDirectory (Path.Combine (site, "App_Data/DB"));
-			File.Copy (Repository.Path ("001_VelleRixCDWeb/src/App_Data/DB/CD.XML"), Path.Combine (site, "App_Data/DB/CD.XML"));
+			File.Copy (Repository.Path ("VelleRix.CD.Web/src/App_Data/DB/CD.XML"), Path.Combine (site, "App_Data/DB/CD.XML"));
 			Write (data, "DB/Content.xml", "<Objects><Database name=\"VelleRix.CD\" driver=\"Thinkment.Data.SqlDbDriver\" connectionString=\"Server=.\"><Object type=\"VelleRix.CD.Channel, VelleRix.Core\"/></Database></Objects>",
 				"Update.XML", "<Update><Database db=\"VelleRix.CD\" driver=\"Thinkment.Data.SqliteDriver\"><Sql>NOT SQL</Sql><Sql>INSERT INTO [Channel] ([ID]) VALUES ('new')</Sql></Database>" +
 				"<Database db=\"VelleRix.CD\" driver=\"Thinkment.Data.SqlDbDriver\"><Sql>INSERT INTO [Channel] ([ID]) VALUES ('other')</Sql></Database></Update>");
@@ -216,7 +216,7 @@ namespace VelleRix.Tests.Components
 		{
 			string site = temp.File ("fresh"), data = temp.File ("data");
 			foreach (string folder in new [] { "Config", "App_Data" })
-				VelleRix.Helper.CopyDirectory (Repository.Path ("001_VelleRixCDWeb/src/" + folder), Path.Combine (site, folder));
+				VelleRix.Helper.CopyDirectory (Repository.Path ("VelleRix.CD.Web/src/" + folder), Path.Combine (site, folder));
 			foreach (string db in Directory.GetFiles (Path.Combine (site, "App_Data"), "*.db"))
 				File.Delete (db);
 			Write (data, "Update.XML", "<Update><Database db=\"VelleRix.CD.Module.CompanyInfo\" driver=\"Thinkment.Data.SqliteDriver\">" +
@@ -255,7 +255,7 @@ namespace VelleRix.Tests.Components
 		public void MigrationFindsModuleTypesInSiteBin ()
 		{
 			string site = Site ("site");
-			VelleRix.Helper.CopyDirectory (Repository.Path ("001_VelleRixCDWeb/src/bin"), Path.Combine (site, "bin"));
+			VelleRix.Helper.CopyDirectory (Repository.Path ("VelleRix.CD.Web/src/bin"), Path.Combine (site, "bin"));
 			Write (temp.Path, "lookup.xml", "<Components><Component name=\"Lookup\" version=\"1\"><Codon name=\"TypeLookup\" class=\"" + typeof (TypeLookup).FullName + "\" assembly=\"VelleRix.Tests\"/></Component></Components>");
 			Assert.Contains (Path.Combine (site, "bin", "VelleRix.CD.Module.CompanyInfo.dll") + "\t",
 				Host (temp.File ("lookup.xml"), "Query", site, "VelleRix.CD.Module.CompanyInfo.CompanyBaseInfo, VelleRix.CD.Module.CompanyInfo"));

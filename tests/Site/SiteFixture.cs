@@ -15,7 +15,7 @@ namespace VelleRix.Tests.Site
 {
 	/// <summary>
 	/// The web site started as the README starts it, `bash site.sh start PORT`, on free loopback ports, with
-	/// SITE_ROOT naming a copy of 001_VelleRixCDWeb/src (as built) in a temp folder, so the site's database
+	/// SITE_ROOT naming a copy of VelleRix.CD.Web/src (as built) in a temp folder, so the site's database
 	/// (App_Data/CD.db, made from the schemas on first use) starts empty and goes away with the copy. Tests add
 	/// data through the product's helpers (Helpers, Assistant) on that same database file and request pages with
 	/// Get. One site serves every test class in the "Site" collection; its cache is off (Config/site.config of
@@ -44,7 +44,7 @@ namespace VelleRix.Tests.Site
 		{
 			repo = Repository.Root;
 			Root = Path.Combine (folder.Path, "src");
-			VelleRix.Helper.CopyDirectory (Path.Combine (repo, "001_VelleRixCDWeb/src"), Root);
+			VelleRix.Helper.CopyDirectory (Path.Combine (repo, "VelleRix.CD.Web/src"), Root);
 			foreach (string db in Directory.GetFiles (Path.Combine (Root, "App_Data"), "*.db"))
 				File.Delete (db);
 			// Controls show the data as it is now: the copy runs with the cache off.

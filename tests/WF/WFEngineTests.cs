@@ -44,9 +44,9 @@ namespace VelleRix.Tests.WF
 		static string ShippedAppData {
 			get {
 				var dir = Path.GetDirectoryName (new Uri (typeof (WFEngineTests).Assembly.CodeBase).LocalPath);
-				while (!Directory.Exists (Path.Combine (dir, "007_VelleRixWF")))
+				while (!Directory.Exists (Path.Combine (dir, "VelleRix.WF")))
 					dir = Path.GetDirectoryName (dir);
-				return Path.Combine (dir, "007_VelleRixWF", "App_Data");
+				return Path.Combine (dir, "VelleRix.WF", "App_Data");
 			}
 		}
 
