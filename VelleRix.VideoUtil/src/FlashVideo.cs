@@ -7,7 +7,7 @@ namespace VelleRix.VideoUtil
 	{
         private string fileName;
         private int width;
-        private int hight;
+        private int height;
         /// <summary>
         /// ProcessHelper fills this with the playfile folder, an 18-digit time name and .flv.
         /// </summary>
@@ -45,15 +45,15 @@ namespace VelleRix.VideoUtil
         }
 
 		//得到或设置视频的高度
-        public int Hight
+        public int Height
         {
             get
             {
-                return hight;
+                return height;
             }
             set
             {
-                hight = value;
+                height = value;
             }
         }
 

@@ -13,7 +13,7 @@ namespace VelleRix.VideoUtil
         /// ProcessHelper appends this string directly after the quoted output path, so it must
         /// begin with a space.
         /// </summary>
-        private string argumengts;
+        private string arguments;
 
 		//构造函数
         public Mencoder()
@@ -39,11 +39,11 @@ namespace VelleRix.VideoUtil
         {
             get
             {
-                return argumengts;
+                return arguments;
             }
             set
             {
-                argumengts = value;
+                arguments = value;
             }
         }
 	}

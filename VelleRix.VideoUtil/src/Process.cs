@@ -12,7 +12,7 @@ namespace VelleRix.VideoUtil
         /// </summary>
         private string physicalPath;
         private string arguments;
-        private string returnVaule;
+        private string returnValue;
 
 		//构造函数
         public Process()
@@ -54,11 +54,11 @@ namespace VelleRix.VideoUtil
         {
             get
             {
-                return returnVaule;
+                return returnValue;
             }
             set
             {
-                returnVaule = value;
+                returnValue = value;
             }
         }
 	}

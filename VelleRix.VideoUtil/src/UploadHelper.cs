@@ -42,7 +42,7 @@ namespace VelleRix.VideoUtil
         /// </summary>
         /// <param name="fileName">虚拟全名称</param>
         /// <returns></returns>
-        public static string GetVirsualFileName(string fileName)
+        public static string GetVirtualFileName(string fileName)
         {
             // Same rule for "/": "/video/a.flv" gives "a.flv".
             int separator = fileName.LastIndexOf("/") + 1;

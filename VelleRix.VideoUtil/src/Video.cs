@@ -8,7 +8,7 @@ namespace VelleRix.VideoUtil
         private string fileName;
         private string physicalPath;
         /// <summary>
-        /// UploadHelper.GetVirsualFileName splits on "/", and GetFileName splits physical paths on
+        /// UploadHelper.GetVirtualFileName splits on "/", and GetFileName splits physical paths on
         /// "\".
         /// </summary>
         private string virtualPath;

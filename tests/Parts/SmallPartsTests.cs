@@ -16,7 +16,7 @@ namespace VelleRix.Tests.Parts
 		public void UploadFileNameHelpers ()
 		{
 			Assert.Equal ("a.avi", UploadHelper.GetFileName ("C:\\v\\a.avi"));
-			Assert.Equal ("a.flv", UploadHelper.GetVirsualFileName ("/video/a.flv"));
+			Assert.Equal ("a.flv", UploadHelper.GetVirtualFileName ("/video/a.flv"));
 			Assert.Equal ("flv", UploadHelper.GetExtension ("a.flv"));
 			Assert.Equal ("noext", UploadHelper.GetExtension ("noext"));
 		}
