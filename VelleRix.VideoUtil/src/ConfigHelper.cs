@@ -2,10 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 
-namespace VelleRix.Common
-{
-}
-
 namespace VelleRix.VideoUtil
 {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Diagnostics;
 using System.IO;
-using VelleRix.Common;
 
 namespace VelleRix.VideoUtil
 {
@@ -41,7 +40,6 @@ namespace VelleRix.VideoUtil
             }
             System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
             // The mapped path is the whole FileName, so a folder with spaces needs no quotes.
-            myProcess.StartInfo.FileName = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("mencoder"));
             myProcess.StartInfo.FileName = HttpContext.Current.Server.MapPath(ConfigHelper.GetXmlFileValue("mencoder"));
             // Keeps the encoder from opening a console window on the server.
             myProcess.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;

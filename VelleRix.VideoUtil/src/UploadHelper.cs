@@ -33,8 +33,7 @@ namespace VelleRix.VideoUtil
             // backslash, LastIndexOf gives -1, plus 1 is 0, so the whole string comes back. A null
             // input throws.
             int separator = fileName.LastIndexOf("\\") + 1;
-            string name = fileName.Substring(separator);
-            return name;
+            return fileName.Substring(separator);
         }
 
         /// <summary>
@@ -46,8 +45,7 @@ namespace VelleRix.VideoUtil
         {
             // Same rule for "/": "/video/a.flv" gives "a.flv".
             int separator = fileName.LastIndexOf("/") + 1;
-            string name = fileName.Substring(separator);
-            return name;
+            return fileName.Substring(separator);
         }
 
         #endregion
@@ -65,8 +63,7 @@ namespace VelleRix.VideoUtil
             // gives "", and a name with no dot comes back whole. A dot in a folder name counts
             // too: "C:\v.1\clip" gives "1\clip".
             int separator = fileName.LastIndexOf(".") + 1;
-            string name = fileName.Substring(separator);
-            return name;
+            return fileName.Substring(separator);
         }
 
         #endregion

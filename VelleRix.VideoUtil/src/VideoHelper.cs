@@ -106,16 +106,12 @@ namespace VelleRix.VideoUtil
         /// <returns></returns>
         public static string CatchImageByFfmpeg(string videoFile, int imageStartMinute)
         {
-            Ffmpeg myFfmpeg = new Ffmpeg();
-
             // The still size comes from CatchFlvImgSize in config.
             return ProcessHelper.GetImagePhysicalPathByFfmpeg(videoFile, imageStartMinute);
         }
 
         public static string CatchImageByFfmpeg(string videoFile, int imageStartMinute,string imageSize)
         {
-            Ffmpeg myFfmpeg = new Ffmpeg();
-
             // imageSize must be letters and digits only, e.g. "120x90", or the result is "".
             return ProcessHelper.GetImagePhysicalPathByFfmpeg(videoFile, imageStartMinute,imageSize);
         }
