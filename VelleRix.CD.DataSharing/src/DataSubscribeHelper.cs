@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using VelleRix;
-using VelleRix.CD.Common;
 using VelleRix.ID.Client;
 
 using System.Web;
@@ -12,14 +11,12 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization;
 using System.IO;
 using SSO.Proxy.SSO;
-using VelleRix.Configs;
 using System.Diagnostics;
 using VelleRix.UserEnumLibrary;
 using System.Reflection;
 using System.Data;
 using System.Data.OleDb;
 using System.Threading;
-using VelleRix.CD.Data;
 
 namespace VelleRix.CD.DataSharing
 {

@@ -6,7 +6,6 @@ using System.Xml;
 
 using Thinkment.Data;
 
-using VelleRix.CD.Common;
 using VelleRix.Utils;
 using VelleRix.ID.Client;
 using VelleRix.ID;
