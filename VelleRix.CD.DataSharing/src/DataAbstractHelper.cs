@@ -458,9 +458,7 @@ namespace VelleRix.CD.DataSharing
             byte[] buffer = memoryStream.ToArray();
             memoryStream.Close();
 
-            string str4 = System.Convert.ToBase64String(buffer);
-
-            return str4;
+            return System.Convert.ToBase64String(buffer);
         }
         /// <summary>
         /// 将文件转化为数据流

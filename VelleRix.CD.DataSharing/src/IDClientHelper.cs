@@ -176,9 +176,9 @@ namespace VelleRix.CD.DataSharing
                         oleCommand.Connection = oleCon;
                         oleCommand.CommandType = CommandType.Text;
                         oleCon.Open();
-                        dbCommand = (IDbCommand)oleCommand;
-                        dbDataAdapter = (IDbDataAdapter)oleDataAdapter;
-                        dbConnection = (IDbConnection)oleCon;
+                        dbCommand = oleCommand;
+                        dbDataAdapter = oleDataAdapter;
+                        dbConnection = oleCon;
                         break;
                     case "SQL":
                         break;
