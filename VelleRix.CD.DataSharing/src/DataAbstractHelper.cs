@@ -206,8 +206,8 @@ namespace VelleRix.CD.DataSharing
                 //删除过期数据
                 DeleteOverdueData(ic);
                 //装箱单
-                bool isSubcribe = FillDeliveryBill();
-                if (!isSubcribe)
+                bool isSubscribed = FillDeliveryBill();
+                if (!isSubscribed)
                 {
                     throw new Exception("您没有设置共享目标地，或没有目标地同意接收！");
                 }
@@ -350,20 +350,20 @@ namespace VelleRix.CD.DataSharing
         /// 子表数据装箱
         /// </summary>
         /// <typeparam name="T"></typeparam>
-        /// <param name="forginKeyID"></param>
+        /// <param name="foreignKeyID"></param>
         /// <param name="foreignKeyName"></param>
         /// <returns></returns>
-        public static bool SubDataPackaging<T>(string forginKeyID, string foreignKeyName)
+        public static bool SubDataPackaging<T>(string foreignKeyID, string foreignKeyName)
         {
             if (curInstance == null)
             {
                 throw new Exception("数据装箱程序未启动，不能装箱！");
             }
 
-            return curInstance.MyDataPackaging<T>(forginKeyID, foreignKeyName);
+            return curInstance.MyDataPackaging<T>(foreignKeyID, foreignKeyName);
         }
 
-        private bool MyDataPackaging<T>(string forginKeyID, string foreignKeyName)
+        private bool MyDataPackaging<T>(string foreignKeyID, string foreignKeyName)
         {
             try
             {
@@ -372,7 +372,7 @@ namespace VelleRix.CD.DataSharing
                     throw new Exception("子表数据不能单独装箱，请先装箱主共享数据！");
                 }
 
-                FillSharingData<T>(forginKeyID, foreignKeyName);
+                FillSharingData<T>(foreignKeyID, foreignKeyName);
 
                 return true;
             }
@@ -386,9 +386,9 @@ namespace VelleRix.CD.DataSharing
 
         }
 
-        private void FillSharingData<T1>(string forginKeyID, string foreignKeyName)
+        private void FillSharingData<T1>(string foreignKeyID, string foreignKeyName)
         {
-            Criteria criteria = new Criteria(CriteriaType.Equal, foreignKeyName, forginKeyID);
+            Criteria criteria = new Criteria(CriteriaType.Equal, foreignKeyName, foreignKeyID);
             List<T1> objs = Assistant.List<T1>(criteria, null);
             if (objs == null || objs.Count <= 0)
             {
@@ -431,7 +431,7 @@ namespace VelleRix.CD.DataSharing
             shareData.FromSiteUrl = cdHelper.SiteConfig.RootUrl;
             shareData.FromAccountID = aObj.AccountID;
             shareData.FromChannelID = aObj.OwnerID;
-            shareData.FromRowID = forginKeyID;
+            shareData.FromRowID = foreignKeyID;
             shareData.SharingData = ObjectToShareData(tmpObjs);
             shareData.Title = aObj.Title + "\u3000" + curTime.ToString();
             shareData.Created = curTime;

@@ -40,7 +40,7 @@ namespace VelleRix.CD.DataSharing
                 DeleteOverdueData();
                 try
                 {
-                    bool bFlag = true;
+                    bool hasBills = true;
 
                     //数据状态为已发布的，发送部分的数据
                     Criteria overdueCri = new Criteria(CriteriaType.GreatThan, "Overdue", curTime);
@@ -53,9 +53,9 @@ namespace VelleRix.CD.DataSharing
                     List<DeliveryBill> billDistributes = Assistant.List<DeliveryBill>(overdueCri, null);
                     if (billDistributes == null || billDistributes.Count <= 0)
                     {
-                        bFlag = false;
+                        hasBills = false;
                     }
-                    if (!bFlag)
+                    if (!hasBills)
                     {
                         throw new Exception("数据分发之时未找到相关数据！");
                     }
@@ -141,9 +141,9 @@ namespace VelleRix.CD.DataSharing
                         {
                             foreach (DeliveryBill bill in deliveryBillDistributes)
                             {
-                                string tempEuNm = bill.EnumState;
-                                tempEuNm = tempEuNm.Substring(0, 6) + "01" + tempEuNm.Substring(8);
-                                bill.EnumState = tempEuNm;
+                                string enumState = bill.EnumState;
+                                enumState = enumState.Substring(0, 6) + "01" + enumState.Substring(8);
+                                bill.EnumState = enumState;
                                 Assistant.Update(dbCon, bill, fields, deliveryCri);
                             }
                         }
@@ -155,9 +155,9 @@ namespace VelleRix.CD.DataSharing
                         {
                             foreach (ShareData shareData in shareDatas)
                             {
-                                string tempEuNm = shareData.EnumState;
-                                tempEuNm = tempEuNm.Substring(0, 2) + "01" + tempEuNm.Substring(4);
-                                shareData.EnumState = tempEuNm;
+                                string enumState = shareData.EnumState;
+                                enumState = enumState.Substring(0, 2) + "01" + enumState.Substring(4);
+                                shareData.EnumState = enumState;
                                 Assistant.Update(dbCon, shareData, fields, deliveryCri);
                             }
                         }
@@ -283,8 +283,8 @@ namespace VelleRix.CD.DataSharing
             //动态创建类型
             String dllbaseDir = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath;
             dllbaseDir = System.IO.Path.GetDirectoryName(dllbaseDir);
-            string eee = typeAssembly.Substring(0, typeAssembly.IndexOf(','));
-            String dllPath = System.IO.Path.Combine(dllbaseDir, System.IO.Path.GetFileName(eee) + ".dll");
+            string assemblyName = typeAssembly.Substring(0, typeAssembly.IndexOf(','));
+            String dllPath = System.IO.Path.Combine(dllbaseDir, System.IO.Path.GetFileName(assemblyName) + ".dll");
             //dll名称得截掉逗号后面的东西
             Assembly assembly = Assembly.LoadFrom(dllPath);
             //如typeName为VelleRix.CD.NavigateBar
@@ -297,9 +297,9 @@ namespace VelleRix.CD.DataSharing
             //启动泛型方法
             method = method.MakeGenericMethod(types);
             //方法的参数列表
-            object[] propertyValue = new object[] { sourceString, Assistant, ownerID, fromSiteID, toSiteID, ic };
+            object[] parameters = new object[] { sourceString, Assistant, ownerID, fromSiteID, toSiteID, ic };
             //具体方法的启动
-            method.Invoke(this, propertyValue);
+            method.Invoke(this, parameters);
         }
 
         public void ShareDataToDB<T1>(string sourceString, ObjectAssistant oa, string ownerID, string fromSiteID, string toSiteID, IConnection ic)

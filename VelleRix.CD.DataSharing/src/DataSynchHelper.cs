@@ -112,14 +112,14 @@ namespace VelleRix.CD.DataSharing
             try
             {
                 string state = "01";
-                string[] uas = new string[] { "EnumState" };
+                string[] fields = new string[] { "EnumState" };
 
                 foreach (string id in billIDs)
                 {
                     Criteria dcr = new Criteria(CriteriaType.Equal, "ID", id);
                     DeliveryBill deliveryBill = Assistant.List<DeliveryBill>(dcr, null)[0];
                     deliveryBill.EnumState = deliveryBill.EnumState.Substring(0, 6) + state + deliveryBill.EnumState.Substring(8);
-                    Assistant.Update(ic, deliveryBill, uas, dcr);
+                    Assistant.Update(ic, deliveryBill, fields, dcr);
                 }
 
                 foreach (string id in dataIDs)
@@ -127,7 +127,7 @@ namespace VelleRix.CD.DataSharing
                     Criteria dcr = new Criteria(CriteriaType.Equal, "ID", id);
                     ShareData shareData = Assistant.List<ShareData>(dcr, null)[0];
                     shareData.EnumState = shareData.EnumState.Substring(0, 2) + state + shareData.EnumState.Substring(4);
-                    Assistant.Update(ic, shareData, uas, dcr);
+                    Assistant.Update(ic, shareData, fields, dcr);
                 }
 
                 ic.Commit();
@@ -296,35 +296,35 @@ namespace VelleRix.CD.DataSharing
             {
                 shareDataIDs.Add(shareData.ID);
                 shareData.EnumState = "01" + shareData.EnumState.Substring(2);
-                VelleRix.ID.Client.ShareData dAtA = new VelleRix.ID.Client.ShareData();
-                dAtA.AttachData = shareData.AttachData;
-                dAtA.Created = shareData.Created;
-                dAtA.DeliveryBillID = shareData.DeliveryBillID;
-                dAtA.EntryType = shareData.EntryType;
-                dAtA.EntryAssembly = shareData.EntryAssembly;
-                dAtA.EnumState = shareData.EnumState;
-                dAtA.FromAccountID = shareData.FromAccountID;
-                dAtA.FromChannelID = shareData.FromChannelID;
-                dAtA.FromRowID = shareData.FromRowID;
-                dAtA.FromSiteUrl = shareData.FromSiteUrl;
-                dAtA.ID = shareData.ID;
-                dAtA.Overdue = shareData.Overdue;
-                dAtA.SharingData = shareData.SharingData;
-                dAtA.Title = shareData.Title;
-                dAtA.Updated = shareData.Updated;
+                VelleRix.ID.Client.ShareData clientShareData = new VelleRix.ID.Client.ShareData();
+                clientShareData.AttachData = shareData.AttachData;
+                clientShareData.Created = shareData.Created;
+                clientShareData.DeliveryBillID = shareData.DeliveryBillID;
+                clientShareData.EntryType = shareData.EntryType;
+                clientShareData.EntryAssembly = shareData.EntryAssembly;
+                clientShareData.EnumState = shareData.EnumState;
+                clientShareData.FromAccountID = shareData.FromAccountID;
+                clientShareData.FromChannelID = shareData.FromChannelID;
+                clientShareData.FromRowID = shareData.FromRowID;
+                clientShareData.FromSiteUrl = shareData.FromSiteUrl;
+                clientShareData.ID = shareData.ID;
+                clientShareData.Overdue = shareData.Overdue;
+                clientShareData.SharingData = shareData.SharingData;
+                clientShareData.Title = shareData.Title;
+                clientShareData.Updated = shareData.Updated;
 
                 bool isExists = false;
-                Criteria criteria = new Criteria(CriteriaType.Equal, "ID", dAtA.ID);
+                Criteria criteria = new Criteria(CriteriaType.Equal, "ID", clientShareData.ID);
                 isExists = Assistant.Count<VelleRix.ID.Client.ShareData>(criteria) > 0;
 
                 if (isExists)
                 {
-                    Assistant.Update(ic, dAtA, null, null);
+                    Assistant.Update(ic, clientShareData, null, null);
                 }
                 else
                 {
                     //Insert
-                    Assistant.Insert(ic, dAtA, null);
+                    Assistant.Insert(ic, clientShareData, null);
                 }
             }
 
@@ -357,38 +357,38 @@ namespace VelleRix.CD.DataSharing
             trms.Position = 0;
             VelleRix.ID.DeliveryBill deliveryBill = (VelleRix.ID.DeliveryBill)formatter.Deserialize(trms);
             deliveryBill.EnumState = deliveryBill.EnumState.Substring(0, 4) + "01" + deliveryBill.EnumState.Substring(6);
-            VelleRix.ID.Client.DeliveryBill dBiLl = new DeliveryBill();
-            dBiLl.BillID = deliveryBill.BillID;
-            dBiLl.Created = deliveryBill.Created;
-            dBiLl.EnumState = deliveryBill.EnumState;
-            dBiLl.FromChannelID = deliveryBill.FromChannelID;
-            dBiLl.FromChannelName = deliveryBill.FromChannelName;
-            dBiLl.FromSiteID = deliveryBill.FromSiteID;
-            dBiLl.FromSiteName = deliveryBill.FromSiteName;
-            dBiLl.FromSiteUrl = deliveryBill.FromSiteUrl;
-            dBiLl.ID = deliveryBill.ID;
-            dBiLl.Overdue = deliveryBill.Overdue;
-            dBiLl.Title = deliveryBill.Title;
-            dBiLl.ToChannelID = deliveryBill.ToChannelID;
-            dBiLl.ToChannelName = deliveryBill.ToChannelName;
-            dBiLl.ToSiteID = deliveryBill.ToSiteID;
-            dBiLl.ToSiteName = deliveryBill.ToSiteName;
-            dBiLl.ToSiteUrl = deliveryBill.ToSiteUrl;
-            dBiLl.Updated = deliveryBill.Updated;
+            VelleRix.ID.Client.DeliveryBill clientBill = new DeliveryBill();
+            clientBill.BillID = deliveryBill.BillID;
+            clientBill.Created = deliveryBill.Created;
+            clientBill.EnumState = deliveryBill.EnumState;
+            clientBill.FromChannelID = deliveryBill.FromChannelID;
+            clientBill.FromChannelName = deliveryBill.FromChannelName;
+            clientBill.FromSiteID = deliveryBill.FromSiteID;
+            clientBill.FromSiteName = deliveryBill.FromSiteName;
+            clientBill.FromSiteUrl = deliveryBill.FromSiteUrl;
+            clientBill.ID = deliveryBill.ID;
+            clientBill.Overdue = deliveryBill.Overdue;
+            clientBill.Title = deliveryBill.Title;
+            clientBill.ToChannelID = deliveryBill.ToChannelID;
+            clientBill.ToChannelName = deliveryBill.ToChannelName;
+            clientBill.ToSiteID = deliveryBill.ToSiteID;
+            clientBill.ToSiteName = deliveryBill.ToSiteName;
+            clientBill.ToSiteUrl = deliveryBill.ToSiteUrl;
+            clientBill.Updated = deliveryBill.Updated;
 
             bool isExists = false;
-            Criteria criteria1 = new Criteria(CriteriaType.Equal, "ID", dBiLl.ID);
+            Criteria criteria1 = new Criteria(CriteriaType.Equal, "ID", clientBill.ID);
             isExists = Assistant.Count<VelleRix.ID.Client.DeliveryBill>(criteria1) > 0;
 
 
             if (isExists)
             {
-                Assistant.Update(ic, dBiLl, null, null);
+                Assistant.Update(ic, clientBill, null, null);
             }
             else
             {
                 //Insert
-                Assistant.Insert(ic, dBiLl, null);
+                Assistant.Insert(ic, clientBill, null);
             }           
 
             return deliveryBill.ID;           

@@ -35,15 +35,15 @@ namespace VelleRix.CD.DataSharing
                     Assistant.DeleteList<IndustryMapping>(dbCon, null);
                     for (int i = 0; i < ids.Length; i++)
                     {
-                        string[] abc = null;
-                        abc = ids[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
-                        string tagID = abc[0];
-                        string industryID = abc[1];
+                        string[] parts = null;
+                        parts = ids[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
+                        string tagID = parts[0];
+                        string industryID = parts[1];
 
-                        abc = null;
-                        abc = names[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
-                        string tagName = abc[0];
-                        string industryName = abc[1];
+                        parts = null;
+                        parts = names[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
+                        string tagName = parts[0];
+                        string industryName = parts[1];
 
                         IndustryMapping mapping = new IndustryMapping();
                         mapping.ID = Helper.CreateNewID();
