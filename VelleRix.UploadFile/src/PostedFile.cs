@@ -66,7 +66,7 @@ namespace VelleRix.UploadFile
             long readBytes = 0;
             long readLength = 0;
 
-            long contentLength = Convert.ToInt64(workerRequest.GetKnownRequestHeader(11));
+            long contentLength = Convert.ToInt64(workerRequest.GetKnownRequestHeader(HttpWorkerRequest.HeaderContentLength));
             if (contentLength < buff.Length || contentLength > GetMaxRequestLength()) return;
             byte[] newBuff = new byte[contentLength];
             readBytes = buff.Length;
