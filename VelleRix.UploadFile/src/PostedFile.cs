@@ -137,7 +137,7 @@ namespace VelleRix.UploadFile
         {
             HttpRuntimeSection section = WebConfigurationManager.GetSection("system.web/httpRuntime") as HttpRuntimeSection;
             if (section == null) section = new HttpRuntimeSection();
-            return Math.Min(section.MaxRequestLength * 1024L, (long)int.MaxValue);
+            return Math.Min(section.MaxRequestLength * 1024L, int.MaxValue);
         }
 
         private void SetProgress(HttpApplicationState application, Progress progress, string guid)
@@ -160,7 +160,7 @@ namespace VelleRix.UploadFile
 
         public static string RegisterUploadScript(string guid, System.Web.UI.Page page)
         {
-            string s = @"
+            return @"
  var r = '传输: {0}K 还未完成';
 	var s = '您的文件已经上传完成';
 	var t = '上传失败';
@@ -265,7 +265,6 @@ namespace VelleRix.UploadFile
 	{
 		location.href = location.href;
 	}";
-            return s;
         }
 
     }
