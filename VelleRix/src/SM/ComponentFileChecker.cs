@@ -9,7 +9,7 @@ namespace VelleRix.SM
 		private string fileName;
 		private bool isValid;
 		private List<CompFile.Comp> components;
-		private string wwwRoot;
+		private string tempPath;
 
 		public ComponentFileChecker ()
 		{
@@ -26,8 +26,8 @@ namespace VelleRix.SM
 		}
 
 		public string TempPath {
-			get { return wwwRoot; }
-			set { wwwRoot = value; }
+			get { return tempPath; }
+			set { tempPath = value; }
 		}
 
 		public string FileName {

@@ -21,11 +21,11 @@ namespace VelleRix.SM
 			if (!root.EndsWith (Path.DirectorySeparatorChar.ToString ()))
 				root += Path.DirectorySeparatorChar;
 
-			using (ZipInputStream s = new ZipInputStream (input)) {
+			using (ZipInputStream zipStream = new ZipInputStream (input)) {
 				ZipEntry theEntry;
 
 				byte[] data = new byte[4096];
-				while ((theEntry = s.GetNextEntry ()) != null) {
+				while ((theEntry = zipStream.GetNextEntry ()) != null) {
 					var name = theEntry.Name;
 					var fileName = Path.GetFullPath (Path.Combine (root, name));
 					// Entries that resolve outside root, such as ../x, are skipped silently.
@@ -41,10 +41,10 @@ namespace VelleRix.SM
 
 					if (theEntry.IsFile) {
 						using (var fs = File.Create (fileName)) {
-							int tds;
-							while ((tds = s.Read (data, 0, data.Length)) > 0) {
-								if (tds > 0) {
-									fs.Write (data, 0, tds);
+							int size;
+							while ((size = zipStream.Read (data, 0, data.Length)) > 0) {
+								if (size > 0) {
+									fs.Write (data, 0, size);
 								}
 							}
 							fs.Flush ();
