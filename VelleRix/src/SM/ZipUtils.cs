@@ -51,9 +51,8 @@ namespace VelleRix.SM
 							fs.Close ();
 						}
 					} else if (theEntry.IsDirectory) {
-						var t = fileName;
-						if (!Directory.Exists (t))
-							Directory.CreateDirectory (t);
+						if (!Directory.Exists (fileName))
+							Directory.CreateDirectory (fileName);
 					}
 				}
 			}
