@@ -6,7 +6,6 @@ using System.Xml;
 
 using Thinkment.Data;
 
-using VelleRix.CD.Common;
 using VelleRix.Utils;
 using VelleRix.ID.Client;
 using VelleRix.ID;
@@ -36,15 +35,15 @@ namespace VelleRix.CD.DataSharing
                     Assistant.DeleteList<IndustryMapping>(dbCon, null);
                     for (int i = 0; i < ids.Length; i++)
                     {
-                        string[] abc = null;
-                        abc = ids[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
-                        string tagID = abc[0];
-                        string industryID = abc[1];
+                        string[] parts = null;
+                        parts = ids[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
+                        string tagID = parts[0];
+                        string industryID = parts[1];
 
-                        abc = null;
-                        abc = names[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
-                        string tagName = abc[0];
-                        string industryName = abc[1];
+                        parts = null;
+                        parts = names[i].Split(new string[] { "→" }, StringSplitOptions.RemoveEmptyEntries);
+                        string tagName = parts[0];
+                        string industryName = parts[1];
 
                         IndustryMapping mapping = new IndustryMapping();
                         mapping.ID = Helper.CreateNewID();
@@ -177,9 +176,9 @@ namespace VelleRix.CD.DataSharing
                         oleCommand.Connection = oleCon;
                         oleCommand.CommandType = CommandType.Text;
                         oleCon.Open();
-                        dbCommand = (IDbCommand)oleCommand;
-                        dbDataAdapter = (IDbDataAdapter)oleDataAdapter;
-                        dbConnection = (IDbConnection)oleCon;
+                        dbCommand = oleCommand;
+                        dbDataAdapter = oleDataAdapter;
+                        dbConnection = oleCon;
                         break;
                     case "SQL":
                         break;
