@@ -4,10 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Xml.Serialization;
 using System.Data.SqlClient;
-using VelleRix.Site;
 using System.Web.UI.HtmlControls;
-using CD.Utils;
-using CD.Module.TCP;
 
 
 namespace VelleRix.CD.Module.Product

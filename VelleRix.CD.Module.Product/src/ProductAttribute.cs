@@ -3,7 +3,6 @@ using System.Web;
 
 using VelleRix;
 using VelleRix.CD;
-using VelleRix.CD.Utils;
 using VelleRix.Utils;
 using Thinkment.Data;
 

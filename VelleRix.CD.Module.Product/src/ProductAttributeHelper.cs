@@ -10,9 +10,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using VelleRix.Utils;
 
-using VelleRix.CD.Utils;
 using Thinkment.Data;
-using VelleRix.CD.Common;
 using System.Xml.Schema;
 
 namespace VelleRix.CD.Module.Product

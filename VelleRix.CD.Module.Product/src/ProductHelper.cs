@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using Thinkment.Data;
 using VelleRix;
 using VelleRix.CD;
-using VelleRix.CD.Common;
-using VelleRix.CD.Utils;
 using VelleRix.Utils;
 
 namespace VelleRix.CD.Module.Product

@@ -3,8 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using Thinkment.Data;
 using VelleRix.Utils;
-using CD.Utils;
-using CD.Module.TCP;
 
 namespace VelleRix.CD.Module.Product
 {
