@@ -339,7 +339,7 @@ namespace VelleRix.CD.Module.Product
             return Assistant.List<Industry>(null,orders).ToArray();
         }
 
-        public void GerProduct(string IndustryID)
+        public void GetProduct(string IndustryID)
         { }
 
         /// <summary>

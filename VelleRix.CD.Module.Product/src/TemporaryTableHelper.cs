@@ -53,7 +53,7 @@ namespace VelleRix.CD.Module.Product
         /// 创建临时表结构
         /// </summary>
         /// <param name="industryID"></param>
-        public DataTable CreatDT(string industryID)
+        public DataTable CreateDT(string industryID)
         {
             // With no attribute row, the table is returned with no columns.
             DataTable dataTable = new DataTable();

@@ -122,9 +122,9 @@ namespace VelleRix.Tests.Modules
 			a.Title = "Name";
 			a.IndustryID = "i9";
 			site.Assistant.Insert (a);
-			DataTable dt = t.CreatDT ("i9");
+			DataTable dt = t.CreateDT ("i9");
 			Assert.Equal ("ID,Color,i9,Name", ColumnNames (dt));
-			Assert.Empty (t.CreatDT ("none").Columns);
+			Assert.Empty (t.CreateDT ("none").Columns);
 		}
 
 		static string ColumnNames (DataTable dt)
