@@ -129,8 +129,8 @@ namespace VelleRix.CD.Module.Product
             // EnumState starting at UserEnumLibrary.Position[3].
             if (OnlyInUser)
             {
-                string temp = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.Delete);
-                Criteria create = new Criteria(CriteriaType.NotEquals, "EnumState", temp);
+                string state = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.Delete);
+                Criteria create = new Criteria(CriteriaType.NotEquals, "EnumState", state);
                 create.Adorn = Adorns.Substring;
                 create.Start = UserEnumLibrary.Position[3];
                 create.Length=2;
@@ -138,8 +138,8 @@ namespace VelleRix.CD.Module.Product
             }
             else
             {
-                string temp = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.InUse);
-                Criteria create = new Criteria(CriteriaType.Equals, "EnumState", temp);
+                string state = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.InUse);
+                Criteria create = new Criteria(CriteriaType.Equals, "EnumState", state);
                 create.Adorn = Adorns.Substring;
                 create.Start = UserEnumLibrary.Position[3];
                 create.Length = 2;
@@ -277,11 +277,11 @@ namespace VelleRix.CD.Module.Product
                 foreach (Industry industry in list)
                 {
 
-                    int num = industry.NO.LastIndexOf('-');
+                    int lastHyphen = industry.NO.LastIndexOf('-');
                     // Reads three characters after the last hyphen, or from the start when there
                     // is none. Every stored NO must therefore end in a segment of at least three
                     // characters, or Substring throws.
-                    string value = industry.NO.Substring(num + 1, 3);
+                    string value = industry.NO.Substring(lastHyphen + 1, 3);
                     no.Add(value);
                 }
                 // The segments are fixed-width and zero-padded, so text order matches numeric

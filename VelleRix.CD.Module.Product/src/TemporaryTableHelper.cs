@@ -20,8 +20,8 @@ namespace VelleRix.CD.Module.Product
             // Returns true when no category names this id as ParentID, that is, when it is a
             // bottom node.
             Criteria criteria = new Criteria(CriteriaType.Equals, "ParentID", industryID);
-            List<Industry> IndustrytInfo = Assistant.List<Industry>(criteria, null);
-            if (IndustrytInfo.Count > 0)
+            List<Industry> children = Assistant.List<Industry>(criteria, null);
+            if (children.Count > 0)
             {
                 return false;
             }
@@ -115,8 +115,8 @@ namespace VelleRix.CD.Module.Product
                 // The IndustryID value also becomes a column name, like the other fields.
                 if (productAttribute.IndustryID != "")
                 {
-                    DataColumn TransName = new DataColumn(productAttribute.IndustryID, typeof(string));
-                    dataTable.Columns.Add(TransName);
+                    DataColumn IndustryID = new DataColumn(productAttribute.IndustryID, typeof(string));
+                    dataTable.Columns.Add(IndustryID);
                 }
 
                 if (productAttribute.IsHidden != "")
