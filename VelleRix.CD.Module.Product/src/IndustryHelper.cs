@@ -249,11 +249,10 @@ namespace VelleRix.CD.Module.Product
             if (parentID != "{00000000-0000-0000-0000-000000000000}")
             {
                 Criteria create = new Criteria(CriteriaType.Equals, "ID", parentID);
-                List<Industry> list = null;
                 if (Assistant.Count<Industry>(create) > 0)
                 {
                     // Only the NO column is fetched.
-                    list = Assistant.List<Industry>(create,null,0,0,new string[]{"NO"});
+                    List<Industry> list = Assistant.List<Industry>(create,null,0,0,new string[]{"NO"});
                     return list[0].NO;
                 }
             }
@@ -269,10 +268,9 @@ namespace VelleRix.CD.Module.Product
             // Returns the next three-digit sequence for a new child of parentID. A parent with no
             // children gives "001".
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
-            List<Industry> list = new List<Industry>();
             if (Assistant.Count<Industry>(create) > 0)
             {
-                list = Assistant.List<Industry>(create,null,0,0,new string[] { "NO" });
+                List<Industry> list = Assistant.List<Industry>(create,null,0,0,new string[] { "NO" });
                 List<string> no = new List<string>();
                 foreach (Industry industry in list)
                 {
@@ -352,7 +350,6 @@ namespace VelleRix.CD.Module.Product
             // True when at least one row names parentID as its parent, with no state filter, so
             // deleted children count too.
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
-            List<Industry> list = new List<Industry>();
             if (Assistant.Count<Industry>(create) > 0)
             {
                 return true;
@@ -375,8 +372,7 @@ namespace VelleRix.CD.Module.Product
             }
             else
             {
-                List<Industry> list = Assistant.List<Industry>(create);
-                return list;
+                return Assistant.List<Industry>(create);
             }
         }
         /// <summary>
@@ -423,8 +419,7 @@ namespace VelleRix.CD.Module.Product
         {
             // An always-true criteria, so every row is returned regardless of state.
             Criteria create = new Criteria(CriteriaType.True);
-            List<Industry> list = Assistant.List<Industry>(create);
-            return list;
+            return Assistant.List<Industry>(create);
         }
 
         /// <summary>
@@ -452,8 +447,7 @@ namespace VelleRix.CD.Module.Product
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", "{00000000-0000-0000-0000-000000000000}");
             if (Assistant.Count<Industry>(create) > 0)
             {
-                List<Industry> list = Assistant.List<Industry>(create);
-                return list;
+                return Assistant.List<Industry>(create);
             }
 
             else return null;
@@ -487,8 +481,7 @@ namespace VelleRix.CD.Module.Product
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
-                List<Industry> list = new List<Industry>();
-                list = Assistant.List<Industry>(create);
+                List<Industry> list = Assistant.List<Industry>(create);
                 foreach (Industry i in list)
                 {
                     if (i.IfLeaf == "1")
@@ -516,8 +509,7 @@ namespace VelleRix.CD.Module.Product
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
-                List<Industry> list = new List<Industry>();
-                list = Assistant.List<Industry>(create);
+                List<Industry> list = Assistant.List<Industry>(create);
                 foreach (Industry i in list)
                 {
                     if (i.IfLeaf == "1")
@@ -632,8 +624,7 @@ namespace VelleRix.CD.Module.Product
                 Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
                 if (Assistant.Count<Industry>(create) > 0)
                 {
-                    List<Industry> list = new List<Industry>();
-                    list = Assistant.List<Industry>(create);
+                    List<Industry> list = Assistant.List<Industry>(create);
                     foreach (Industry i in list)
                     {
                         if (i.IfLeaf == "1")
@@ -731,12 +722,11 @@ namespace VelleRix.CD.Module.Product
                     string[] strs = Enum.GetNames(typeof(UserEnumLibrary.ProductInfoType));
                     for(int j=0;j<strs.Length;j++)
                     {
-                     List<string> subID = new List<string>();
                      // Reset on every pass so leaf IDs from earlier passes are not counted again.
                      // A category that is itself a leaf collects its own ID.
                      SubIDs = new List<string>();
                     //分别得到所有子
-                    subID = GetLastByParentID(industry.ID);
+                    List<string> subID = GetLastByParentID(industry.ID);
                     string count="0";
                     int allcount = 0;
                     foreach (string id in subID)

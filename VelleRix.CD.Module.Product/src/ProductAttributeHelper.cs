@@ -90,7 +90,6 @@ namespace VelleRix.CD.Module.Product
 
             XmlValidatingReader validatingReader;
             XmlTextReader textReader;
-            XmlReaderSettings rederSettings;
             if (isFileName)
             {
                 if (!File.Exists(xml))
@@ -109,7 +108,6 @@ namespace VelleRix.CD.Module.Product
             if (isFileName)
             {
                 textReader = new XmlTextReader(xml);
-                rederSettings = new XmlReaderSettings();
 
                 validatingReader = new XmlValidatingReader(textReader);
             }
@@ -419,9 +417,8 @@ namespace VelleRix.CD.Module.Product
             {
                 return String.Empty;
             }
-            string template = Assistant.List<Industry>(industryCriteria, null)[0].Description;
             // 数据
-            return template;
+            return Assistant.List<Industry>(industryCriteria, null)[0].Description;
         }
 
         /// <summary>
@@ -438,8 +435,7 @@ namespace VelleRix.CD.Module.Product
             {
                 return String.Empty;
             }
-            string data = Assistant.List<ProductInfo>(attrCriteria, null)[0].Attributes;
-            return data;
+            return Assistant.List<ProductInfo>(attrCriteria, null)[0].Attributes;
         }
 
         /// <summary>

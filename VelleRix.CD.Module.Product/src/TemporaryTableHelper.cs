@@ -57,8 +57,7 @@ namespace VelleRix.CD.Module.Product
         {
             // With no attribute row, the table is returned with no columns.
             DataTable dataTable = new DataTable();
-            ProductAttribute productAttribute = new ProductAttribute();
-            productAttribute = GetProductAttribute(industryID);
+            ProductAttribute productAttribute = GetProductAttribute(industryID);
             if (productAttribute != null)
             {
                 // ID is always the first column. Each other column is named by the value, not the
