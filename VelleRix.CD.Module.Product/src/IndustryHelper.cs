@@ -246,7 +246,7 @@ namespace VelleRix.CD.Module.Product
         {
             // The root parent ID has no row of its own. A root parent and a parent that does not
             // exist both give "".
-            if (parentID != "{00000000-0000-0000-0000-000000000000}")
+            if (parentID != Helper.EmptyGUID)
             {
                 Criteria create = new Criteria(CriteriaType.Equals, "ID", parentID);
                 if (Assistant.Count<Industry>(create) > 0)
@@ -444,7 +444,7 @@ namespace VelleRix.CD.Module.Product
         {
             // Root categories are the rows whose ParentID is the fixed root parent ID also checked
             // in GetParentNo.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", "{00000000-0000-0000-0000-000000000000}");
+            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", Helper.EmptyGUID);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 return Assistant.List<Industry>(create);
