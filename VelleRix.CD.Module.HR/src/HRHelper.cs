@@ -87,7 +87,7 @@ namespace VelleRix.CD.Module.HR
         /// <param name="from">从第几条数据开始</param>
         /// <param name="count">获取的数据的条数</param>
         /// <returns>返回简历集合</returns>
-        public List<HR_PersonalInformation> GeAlltResume(int from, int count)
+        public List<HR_PersonalInformation> GetAllResume(int from, int count)
         {
             // Newest first. from and count page through that order; from 20 with count 10 gives
             // the third page of ten.

@@ -255,7 +255,7 @@ namespace VelleRix.Tests.Modules
 			foreach (string id in new[] { "r1", "r2", "r3" })
 				hr.AddResume (new HR_PersonalInformation { ID = id, AccountID = id == "r3" ? "p3" : "p1" });
 			Assert.Equal (3, hr.GetResumeCount ());
-			Assert.Equal (new[] { "r3", "r2" }, hr.GeAlltResume (0, 2).ConvertAll (r => r.ID).ToArray ());
+			Assert.Equal (new[] { "r3", "r2" }, hr.GetAllResume (0, 2).ConvertAll (r => r.ID).ToArray ());
 			Assert.Equal (new[] { "r2", "r1" }, hr.GetPersonalInformation ("p1", 0, 10, 0).ConvertAll (r => r.ID).ToArray ());
 			Assert.Null (hr.GetPersonalInformation ("nobody", 0, 10, 0));
 			Assert.Equal (2, hr.GetResumeNumber ("p1", 0));

@@ -721,14 +721,14 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
                     {
                         this.HRPersonLeaguerPager.RecorderCount = this.hrHelper.GetResumeCount();
                         this.PagerDiv.Visible = this.HRPersonLeaguerPager.RecorderCount > this.PageSize ? true : false;
-                        infos = this.hrHelper.GeAlltResume(this.HRPersonLeaguerPager.Begin
+                        infos = this.hrHelper.GetAllResume(this.HRPersonLeaguerPager.Begin
                             , this.HRPersonLeaguerPager.PageSize);
                     }
                     else
                     {
                         // Without paging, the first PageSize rows are always shown, whatever the
                         // page index.
-                        infos = this.hrHelper.GeAlltResume(0, this.HRPersonLeaguerPager.PageSize);
+                        infos = this.hrHelper.GetAllResume(0, this.HRPersonLeaguerPager.PageSize);
                     }
 
                     if (infos.Count > 0)
@@ -776,12 +776,12 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
                 {
                     this.HRPersonLeaguerPager.RecorderCount = this.hrHelper.GetResumeCount();
                     this.PagerDiv.Visible = this.HRPersonLeaguerPager.RecorderCount > this.PageSize ? true : false;
-                    infos = this.hrHelper.GeAlltResume(this.HRPersonLeaguerPager.Begin
+                    infos = this.hrHelper.GetAllResume(this.HRPersonLeaguerPager.Begin
                         , this.HRPersonLeaguerPager.PageSize);
                 }
                 else
                 {
-                    infos = this.hrHelper.GeAlltResume(0, this.HRPersonLeaguerPager.PageSize);
+                    infos = this.hrHelper.GetAllResume(0, this.HRPersonLeaguerPager.PageSize);
                 }
 
                 if (infos.Count > 0)
