@@ -370,9 +370,9 @@ namespace VelleRix.CD.Module.HR
         /// <param name="ID">学历ID</param>
         public void DeleteEducation(string ID)
         {
-            HR_Education HRPerson = new HR_Education();
-            HRPerson.ID = ID;
-            Assistant.Delete(HRPerson);
+            HR_Education education = new HR_Education();
+            education.ID = ID;
+            Assistant.Delete(education);
         }
 
         /// <summary>
@@ -405,9 +405,9 @@ namespace VelleRix.CD.Module.HR
         /// <param name="ID">工作经验ID</param>
         public void DeleteJob(string ID)
         {
-            HR_JobExperience HRPerson = new HR_JobExperience();
-            HRPerson.ID = ID;
-            Assistant.Delete(HRPerson);
+            HR_JobExperience job = new HR_JobExperience();
+            job.ID = ID;
+            Assistant.Delete(job);
         }
 
         /// <summary>
