@@ -170,7 +170,6 @@ namespace VelleRix.CD.Module.HR
             // Derives companyID the same way as AddGetResume, so both methods agree on which row
             // counts as an existing invitation.
             string companyID = RecruitingHelper.GetRecruiting(recruitingID).CompanyID;
-            List<Bridge> HRBridge = new List<Bridge>();
             Criteria c = new Criteria(CriteriaType.Equals, "CompanyInfoID", companyID);
             // The nested criteria narrow the company filter to one person and one job, and all
             // three must match.
@@ -205,18 +204,16 @@ namespace VelleRix.CD.Module.HR
                 if (Assistant.Count<HR_PersonalInformation>(c) > 0)
                 {
                     Order[] orders = new Order[] { new Order("CreateTime", OrderMode.DESC) };
-                    List<HR_PersonalInformation> accounts = Assistant.List<HR_PersonalInformation>(c, orders, from, count);
-                    return accounts;
+                    return Assistant.List<HR_PersonalInformation>(c, orders, from, count);
                 }
                 else
                     return null;
             }
             else
             {
-                CompanyBaseInfo c = new CompanyBaseInfo();
                 // accountID here is the company account. Its CompanyBaseInfo.ID is what bridge
                 // rows store.
-                c = CompanyBaseInfoHelper.GetCompany(accountID);
+                CompanyBaseInfo c = CompanyBaseInfoHelper.GetCompany(accountID);
                 string id = c.ID;
                 List<HR_PersonalInformation> HRPerInfo = new List<HR_PersonalInformation>();
                 List<Bridge> HRBridge = GetCompanyPersonalID(id);
@@ -265,10 +262,8 @@ namespace VelleRix.CD.Module.HR
             }
             if (type == 1)
             {
-                CompanyBaseInfo c = new CompanyBaseInfo();
-                c = CompanyBaseInfoHelper.GetCompany(accountID);
+                CompanyBaseInfo c = CompanyBaseInfoHelper.GetCompany(accountID);
                 string id = c.ID;
-                List<HR_PersonalInformation> HRPerInfo = new List<HR_PersonalInformation>();
                 List<Bridge> HRBridge = GetCompanyPersonalID(id);
                 if (HRBridge != null)
                 {
