@@ -87,7 +87,7 @@ namespace VelleRix.CD.Module.HR
         /// <param name="from">从第几条数据开始</param>
         /// <param name="count">获取的数据的条数</param>
         /// <returns>返回简历集合</returns>
-        public List<HR_PersonalInformation> GeAlltResume(int from, int count)
+        public List<HR_PersonalInformation> GetAllResume(int from, int count)
         {
             // Newest first. from and count page through that order; from 20 with count 10 gives
             // the third page of ten.
@@ -170,7 +170,6 @@ namespace VelleRix.CD.Module.HR
             // Derives companyID the same way as AddGetResume, so both methods agree on which row
             // counts as an existing invitation.
             string companyID = RecruitingHelper.GetRecruiting(recruitingID).CompanyID;
-            List<Bridge> HRBridge = new List<Bridge>();
             Criteria c = new Criteria(CriteriaType.Equals, "CompanyInfoID", companyID);
             // The nested criteria narrow the company filter to one person and one job, and all
             // three must match.
@@ -205,18 +204,16 @@ namespace VelleRix.CD.Module.HR
                 if (Assistant.Count<HR_PersonalInformation>(c) > 0)
                 {
                     Order[] orders = new Order[] { new Order("CreateTime", OrderMode.DESC) };
-                    List<HR_PersonalInformation> accounts = Assistant.List<HR_PersonalInformation>(c, orders, from, count);
-                    return accounts;
+                    return Assistant.List<HR_PersonalInformation>(c, orders, from, count);
                 }
                 else
                     return null;
             }
             else
             {
-                CompanyBaseInfo c = new CompanyBaseInfo();
                 // accountID here is the company account. Its CompanyBaseInfo.ID is what bridge
                 // rows store.
-                c = CompanyBaseInfoHelper.GetCompany(accountID);
+                CompanyBaseInfo c = CompanyBaseInfoHelper.GetCompany(accountID);
                 string id = c.ID;
                 List<HR_PersonalInformation> HRPerInfo = new List<HR_PersonalInformation>();
                 List<Bridge> HRBridge = GetCompanyPersonalID(id);
@@ -265,10 +262,8 @@ namespace VelleRix.CD.Module.HR
             }
             if (type == 1)
             {
-                CompanyBaseInfo c = new CompanyBaseInfo();
-                c = CompanyBaseInfoHelper.GetCompany(accountID);
+                CompanyBaseInfo c = CompanyBaseInfoHelper.GetCompany(accountID);
                 string id = c.ID;
-                List<HR_PersonalInformation> HRPerInfo = new List<HR_PersonalInformation>();
                 List<Bridge> HRBridge = GetCompanyPersonalID(id);
                 if (HRBridge != null)
                 {
@@ -370,9 +365,9 @@ namespace VelleRix.CD.Module.HR
         /// <param name="ID">学历ID</param>
         public void DeleteEducation(string ID)
         {
-            HR_Education HRPerson = new HR_Education();
-            HRPerson.ID = ID;
-            Assistant.Delete(HRPerson);
+            HR_Education education = new HR_Education();
+            education.ID = ID;
+            Assistant.Delete(education);
         }
 
         /// <summary>
@@ -405,9 +400,9 @@ namespace VelleRix.CD.Module.HR
         /// <param name="ID">工作经验ID</param>
         public void DeleteJob(string ID)
         {
-            HR_JobExperience HRPerson = new HR_JobExperience();
-            HRPerson.ID = ID;
-            Assistant.Delete(HRPerson);
+            HR_JobExperience job = new HR_JobExperience();
+            job.ID = ID;
+            Assistant.Delete(job);
         }
 
         /// <summary>

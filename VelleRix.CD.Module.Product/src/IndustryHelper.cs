@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using Thinkment.Data;
 using VelleRix;
 using VelleRix.CD;
-using VelleRix.CD.Common;
-using VelleRix.CD.Utils;
 using VelleRix.Utils;
 
 namespace VelleRix.CD.Module.Product
@@ -131,8 +129,8 @@ namespace VelleRix.CD.Module.Product
             // EnumState starting at UserEnumLibrary.Position[3].
             if (OnlyInUser)
             {
-                string temp = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.Delete);
-                Criteria create = new Criteria(CriteriaType.NotEquals, "EnumState", temp);
+                string state = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.Delete);
+                Criteria create = new Criteria(CriteriaType.NotEquals, "EnumState", state);
                 create.Adorn = Adorns.Substring;
                 create.Start = UserEnumLibrary.Position[3];
                 create.Length=2;
@@ -140,8 +138,8 @@ namespace VelleRix.CD.Module.Product
             }
             else
             {
-                string temp = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.InUse);
-                Criteria create = new Criteria(CriteriaType.Equals, "EnumState", temp);
+                string state = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.InUse);
+                Criteria create = new Criteria(CriteriaType.Equals, "EnumState", state);
                 create.Adorn = Adorns.Substring;
                 create.Start = UserEnumLibrary.Position[3];
                 create.Length = 2;
@@ -248,14 +246,13 @@ namespace VelleRix.CD.Module.Product
         {
             // The root parent ID has no row of its own. A root parent and a parent that does not
             // exist both give "".
-            if (parentID != "{00000000-0000-0000-0000-000000000000}")
+            if (parentID != Helper.EmptyGUID)
             {
                 Criteria create = new Criteria(CriteriaType.Equals, "ID", parentID);
-                List<Industry> list = null;
                 if (Assistant.Count<Industry>(create) > 0)
                 {
                     // Only the NO column is fetched.
-                    list = Assistant.List<Industry>(create,null,0,0,new string[]{"NO"});
+                    List<Industry> list = Assistant.List<Industry>(create,null,0,0,new string[]{"NO"});
                     return list[0].NO;
                 }
             }
@@ -271,19 +268,18 @@ namespace VelleRix.CD.Module.Product
             // Returns the next three-digit sequence for a new child of parentID. A parent with no
             // children gives "001".
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
-            List<Industry> list = new List<Industry>();
             if (Assistant.Count<Industry>(create) > 0)
             {
-                list = Assistant.List<Industry>(create,null,0,0,new string[] { "NO" });
+                List<Industry> list = Assistant.List<Industry>(create,null,0,0,new string[] { "NO" });
                 List<string> no = new List<string>();
                 foreach (Industry industry in list)
                 {
 
-                    int num = industry.NO.LastIndexOf('-');
+                    int lastHyphen = industry.NO.LastIndexOf('-');
                     // Reads three characters after the last hyphen, or from the start when there
                     // is none. Every stored NO must therefore end in a segment of at least three
                     // characters, or Substring throws.
-                    string value = industry.NO.Substring(num + 1, 3);
+                    string value = industry.NO.Substring(lastHyphen + 1, 3);
                     no.Add(value);
                 }
                 // The segments are fixed-width and zero-padded, so text order matches numeric
@@ -341,7 +337,7 @@ namespace VelleRix.CD.Module.Product
             return Assistant.List<Industry>(null,orders).ToArray();
         }
 
-        public void GerProduct(string IndustryID)
+        public void GetProduct(string IndustryID)
         { }
 
         /// <summary>
@@ -354,7 +350,6 @@ namespace VelleRix.CD.Module.Product
             // True when at least one row names parentID as its parent, with no state filter, so
             // deleted children count too.
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
-            List<Industry> list = new List<Industry>();
             if (Assistant.Count<Industry>(create) > 0)
             {
                 return true;
@@ -377,8 +372,7 @@ namespace VelleRix.CD.Module.Product
             }
             else
             {
-                List<Industry> list = Assistant.List<Industry>(create);
-                return list;
+                return Assistant.List<Industry>(create);
             }
         }
         /// <summary>
@@ -425,8 +419,7 @@ namespace VelleRix.CD.Module.Product
         {
             // An always-true criteria, so every row is returned regardless of state.
             Criteria create = new Criteria(CriteriaType.True);
-            List<Industry> list = Assistant.List<Industry>(create);
-            return list;
+            return Assistant.List<Industry>(create);
         }
 
         /// <summary>
@@ -451,11 +444,10 @@ namespace VelleRix.CD.Module.Product
         {
             // Root categories are the rows whose ParentID is the fixed root parent ID also checked
             // in GetParentNo.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", "{00000000-0000-0000-0000-000000000000}");
+            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", Helper.EmptyGUID);
             if (Assistant.Count<Industry>(create) > 0)
             {
-                List<Industry> list = Assistant.List<Industry>(create);
-                return list;
+                return Assistant.List<Industry>(create);
             }
 
             else return null;
@@ -489,8 +481,7 @@ namespace VelleRix.CD.Module.Product
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
-                List<Industry> list = new List<Industry>();
-                list = Assistant.List<Industry>(create);
+                List<Industry> list = Assistant.List<Industry>(create);
                 foreach (Industry i in list)
                 {
                     if (i.IfLeaf == "1")
@@ -518,8 +509,7 @@ namespace VelleRix.CD.Module.Product
             Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
-                List<Industry> list = new List<Industry>();
-                list = Assistant.List<Industry>(create);
+                List<Industry> list = Assistant.List<Industry>(create);
                 foreach (Industry i in list)
                 {
                     if (i.IfLeaf == "1")
@@ -634,8 +624,7 @@ namespace VelleRix.CD.Module.Product
                 Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
                 if (Assistant.Count<Industry>(create) > 0)
                 {
-                    List<Industry> list = new List<Industry>();
-                    list = Assistant.List<Industry>(create);
+                    List<Industry> list = Assistant.List<Industry>(create);
                     foreach (Industry i in list)
                     {
                         if (i.IfLeaf == "1")
@@ -733,12 +722,11 @@ namespace VelleRix.CD.Module.Product
                     string[] strs = Enum.GetNames(typeof(UserEnumLibrary.ProductInfoType));
                     for(int j=0;j<strs.Length;j++)
                     {
-                     List<string> subID = new List<string>();
                      // Reset on every pass so leaf IDs from earlier passes are not counted again.
                      // A category that is itself a leaf collects its own ID.
                      SubIDs = new List<string>();
                     //分别得到所有子
-                    subID = GetLastByParentID(industry.ID);
+                    List<string> subID = GetLastByParentID(industry.ID);
                     string count="0";
                     int allcount = 0;
                     foreach (string id in subID)

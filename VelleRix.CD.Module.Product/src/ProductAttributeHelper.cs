@@ -10,9 +10,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using VelleRix.Utils;
 
-using VelleRix.CD.Utils;
 using Thinkment.Data;
-using VelleRix.CD.Common;
 using System.Xml.Schema;
 
 namespace VelleRix.CD.Module.Product
@@ -92,7 +90,6 @@ namespace VelleRix.CD.Module.Product
 
             XmlValidatingReader validatingReader;
             XmlTextReader textReader;
-            XmlReaderSettings rederSettings;
             if (isFileName)
             {
                 if (!File.Exists(xml))
@@ -111,7 +108,6 @@ namespace VelleRix.CD.Module.Product
             if (isFileName)
             {
                 textReader = new XmlTextReader(xml);
-                rederSettings = new XmlReaderSettings();
 
                 validatingReader = new XmlValidatingReader(textReader);
             }
@@ -421,9 +417,8 @@ namespace VelleRix.CD.Module.Product
             {
                 return String.Empty;
             }
-            string template = Assistant.List<Industry>(industryCriteria, null)[0].Description;
             // 数据
-            return template;
+            return Assistant.List<Industry>(industryCriteria, null)[0].Description;
         }
 
         /// <summary>
@@ -440,8 +435,7 @@ namespace VelleRix.CD.Module.Product
             {
                 return String.Empty;
             }
-            string data = Assistant.List<ProductInfo>(attrCriteria, null)[0].Attributes;
-            return data;
+            return Assistant.List<ProductInfo>(attrCriteria, null)[0].Attributes;
         }
 
         /// <summary>

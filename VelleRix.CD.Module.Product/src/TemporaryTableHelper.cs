@@ -3,8 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using Thinkment.Data;
 using VelleRix.Utils;
-using CD.Utils;
-using CD.Module.TCP;
 
 namespace VelleRix.CD.Module.Product
 {
@@ -22,8 +20,8 @@ namespace VelleRix.CD.Module.Product
             // Returns true when no category names this id as ParentID, that is, when it is a
             // bottom node.
             Criteria criteria = new Criteria(CriteriaType.Equals, "ParentID", industryID);
-            List<Industry> IndustrytInfo = Assistant.List<Industry>(criteria, null);
-            if (IndustrytInfo.Count > 0)
+            List<Industry> children = Assistant.List<Industry>(criteria, null);
+            if (children.Count > 0)
             {
                 return false;
             }
@@ -55,12 +53,11 @@ namespace VelleRix.CD.Module.Product
         /// 创建临时表结构
         /// </summary>
         /// <param name="industryID"></param>
-        public DataTable CreatDT(string industryID)
+        public DataTable CreateDT(string industryID)
         {
             // With no attribute row, the table is returned with no columns.
             DataTable dataTable = new DataTable();
-            ProductAttribute productAttribute = new ProductAttribute();
-            productAttribute = GetProductAttribute(industryID);
+            ProductAttribute productAttribute = GetProductAttribute(industryID);
             if (productAttribute != null)
             {
                 // ID is always the first column. Each other column is named by the value, not the
@@ -117,8 +114,8 @@ namespace VelleRix.CD.Module.Product
                 // The IndustryID value also becomes a column name, like the other fields.
                 if (productAttribute.IndustryID != "")
                 {
-                    DataColumn TransName = new DataColumn(productAttribute.IndustryID, typeof(string));
-                    dataTable.Columns.Add(TransName);
+                    DataColumn IndustryID = new DataColumn(productAttribute.IndustryID, typeof(string));
+                    dataTable.Columns.Add(IndustryID);
                 }
 
                 if (productAttribute.IsHidden != "")
