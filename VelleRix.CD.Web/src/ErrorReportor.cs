@@ -56,8 +56,8 @@ namespace VelleRix.CD.Web
             {
                 if (File.Exists(Context.Server.MapPath(TemplatePath)))
                 {
-                    Control oM1Tempcontrol = this.LoadControl(@TemplatePath);
-                    this.Controls.Add(oM1Tempcontrol);
+                    Control templateControl = this.LoadControl(TemplatePath);
+                    this.Controls.Add(templateControl);
                 }
                 else Response.Write("警告：指定的模板不存在，请重新指定或检查模板的位置是否正确！");
             }
