@@ -26,7 +26,7 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
         #endregion
 
         #region 变量
-        private int iamgeWidth;
+        private int imageWidth;
         private int imageHeight;
         /// <summary>
         /// 绑定的栏目ID
@@ -73,8 +73,8 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
         /// </summary>
         public int ImageWidth
         {
-            get { return this.iamgeWidth; }
-            set { this.iamgeWidth = value; }
+            get { return this.imageWidth; }
+            set { this.imageWidth = value; }
         }
 
         /// <summary>
