@@ -241,13 +241,12 @@ namespace VelleRix.CD.Web
         {
             StringBuilder sb = new StringBuilder();
             List<Channel> list = base.ChannelHelper.GetChannels(parentid, true);
-            string fatherid = parentid;
 
             // j is the position in the unfiltered list, so the class suffix counts channels
             // skipped by the tag filter: the third channel gets twolevelmenu2 even if the first
             // two were hidden.
-            sb.Append("<div id=\"" + fatherid + "\" onmouseover=\"MM_showHideLayers('" + fatherid + "','','show')\" class=\"twolevelmenu" + j.ToString() + "\"" +
-                "    onmouseout=\"MM_showHideLayers('" + fatherid + "','','hide')\"> ");
+            sb.Append("<div id=\"" + parentid + "\" onmouseover=\"MM_showHideLayers('" + parentid + "','','show')\" class=\"twolevelmenu" + j.ToString() + "\"" +
+                "    onmouseout=\"MM_showHideLayers('" + parentid + "','','hide')\"> ");
             for (int i = 0; i < list.Count; i++)
             {
                 // Sub-menu entries are not tag-filtered and link to FullUrl rather than RealUrl.
@@ -345,8 +344,7 @@ namespace VelleRix.CD.Web
             // "-1" orders by name; otherwise by the Index field.
             if (OrderIndex != null && OrderIndex == "-1")
             {
-                Order[] Oc2 = { new Order("Name") };
-                oc = Oc2;
+                oc = new Order[] { new Order("Name") };
             }
 
             return this.ChannelHelper.Assistant.List<Channel>(c, oc);

@@ -354,10 +354,8 @@ namespace VelleRix.CD.Web
                         0, 1, true, ArticlesPager.Begin, ArticlesPager.Count, null, "Updated", false);
 
                     DateTime now = System.DateTime.Now;
-                    foreach (Article a in list)
+                    foreach (Article art in list)
                     {
-                        Article art = a;
-
                         if (ShowChannel != null && ShowChannel.Length > 0)
                         {
                             string colName = art.ChannelName;

@@ -191,7 +191,6 @@ namespace VelleRix.CD.Web
         {
             string userName = LoginNameTextBox.Text.Trim();
             string password = PasswordTextBox.Text;
-            CDHelper ch =HelperFactory.GetHelper<CDHelper>();
 
             // The comparison ignores case, so "administrator" matches too. This name skips the
             // account lookup entirely: only the admin password check decides, and the session

@@ -274,7 +274,6 @@ namespace VelleRix.CD.Web
             StringBuilder sb = new StringBuilder();
             List<Channel> list = this.ChannelHelper.GetChannels(parentid, true);
 
-            string id = parentid;
             if (list != null && list.Count > 0)
             {
 

@@ -733,9 +733,8 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
 
                     if (infos.Count > 0)
                     {
-                        foreach (HR_PersonalInformation item in infos)
+                        foreach (HR_PersonalInformation personalInformation in infos)
                         {
-                            HR_PersonalInformation personalInformation = item as HR_PersonalInformation;
                             // FullUrl is only set when a column is bound. Otherwise it keeps
                             // whatever HRHelper returned.
                             if (this.BindColumnID != null && this.BindColumnID != "")
@@ -786,9 +785,8 @@ namespace VelleRix.CD.Web.cgi_bin.templates.controls
 
                 if (infos.Count > 0)
                 {
-                    foreach (HR_PersonalInformation item in infos)
+                    foreach (HR_PersonalInformation personalInformation in infos)
                     {
-                        HR_PersonalInformation personalInformation = item as HR_PersonalInformation;
                         if (this.BindColumnID != null && this.BindColumnID != "")
                         {
                             personalInformation.FullUrl = string.Format("{0}{1}"
