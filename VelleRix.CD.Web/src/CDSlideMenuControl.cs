@@ -316,7 +316,7 @@ namespace VelleRix.CD.Web
             Order[] orders = new Order[] { new Order("Index") };
 
             // Only channels whose State is 1 are listed.
-            criteria.Add(CriteriaType.Equals, "State", 1);//找出有效的频道列表
+            criteria.Add(CriteriaType.Equals, "State", (int)ChannelStates.Normal);//找出有效的频道列表
 
             // The parent is chosen in this order: ParentID if set, then the ancestor picked by
             // Level, then the channel named in the URL.
