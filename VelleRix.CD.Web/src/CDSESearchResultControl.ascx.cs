@@ -124,7 +124,7 @@ namespace VelleRix.CD.Web
             int recordSum = this.PageSize;//每页的数量
 
             this.PhotosPager.PageSize = this.PageSize;
-            RemotingInterface.ISearchService service = Activator.GetObject(typeof(RemotingInterface.ISearchService), CDHelper.GetSystemParameter("Search.Url")) as RemotingInterface.ISearchService; ;
+            RemotingInterface.ISearchService service = Activator.GetObject(typeof(RemotingInterface.ISearchService), CDHelper.GetSystemParameter("Search.Url")) as RemotingInterface.ISearchService;
 
             if (service != null)
             {

@@ -218,7 +218,7 @@ namespace VelleRix.CD.Web
         public string ShowSource
         {
             get { return showSource; }
-            set { showSource = value;; }
+            set { showSource = value; }
         }
 
         
