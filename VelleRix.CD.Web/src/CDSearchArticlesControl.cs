@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Jalterel;
 using VelleRix.CD;
 using VelleRix;
 using Jalterel.Cache;
@@ -219,7 +218,7 @@ namespace VelleRix.CD.Web
         public string ShowSource
         {
             get { return showSource; }
-            set { showSource = value;; }
+            set { showSource = value; }
         }
 
         
@@ -354,10 +353,8 @@ namespace VelleRix.CD.Web
                         0, 1, true, ArticlesPager.Begin, ArticlesPager.Count, null, "Updated", false);
 
                     DateTime now = System.DateTime.Now;
-                    foreach (Article a in list)
+                    foreach (Article art in list)
                     {
-                        Article art = a;
-
                         if (ShowChannel != null && ShowChannel.Length > 0)
                         {
                             string colName = art.ChannelName;
