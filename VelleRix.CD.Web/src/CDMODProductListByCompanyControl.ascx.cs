@@ -180,15 +180,15 @@ namespace VelleRix.CD.Web
             List<Article> articleList = null;
             if (enableCache)
             {
-                We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
+                We7Cache cacheService = We7Cache.GetCacheService();
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                 string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListByCompanyControl_ProductListDataList, this.ID, PhotosPager.PageIndex);
                 //检查缓存是否文件失效
-                CachesFileMonitor.CheckAndRemoveCache(articleListKey, ZXWeCacheProvider);
+                CachesFileMonitor.CheckAndRemoveCache(articleListKey, cacheService);
 
 
-                articleList = ZXWeCacheProvider.RetrieveObject(articleListKey) as List<Article>;
-                object temp = ZXWeCacheProvider.RetrieveOriginObject(articleListKey + "flag");
+                articleList = cacheService.RetrieveObject(articleListKey) as List<Article>;
+                object temp = cacheService.RetrieveOriginObject(articleListKey + "flag");
                 if (temp != null)
                 {
                     flag = (We7Cache.CacheFlag)temp;
@@ -200,7 +200,7 @@ namespace VelleRix.CD.Web
                 {
 
                     articleList = GetArticleList();
-                    ZXWeCacheProvider.AddObject(articleListKey, articleList, true);
+                    cacheService.AddObject(articleListKey, articleList, true);
                 }
             }
             else

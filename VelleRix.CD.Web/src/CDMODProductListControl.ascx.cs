@@ -430,7 +430,7 @@ namespace VelleRix.CD.Web
             // Caching is on only when the setting is exactly "true"; the comparison is
             // case-sensitive.
             bool enableCache = CDHelper.Config.EnableCache == "true";
-            We7Cache ZXWeCacheProvider = null;
+            We7Cache cacheService = null;
             #region 对Industry进行处理，是否使用缓存的标识
 
             #region 对Industry进行处理
@@ -444,7 +444,7 @@ namespace VelleRix.CD.Web
             if (enableCache)
             {
                 flag = We7Cache.CacheFlag.NullFlag;
-                ZXWeCacheProvider = We7Cache.GetCacheService();
+                cacheService = We7Cache.GetCacheService();
                 _IndustryID = "";
                 if (IndustryTypeID != null)
                 {
@@ -454,13 +454,13 @@ namespace VelleRix.CD.Web
                 // shares the cached Industry for an ID.
                 industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_Industry, _IndustryID);
                 //检查缓存是否文件失效
-                CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
+                CachesFileMonitor.CheckAndRemoveCache(industryKey, cacheService);
 
                 // Eviction runs before this read, so a stale entry is never returned. The source
                 // is queried only when the object is missing and its "flag" entry is absent or
                 // NullFlag; any other stored flag leaves the value null without a query.
-                _Industry = ZXWeCacheProvider.RetrieveObject(industryKey) as VelleRix.CD.Module.Product.Industry;
-                temp = ZXWeCacheProvider.RetrieveOriginObject(industryKey + "flag");
+                _Industry = cacheService.RetrieveObject(industryKey) as VelleRix.CD.Module.Product.Industry;
+                temp = cacheService.RetrieveOriginObject(industryKey + "flag");
                 if (temp != null)
                 {
                     flag = (We7Cache.CacheFlag)temp;
@@ -469,7 +469,7 @@ namespace VelleRix.CD.Web
                 if (_Industry == null && flag == We7Cache.CacheFlag.NullFlag)
                 {
                     _Industry = IndustryHelper.GetIndustry(IndustryTypeID);
-                    ZXWeCacheProvider.AddObject(industryKey, _Industry, true);
+                    cacheService.AddObject(industryKey, _Industry, true);
                 }
             }
             else
@@ -487,10 +487,10 @@ namespace VelleRix.CD.Web
                 // This key holds the control ID and the URL's search term.
                 industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_SearcherKey, this.ID, GetSearcherFromURL());
                 //检查缓存是否文件失效
-                CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
+                CachesFileMonitor.CheckAndRemoveCache(industryKey, cacheService);
 
-                _SearcherKey = ZXWeCacheProvider.RetrieveObject(industryKey) as string;
-                temp = ZXWeCacheProvider.RetrieveOriginObject(industryKey + "flag");
+                _SearcherKey = cacheService.RetrieveObject(industryKey) as string;
+                temp = cacheService.RetrieveOriginObject(industryKey + "flag");
                 if (temp != null)
                 {
                     flag = (We7Cache.CacheFlag)temp;
@@ -508,7 +508,7 @@ namespace VelleRix.CD.Web
                             _SearcherKey = GetSearcherFromURL();
                         }
                     }
-                    ZXWeCacheProvider.AddObject(industryKey, _SearcherKey, true);
+                    cacheService.AddObject(industryKey, _SearcherKey, true);
                 }
             }
             else
@@ -533,10 +533,10 @@ namespace VelleRix.CD.Web
                 // and its key.
                 industryKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_IndustryTypeID, this.ID, IndustryTypeID);
                 //检查缓存是否文件失效
-                CachesFileMonitor.CheckAndRemoveCache(industryKey, ZXWeCacheProvider);
+                CachesFileMonitor.CheckAndRemoveCache(industryKey, cacheService);
 
-                _SearcherKey = ZXWeCacheProvider.RetrieveObject(industryKey) as string;
-                temp = ZXWeCacheProvider.RetrieveOriginObject(industryKey + "flag");
+                _SearcherKey = cacheService.RetrieveObject(industryKey) as string;
+                temp = cacheService.RetrieveOriginObject(industryKey + "flag");
                 if (temp!=null)
                 {
                     flag = (We7Cache.CacheFlag)temp;
@@ -547,7 +547,7 @@ namespace VelleRix.CD.Web
                     // The article ID from the URL serves as the industry type ID; it is "" when
                     // the URL has none.
                     _SearcherKey = GetArticleIDFromURL();
-                    ZXWeCacheProvider.AddObject(industryKey, _SearcherKey, true);
+                    cacheService.AddObject(industryKey, _SearcherKey, true);
                 }
             }
             else
@@ -572,16 +572,16 @@ namespace VelleRix.CD.Web
             List<Article> articleList = null;
             if (enableCache)
             {
-                We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
+                We7Cache cacheService = We7Cache.GetCacheService();
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                 string _IndustryID = VelleRix.Helper.RemoveBrarket(industryID);
                 //在没有筛选的情况下数据到首页
                 string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_AritcleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex, SearcherKey);
                 //检查缓存是否文件失效
-                CachesFileMonitor.CheckAndRemoveCache(articleListKey, ZXWeCacheProvider);
+                CachesFileMonitor.CheckAndRemoveCache(articleListKey, cacheService);
 
-                articleList = ZXWeCacheProvider.RetrieveObject(articleListKey) as List<Article>;
-                object temp = ZXWeCacheProvider.RetrieveOriginObject(articleListKey + "flag");
+                articleList = cacheService.RetrieveObject(articleListKey) as List<Article>;
+                object temp = cacheService.RetrieveOriginObject(articleListKey + "flag");
                 if (temp != null)
                 {
                     flag = (We7Cache.CacheFlag)temp;
@@ -593,7 +593,7 @@ namespace VelleRix.CD.Web
                 {
 
                     articleList = GetArticleList(industryID, levelType);
-                    ZXWeCacheProvider.AddObject(articleListKey, articleList, true);
+                    cacheService.AddObject(articleListKey, articleList, true);
                 }
             }
             else
@@ -767,18 +767,18 @@ namespace VelleRix.CD.Web
                     bool enableCache = CDHelper.Config.EnableCache == "true";
                     if (enableCache)
                     {
-                        We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
+                        We7Cache cacheService = We7Cache.GetCacheService();
                         We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                         string _IndustryID = VelleRix.Helper.RemoveBrarket(industryId);
                         // The key holds the control ID, industry ID and page index, so each merged
                         // page is cached on its own.
                         string articleDataKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_Aritcle, this.ID, _IndustryID, PhotosPager.PageIndex);
                         //检查缓存是否文件失效
-                        CachesFileMonitor.CheckAndRemoveCache(articleDataKey, ZXWeCacheProvider);
+                        CachesFileMonitor.CheckAndRemoveCache(articleDataKey, cacheService);
 
 
-                        articleData = ZXWeCacheProvider.RetrieveObject(articleDataKey) as List<ArticleEx>;
-                        object temp = ZXWeCacheProvider.RetrieveOriginObject(articleDataKey + "flag");
+                        articleData = cacheService.RetrieveObject(articleDataKey) as List<ArticleEx>;
+                        object temp = cacheService.RetrieveOriginObject(articleDataKey + "flag");
                         if (temp != null)
                         {
                             flag = (We7Cache.CacheFlag)temp;
@@ -788,7 +788,7 @@ namespace VelleRix.CD.Web
                         {
 
                             articleData = GetArticleExList(industryId);
-                            ZXWeCacheProvider.AddObject(articleDataKey, articleData, true);
+                            cacheService.AddObject(articleDataKey, articleData, true);
                         }
                     }
                     else
@@ -847,16 +847,16 @@ namespace VelleRix.CD.Web
                 string companyNameStr = null;
                 if (enableCache)
                 {
-                    We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
+                    We7Cache cacheService = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                     string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
                     String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyName, _AccountID);
                     //检查缓存是否文件失效
-                    CachesFileMonitor.CheckAndRemoveCache(companyNameKey, ZXWeCacheProvider);
+                    CachesFileMonitor.CheckAndRemoveCache(companyNameKey, cacheService);
 
 
-                    companyNameStr = ZXWeCacheProvider.RetrieveObject(companyNameKey) as string;
-                    object temp = ZXWeCacheProvider.RetrieveOriginObject(companyNameKey + "flag");
+                    companyNameStr = cacheService.RetrieveObject(companyNameKey) as string;
+                    object temp = cacheService.RetrieveOriginObject(companyNameKey + "flag");
                     if (temp != null)
                     {
                         flag = (We7Cache.CacheFlag)temp;
@@ -873,7 +873,7 @@ namespace VelleRix.CD.Web
                         {
                             companyNameStr = "";
                         }
-                        ZXWeCacheProvider.AddObject(companyNameKey, companyNameStr, true);
+                        cacheService.AddObject(companyNameKey, companyNameStr, true);
                     }
                 }
                 else
@@ -908,16 +908,16 @@ namespace VelleRix.CD.Web
                 string companyAddressStr = null;
                 if (enableCache)
                 {
-                    We7Cache ZXWeCacheProvider = We7Cache.GetCacheService();
+                    We7Cache cacheService = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                     string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
                     String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyAddress, _AccountID);
                     //检查缓存是否文件失效
-                    CachesFileMonitor.CheckAndRemoveCache(companyNameKey, ZXWeCacheProvider);
+                    CachesFileMonitor.CheckAndRemoveCache(companyNameKey, cacheService);
 
 
-                    companyAddressStr = ZXWeCacheProvider.RetrieveObject(companyNameKey) as string;
-                    object temp = ZXWeCacheProvider.RetrieveOriginObject(companyNameKey + "flag");
+                    companyAddressStr = cacheService.RetrieveObject(companyNameKey) as string;
+                    object temp = cacheService.RetrieveOriginObject(companyNameKey + "flag");
                     if (temp != null)
                     {
                         flag = (We7Cache.CacheFlag)temp;
@@ -925,7 +925,7 @@ namespace VelleRix.CD.Web
                     if (ShowCompanyAddress != null && ShowCompanyAddress == "-1")
                     {
                         companyAddressStr = GetCompanyAddressFromDB(accountID);
-                        ZXWeCacheProvider.AddObject(companyNameKey, companyAddressStr, true);
+                        cacheService.AddObject(companyNameKey, companyAddressStr, true);
                     }
                 }
                 else
