@@ -346,9 +346,9 @@ namespace VelleRix.CD.Web
         {
 
             #region 页面初始化
-            // Initilize fills Industry, SearcherKey and IndustryTypeID from the URL on every
+            // Initialize fills Industry, SearcherKey and IndustryTypeID from the URL on every
             // request, so a pager postback keeps the industry and the search.
-            Initilize();
+            Initialize();
             #endregion
 
             #region 分页处理
@@ -425,7 +425,7 @@ namespace VelleRix.CD.Web
         /// <summary>
         /// 初始化
         /// </summary>
-        private void Initilize()
+        private void Initialize()
         {
             // Caching is on only when the setting is exactly "true"; the comparison is
             // case-sensitive.
@@ -1004,15 +1004,15 @@ namespace VelleRix.CD.Web
         /// <summary>
         /// 重新组合列表结构
         /// </summary>
-        /// <param name="aritcleList">文章列表</param>
+        /// <param name="articleList">文章列表</param>
         /// <returns>扩展后的列表</returns>
-        private List<ArticleEx> FormatArticlesData(List<Article> aritcleList)
+        private List<ArticleEx> FormatArticlesData(List<Article> articleList)
         {
             #region 格式化
             List<ArticleEx> adList = new List<ArticleEx>();
-            if (aritcleList != null)
+            if (articleList != null)
             {
-                foreach (Article ad in aritcleList)
+                foreach (Article ad in articleList)
                     #region 数据处理过程
                 {
                     // LinkUrl is rebuilt from the full URL of the owner channel, replacing the
@@ -1101,7 +1101,7 @@ namespace VelleRix.CD.Web
                     }
                 }
             }
-            // adList is never null here, so an empty list is returned when aritcleList is null or
+            // adList is never null here, so an empty list is returned when articleList is null or
             // empty.
             if (adList != null)
                 return adList;
