@@ -911,13 +911,13 @@ namespace VelleRix.CD.Web
                     We7Cache cacheService = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
                     string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
-                    String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyAddress, _AccountID);
+                    String companyAddressKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyAddress, _AccountID);
                     //检查缓存是否文件失效
-                    CachesFileMonitor.CheckAndRemoveCache(companyNameKey, cacheService);
+                    CachesFileMonitor.CheckAndRemoveCache(companyAddressKey, cacheService);
 
 
-                    companyAddressStr = cacheService.RetrieveObject(companyNameKey) as string;
-                    object temp = cacheService.RetrieveOriginObject(companyNameKey + "flag");
+                    companyAddressStr = cacheService.RetrieveObject(companyAddressKey) as string;
+                    object temp = cacheService.RetrieveOriginObject(companyAddressKey + "flag");
                     if (temp != null)
                     {
                         flag = (We7Cache.CacheFlag)temp;
@@ -925,7 +925,7 @@ namespace VelleRix.CD.Web
                     if (ShowCompanyAddress != null && ShowCompanyAddress == "-1")
                     {
                         companyAddressStr = GetCompanyAddressFromDB(accountID);
-                        cacheService.AddObject(companyNameKey, companyAddressStr, true);
+                        cacheService.AddObject(companyAddressKey, companyAddressStr, true);
                     }
                 }
                 else
