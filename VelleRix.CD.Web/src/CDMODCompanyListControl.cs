@@ -360,12 +360,12 @@ namespace VelleRix.CD.Web
             {
                 string address = Request["address"];
                 string industryid = Request["industryid"];
-                BindingDateByprovince(address, industryid);
+                BindingDataByProvince(address, industryid);
             }
             else
                 if(IndustryTypeID!=null && IndustryTypeID!="")
                 {
-                    BindingDate(IndustryTypeID);
+                    BindingData(IndustryTypeID);
                 }
                 else
                 {
@@ -377,7 +377,7 @@ namespace VelleRix.CD.Web
         /// <summary>
         ///		将数据绑定到DataList上
         /// </summary>
-        private void BindingDateByprovince(string province, string industryID)
+        private void BindingDataByProvince(string province, string industryID)
         {
             bool cacheEnable = CDHelper.Config.EnableCache == "true";
             List<CompanyBaseInfo> companyAllInfoList = null;
@@ -590,7 +590,7 @@ namespace VelleRix.CD.Web
         /// <summary>
         ///		将数据绑定到DataList上行业编号绑定
         /// </summary>
-        private void BindingDate(string industryID)
+        private void BindingData(string industryID)
         {
             bool cacheEnable = CDHelper.Config.EnableCache == "true";
             List<CompanyBaseInfo> companyAllInfoList = null;
