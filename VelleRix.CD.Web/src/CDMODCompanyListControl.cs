@@ -114,17 +114,17 @@ namespace VelleRix.CD.Web
         {
             get
             {
-                string myType = "";
+                string searcherKey = "";
                 // A search term applies only when the URL carries no article ID, and the literal
                 // "seacherkeynull" counts as no search term.
                 if (GetArticleIDFromURL() == "")
                 {
                     if (GetSearcherFromURL() != "seacherkeynull")
                     {
-                        myType = GetSearcherFromURL();
+                        searcherKey = GetSearcherFromURL();
                     }
                 }
-                return myType;
+                return searcherKey;
             }
         }
 
