@@ -221,15 +221,15 @@ namespace VelleRix.CD.Web
             IndustryHelper.UpdateProductsCount();
             if (IndustryType != null && IndustryType != "")
             {
-                string aSuccessType = IndustryHelper.GetIndustryID(IndustryType);
+                string industryID = IndustryHelper.GetIndustryID(IndustryType);
 
                 if (MasterOrParticular != null && MasterOrParticular == "-1")
                 {
-                    firstIndustrys = IndustryHelper.GetIndustrys(aSuccessType, false);
+                    firstIndustrys = IndustryHelper.GetIndustrys(industryID, false);
                 }
                 else
                 {
-                    firstIndustrys = IndustryHelper.GetIndustrys(aSuccessType);
+                    firstIndustrys = IndustryHelper.GetIndustrys(industryID);
                 }
             }
             else
@@ -256,7 +256,7 @@ namespace VelleRix.CD.Web
             {
                 Table Table1 = new Table();
                 Table1.CssClass = "tableCss";
-                foreach (Industry IndustryXml in firstIndustryList)
+                foreach (Industry industry in firstIndustryList)
                 {
                     TableRow row = new TableRow();
                     row.CssClass = "rowCss";
@@ -267,14 +267,14 @@ namespace VelleRix.CD.Web
                     Panel1.CssClass = "firstCurrent";
 
                     LinkButton LinkButton1 = new LinkButton();
-                    LinkButton1.ID = IndustryXml.ID;
-                    if (TitleMaxLength > 0 && IndustryXml.Title != null && IndustryXml.Title.Length > TitleMaxLength)
+                    LinkButton1.ID = industry.ID;
+                    if (TitleMaxLength > 0 && industry.Title != null && industry.Title.Length > TitleMaxLength)
                     {
-                        LinkButton1.Text = IndustryXml.Title.Substring(0, TitleMaxLength);
+                        LinkButton1.Text = industry.Title.Substring(0, TitleMaxLength);
                     }
                     else
                     {
-                        LinkButton1.Text = IndustryXml.Title;
+                        LinkButton1.Text = industry.Title;
                     }
                     LinkButton1.CssClass = "firstButtonCurrent";
                     LinkButton1.Click += new EventHandler(LinkButton_Click);
@@ -286,7 +286,7 @@ namespace VelleRix.CD.Web
                         Label CountLabel1 = new Label();
                         StringBuilder sb = new StringBuilder();
                         sb.Append("[");
-                        sb.Append(GetProductCount(IndustryXml.ProductsCount));
+                        sb.Append(GetProductCount(industry.ProductsCount));
                         sb.Append("]");
                         CountLabel1.Text = sb.ToString();
                         CountLabel1.CssClass = "countLabelCss";
@@ -306,24 +306,24 @@ namespace VelleRix.CD.Web
                     if (ParticularMenu != null && ParticularMenu == "-1")
                     {
                         List<Industry> seconds = new List<Industry>();
-                        seconds = IndustryHelper.GetIndustrys(IndustryXml.ID);
+                        seconds = IndustryHelper.GetIndustrys(industry.ID);
                         if (seconds != null)
                         {
-                            foreach (Industry SecondIndustryXml in seconds)
+                            foreach (Industry secondIndustry in seconds)
                             {
                                 Panel Panel3 = new Panel();
                                 Panel3.ID = Helper.CreateNewID();
                                 Panel3.CssClass = "threeCurrent";
 
                                 LinkButton LinkButton2 = new LinkButton();
-                                LinkButton2.ID = SecondIndustryXml.ID;
-                                if (TitleMaxLength > 0 && SecondIndustryXml.Title != null && SecondIndustryXml.Title.Length > TitleMaxLength)
+                                LinkButton2.ID = secondIndustry.ID;
+                                if (TitleMaxLength > 0 && secondIndustry.Title != null && secondIndustry.Title.Length > TitleMaxLength)
                                 {
-                                    LinkButton2.Text = SecondIndustryXml.Title.Substring(0, TitleMaxLength);
+                                    LinkButton2.Text = secondIndustry.Title.Substring(0, TitleMaxLength);
                                 }
                                 else
                                 {
-                                    LinkButton2.Text = SecondIndustryXml.Title;
+                                    LinkButton2.Text = secondIndustry.Title;
                                 }
                                 LinkButton2.CssClass = "secondButtonCurrent";
                                 LinkButton2.Click += new EventHandler(LinkButton_Click);
@@ -335,7 +335,7 @@ namespace VelleRix.CD.Web
                                     Label CountLabel2 = new Label();
                                     StringBuilder sb = new StringBuilder();
                                     sb.Append("[");
-                                    sb.Append(GetProductCount(SecondIndustryXml.ProductsCount));
+                                    sb.Append(GetProductCount(secondIndustry.ProductsCount));
                                     sb.Append("]");
                                     CountLabel2.Text =sb.ToString();
                                     CountLabel2.CssClass = "countLabelCss";
