@@ -236,11 +236,11 @@ namespace VelleRix.CD.Web
             {
                 if (MasterOrParticular != null && MasterOrParticular == "-1")
                 {
-                    firstIndustrys = IndustryHelper.GetIndustrys("{00000000-0000-0000-0000-000000000000}", false);
+                    firstIndustrys = IndustryHelper.GetIndustrys(Helper.EmptyGUID, false);
                 }
                 else
                 {
-                    firstIndustrys = IndustryHelper.GetIndustrys("{00000000-0000-0000-0000-000000000000}");
+                    firstIndustrys = IndustryHelper.GetIndustrys(Helper.EmptyGUID);
                 }
             }
             return firstIndustrys;
