@@ -257,21 +257,21 @@ namespace VelleRix.CD.Web
         {
             List<CompanyBaseInfo> result = new List<CompanyBaseInfo>();
 
-            string strMedia = StateManagement.ConvertEnumToStr(UserEnumLibrary.RecruitingType.RecruitingCompany);
+            string recruitingType = StateManagement.ConvertEnumToStr(UserEnumLibrary.RecruitingType.RecruitingCompany);
 
             if (OrderIndex != null && OrderIndex == "-1")
             {
                 //代表按照ID进行排序
-                strMedia = StateManagement.ConvertEnumToStr(UserEnumLibrary.RecruitingType.Recruitinged);
+                recruitingType = StateManagement.ConvertEnumToStr(UserEnumLibrary.RecruitingType.Recruitinged);
                 //按照ID顺序进行排序，不进行分页处理
-                result = CompanyBaseInfoHelper.GetCompanyByType(0, PageSize, strMedia);
+                result = CompanyBaseInfoHelper.GetCompanyByType(0, PageSize, recruitingType);
             }
             else
             {
                 //代表按照时间进行排序
-                strMedia = StateManagement.ConvertEnumToStr(UserEnumLibrary.RecruitingType.RecruitingCompany);
+                recruitingType = StateManagement.ConvertEnumToStr(UserEnumLibrary.RecruitingType.RecruitingCompany);
                 //按照时间顺序排序，不进行分页处理
-                result = CompanyBaseInfoHelper.GetCompanyByRecruiting(0, PageSize, strMedia);
+                result = CompanyBaseInfoHelper.GetCompanyByRecruiting(0, PageSize, recruitingType);
             }
             List<CompanyBaseInfoEx> cs = new List<CompanyBaseInfoEx>();
             if (result != null)
