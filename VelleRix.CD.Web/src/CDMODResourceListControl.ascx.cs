@@ -403,17 +403,17 @@ namespace VelleRix.CD.Web
         private List<ArticleEx> GetArticleExList()
         {
             /// 先搜关键字和搜索框
-            string keyVaue = "";
+            string keyValue = "";
 
             if (this.KeyWord != string.Empty)
             {
-                keyVaue = this.KeyWord;
+                keyValue = this.KeyWord;
             }
 
             /// 搜索框的关键字
             if (this.SearcherKey != "")
             {
-                keyVaue = this.SearcherKey;
+                keyValue = this.SearcherKey;
             }
             bool showSubArt = false;
 
@@ -439,7 +439,7 @@ namespace VelleRix.CD.Web
             // Uses the same filters as the page query below, so the pager total matches the rows
             // it pages over.
             this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll
-                (this.ColumnID, keyVaue, null
+                (this.ColumnID, keyValue, null
                 , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt, temporaryInformationType);
 
             this.PagerDiv.Visible = this.ArticlesPager.RecorderCount > this.PageSize ? true : false;
@@ -449,7 +449,7 @@ namespace VelleRix.CD.Web
             // for the query.
             this.ArticlesPager.FreshMyself();
 
-            articles = this.ArticleHelper.QueryArtilcesByAll(this.ColumnID, keyVaue, null
+            articles = this.ArticleHelper.QueryArtilcesByAll(this.ColumnID, keyValue, null
                 , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt
                 , ArticlesPager.Begin, ArticlesPager.Count, null, sortKey, false, temporaryInformationType);
 
