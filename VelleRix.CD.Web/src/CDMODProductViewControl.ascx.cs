@@ -228,16 +228,16 @@ namespace VelleRix.CD.Web
 
                     if (AllowPager != null && AllowPager == "-1")
                     {
-                        string str1 = (EditArticle.Content);
-                        str1 = str1.Replace("【分页符】", "");
-                        RemarkTextLable.Text = str1;
+                        string content = EditArticle.Content;
+                        content = content.Replace("【分页符】", "");
+                        RemarkTextLable.Text = content;
 
                     }
                     else
                     {
-                        string str = EditArticle.Content;
-                        string[] strarr = str.Split(new string[] { "【分页符】" }, StringSplitOptions.RemoveEmptyEntries);
-                        int _total = strarr.Length;
+                        string content = EditArticle.Content;
+                        string[] pages = content.Split(new string[] { "【分页符】" }, StringSplitOptions.RemoveEmptyEntries);
+                        int _total = pages.Length;
 
                         Pager.RecorderCount = _total;
                         Pager.PageSize = 1;
@@ -247,7 +247,7 @@ namespace VelleRix.CD.Web
                         Pager.FreshMyself();
                         if (Pager.Count > 0)
                         {
-                            RemarkTextLable.Text = strarr[Pager.Begin].ToString();
+                            RemarkTextLable.Text = pages[Pager.Begin].ToString();
                             if (Pager.PageSize > Pager.RecorderCount)
                             {
                                 this.PagerDiv.Visible = false;
