@@ -185,11 +185,9 @@ namespace VelleRix.CD.Web
                 return "";
             }
 
-            string StateName = StateManagement.GetStateName(
+            return StateManagement.GetStateName(
                 EditArticle.EnumState,
-                Business.CompanyProduct).ToString();
-
-            return StateName;
+                Business.CompanyProduct);
         }
 
         /// <summary>
@@ -247,7 +245,7 @@ namespace VelleRix.CD.Web
                         Pager.FreshMyself();
                         if (Pager.Count > 0)
                         {
-                            RemarkTextLable.Text = pages[Pager.Begin].ToString();
+                            RemarkTextLable.Text = pages[Pager.Begin];
                             if (Pager.PageSize > Pager.RecorderCount)
                             {
                                 this.PagerDiv.Visible = false;

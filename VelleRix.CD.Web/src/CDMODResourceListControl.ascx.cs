@@ -319,7 +319,7 @@ namespace VelleRix.CD.Web
             get
             {
                 if (Request["KeyWord"] != null)
-                    return Page.Server.UrlDecode(Request["KeyWord"].ToString());
+                    return Page.Server.UrlDecode(Request["KeyWord"]);
 
                 return string.Empty;
             }
