@@ -388,7 +388,6 @@ namespace VelleRix.CD.Web
                 // The cache key uses the ID after RemoveBrarket, while the database query below
                 // receives industryID unchanged.
                 string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
-                string currentURL = this.Context.Request.Path.Replace('/', '_');
                 // Province, industry, page index and control ID all vary the key, so each page of
                 // each filter is cached on its own.
                 string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridViewByprovince, province, tempIndustryID, CompanyPager.PageIndex, this.ID);

@@ -114,10 +114,7 @@ namespace VelleRix.CD.Web
                         panel.Controls.Add(linkbutton);
 
                         Label lab = new Label();
-                        List<string> ListSubID = new List<string>();
                         IndustryHelper.SubIDs = new List<string>();
-                        string type = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Supply);
-                        type = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.BuyShop);
                         //eg:[3]
                         System.Text.StringBuilder sb = new System.Text.StringBuilder();
                         

@@ -254,9 +254,7 @@ namespace VelleRix.CD.Web
         {
             get
             {  
-                string strGetIPChannel ="";
-                strGetIPChannel=" <DIV id=demo style=\"overflow:hidden;height:30px;width:543px;\">\r\n    <table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" class=\"tbl\">\r\n\t\t<tr>\r\n\t\t\t<td id=\"demo1\">\r\n\t\t\t\t<table cellpadding='0' cellspacing='2'>\r\n\t\t\t\t\t<tr align=\"center\" valign=\"middle\">\r\n    {0}\r\n                    </tr>\r\n\t\t\t  </table>\r\n\t\t\t</td>\r\n\t\t\t<td id=\"demo2\">\r\n\t\t\t</td>\r\n\t\t</tr>\r\n   </table>\r\n</div>\r\n        "; 
-                return strGetIPChannel;
+                return " <DIV id=demo style=\"overflow:hidden;height:30px;width:543px;\">\r\n    <table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" class=\"tbl\">\r\n\t\t<tr>\r\n\t\t\t<td id=\"demo1\">\r\n\t\t\t\t<table cellpadding='0' cellspacing='2'>\r\n\t\t\t\t\t<tr align=\"center\" valign=\"middle\">\r\n    {0}\r\n                    </tr>\r\n\t\t\t  </table>\r\n\t\t\t</td>\r\n\t\t\t<td id=\"demo2\">\r\n\t\t\t</td>\r\n\t\t</tr>\r\n   </table>\r\n</div>\r\n        "; 
             }
         }
 

@@ -95,7 +95,6 @@ namespace VelleRix.CD.Web
         public void GetInfo()
         {
             Article article = this.ArticleHelper.GetArticle(this.ArticleID);
-            string OwnerID = article != null ? article.OwnerID : null;
             if (article != null)
             {
                 this.ChannelNameLabel.Text = article.ChannelName;
