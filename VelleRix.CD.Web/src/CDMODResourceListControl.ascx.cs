@@ -422,8 +422,6 @@ namespace VelleRix.CD.Web
                 showSubArt = true;
             }
 
-            string temporaryInformationType = this.InformationType;
-
             List<Article> articles = new List<Article>();
 
             //检索审核通过的资讯
@@ -440,7 +438,7 @@ namespace VelleRix.CD.Web
             // it pages over.
             this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll
                 (this.ColumnID, keyValue, null
-                , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt, temporaryInformationType);
+                , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt, this.InformationType);
 
             this.PagerDiv.Visible = this.ArticlesPager.RecorderCount > this.PageSize ? true : false;
 
@@ -451,7 +449,7 @@ namespace VelleRix.CD.Web
 
             articles = this.ArticleHelper.QueryArtilcesByAll(this.ColumnID, keyValue, null
                 , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt
-                , ArticlesPager.Begin, ArticlesPager.Count, null, sortKey, false, temporaryInformationType);
+                , ArticlesPager.Begin, ArticlesPager.Count, null, sortKey, false, this.InformationType);
 
             List<ArticleEx> articleEx = new List<ArticleEx>();
 
