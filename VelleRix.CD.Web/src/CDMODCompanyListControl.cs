@@ -63,7 +63,7 @@ namespace VelleRix.CD.Web
                         if (cacheEnable)
                         {
                             We7Cache cacheService = We7Cache.GetCacheService();
-                            We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                            We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                             // The key holds the control ID and the industry ID, so two list
                             // controls on one page cache their lookups separately.
                             string cachekey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_Industry, this.ID, industryTypeID);
@@ -384,7 +384,7 @@ namespace VelleRix.CD.Web
             if (cacheEnable)
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
-                Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                 // The cache key uses the ID after RemoveBrarket, while the database query below
                 // receives industryID unchanged.
                 string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
@@ -479,7 +479,7 @@ namespace VelleRix.CD.Web
             if (cacheEnable)
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
-                Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                 // The key holds the page index, the control ID and the search term; the other
                 // filters come from this control's properties.
                 string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridView, CompanyPager.PageIndex, this.ID, SearcherKey);
@@ -596,7 +596,7 @@ namespace VelleRix.CD.Web
             if (cacheEnable)
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
-                Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                 string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
                 string cacheKey = string.Format( CacheKeyConstants.Para_CDMODCompanyListControl_DataGridViewByIndustryID,tempIndustryID,CompanyPager.PageIndex,this.ID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);
