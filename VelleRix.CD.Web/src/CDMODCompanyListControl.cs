@@ -63,7 +63,7 @@ namespace VelleRix.CD.Web
                         if (cacheEnable)
                         {
                             We7Cache cacheService = We7Cache.GetCacheService();
-                            We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                            We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                             // The key holds the control ID and the industry ID, so two list
                             // controls on one page cache their lookups separately.
                             string cachekey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_Industry, this.ID, industryTypeID);
@@ -114,17 +114,17 @@ namespace VelleRix.CD.Web
         {
             get
             {
-                string myType = "";
+                string searcherKey = "";
                 // A search term applies only when the URL carries no article ID, and the literal
                 // "seacherkeynull" counts as no search term.
                 if (GetArticleIDFromURL() == "")
                 {
                     if (GetSearcherFromURL() != "seacherkeynull")
                     {
-                        myType = GetSearcherFromURL();
+                        searcherKey = GetSearcherFromURL();
                     }
                 }
-                return myType;
+                return searcherKey;
             }
         }
 
@@ -360,12 +360,12 @@ namespace VelleRix.CD.Web
             {
                 string address = Request["address"];
                 string industryid = Request["industryid"];
-                BindingDateByprovince(address, industryid);
+                BindingDataByProvince(address, industryid);
             }
             else
                 if(IndustryTypeID!=null && IndustryTypeID!="")
                 {
-                    BindingDate(IndustryTypeID);
+                    BindingData(IndustryTypeID);
                 }
                 else
                 {
@@ -377,18 +377,17 @@ namespace VelleRix.CD.Web
         /// <summary>
         ///		将数据绑定到DataList上
         /// </summary>
-        private void BindingDateByprovince(string province, string industryID)
+        private void BindingDataByProvince(string province, string industryID)
         {
             bool cacheEnable = CDHelper.Config.EnableCache == "true";
             List<CompanyBaseInfo> companyAllInfoList = null;
             if (cacheEnable)
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
-                Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                 // The cache key uses the ID after RemoveBrarket, while the database query below
                 // receives industryID unchanged.
                 string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
-                string currentURL = this.Context.Request.Path.Replace('/', '_');
                 // Province, industry, page index and control ID all vary the key, so each page of
                 // each filter is cached on its own.
                 string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridViewByprovince, province, tempIndustryID, CompanyPager.PageIndex, this.ID);
@@ -480,7 +479,7 @@ namespace VelleRix.CD.Web
             if (cacheEnable)
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
-                Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                 // The key holds the page index, the control ID and the search term; the other
                 // filters come from this control's properties.
                 string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridView, CompanyPager.PageIndex, this.ID, SearcherKey);
@@ -590,14 +589,14 @@ namespace VelleRix.CD.Web
         /// <summary>
         ///		将数据绑定到DataList上行业编号绑定
         /// </summary>
-        private void BindingDate(string industryID)
+        private void BindingData(string industryID)
         {
             bool cacheEnable = CDHelper.Config.EnableCache == "true";
             List<CompanyBaseInfo> companyAllInfoList = null;
             if (cacheEnable)
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
-                Jalterel.Cache.We7Cache.CacheFlag flag = new We7Cache.CacheFlag();
+                Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
                 string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
                 string cacheKey = string.Format( CacheKeyConstants.Para_CDMODCompanyListControl_DataGridViewByIndustryID,tempIndustryID,CompanyPager.PageIndex,this.ID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);

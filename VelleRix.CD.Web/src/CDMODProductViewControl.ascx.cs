@@ -185,11 +185,9 @@ namespace VelleRix.CD.Web
                 return "";
             }
 
-            string StateName = StateManagement.GetStateName(
+            return StateManagement.GetStateName(
                 EditArticle.EnumState,
-                Business.CompanyProduct).ToString();
-
-            return StateName;
+                Business.CompanyProduct);
         }
 
         /// <summary>
@@ -228,16 +226,16 @@ namespace VelleRix.CD.Web
 
                     if (AllowPager != null && AllowPager == "-1")
                     {
-                        string str1 = (EditArticle.Content);
-                        str1 = str1.Replace("【分页符】", "");
-                        RemarkTextLable.Text = str1;
+                        string content = EditArticle.Content;
+                        content = content.Replace("【分页符】", "");
+                        RemarkTextLable.Text = content;
 
                     }
                     else
                     {
-                        string str = EditArticle.Content;
-                        string[] strarr = str.Split(new string[] { "【分页符】" }, StringSplitOptions.RemoveEmptyEntries);
-                        int _total = strarr.Length;
+                        string content = EditArticle.Content;
+                        string[] pages = content.Split(new string[] { "【分页符】" }, StringSplitOptions.RemoveEmptyEntries);
+                        int _total = pages.Length;
 
                         Pager.RecorderCount = _total;
                         Pager.PageSize = 1;
@@ -247,7 +245,7 @@ namespace VelleRix.CD.Web
                         Pager.FreshMyself();
                         if (Pager.Count > 0)
                         {
-                            RemarkTextLable.Text = strarr[Pager.Begin].ToString();
+                            RemarkTextLable.Text = pages[Pager.Begin];
                             if (Pager.PageSize > Pager.RecorderCount)
                             {
                                 this.PagerDiv.Visible = false;

@@ -319,7 +319,7 @@ namespace VelleRix.CD.Web
             get
             {
                 if (Request["KeyWord"] != null)
-                    return Page.Server.UrlDecode(Request["KeyWord"].ToString());
+                    return Page.Server.UrlDecode(Request["KeyWord"]);
 
                 return string.Empty;
             }
@@ -403,17 +403,17 @@ namespace VelleRix.CD.Web
         private List<ArticleEx> GetArticleExList()
         {
             /// 先搜关键字和搜索框
-            string keyVaue = "";
+            string keyValue = "";
 
             if (this.KeyWord != string.Empty)
             {
-                keyVaue = this.KeyWord;
+                keyValue = this.KeyWord;
             }
 
             /// 搜索框的关键字
             if (this.SearcherKey != "")
             {
-                keyVaue = this.SearcherKey;
+                keyValue = this.SearcherKey;
             }
             bool showSubArt = false;
 
@@ -421,8 +421,6 @@ namespace VelleRix.CD.Web
             {
                 showSubArt = true;
             }
-
-            string temporaryInformationType = this.InformationType;
 
             List<Article> articles = new List<Article>();
 
@@ -439,8 +437,8 @@ namespace VelleRix.CD.Web
             // Uses the same filters as the page query below, so the pager total matches the rows
             // it pages over.
             this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll
-                (this.ColumnID, keyVaue, null
-                , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt, temporaryInformationType);
+                (this.ColumnID, keyValue, null
+                , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt, this.InformationType);
 
             this.PagerDiv.Visible = this.ArticlesPager.RecorderCount > this.PageSize ? true : false;
 
@@ -449,9 +447,9 @@ namespace VelleRix.CD.Web
             // for the query.
             this.ArticlesPager.FreshMyself();
 
-            articles = this.ArticleHelper.QueryArtilcesByAll(this.ColumnID, keyVaue, null
+            articles = this.ArticleHelper.QueryArtilcesByAll(this.ColumnID, keyValue, null
                 , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt
-                , ArticlesPager.Begin, ArticlesPager.Count, null, sortKey, false, temporaryInformationType);
+                , ArticlesPager.Begin, ArticlesPager.Count, null, sortKey, false, this.InformationType);
 
             List<ArticleEx> articleEx = new List<ArticleEx>();
 
