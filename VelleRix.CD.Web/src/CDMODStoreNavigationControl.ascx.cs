@@ -35,14 +35,14 @@ namespace VelleRix.CD.Web
             // if it is empty.
             get
             {
-                string artilceID = GetArticleIDFromURL();
+                string articleID = GetArticleIDFromURL();
 
                 if (Request["accountID"] != null)
                 {
-                    artilceID = Request["accountID"].ToString();
+                    articleID = Request["accountID"].ToString();
                 }
 
-                return artilceID;
+                return articleID;
             }
         }
         private string informationName;

@@ -215,7 +215,7 @@ namespace VelleRix.CD.Web
         /// <summary>
         /// 分类名称
         /// </summary>
-        private string CloumnID
+        private string ColumnName
         {
             get
             {

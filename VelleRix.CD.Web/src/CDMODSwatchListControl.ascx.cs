@@ -261,10 +261,10 @@ namespace VelleRix.CD.Web
         {
             // CommandArgument carries the article ID. The click is counted before the redirect,
             // and urlString stays empty when no online-sample entry has a value.
-            string aertilceID = ((LinkButton)sender).CommandArgument;
-            AddStatistic(aertilceID);
+            string articleID = ((LinkButton)sender).CommandArgument;
+            AddStatistic(articleID);
             string urlString = "";
-            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(aertilceID);
+            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(articleID);
             if (xl != null)
             {
                 foreach (XmlNode xn in xl)
@@ -287,10 +287,10 @@ namespace VelleRix.CD.Web
         protected void LinkButton2_Click(object sender, EventArgs e)
         {
             // Same flow as LinkButton1_Click, except the redirect uses the download entry.
-            string aertilceID = ((LinkButton)sender).CommandArgument;
-            AddStatistic(aertilceID);
+            string articleID = ((LinkButton)sender).CommandArgument;
+            AddStatistic(articleID);
             string urlString = "";
-            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(aertilceID);
+            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(articleID);
             if (xl != null)
             {
                 foreach (XmlNode xn in xl)

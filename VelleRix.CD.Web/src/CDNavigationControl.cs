@@ -239,13 +239,13 @@ namespace VelleRix.CD.Web
                         {
                             //判断是否包含相应的Tag
                             List<ChannelTag> tags = ChannelHelper.GetTags(channel.ID);
-                            List<string> tagIndetifier = new List<string>();
+                            List<string> tagIdentifiers = new List<string>();
                             foreach (ChannelTag item in tags)
                             {
                                 ChannelTag tag = item;
-                                tagIndetifier.Add(tag.Identifier);
+                                tagIdentifiers.Add(tag.Identifier);
                             }
-                            if (!tagIndetifier.Contains(Tag))
+                            if (!tagIdentifiers.Contains(Tag))
                                 continue;
                         }
                         sb.Append("<li>");
@@ -287,13 +287,13 @@ namespace VelleRix.CD.Web
                     {
                         //判断是否包含相应的Tag
                         List<ChannelTag> tags = ChannelHelper.GetTags(channel.ID);
-                        List<string> tagIndetifier = new List<string>();
+                        List<string> tagIdentifiers = new List<string>();
                         foreach (ChannelTag item in tags)
                         {
                             ChannelTag tag = item;
-                            tagIndetifier.Add(tag.Identifier);
+                            tagIdentifiers.Add(tag.Identifier);
                         }
-                        if (!tagIndetifier.Contains(Tag))
+                        if (!tagIdentifiers.Contains(Tag))
                             continue;
                     }
                     sb.Append("<li>");
@@ -444,13 +444,13 @@ namespace VelleRix.CD.Web
                     Channel channel = list[i];
                     //判断是否包含相应的Tag
                     List<ChannelTag> tags = ChannelHelper.GetTags(channel.ID);
-                    List<string> tagIndetifier = new List<string>();
+                    List<string> tagIdentifiers = new List<string>();
                     foreach (ChannelTag item in tags)
                     {
                         ChannelTag tag2 = item;
-                        tagIndetifier.Add(tag2.Identifier);
+                        tagIdentifiers.Add(tag2.Identifier);
                     }
-                    if (!tagIndetifier.Contains(tag))
+                    if (!tagIdentifiers.Contains(tag))
                         continue;
                     filteredResult.Add(channel);
                 }
@@ -520,7 +520,7 @@ namespace VelleRix.CD.Web
         {
             List<string> parentIDs = new List<string>();
             Channel ch = ChannelHelper.GetChannel(channelID, new string[] { "ID", "ParentID" });
-            int iLvel = Convert.ToInt32(level);
+            int iLevel = Convert.ToInt32(level);
             parentIDs.Add(channelID);
             while ((ch != null) && ch.ParentID != Helper.EmptyGUID)
             {
@@ -528,11 +528,11 @@ namespace VelleRix.CD.Web
                 parentIDs.Add(ch.ID);
             }
             parentIDs.Add(Helper.EmptyGUID);
-            if (parentIDs.Count < iLvel)
+            if (parentIDs.Count < iLevel)
             {
-                iLvel = parentIDs.Count;
+                iLevel = parentIDs.Count;
             }
-            return parentIDs[parentIDs.Count - iLvel];
+            return parentIDs[parentIDs.Count - iLevel];
         }
 
         /// <summary>
