@@ -155,21 +155,21 @@ namespace VelleRix.CD.Web
                 //显示企业介绍
                 if (ListBaseInfo.Remark != null)
                 {
-                    string name = "";
+                    string remark = "";
 
                   //显示企业简介 
-                    name =ListBaseInfo.Remark.ToString();
-                        name = name.Replace("\r\n", "<br/>");
-                            name = name.Replace("\n", "<br/>");
-                               name = name.Replace(" ", "&nbsp;");
-                    name = Helper.FilterHtmlChars(name); 
+                    remark =ListBaseInfo.Remark.ToString();
+                        remark = remark.Replace("\r\n", "<br/>");
+                            remark = remark.Replace("\n", "<br/>");
+                               remark = remark.Replace(" ", "&nbsp;");
+                    remark = Helper.FilterHtmlChars(remark); 
                     
-                    if (name.Length > TitleMaxLength)
+                    if (remark.Length > TitleMaxLength)
                     {
-                        RemarkTextLable.Text = name.Substring(0, TitleMaxLength) + "...";
+                        RemarkTextLable.Text = remark.Substring(0, TitleMaxLength) + "...";
                     }
                     else
-                        RemarkTextLable.Text = name;
+                        RemarkTextLable.Text = remark;
                 
               }
 
@@ -205,8 +205,8 @@ namespace VelleRix.CD.Web
                     }
 
                   //显示注册资金
-                    var num = ListBaseInfo.CompanyRegisterBankroll;
-                    if (num != null)
+                    var registerBankroll = ListBaseInfo.CompanyRegisterBankroll;
+                    if (registerBankroll != null)
                     {
                         RegisterBankrollLable.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyRegisterBankroll.ToString());
                     }

@@ -135,10 +135,10 @@ namespace VelleRix.CD.Web
         {
             get
             {                
-                CompanyBaseInfo obj = new CompanyBaseInfo();
+                CompanyBaseInfo company = new CompanyBaseInfo();
                 // The object created on the line above is replaced by this result.
-                obj = CompanyBaseInfoHelper.GetCompany(this.AccountID);
-                return obj.ID;
+                company = CompanyBaseInfoHelper.GetCompany(this.AccountID);
+                return company.ID;
             }
         }
         #endregion
@@ -222,57 +222,57 @@ namespace VelleRix.CD.Web
         public string BuildPhotoMarqueeString()
         {
             // With no photos this returns an empty string.
-            String Str = string.Empty;
+            String cells = string.Empty;
             string format = "<td><a href='{0}'><img src='{1}'></a><div class='title'>{2}</div></td>\n";
             List<Article> articles = LoadPhotos();
             for (int i = 0; i < articles.Count; i++)
             {
                 // Link and thumbnail are HTML-encoded because they go inside single-quoted
                 // attributes. BuildTitle's output is already encoded, so it is inserted as is.
-                Str += string.Format(format, 
+                cells += string.Format(format, 
                             HttpUtility.HtmlEncode(articles[i].LinkUrl),
                             HttpUtility.HtmlEncode(articles[i].Thumbnail),
                             BuildTitle(articles[i])
                             );
             }
 
-            return Str;
+            return cells;
         }
 
         private List<Article> LoadPhotos()
         {
-            string type1 = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Product);
+            string infoType = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Product);
             // Only "1", "2" and "3" change the type. Null or any other value keeps Product.
             if (typeSelect != null && typeSelect == "1")
             {
-                type1 = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Offer);
+                infoType = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Offer);
             }
             if (typeSelect != null && typeSelect == "2")
             {
-                type1 = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Activity);
+                infoType = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Activity);
             }
             if (typeSelect != null && typeSelect == "3")
             {
-                type1 = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Other);
+                infoType = StateManagement.ConvertEnumToStr(UserEnumLibrary.ProductInfoType.Other);
             }
 
             List<Article> articles = new List<Article>();
             // A non-empty Tag selects photos by tag, and ShowAtHome is then ignored.
             if (this.Tag != null && this.Tag != "")
             {
-                articles = this.ArticleHelper.QueryTopShopPhotos(this.AccountID, this.Tag, this.ImagesCount, true, type1);
+                articles = this.ArticleHelper.QueryTopShopPhotos(this.AccountID, this.Tag, this.ImagesCount, true, infoType);
             }
             else
             {
-                string type2 = StateManagement.ConvertEnumToStr(UserEnumLibrary.HomeRecommend.All);
+                string homeRecommend = StateManagement.ConvertEnumToStr(UserEnumLibrary.HomeRecommend.All);
                 // "-1" limits the query to photos flagged for the storefront home. Anything else
                 // queries all photos.
                 if (showAtHome != null && showAtHome == "-1")
                 {
-                    type2 = StateManagement.ConvertEnumToStr(UserEnumLibrary.HomeRecommend.ShowAtHome);
+                    homeRecommend = StateManagement.ConvertEnumToStr(UserEnumLibrary.HomeRecommend.ShowAtHome);
                 }
 
-                articles = this.ArticleHelper.QueryTopShopPhotos(this.AccountID, type2, this.ImagesCount, type1);
+                articles = this.ArticleHelper.QueryTopShopPhotos(this.AccountID, homeRecommend, this.ImagesCount, infoType);
             }
 
             DateTime now = DateTime.Now;

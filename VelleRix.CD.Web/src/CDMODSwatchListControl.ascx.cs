@@ -154,7 +154,7 @@ namespace VelleRix.CD.Web
 
             // The count query and the page query must receive the same filter arguments, or the
             // pager total will not match the rows it pages through.
-            int preport = 1;
+            int state = 1;
 
             string orderIndexString = "Updated";
 
@@ -169,7 +169,7 @@ namespace VelleRix.CD.Web
                 null,
                 DateTime.MinValue,
                 DateTime.MaxValue,
-                -1, preport, showSubArticle, informationValue);
+                -1, state, showSubArticle, informationValue);
             PagerDiv.Visible = (ArticlesPager.RecorderCount > PageSize ? true : false);
             ArticlesPager.PageSize = PageSize;
             ArticlesPager.FreshMyself();
@@ -177,7 +177,7 @@ namespace VelleRix.CD.Web
                 null
                 , null
                 , DateTime.MinValue
-                , DateTime.MaxValue, -1, preport, showSubArticle, ArticlesPager.Begin
+                , DateTime.MaxValue, -1, state, showSubArticle, ArticlesPager.Begin
                 , ArticlesPager.Count, null, orderIndexString, false, informationValue);
 
             List<ArticleEx> articles = new List<ArticleEx>();

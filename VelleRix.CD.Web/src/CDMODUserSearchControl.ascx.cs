@@ -113,13 +113,13 @@ namespace VelleRix.CD.Web
         public void SearchInfo()
         {
             UserEnumLibrary.UserSearchType userSearch = new UserEnumLibrary.UserSearchType();//枚举类型,派发用户的搜索内容
-            Type ec = userSearch.GetType();
-            foreach (int i in Enum.GetValues(ec))
+            Type enumType = userSearch.GetType();
+            foreach (int i in Enum.GetValues(enumType))
             {
-                ListItem list = new ListItem();
-                list.Text = Enum.GetName(ec, i);
-                list.Value = i.ToString();
-                InfoDropDownList.Items.Add(list);
+                ListItem item = new ListItem();
+                item.Text = Enum.GetName(enumType, i);
+                item.Value = i.ToString();
+                InfoDropDownList.Items.Add(item);
             }
         }
         protected void SearchButton_Click(object sender, EventArgs e)

@@ -348,14 +348,14 @@ namespace VelleRix.CD.Web
         private string BuildMarqueeString()
         {
             string newCssClass = "marquee_board_" + this.CssClass;
-            string newIsMoveLeft = "up";
+            string direction = "up";
             if (IsMoveLeft != null && IsMoveLeft == "-1")
-                newIsMoveLeft = "left";
+                direction = "left";
 
             string html = string.Empty;
 
             html = string.Format(MarqueeHtmlBlock,
-                BuildArticleString(), newIsMoveLeft,
+                BuildArticleString(), direction,
                 MarqueeHeight, MarqueeWidth,
                 newCssClass
                 );

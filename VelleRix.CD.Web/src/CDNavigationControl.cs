@@ -207,10 +207,10 @@ namespace VelleRix.CD.Web
                 // This runs before the read so that any entry it removes is not served below.
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 htmlString = cache.RetrieveObject(CacheKey) as string;
-                object cf = cache.RetrieveOriginObject(CacheKey + "flag");
-                if (cf != null)
+                object flagObject = cache.RetrieveOriginObject(CacheKey + "flag");
+                if (flagObject != null)
                 {
-                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)cf;
+                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)flagObject;
                 }
                 if (htmlString == null
                     && cacheValue == Jalterel.Cache.We7Cache.CacheFlag.ToDo)
@@ -329,10 +329,10 @@ namespace VelleRix.CD.Web
                 CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDNavigationControl_BuildImageMenuString, ID, ChannelID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 htmlString = cache.RetrieveObject(CacheKey) as string;
-                object cf = cache.RetrieveOriginObject(CacheKey + "flag");
-                if (cf != null)
+                object flagObject = cache.RetrieveOriginObject(CacheKey + "flag");
+                if (flagObject != null)
                 {
-                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)cf;
+                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)flagObject;
                 }
                 if (htmlString == null
                     && cacheValue == Jalterel.Cache.We7Cache.CacheFlag.ToDo)
