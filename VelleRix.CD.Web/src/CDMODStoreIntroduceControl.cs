@@ -139,8 +139,8 @@ namespace VelleRix.CD.Web
         {
 
             //得到企业的基本通用信息
-            CompanyBaseInfo ListBaseInfo = new CompanyBaseInfo();
-            ListBaseInfo = CompanyBaseInfoHelper.GetCompany(StoreAccountID);
+            CompanyBaseInfo baseInfo = new CompanyBaseInfo();
+            baseInfo = CompanyBaseInfoHelper.GetCompany(StoreAccountID);
             
             //显示店铺logo
             string logo = this.WebShopHelper.GetValues(StoreAccountID, "Shop.ShopLogoPath");
@@ -150,15 +150,15 @@ namespace VelleRix.CD.Web
             }
 
             //判断 店铺的介绍是否为空
-            if (ListBaseInfo != null)
+            if (baseInfo != null)
             {
                 //显示企业介绍
-                if (ListBaseInfo.Remark != null)
+                if (baseInfo.Remark != null)
                 {
                     string remark = "";
 
                   //显示企业简介 
-                    remark =ListBaseInfo.Remark.ToString();
+                    remark =baseInfo.Remark.ToString();
                         remark = remark.Replace("\r\n", "<br/>");
                             remark = remark.Replace("\n", "<br/>");
                                remark = remark.Replace(" ", "&nbsp;");
@@ -174,92 +174,92 @@ namespace VelleRix.CD.Web
               }
 
                 //显示扩展属性
-                CompanyExtendInfo ListExtendInfo = new CompanyExtendInfo();
-                ListExtendInfo = CompanyExtendInfoHelper.GetCompanyExtendInfo(ListBaseInfo.ID);
+                CompanyExtendInfo extendInfo = new CompanyExtendInfo();
+                extendInfo = CompanyExtendInfoHelper.GetCompanyExtendInfo(baseInfo.ID);
 
-                if (ListExtendInfo!=null)
+                if (extendInfo!=null)
                 {
 
                   //显示产品服务
-                    if (ListExtendInfo.Product != null)
+                    if (extendInfo.Product != null)
                     {
-                        ProductLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.Product.ToString());
+                        ProductLabel.Text = HttpUtility.HtmlEncode(extendInfo.Product.ToString());
                     }
 
                 //显示所属行业
-                if (BindingProduct(ListBaseInfo.ID)!=null)
+                if (GetIndustryName(baseInfo.ID)!=null)
                 {
-                    IndustryLabel.Text = HttpUtility.HtmlEncode(BindingProduct(ListBaseInfo.ID));
+                    IndustryLabel.Text = HttpUtility.HtmlEncode(GetIndustryName(baseInfo.ID));
                 }
 
                   // 显示企业类型
-                    if (ListExtendInfo.Type != null)
+                    if (extendInfo.Type != null)
                     {
-                        CompanyTypeLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.Type.ToString());
+                        CompanyTypeLabel.Text = HttpUtility.HtmlEncode(extendInfo.Type.ToString());
                     }
 
                   //显示公司模式
-                    if (ListExtendInfo.Pattem != null)
+                    if (extendInfo.Pattem != null)
                     {
-                        CompanyPattemLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.Pattem.ToString());
+                        CompanyPattemLabel.Text = HttpUtility.HtmlEncode(extendInfo.Pattem.ToString());
                     }
 
                   //显示注册资金
-                    var registerBankroll = ListBaseInfo.CompanyRegisterBankroll;
+                    var registerBankroll = baseInfo.CompanyRegisterBankroll;
                     if (registerBankroll != null)
                     {
-                        RegisterBankrollLable.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyRegisterBankroll.ToString());
+                        RegisterBankrollLable.Text = HttpUtility.HtmlEncode(baseInfo.CompanyRegisterBankroll.ToString());
                     }
                 //显示企业规模
-                        if (ListExtendInfo.MostlySite != null)
+                        if (extendInfo.MostlySite != null)
                         {
-                            MostlySiteLabel.Text = HttpUtility.HtmlEncode(ListExtendInfo.MostlySite.ToString());
+                            MostlySiteLabel.Text = HttpUtility.HtmlEncode(extendInfo.MostlySite.ToString());
                         }
                 }
                    
                   //显示员工数目
-                        if (ListBaseInfo.CompanyEmployeeNumber != null)
+                        if (baseInfo.CompanyEmployeeNumber != null)
                         {
-                            if (ListBaseInfo.CompanyEmployeeNumber == "Full" || ListBaseInfo.CompanyEmployeeNumber == "Self")
+                            if (baseInfo.CompanyEmployeeNumber == "Full" || baseInfo.CompanyEmployeeNumber == "Self")
                             {
                                 EmployeeNumberLabel.Text = "";
                             }
                             else {
-                                EmployeeNumberLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyEmployeeNumber.ToString());
+                                EmployeeNumberLabel.Text = HttpUtility.HtmlEncode(baseInfo.CompanyEmployeeNumber.ToString());
                             }
                         }
                   //显示成立时间
-                  DateTime time=ListBaseInfo.CompanyFound;
+                  DateTime time=baseInfo.CompanyFound;
                 if (time!= null)
                 {
-                    CompanyFoundLabel.Text = ListBaseInfo.CompanyFound.ToString();
+                    CompanyFoundLabel.Text = baseInfo.CompanyFound.ToString();
                 }
 
                   //显示公司姓名
-                if (ListBaseInfo.CompanyCorporation!=null)
+                if (baseInfo.CompanyCorporation!=null)
                 {
-                    CompanyCorporationLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyCorporation.ToString());
+                    CompanyCorporationLabel.Text = HttpUtility.HtmlEncode(baseInfo.CompanyCorporation.ToString());
                 }
 
                   //显示公司营业执照
-                if (ListBaseInfo.CompanyLicenceCard !=null)
+                if (baseInfo.CompanyLicenceCard !=null)
                 {
-                    CompanyLicenceCardLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.CompanyLicenceCard.ToString());
+                    CompanyLicenceCardLabel.Text = HttpUtility.HtmlEncode(baseInfo.CompanyLicenceCard.ToString());
                 }
 
                  //显示公司地址
-                if (ListBaseInfo.Address!=null)
+                if (baseInfo.Address!=null)
                 {
-                    AddressLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.Address.ToString());
+                    AddressLabel.Text = HttpUtility.HtmlEncode(baseInfo.Address.ToString());
                 }
 
                  //显示公司网址
-                if (ListBaseInfo.Internet!=null)
+                if (baseInfo.Internet!=null)
                 {
-                    InternetLabel.Text = HttpUtility.HtmlEncode(ListBaseInfo.Internet.ToString());
-                    if (IsWebUrl(ListBaseInfo.Internet.ToString()))
+                    InternetLabel.Text = HttpUtility.HtmlEncode(baseInfo.Internet.ToString());
+                    if (IsWebUrl(baseInfo.Internet.ToString()))
                     {
-                        InternetLabel.NavigateUrl = ListBaseInfo.Internet.ToString();
+                        InternetLabel.NavigateUrl = baseInfo.Internet.ToString();
                     }
                 }
                 
@@ -280,7 +280,7 @@ namespace VelleRix.CD.Web
                 || string.Equals(scheme, Uri.UriSchemeHttps, StringComparison.OrdinalIgnoreCase);
         }
 
-        private string BindingProduct(string companyID) {
+        private string GetIndustryName(string companyID) {
             List<string> ListIndustryID = new List<string>();
             ListIndustryID = CompanyIndustryHelper.GetIndustryID(companyID);
             string industryName =IndustryHelper.GetIndustryName(ListIndustryID);

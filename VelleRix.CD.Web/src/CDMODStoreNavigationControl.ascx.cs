@@ -104,7 +104,7 @@ namespace VelleRix.CD.Web
             bool enableCache = CDHelper.Config.EnableCache == "true";
 
             // 加载文章列表
-            List<ShopSetting> loadArticleCache = null;
+            List<ShopSetting> shopSettings = null;
 
             //如果开启了缓存
             if (enableCache)
@@ -122,7 +122,7 @@ namespace VelleRix.CD.Web
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);
 
                 //从缓存中获取已经设置好的信息
-                loadArticleCache = cacheService.RetrieveObject(cacheKey) as List<ShopSetting>;
+                shopSettings = cacheService.RetrieveObject(cacheKey) as List<ShopSetting>;
                 // The list is rebuilt only when nothing is cached and the flag, which defaults to
                 // NormalObject, still equals NormalObject.
                 object flagObject = cacheService.RetrieveOriginObject(cacheKey + "flag");
@@ -131,7 +131,7 @@ namespace VelleRix.CD.Web
                     flag = (Jalterel.Cache.We7Cache.CacheFlag)flagObject;
                 }
                 //如果缓存失效，那么重新生成缓存
-                if (loadArticleCache == null && flag == Jalterel.Cache.We7Cache.CacheFlag.NormalObject)
+                if (shopSettings == null && flag == Jalterel.Cache.We7Cache.CacheFlag.NormalObject)
                 {
                     List<ShopSetting> entity = new List<ShopSetting>();
 
@@ -167,8 +167,8 @@ namespace VelleRix.CD.Web
                             entity.Add(setting);
                         }
                     }
-                    loadArticleCache = entity;
-                    cacheService.AddObject(cacheKey, loadArticleCache, true);
+                    shopSettings = entity;
+                    cacheService.AddObject(cacheKey, shopSettings, true);
                 }
             }
             else //缓存未开启则每次都重新加载
@@ -200,9 +200,9 @@ namespace VelleRix.CD.Web
                         entity.Add(setting);
                     }
                 }
-                loadArticleCache = entity;
+                shopSettings = entity;
             }
-            return loadArticleCache;
+            return shopSettings;
         }
 
         /// <summary>
@@ -213,13 +213,13 @@ namespace VelleRix.CD.Web
         {
             StringBuilder buffer = new StringBuilder();
 
-            List<ShopSetting> entitys = GetShopSetting();
+            List<ShopSetting> settings = GetShopSetting();
 
             // A null CssClass produces the class name "store_menu_".
             buffer.Append("<div class=\"store_menu_" + CssClass + "\">");
             buffer.Append("<ul>");
 
-            foreach (ShopSetting item in entitys)
+            foreach (ShopSetting item in settings)
             {
                 buffer.Append("<li>");
 
