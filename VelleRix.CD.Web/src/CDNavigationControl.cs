@@ -469,7 +469,7 @@ namespace VelleRix.CD.Web
         {
             Thinkment.Data.Criteria criteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.And);
             Thinkment.Data.Order[] orders = new Thinkment.Data.Order[] { new Thinkment.Data.Order("Index") };
-            criteria.Add(Thinkment.Data.CriteriaType.Equals, "State", 1);
+            criteria.Add(Thinkment.Data.CriteriaType.Equals, "State", (int)ChannelStates.Normal);
 
             //如果同时设置了Level属性和ParentID属性，则ParentID的绑定有效
             if (ParentID != null && ParentID.Length > 0)
