@@ -254,7 +254,6 @@ namespace VelleRix.CD.Web
             System.IO.StringWriter stringWrite = new System.IO.StringWriter();
             System.Web.UI.HtmlTextWriter htmlWrite = new HtmlTextWriter(stringWrite);
 
-            System.IO.StringWriter tw = new System.IO.StringWriter();
             this.PerInfoRp.RenderControl(htmlWrite);
             Response.Write(stringWrite.ToString());
             Response.End();

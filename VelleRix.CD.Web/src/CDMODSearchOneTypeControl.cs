@@ -134,14 +134,12 @@ namespace VelleRix.CD.Web
                 }
 
                 //按照“htt//.....AccountHelper49275.html”的格式拼串 
-                string returnUrlAddress = this.ChannelHelper.GetFullUrl(BindColumnID) + accountID + "AccountHelper" + typeTitle + ".html";
-                href = returnUrlAddress;
+                href = this.ChannelHelper.GetFullUrl(BindColumnID) + accountID + "AccountHelper" + typeTitle + ".html";
                 
             }
             else
             {
-                string returnUrl = this.ChannelHelper.GetFullUrl(BindColumnID) + typeTitle + ".html";
-                href = returnUrl;
+                href = this.ChannelHelper.GetFullUrl(BindColumnID) + typeTitle + ".html";
             }
             //跳转到相应查询分类信息列表页面
             this.Response.Redirect(href);

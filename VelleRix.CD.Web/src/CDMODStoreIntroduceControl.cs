@@ -283,14 +283,12 @@ namespace VelleRix.CD.Web
         private string GetIndustryName(string companyID) {
             List<string> ListIndustryID = new List<string>();
             ListIndustryID = CompanyIndustryHelper.GetIndustryID(companyID);
-            string industryName =IndustryHelper.GetIndustryName(ListIndustryID);
-            return industryName;
+            return IndustryHelper.GetIndustryName(ListIndustryID);
         }
 
         public string GetIntroduceUrl()
         {
-            string url = "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(StoreAccountID) + ".html";
-            return url;
+            return "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(StoreAccountID) + ".html";
         }
         #endregion
 

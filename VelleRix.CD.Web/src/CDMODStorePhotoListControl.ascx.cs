@@ -425,8 +425,7 @@ namespace VelleRix.CD.Web
 
         public string GetProductUrl()
         {
-            string strUrl = "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(AccountIDs) + ".html";
-            return strUrl;
+            return "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(AccountIDs) + ".html";
         }
 
     }

@@ -171,8 +171,7 @@ namespace VelleRix.CD.Web
             {
                 // {0} takes the cells built by BuildPhotoMarqueeString. Any literal brace added to
                 // this markup must be doubled for string.Format.
-                string format =
-                @" <DIV id=demo style=""OVERFLOW: hidden; WIDTH: 100%; COLOR: #ffffff"">
+                return @" <DIV id=demo style=""OVERFLOW: hidden; WIDTH: 100%; COLOR: #ffffff"">
     <table border=""0"" cellpadding=""0"" cellspacing=""0"" class=""tbl"">
 		<tr>
 			<td id=""demo1"">
@@ -188,7 +187,6 @@ namespace VelleRix.CD.Web
    </table>
 </div>
         ";
-                return format;
             }
         }
 

@@ -167,14 +167,12 @@ namespace VelleRix.CD.Web
         {
             get
             {
-                string result = "<div class='Title'>" +
+                return "<div class='Title'>" +
                                         "\r\n\t\t\t\t\t\t\t{0}" +
                                         "\r\n\t\t\t\t\t\t</div>" +
                                         "\r\n                        <div class='Summary'>{1}</div>" +
                                         "\r\n                        <div class='PostInfo'><span class='date'>{2}</span>&nbsp;&nbsp;<span class=author>{3}</span></div>" +
                                         "\r\n\t\t\t\t\t";
-
-                return result;
             }
         }
 
@@ -218,31 +216,29 @@ namespace VelleRix.CD.Web
 
         private Article FormatArticle(Article article)
         {
-            Article a = article;
-
             DateTime dt = DateTime.Now;
 
-            if (a.Title.Length > TitleMaxLength)
+            if (article.Title.Length > TitleMaxLength)
             {
-                a.Title = a.Title.Substring(0, TitleMaxLength);
+                article.Title = article.Title.Substring(0, TitleMaxLength);
             }
 
-            a.LinkUrl = a.GetFullUrlWithChannel(a.ChannelFullUrl);
+            article.LinkUrl = article.GetFullUrlWithChannel(article.ChannelFullUrl);
 
 
             if (this.DateFormat == null || this.DateFormat == "")
             {
-                TimeSpan ts = dt - a.Updated;
-                a.TimeNote = GetTimeNote(ts);
+                TimeSpan ts = dt - article.Updated;
+                article.TimeNote = GetTimeNote(ts);
             }
             else
             {
 
-                a.TimeNote = a.Updated.ToString(this.DateFormat);
+                article.TimeNote = article.Updated.ToString(this.DateFormat);
 
             }
 
-            return a;
+            return article;
         }
         /// <summary>
         /// 生成文章行数
@@ -352,15 +348,11 @@ namespace VelleRix.CD.Web
             if (IsMoveLeft != null && IsMoveLeft == "-1")
                 direction = "left";
 
-            string html = string.Empty;
-
-            html = string.Format(MarqueeHtmlBlock,
+            return string.Format(MarqueeHtmlBlock,
                 BuildArticleString(), direction,
                 MarqueeHeight, MarqueeWidth,
                 newCssClass
                 );
-
-            return html;
         }
 
 

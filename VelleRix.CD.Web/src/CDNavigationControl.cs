@@ -242,8 +242,7 @@ namespace VelleRix.CD.Web
                             List<string> tagIdentifiers = new List<string>();
                             foreach (ChannelTag item in tags)
                             {
-                                ChannelTag tag = item;
-                                tagIdentifiers.Add(tag.Identifier);
+                                tagIdentifiers.Add(item.Identifier);
                             }
                             if (!tagIdentifiers.Contains(Tag))
                                 continue;
@@ -290,8 +289,7 @@ namespace VelleRix.CD.Web
                         List<string> tagIdentifiers = new List<string>();
                         foreach (ChannelTag item in tags)
                         {
-                            ChannelTag tag = item;
-                            tagIdentifiers.Add(tag.Identifier);
+                            tagIdentifiers.Add(item.Identifier);
                         }
                         if (!tagIdentifiers.Contains(Tag))
                             continue;
@@ -447,8 +445,7 @@ namespace VelleRix.CD.Web
                     List<string> tagIdentifiers = new List<string>();
                     foreach (ChannelTag item in tags)
                     {
-                        ChannelTag tag2 = item;
-                        tagIdentifiers.Add(tag2.Identifier);
+                        tagIdentifiers.Add(item.Identifier);
                     }
                     if (!tagIdentifiers.Contains(tag))
                         continue;

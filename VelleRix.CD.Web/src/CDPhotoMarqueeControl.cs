@@ -128,7 +128,7 @@ namespace VelleRix.CD.Web
         public string LayerFormatString
         {
             get {
-                string format = @" <DIV id=demo style=""OVERFLOW: hidden; WIDTH: 100%; COLOR: #ffffff"">
+                return @" <DIV id=demo style=""OVERFLOW: hidden; WIDTH: 100%; COLOR: #ffffff"">
     <table border=""0"" cellpadding=""0"" cellspacing=""0"" class=""tbl"">
 		<tr>
 			<td id=""demo1"">
@@ -144,7 +144,6 @@ namespace VelleRix.CD.Web
    </table>
 </div>
         ";
-                return format; 
             }
         }
 
@@ -242,21 +241,20 @@ namespace VelleRix.CD.Web
                     DateTime nowDate = DateTime.Now;
                     foreach (Article article in articleList)
                     {
-                        Article aEntity = article;
-                        if (aEntity.Title != null && aEntity.Title.Length > TitleMaxLength)
+                        if (article.Title != null && article.Title.Length > TitleMaxLength)
                         {
-                            aEntity.Title = aEntity.Title.Substring(0, TitleMaxLength);
+                            article.Title = article.Title.Substring(0, TitleMaxLength);
                         }
                         //更新内容的URL地址
-                        aEntity.LinkUrl = string.Format("{0}{1}", aEntity.ChannelFullUrl, aEntity.FullUrl);
+                        article.LinkUrl = string.Format("{0}{1}", article.ChannelFullUrl, article.FullUrl);
                         if (DateFormat == null || DateFormat == "")
                         {
-                            TimeSpan sp = nowDate - aEntity.Updated;
-                            aEntity.TimeNote = GetTimeNote(sp);
+                            TimeSpan sp = nowDate - article.Updated;
+                            article.TimeNote = GetTimeNote(sp);
                         }
                         else
                         {
-                            aEntity.TimeNote = aEntity.Updated.ToString(DateFormat);
+                            article.TimeNote = article.Updated.ToString(DateFormat);
                         }
                     }
 
@@ -292,21 +290,20 @@ namespace VelleRix.CD.Web
                 DateTime nowDate = DateTime.Now;
                 foreach (Article article in articleList)
                 {
-                    Article aEntity = article;
-                    if (aEntity.Title != null && aEntity.Title.Length > TitleMaxLength)
+                    if (article.Title != null && article.Title.Length > TitleMaxLength)
                     {
-                        aEntity.Title = aEntity.Title.Substring(0, TitleMaxLength);
+                        article.Title = article.Title.Substring(0, TitleMaxLength);
                     }
                     //更新内容的URL地址
-                    aEntity.LinkUrl = string.Format("{0}{1}", aEntity.ChannelFullUrl, aEntity.FullUrl);
+                    article.LinkUrl = string.Format("{0}{1}", article.ChannelFullUrl, article.FullUrl);
                     if (DateFormat == null || DateFormat == "")
                     {
-                        TimeSpan sp = nowDate - aEntity.Updated;
-                        aEntity.TimeNote = GetTimeNote(sp);
+                        TimeSpan sp = nowDate - article.Updated;
+                        article.TimeNote = GetTimeNote(sp);
                     }
                     else
                     {
-                        aEntity.TimeNote = aEntity.Updated.ToString(DateFormat);
+                        article.TimeNote = article.Updated.ToString(DateFormat);
                     }
                 }
 
