@@ -215,7 +215,7 @@ namespace VelleRix.CD.Web
         /// <summary>
         /// 分类名称
         /// </summary>
-        private string CloumnID
+        private string ColumnName
         {
             get
             {
@@ -425,8 +425,7 @@ namespace VelleRix.CD.Web
 
         public string GetProductUrl()
         {
-            string strUrl = "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(AccountIDs) + ".html";
-            return strUrl;
+            return "/shop/" + BindColumnID + "/" + Helper.GUIDToFormatString(AccountIDs) + ".html";
         }
 
     }

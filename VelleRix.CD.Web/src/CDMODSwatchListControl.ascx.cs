@@ -154,7 +154,7 @@ namespace VelleRix.CD.Web
 
             // The count query and the page query must receive the same filter arguments, or the
             // pager total will not match the rows it pages through.
-            int preport = 1;
+            int state = 1;
 
             string orderIndexString = "Updated";
 
@@ -169,7 +169,7 @@ namespace VelleRix.CD.Web
                 null,
                 DateTime.MinValue,
                 DateTime.MaxValue,
-                -1, preport, showSubArticle, informationValue);
+                -1, state, showSubArticle, informationValue);
             PagerDiv.Visible = (ArticlesPager.RecorderCount > PageSize ? true : false);
             ArticlesPager.PageSize = PageSize;
             ArticlesPager.FreshMyself();
@@ -177,7 +177,7 @@ namespace VelleRix.CD.Web
                 null
                 , null
                 , DateTime.MinValue
-                , DateTime.MaxValue, -1, preport, showSubArticle, ArticlesPager.Begin
+                , DateTime.MaxValue, -1, state, showSubArticle, ArticlesPager.Begin
                 , ArticlesPager.Count, null, orderIndexString, false, informationValue);
 
             List<ArticleEx> articles = new List<ArticleEx>();
@@ -261,10 +261,10 @@ namespace VelleRix.CD.Web
         {
             // CommandArgument carries the article ID. The click is counted before the redirect,
             // and urlString stays empty when no online-sample entry has a value.
-            string aertilceID = ((LinkButton)sender).CommandArgument;
-            AddStatistic(aertilceID);
+            string articleID = ((LinkButton)sender).CommandArgument;
+            AddStatistic(articleID);
             string urlString = "";
-            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(aertilceID);
+            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(articleID);
             if (xl != null)
             {
                 foreach (XmlNode xn in xl)
@@ -287,10 +287,10 @@ namespace VelleRix.CD.Web
         protected void LinkButton2_Click(object sender, EventArgs e)
         {
             // Same flow as LinkButton1_Click, except the redirect uses the download entry.
-            string aertilceID = ((LinkButton)sender).CommandArgument;
-            AddStatistic(aertilceID);
+            string articleID = ((LinkButton)sender).CommandArgument;
+            AddStatistic(articleID);
             string urlString = "";
-            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(aertilceID);
+            XmlNodeList xl = ArticleModelHelper.GetExhibitionDetail(articleID);
             if (xl != null)
             {
                 foreach (XmlNode xn in xl)

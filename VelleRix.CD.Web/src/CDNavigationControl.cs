@@ -207,10 +207,10 @@ namespace VelleRix.CD.Web
                 // This runs before the read so that any entry it removes is not served below.
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 htmlString = cache.RetrieveObject(CacheKey) as string;
-                object cf = cache.RetrieveOriginObject(CacheKey + "flag");
-                if (cf != null)
+                object flagObject = cache.RetrieveOriginObject(CacheKey + "flag");
+                if (flagObject != null)
                 {
-                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)cf;
+                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)flagObject;
                 }
                 if (htmlString == null
                     && cacheValue == Jalterel.Cache.We7Cache.CacheFlag.ToDo)
@@ -239,13 +239,12 @@ namespace VelleRix.CD.Web
                         {
                             //判断是否包含相应的Tag
                             List<ChannelTag> tags = ChannelHelper.GetTags(channel.ID);
-                            List<string> tagIndetifier = new List<string>();
+                            List<string> tagIdentifiers = new List<string>();
                             foreach (ChannelTag item in tags)
                             {
-                                ChannelTag tag = item;
-                                tagIndetifier.Add(tag.Identifier);
+                                tagIdentifiers.Add(item.Identifier);
                             }
-                            if (!tagIndetifier.Contains(Tag))
+                            if (!tagIdentifiers.Contains(Tag))
                                 continue;
                         }
                         sb.Append("<li>");
@@ -287,13 +286,12 @@ namespace VelleRix.CD.Web
                     {
                         //判断是否包含相应的Tag
                         List<ChannelTag> tags = ChannelHelper.GetTags(channel.ID);
-                        List<string> tagIndetifier = new List<string>();
+                        List<string> tagIdentifiers = new List<string>();
                         foreach (ChannelTag item in tags)
                         {
-                            ChannelTag tag = item;
-                            tagIndetifier.Add(tag.Identifier);
+                            tagIdentifiers.Add(item.Identifier);
                         }
-                        if (!tagIndetifier.Contains(Tag))
+                        if (!tagIdentifiers.Contains(Tag))
                             continue;
                     }
                     sb.Append("<li>");
@@ -329,10 +327,10 @@ namespace VelleRix.CD.Web
                 CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDNavigationControl_BuildImageMenuString, ID, ChannelID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 htmlString = cache.RetrieveObject(CacheKey) as string;
-                object cf = cache.RetrieveOriginObject(CacheKey + "flag");
-                if (cf != null)
+                object flagObject = cache.RetrieveOriginObject(CacheKey + "flag");
+                if (flagObject != null)
                 {
-                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)cf;
+                    cacheValue = (Jalterel.Cache.We7Cache.CacheFlag)flagObject;
                 }
                 if (htmlString == null
                     && cacheValue == Jalterel.Cache.We7Cache.CacheFlag.ToDo)
@@ -444,13 +442,12 @@ namespace VelleRix.CD.Web
                     Channel channel = list[i];
                     //判断是否包含相应的Tag
                     List<ChannelTag> tags = ChannelHelper.GetTags(channel.ID);
-                    List<string> tagIndetifier = new List<string>();
+                    List<string> tagIdentifiers = new List<string>();
                     foreach (ChannelTag item in tags)
                     {
-                        ChannelTag tag2 = item;
-                        tagIndetifier.Add(tag2.Identifier);
+                        tagIdentifiers.Add(item.Identifier);
                     }
-                    if (!tagIndetifier.Contains(tag))
+                    if (!tagIdentifiers.Contains(tag))
                         continue;
                     filteredResult.Add(channel);
                 }
@@ -469,7 +466,7 @@ namespace VelleRix.CD.Web
         {
             Thinkment.Data.Criteria criteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.And);
             Thinkment.Data.Order[] orders = new Thinkment.Data.Order[] { new Thinkment.Data.Order("Index") };
-            criteria.Add(Thinkment.Data.CriteriaType.Equals, "State", 1);
+            criteria.Add(Thinkment.Data.CriteriaType.Equals, "State", (int)ChannelStates.Normal);
 
             //如果同时设置了Level属性和ParentID属性，则ParentID的绑定有效
             if (ParentID != null && ParentID.Length > 0)
@@ -520,7 +517,7 @@ namespace VelleRix.CD.Web
         {
             List<string> parentIDs = new List<string>();
             Channel ch = ChannelHelper.GetChannel(channelID, new string[] { "ID", "ParentID" });
-            int iLvel = Convert.ToInt32(level);
+            int iLevel = Convert.ToInt32(level);
             parentIDs.Add(channelID);
             while ((ch != null) && ch.ParentID != Helper.EmptyGUID)
             {
@@ -528,11 +525,11 @@ namespace VelleRix.CD.Web
                 parentIDs.Add(ch.ID);
             }
             parentIDs.Add(Helper.EmptyGUID);
-            if (parentIDs.Count < iLvel)
+            if (parentIDs.Count < iLevel)
             {
-                iLvel = parentIDs.Count;
+                iLevel = parentIDs.Count;
             }
-            return parentIDs[parentIDs.Count - iLvel];
+            return parentIDs[parentIDs.Count - iLevel];
         }
 
         /// <summary>
