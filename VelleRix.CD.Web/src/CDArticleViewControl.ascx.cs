@@ -625,10 +625,10 @@ namespace VelleRix.CD.Web
         /// </summary>
         private void RedirectToNextClass()
         {
-            Channel chanel=ChannelHelper.GetFirstChannel(ChannelID);
-            if (chanel != null)
+            Channel channel=ChannelHelper.GetFirstChannel(ChannelID);
+            if (channel != null)
             {
-               string currentUrl =chanel.FullUrl;
+               string currentUrl =channel.FullUrl;
                 Response.Redirect(currentUrl);
             }
         }

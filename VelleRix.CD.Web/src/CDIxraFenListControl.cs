@@ -351,10 +351,10 @@ namespace VelleRix.CD.Web
                         XmlAttribute path = InformationTypeNode.Attributes["qureypath"];
                         if (path != null)
                         {
-                            string qureypath = path.Value;
-                            if (qureypath != String.Empty)
+                            string querypath = path.Value;
+                            if (querypath != String.Empty)
                             {
-                                ContentLoadingQueryXML = System.IO.Path.Combine(ContentModelXmlPath, qureypath);
+                                ContentLoadingQueryXML = System.IO.Path.Combine(ContentModelXmlPath, querypath);
                             }
                             else
                             {

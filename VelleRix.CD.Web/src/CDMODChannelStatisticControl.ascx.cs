@@ -119,10 +119,10 @@ namespace VelleRix.CD.Web
                         countlabel.CssClass="countLabelCss";
                         addpanel.Controls.Add(countlabel);
                         if(i != temp.Length-1){
-                            Label lable=new Label();
-                            lable.Text="|\uE5E5";
-                            lable.CssClass="lableCss";
-                            addpanel.Controls.Add(lable);
+                            Label label=new Label();
+                            label.Text="|\uE5E5";
+                            label.CssClass="lableCss";
+                            addpanel.Controls.Add(label);
                         }
                     }
                     this.AddControl.Controls.Add(addpanel);

@@ -269,8 +269,8 @@ namespace VelleRix.CD.Web
             throw new Exception("此公司名称已存在，请重新输入！");
         }
 
-        CompanyExtendInfo compayInfo = new CompanyExtendInfo();
-        compayInfo.Type = TypeDropDownList.SelectedItem.Text;
+        CompanyExtendInfo companyInfo = new CompanyExtendInfo();
+        companyInfo.Type = TypeDropDownList.SelectedItem.Text;
 
         CompanyIndustry companyIndustry = new CompanyIndustry();
         if (IndustryDropDownList.SelectedIndex != -1)
@@ -283,7 +283,7 @@ namespace VelleRix.CD.Web
         CompanyContact enterprisecontact = new CompanyContact();
 
         System.String companyRole = this.CDHelper.Config.DefaultCompanyRole;
-        CompanyBaseInfoHelper.AddCompanyBaseInfo(account, companyBaseInfo, compayInfo, companyIndustry, enterprisecontact, companyRole);
+        CompanyBaseInfoHelper.AddCompanyBaseInfo(account, companyBaseInfo, companyInfo, companyIndustry, enterprisecontact, companyRole);
     }
 
     #endregion
