@@ -77,32 +77,32 @@ namespace VelleRix.CD.Web
         private string GetParentIDByLevel(string channelID, string level)
         {
 
-            List<string> listTitle = new List<string>();
+            List<string> channelIDs = new List<string>();
             Channel channel = this.ChannelHelper.GetChannel(channelID, new string[] { "ID", "ParentID" });
 
             int convertLevel = Convert.ToInt32(level);
 
-            listTitle.Add(channelID);
+            channelIDs.Add(channelID);
 
             while (channel != null && channel.ParentID != Helper.EmptyGUID)
             {
                 channel = this.ChannelHelper.GetChannel(channel.ParentID, new string[] { "ID", "ParentID" });
-                listTitle.Add(channel.ID);
+                channelIDs.Add(channel.ID);
             }
-            listTitle.Add(Helper.EmptyGUID);
+            channelIDs.Add(Helper.EmptyGUID);
 
-            if (listTitle.Count < convertLevel)
+            if (channelIDs.Count < convertLevel)
             {
-                convertLevel = listTitle.Count;
+                convertLevel = channelIDs.Count;
             }
 
             //这样取出来的正好是倒置的    
-            int convertLevel2 = listTitle.Count - convertLevel - 1;
+            int index = channelIDs.Count - convertLevel - 1;
 
-            if (convertLevel2 < 0)
-                convertLevel2 = 0;
+            if (index < 0)
+                index = 0;
 
-            return listTitle[convertLevel2];
+            return channelIDs[index];
 
 
         }

@@ -140,26 +140,26 @@ namespace VelleRix.CD.Web
 
         private string GetLinksString(List<Article> list)
         {
-            string imagesStr = "";
+            string linksStr = "";
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i].Thumbnail != null && list[i].Thumbnail.Length > 0)
-                    imagesStr = imagesStr + VelleRix.Helper.FilterJSChars(list[i].LinkUrl) + "|";
+                    linksStr = linksStr + VelleRix.Helper.FilterJSChars(list[i].LinkUrl) + "|";
             }
-            if (imagesStr.EndsWith("|")) imagesStr = imagesStr.Remove(imagesStr.Length - 1);
-            return imagesStr;
+            if (linksStr.EndsWith("|")) linksStr = linksStr.Remove(linksStr.Length - 1);
+            return linksStr;
         }
 
         private string GetTitlesString(List<Article> list)
         {
-            string imagesStr = "";
+            string titlesStr = "";
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i].Thumbnail != null && list[i].Thumbnail.Length > 0)
-                    imagesStr = imagesStr + VelleRix.Helper.FilterJSChars(list[i].Title) + "|";
+                    titlesStr = titlesStr + VelleRix.Helper.FilterJSChars(list[i].Title) + "|";
             }
-            if (imagesStr.EndsWith("|")) imagesStr = imagesStr.Remove(imagesStr.Length - 1);
-            return imagesStr;
+            if (titlesStr.EndsWith("|")) titlesStr = titlesStr.Remove(titlesStr.Length - 1);
+            return titlesStr;
         }
 
         protected override void Render(HtmlTextWriter writer)

@@ -223,11 +223,11 @@ namespace VelleRix.CD.Web
         {
             get
             {
-                string ContentLoadingQueryXML = string.Empty;
+                string contentListXML = string.Empty;
                 // Cached in ViewState, so c-index.xml is read only on the first request and the
                 // resolved path is carried across postbacks.
                 if (this.ViewState["$Article_ContentListXML"] != null)
-                    ContentLoadingQueryXML = (string)this.ViewState["$Article_ContentListXML"];
+                    contentListXML = (string)this.ViewState["$Article_ContentListXML"];
                 else
                 {
                     XmlDocument xmldoc = new XmlDocument();
@@ -259,16 +259,16 @@ namespace VelleRix.CD.Web
                                         {
                                             // The result is an absolute path under the content
                                             // model folder, or empty when nothing matched.
-                                            ContentLoadingQueryXML = System.IO.Path.Combine(ContentModelXmlPath, listpath);
+                                            contentListXML = System.IO.Path.Combine(ContentModelXmlPath, listpath);
                                         }
                                         else
                                         {
-                                            ContentLoadingQueryXML = String.Empty;
+                                            contentListXML = String.Empty;
                                         }
                                     }
                                     else
                                     {
-                                        ContentLoadingQueryXML = String.Empty;
+                                        contentListXML = String.Empty;
                                     }
                                 }
                             }
@@ -276,11 +276,11 @@ namespace VelleRix.CD.Web
                     }
                     else
                     {
-                        ContentLoadingQueryXML = string.Empty;
+                        contentListXML = string.Empty;
                     }
-                    this.ViewState["$Article_ContentListXML"] = ContentLoadingQueryXML;
+                    this.ViewState["$Article_ContentListXML"] = contentListXML;
                 }
-                return ContentLoadingQueryXML;
+                return contentListXML;
             }
         }
 

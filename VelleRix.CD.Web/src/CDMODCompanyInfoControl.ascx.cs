@@ -257,8 +257,8 @@ namespace VelleRix.CD.Web
         CompanyBaseInfo companyBaseInfo = new CompanyBaseInfo();
         companyBaseInfo.CompanyName = this.CompanyNameTextBox.Text.ToString();
 
-        bool b = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text.ToString());
-        if (b == true)
+        bool nameIsFree = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text.ToString());
+        if (nameIsFree == true)
         {
 
         }
