@@ -590,7 +590,7 @@ namespace VelleRix.CD.Web
                         if (Pager.Count > 0)
                         {
 
-                            RemarkTextLable.Text = temp[Pager.Begin].ToString();
+                            RemarkTextLable.Text = temp[Pager.Begin];
                             //只有一页不显示
                             if (Pager.PageSize > Pager.RecorderCount)
                             {

@@ -141,7 +141,7 @@ namespace VelleRix.CD.Web
                 // Without a type parameter the company type is "0".
                 if (Request["type"] != null)
                 {
-                    value = Request["type"].ToString();
+                    value = Request["type"];
                 }
                 return value;
             }
@@ -314,14 +314,14 @@ namespace VelleRix.CD.Web
             System.Collections.Specialized.NameValueCollection getCollection = HttpUtility.ParseQueryString(Request.Url.Query, Encoding.GetEncoding("gb2312"));
             if (getCollection["province"] != null)
             {
-                SelectProvince = getCollection["province"].ToString();
+                SelectProvince = getCollection["province"];
             }
             SelectCity = "";
             // The parsed collection matches keys without regard to case, so "City" and "city" find
             // the same entry.
             if (getCollection["City"] != null)
             {
-                SelectCity = getCollection["city"].ToString();
+                SelectCity = getCollection["city"];
             }
         }
 

@@ -96,7 +96,7 @@ namespace VelleRix.CD.Web
                     addpanel.CssClass="firstCurrent";
 
                     for(int i=0;i<temp.Length;i++){
-                        string tempStr=temp[i].ToString();
+                        string tempStr=temp[i];
                         string channelID=this.ChannelHelper.GetChannelIDByTitle(tempStr);
 
                         LinkButton firstbtn = new LinkButton();

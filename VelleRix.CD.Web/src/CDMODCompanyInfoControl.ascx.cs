@@ -248,16 +248,16 @@ namespace VelleRix.CD.Web
     {
         Account account = new Account();
         account.DepartmentID = Helper.EmptyGUID;
-        account.LoginName = this.NameTextBox.Text.ToString();
-        account.Password = this.RepeatPassTextBox.Text.ToString();
+        account.LoginName = this.NameTextBox.Text;
+        account.Password = this.RepeatPassTextBox.Text;
         account.CompanyState = 1;
-        account.LastName = this.CompanyNameTextBox.Text.ToString();
+        account.LastName = this.CompanyNameTextBox.Text;
         account.State = 1;
 
         CompanyBaseInfo companyBaseInfo = new CompanyBaseInfo();
-        companyBaseInfo.CompanyName = this.CompanyNameTextBox.Text.ToString();
+        companyBaseInfo.CompanyName = this.CompanyNameTextBox.Text;
 
-        bool nameIsFree = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text.ToString());
+        bool nameIsFree = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text);
         if (nameIsFree == true)
         {
 
@@ -275,7 +275,7 @@ namespace VelleRix.CD.Web
         CompanyIndustry companyIndustry = new CompanyIndustry();
         if (IndustryDropDownList.SelectedIndex != -1)
         {
-            companyIndustry.IndustryID = this.IndustryDropDownList.SelectedValue.ToString();
+            companyIndustry.IndustryID = this.IndustryDropDownList.SelectedValue;
             companyIndustry.IndustryText = this.IndustryDropDownList.SelectedItem.ToString();
             companyBaseInfo.IndustryID = companyIndustry.IndustryID;
         }
