@@ -267,7 +267,7 @@ namespace VelleRix.CD.Web
                 //保存各种与模型相关的字段信息
                 //将文章关键字加载到对象
                 Hashtable ht = AdviceContentModelControl.ArticleKeysCouple;
-                Advice art = InsertAdvice(ht);
+                InsertAdvice(ht);
                 
 
             }

@@ -72,9 +72,7 @@ namespace VelleRix.CD.Web
             string imgUrl = ImagePath + ImageNamePrefix + channel.ChannelName + ImageFormat;  
             if(!System.IO.File.Exists(this.Server.MapPath(imgUrl)))
                  imgUrl = ImagePath + ImageNamePrefix + DefaultImageFile;  
-            string imgString = string.Format(format, imgUrl);
-
-            return imgString;
+            return string.Format(format, imgUrl);
         }
 
         /// <summary>

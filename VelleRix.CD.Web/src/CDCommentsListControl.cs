@@ -151,8 +151,6 @@ namespace VelleRix.CD.Web
         /// </summary>
         private System.Collections.Generic.List<Comments> GetCommentsListFromDB()
         {
-           
-            System.Collections.Generic.List<Comments> list = null;
             if (ArticleIDByRedirect != "")
             {
                 Pager.RecorderCount = this.CommentsHelper.ArticleIDQueryCommentsCount(ArticleIDByRedirect);
@@ -178,13 +176,11 @@ namespace VelleRix.CD.Web
             CommentsCount_lb.Text = "共有评论" + Pager.RecorderCount + "条";
             if (ArticleIDByRedirect!="")
             {
-                list  = this.CommentsHelper.ArticleIDQueryComments(ArticleIDByRedirect, Pager.Begin, Pager.Count, null, true);
-                return list;
+                return this.CommentsHelper.ArticleIDQueryComments(ArticleIDByRedirect, Pager.Begin, Pager.Count, null, true);
             }
             else
             {
-                list  = this.CommentsHelper.ArticleIDQueryComments(ArticleID, Pager.Begin, Pager.Count, null, true);
-                return list;
+                return this.CommentsHelper.ArticleIDQueryComments(ArticleID, Pager.Begin, Pager.Count, null, true);
             }
         }
         protected void Pager_Fired(object sender, EventArgs e)

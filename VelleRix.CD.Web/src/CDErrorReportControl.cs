@@ -92,8 +92,7 @@ namespace VelleRix.CD.Web
                 detail += "原因：没有访问权限！";
             }
             
-            string s = string.Format(HtmlFormat, detailHead, detail,errorStyle);
-            return s;
+            return string.Format(HtmlFormat, detailHead, detail,errorStyle);
         }
 
        

@@ -108,9 +108,7 @@ namespace VelleRix.CD.Web
                         addpanel.Controls.Add(firstbtn);
 
                         Label countlabel=new Label();
-                        List<string> reslist=new List<string>();
-                        int resIDlist=base.ArticleHelper.GetArticleCountByOwnerID(channelID);
-                        rescount=resIDlist;
+                        rescount=base.ArticleHelper.GetArticleCountByOwnerID(channelID);
                         StringBuilder resBuffer= new StringBuilder();
                         resBuffer.Append("(");
                         resBuffer.Append(rescount.ToString());
@@ -133,8 +131,7 @@ namespace VelleRix.CD.Web
         /// LinkButton_Click
         /// </summary>
         public void LinkButton_Click(Object sender,EventArgs e){
-            LinkButton btn=new LinkButton();
-            btn=(LinkButton)sender;
+            LinkButton btn=(LinkButton)sender;
             string buttonID=btn.ID.ToString();
             string path = this.ChannelHelper.GetFullUrl(buttonID);
             Response.Redirect(path);
