@@ -380,19 +380,19 @@ namespace VelleRix.CD.Web
                 if (ContentLoadingQueryXML == String.Empty)
                     return String.Empty;
                 // load
-                XmlDocument xmldoc0 = new XmlDocument();
-                xmldoc0.XmlResolver = null;
+                XmlDocument xmldoc = new XmlDocument();
+                xmldoc.XmlResolver = null;
                 // Read anew on every access, so each call starts from the file's own defaults
                 // before this request's selections are written in.
-                xmldoc0.Load(ContentLoadingQueryXML);
+                xmldoc.Load(ContentLoadingQueryXML);
 
                 // 名字空间
-                XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmldoc0.NameTable);
+                XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmldoc.NameTable);
                 // The prefix is bound to whatever namespace the root element uses, so the XPath
                 // works whatever the file's default namespace is.
-                nsmgr.AddNamespace("fw", xmldoc0.DocumentElement.NamespaceURI);
+                nsmgr.AddNamespace("fw", xmldoc.DocumentElement.NamespaceURI);
 
-                XmlNodeList itemnodes = xmldoc0.SelectNodes("/fw:Document/fw:Items/fw:Item", nsmgr);
+                XmlNodeList itemnodes = xmldoc.SelectNodes("/fw:Document/fw:Items/fw:Item", nsmgr);
                 foreach (XmlNode itemnode in itemnodes)
                 {
                     // FieldItems
@@ -440,7 +440,7 @@ namespace VelleRix.CD.Web
                         controlnode.Attributes["Visible"].Value = "true";
                     }
                 }
-                return xmldoc0.OuterXml;
+                return xmldoc.OuterXml;
             }
         }
 
