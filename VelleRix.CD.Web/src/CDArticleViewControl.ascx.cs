@@ -590,7 +590,7 @@ namespace VelleRix.CD.Web
                         if (Pager.Count > 0)
                         {
 
-                            RemarkTextLable.Text = temp[Pager.Begin].ToString();
+                            RemarkTextLable.Text = temp[Pager.Begin];
                             //只有一页不显示
                             if (Pager.PageSize > Pager.RecorderCount)
                             {
@@ -625,10 +625,10 @@ namespace VelleRix.CD.Web
         /// </summary>
         private void RedirectToNextClass()
         {
-            Channel chanel=ChannelHelper.GetFirstChannel(ChannelID);
-            if (chanel != null)
+            Channel channel=ChannelHelper.GetFirstChannel(ChannelID);
+            if (channel != null)
             {
-               string currentUrl =chanel.FullUrl;
+               string currentUrl =channel.FullUrl;
                 Response.Redirect(currentUrl);
             }
         }

@@ -141,7 +141,7 @@ namespace VelleRix.CD.Web
                 // Without a type parameter the company type is "0".
                 if (Request["type"] != null)
                 {
-                    value = Request["type"].ToString();
+                    value = Request["type"];
                 }
                 return value;
             }
@@ -223,11 +223,11 @@ namespace VelleRix.CD.Web
         {
             get
             {
-                string ContentLoadingQueryXML = string.Empty;
+                string contentListXML = string.Empty;
                 // Cached in ViewState, so c-index.xml is read only on the first request and the
                 // resolved path is carried across postbacks.
                 if (this.ViewState["$Article_ContentListXML"] != null)
-                    ContentLoadingQueryXML = (string)this.ViewState["$Article_ContentListXML"];
+                    contentListXML = (string)this.ViewState["$Article_ContentListXML"];
                 else
                 {
                     XmlDocument xmldoc = new XmlDocument();
@@ -259,16 +259,16 @@ namespace VelleRix.CD.Web
                                         {
                                             // The result is an absolute path under the content
                                             // model folder, or empty when nothing matched.
-                                            ContentLoadingQueryXML = System.IO.Path.Combine(ContentModelXmlPath, listpath);
+                                            contentListXML = System.IO.Path.Combine(ContentModelXmlPath, listpath);
                                         }
                                         else
                                         {
-                                            ContentLoadingQueryXML = String.Empty;
+                                            contentListXML = String.Empty;
                                         }
                                     }
                                     else
                                     {
-                                        ContentLoadingQueryXML = String.Empty;
+                                        contentListXML = String.Empty;
                                     }
                                 }
                             }
@@ -276,11 +276,11 @@ namespace VelleRix.CD.Web
                     }
                     else
                     {
-                        ContentLoadingQueryXML = string.Empty;
+                        contentListXML = string.Empty;
                     }
-                    this.ViewState["$Article_ContentListXML"] = ContentLoadingQueryXML;
+                    this.ViewState["$Article_ContentListXML"] = contentListXML;
                 }
-                return ContentLoadingQueryXML;
+                return contentListXML;
             }
         }
 
@@ -314,14 +314,14 @@ namespace VelleRix.CD.Web
             System.Collections.Specialized.NameValueCollection getCollection = HttpUtility.ParseQueryString(Request.Url.Query, Encoding.GetEncoding("gb2312"));
             if (getCollection["province"] != null)
             {
-                SelectProvince = getCollection["province"].ToString();
+                SelectProvince = getCollection["province"];
             }
             SelectCity = "";
             // The parsed collection matches keys without regard to case, so "City" and "city" find
             // the same entry.
             if (getCollection["City"] != null)
             {
-                SelectCity = getCollection["city"].ToString();
+                SelectCity = getCollection["city"];
             }
         }
 
@@ -351,10 +351,10 @@ namespace VelleRix.CD.Web
                         XmlAttribute path = InformationTypeNode.Attributes["qureypath"];
                         if (path != null)
                         {
-                            string qureypath = path.Value;
-                            if (qureypath != String.Empty)
+                            string querypath = path.Value;
+                            if (querypath != String.Empty)
                             {
-                                ContentLoadingQueryXML = System.IO.Path.Combine(ContentModelXmlPath, qureypath);
+                                ContentLoadingQueryXML = System.IO.Path.Combine(ContentModelXmlPath, querypath);
                             }
                             else
                             {
@@ -380,19 +380,19 @@ namespace VelleRix.CD.Web
                 if (ContentLoadingQueryXML == String.Empty)
                     return String.Empty;
                 // load
-                XmlDocument xmldoc0 = new XmlDocument();
-                xmldoc0.XmlResolver = null;
+                XmlDocument xmldoc = new XmlDocument();
+                xmldoc.XmlResolver = null;
                 // Read anew on every access, so each call starts from the file's own defaults
                 // before this request's selections are written in.
-                xmldoc0.Load(ContentLoadingQueryXML);
+                xmldoc.Load(ContentLoadingQueryXML);
 
                 // 名字空间
-                XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmldoc0.NameTable);
+                XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmldoc.NameTable);
                 // The prefix is bound to whatever namespace the root element uses, so the XPath
                 // works whatever the file's default namespace is.
-                nsmgr.AddNamespace("fw", xmldoc0.DocumentElement.NamespaceURI);
+                nsmgr.AddNamespace("fw", xmldoc.DocumentElement.NamespaceURI);
 
-                XmlNodeList itemnodes = xmldoc0.SelectNodes("/fw:Document/fw:Items/fw:Item", nsmgr);
+                XmlNodeList itemnodes = xmldoc.SelectNodes("/fw:Document/fw:Items/fw:Item", nsmgr);
                 foreach (XmlNode itemnode in itemnodes)
                 {
                     // FieldItems
@@ -440,7 +440,7 @@ namespace VelleRix.CD.Web
                         controlnode.Attributes["Visible"].Value = "true";
                     }
                 }
-                return xmldoc0.OuterXml;
+                return xmldoc.OuterXml;
             }
         }
 

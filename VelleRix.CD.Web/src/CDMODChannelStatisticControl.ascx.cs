@@ -96,7 +96,7 @@ namespace VelleRix.CD.Web
                     addpanel.CssClass="firstCurrent";
 
                     for(int i=0;i<temp.Length;i++){
-                        string tempStr=temp[i].ToString();
+                        string tempStr=temp[i];
                         string channelID=this.ChannelHelper.GetChannelIDByTitle(tempStr);
 
                         LinkButton firstbtn = new LinkButton();
@@ -108,9 +108,7 @@ namespace VelleRix.CD.Web
                         addpanel.Controls.Add(firstbtn);
 
                         Label countlabel=new Label();
-                        List<string> reslist=new List<string>();
-                        int resIDlist=base.ArticleHelper.GetArticleCountByOwnerID(channelID);
-                        rescount=resIDlist;
+                        rescount=base.ArticleHelper.GetArticleCountByOwnerID(channelID);
                         StringBuilder resBuffer= new StringBuilder();
                         resBuffer.Append("(");
                         resBuffer.Append(rescount.ToString());
@@ -119,10 +117,10 @@ namespace VelleRix.CD.Web
                         countlabel.CssClass="countLabelCss";
                         addpanel.Controls.Add(countlabel);
                         if(i != temp.Length-1){
-                            Label lable=new Label();
-                            lable.Text="|\uE5E5";
-                            lable.CssClass="lableCss";
-                            addpanel.Controls.Add(lable);
+                            Label label=new Label();
+                            label.Text="|\uE5E5";
+                            label.CssClass="lableCss";
+                            addpanel.Controls.Add(label);
                         }
                     }
                     this.AddControl.Controls.Add(addpanel);
@@ -133,8 +131,7 @@ namespace VelleRix.CD.Web
         /// LinkButton_Click
         /// </summary>
         public void LinkButton_Click(Object sender,EventArgs e){
-            LinkButton btn=new LinkButton();
-            btn=(LinkButton)sender;
+            LinkButton btn=(LinkButton)sender;
             string buttonID=btn.ID.ToString();
             string path = this.ChannelHelper.GetFullUrl(buttonID);
             Response.Redirect(path);

@@ -248,17 +248,17 @@ namespace VelleRix.CD.Web
     {
         Account account = new Account();
         account.DepartmentID = Helper.EmptyGUID;
-        account.LoginName = this.NameTextBox.Text.ToString();
-        account.Password = this.RepeatPassTextBox.Text.ToString();
+        account.LoginName = this.NameTextBox.Text;
+        account.Password = this.RepeatPassTextBox.Text;
         account.CompanyState = 1;
-        account.LastName = this.CompanyNameTextBox.Text.ToString();
+        account.LastName = this.CompanyNameTextBox.Text;
         account.State = 1;
 
         CompanyBaseInfo companyBaseInfo = new CompanyBaseInfo();
-        companyBaseInfo.CompanyName = this.CompanyNameTextBox.Text.ToString();
+        companyBaseInfo.CompanyName = this.CompanyNameTextBox.Text;
 
-        bool b = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text.ToString());
-        if (b == true)
+        bool nameIsFree = CompanyBaseInfoHelper.ExistnterCompany(this.CompanyNameTextBox.Text);
+        if (nameIsFree == true)
         {
 
         }
@@ -269,13 +269,13 @@ namespace VelleRix.CD.Web
             throw new Exception("此公司名称已存在，请重新输入！");
         }
 
-        CompanyExtendInfo compayInfo = new CompanyExtendInfo();
-        compayInfo.Type = TypeDropDownList.SelectedItem.Text;
+        CompanyExtendInfo companyInfo = new CompanyExtendInfo();
+        companyInfo.Type = TypeDropDownList.SelectedItem.Text;
 
         CompanyIndustry companyIndustry = new CompanyIndustry();
         if (IndustryDropDownList.SelectedIndex != -1)
         {
-            companyIndustry.IndustryID = this.IndustryDropDownList.SelectedValue.ToString();
+            companyIndustry.IndustryID = this.IndustryDropDownList.SelectedValue;
             companyIndustry.IndustryText = this.IndustryDropDownList.SelectedItem.ToString();
             companyBaseInfo.IndustryID = companyIndustry.IndustryID;
         }
@@ -283,7 +283,7 @@ namespace VelleRix.CD.Web
         CompanyContact enterprisecontact = new CompanyContact();
 
         System.String companyRole = this.CDHelper.Config.DefaultCompanyRole;
-        CompanyBaseInfoHelper.AddCompanyBaseInfo(account, companyBaseInfo, compayInfo, companyIndustry, enterprisecontact, companyRole);
+        CompanyBaseInfoHelper.AddCompanyBaseInfo(account, companyBaseInfo, companyInfo, companyIndustry, enterprisecontact, companyRole);
     }
 
     #endregion
