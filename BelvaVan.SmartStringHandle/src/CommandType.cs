@@ -1,7 +1,7 @@
 namespace BelvaVan.SmartStringHandle
 {
     /// <summary>
-    /// Result of ParselCommand. NewMessage is the default when no prefix matches.
+    /// Result of ParseCommand. NewMessage is the default when no prefix matches.
     /// </summary>
     public enum CommandType
     {

@@ -13,7 +13,7 @@ namespace BelvaVan.SmartStringHandle
     public sealed class Contents
     {
         /// <summary>
-        /// Order matters: ParselCommand tests indices 1 to 5 in turn, and "?" is a prefix of "?r#",
+        /// Order matters: ParseCommand tests indices 1 to 5 in turn, and "?" is a prefix of "?r#",
         /// "?#" and "?p#", so it must come after them. Index 0 describes plain text with no prefix,
         /// and the trailing "" is skipped by HelpMessage.
         /// </summary>
@@ -22,7 +22,7 @@ namespace BelvaVan.SmartStringHandle
         /// Parallel to CommandName: the same index gives the description of the same command, so
         /// both arrays must keep the same length and order.
         /// </summary>
-        public static string[] CommandDesciption = { "上传短信", "搜索电话簿", "搜索短信", "搜索朋友", "上传新联系人","操作帮助", "" };
+        public static string[] CommandDescription = { "上传短信", "搜索电话簿", "搜索短信", "搜索朋友", "上传新联系人","操作帮助", "" };
         /// <summary>
         /// Separators for the post title and the search keyword. Only the text before the first
         /// separator is used.
@@ -31,12 +31,12 @@ namespace BelvaVan.SmartStringHandle
     }
     public class SMUtil
     {
-        public const string MOBILENOTBINED = "您的手机号并没有绑定到示例帐户上，请您到示例网（www.sms-portal.example）上进行绑定操作再试。（示例网）";
+        public const string MOBILENOTBOUND = "您的手机号并没有绑定到示例帐户上，请您到示例网（www.sms-portal.example）上进行绑定操作再试。（示例网）";
         public const string CANNOTCREATE="您的短信保存到库中时发生错误，请您到示例网（www.sms-portal.example）查阅，或联系管理员。（示例网）";
         public const string CREATEMESSAGESUCCESS = "您的短信已经成功保存到您的示例网中。(SMS-PORTAL.EXAMPLE)";
         public const string CANNOTSEARCHPHONE="查询通讯录时发生错误，请您到示例网（www.sms-portal.example）查阅，或联系管理员。（示例网）";
         public const string NOTFINDPHONE = "示例网没有找到{0}相关的联系人，请您换个关键字再试试。（示例网）";
-        public const string NOTENOUFMONEY = "您的示例帐户余额不足，请您充值后再试。（示例网）";
+        public const string NOTENOUGHMONEY = "您的示例帐户余额不足，请您充值后再试。（示例网）";
         private  SMUtil() { }
 
 
@@ -52,10 +52,10 @@ namespace BelvaVan.SmartStringHandle
 
             if (content.Trim() != "")
             {
-                // A copy is passed because ParselCommand strips the command prefix from it, while
+                // A copy is passed because ParseCommand strips the command prefix from it, while
                 // the original content is kept.
                 string luckyContent = content;
-                switch (ParselCommand(ref luckyContent))
+                switch (ParseCommand(ref luckyContent))
                 {
                     case CommandType.NewMessage://加入短信息
                         ReturnMessage = SaveSMtoDatabase(mobile, luckyContent, sendTime);
@@ -83,7 +83,7 @@ namespace BelvaVan.SmartStringHandle
         /// Matching uses a lowercase copy, so "?R#" also counts, but the prefix is removed from the
         /// original text, which keeps its case.
         /// </summary>
-        public static CommandType ParselCommand(ref string Message)
+        public static CommandType ParseCommand(ref string Message)
         {
             string tempMessage = Message.ToLower();
             if (tempMessage.StartsWith(Contents.CommandName[1]))
@@ -156,7 +156,7 @@ namespace BelvaVan.SmartStringHandle
                 }
                 else
                 {
-                    message = MOBILENOTBINED;
+                    message = MOBILENOTBOUND;
                 }
             }
             catch (System.Exception ex)
@@ -176,7 +176,7 @@ namespace BelvaVan.SmartStringHandle
                 // parsed throws, which the catch below turns into the search error.
                 decimal moneyPerMessage = decimal.Parse(Globals.GetWebConfig("DOGMONEYPERMESSAGE", "0.1"));
                 // An unbound phone leaves conf null, and the exception is reported as
-                // CANNOTSEARCHPHONE, not as MOBILENOTBINED.
+                // CANNOTSEARCHPHONE, not as MOBILENOTBOUND.
                 if (conf.CanPay(moneyPerMessage))
                 {
                     EntryQuery query = new EntryQuery();
@@ -197,7 +197,7 @@ namespace BelvaVan.SmartStringHandle
                     }
                 }
                 else
-                    message = NOTENOUFMONEY;
+                    message = NOTENOUGHMONEY;
             }
             catch (System.Exception ex)
             {
@@ -207,7 +207,7 @@ namespace BelvaVan.SmartStringHandle
         }
         /// <summary>
         /// Unlike the other handlers there is no try block, so lookup or parse errors reach the
-        /// caller. An unbound phone gets MOBILENOTBINED, as a text it sends to be saved does; an
+        /// caller. An unbound phone gets MOBILENOTBOUND, as a text it sends to be saved does; an
         /// account that can't pay gets "".
         /// </summary>
         public static string HelpMessage(string mobile)
@@ -216,7 +216,7 @@ namespace BelvaVan.SmartStringHandle
             decimal moneyPerMessage = decimal.Parse(Globals.GetWebConfig("DOGMONEYPERMESSAGE", "0.1"));
             if (conf == null)
             {
-                return MOBILENOTBINED;
+                return MOBILENOTBOUND;
             }
             if (conf.CanPay(moneyPerMessage))
             {
@@ -227,7 +227,7 @@ namespace BelvaVan.SmartStringHandle
                     {
                         // For example: "上传短信(发送:内容),搜索电话簿(发送:?r#内容),…". Index 0 trims to "", so
                         // its entry shows no prefix.
-                        message += Contents.CommandDesciption[i] + "(发送:" + Contents.CommandName[i].Trim() + "内容),";
+                        message += Contents.CommandDescription[i] + "(发送:" + Contents.CommandName[i].Trim() + "内容),";
                     }
                 }
                 if (message.EndsWith(",")) message = message.Remove(message.Length - 1);

@@ -61,8 +61,8 @@ namespace VelleRix.Tests.Sms
 		[Fact]
 		public void UnboundMobileIsRefused ()
 		{
-			Assert.Equal (SMUtil.MOBILENOTBINED, Handle ("13800000009", "你好"));
-			Assert.Equal (SMUtil.MOBILENOTBINED, Handle ("13800000009", "?"));
+			Assert.Equal (SMUtil.MOBILENOTBOUND, Handle ("13800000009", "你好"));
+			Assert.Equal (SMUtil.MOBILENOTBOUND, Handle ("13800000009", "?"));
 			Assert.Equal (0, Entries ().Count);
 		}
 
@@ -83,7 +83,7 @@ namespace VelleRix.Tests.Sms
 		[Fact]
 		public void AccountWithoutBalanceIsRefused ()
 		{
-			Assert.Equal (SMUtil.NOTENOUFMONEY, Handle (Poor, "?r#王五"));
+			Assert.Equal (SMUtil.NOTENOUGHMONEY, Handle (Poor, "?r#王五"));
 			Assert.Equal ("", Handle (Poor, "?"));
 		}
 
