@@ -54,11 +54,11 @@ namespace BelvaVan.SmartStringHandle
             {
                 // A copy is passed because ParseCommand strips the command prefix from it, while
                 // the original content is kept.
-                string luckyContent = content;
-                switch (ParseCommand(ref luckyContent))
+                string strippedContent = content;
+                switch (ParseCommand(ref strippedContent))
                 {
                     case CommandType.NewMessage://加入短信息
-                        ReturnMessage = SaveSMtoDatabase(mobile, luckyContent, sendTime);
+                        ReturnMessage = SaveSMtoDatabase(mobile, strippedContent, sendTime);
                         break;
                     case CommandType.NewPhone://保存新的朋友资料//目前用不到
                         break;
@@ -67,7 +67,7 @@ namespace BelvaVan.SmartStringHandle
                     case CommandType.SearchMessage://搜索短信
                         break;
                     case CommandType.SearchPhone://搜索朋友电话
-                        ReturnMessage = SearchPhones(mobile, luckyContent, sendTime);
+                        ReturnMessage = SearchPhones(mobile, strippedContent, sendTime);
                         break;
                     case CommandType.Help:
                         ReturnMessage = HelpMessage(mobile);
@@ -85,33 +85,33 @@ namespace BelvaVan.SmartStringHandle
         /// </summary>
         public static CommandType ParseCommand(ref string Message)
         {
-            string tempMessage = Message.ToLower();
-            if (tempMessage.StartsWith(Contents.CommandName[1]))
+            string lowerMessage = Message.ToLower();
+            if (lowerMessage.StartsWith(Contents.CommandName[1]))
             {
                 Message = Message.Remove(0, Contents.CommandName[1].Length);
                 return CommandType.SearchPhone;
             }
-            else if (tempMessage.StartsWith(Contents.CommandName[2]))
+            else if (lowerMessage.StartsWith(Contents.CommandName[2]))
             {
                 Message = Message.Remove(0, Contents.CommandName[2].Length);
                 return CommandType.SearchMessage;
             }
-            else if (tempMessage.StartsWith(Contents.CommandName[3]))
+            else if (lowerMessage.StartsWith(Contents.CommandName[3]))
             {
                 Message = Message.Remove(0, Contents.CommandName[3].Length);
                 return CommandType.SearchFriend;
             }
-            else if (tempMessage.StartsWith(Contents.CommandName[4]))
+            else if (lowerMessage.StartsWith(Contents.CommandName[4]))
             {
                 Message = Message.Remove(0, Contents.CommandName[4].Length);
                 return CommandType.NewPhone;
             }
-            else if (tempMessage.StartsWith(Contents.CommandName[5]))
+            else if (lowerMessage.StartsWith(Contents.CommandName[5]))
             {
                 Message = Message.Remove(0, Contents.CommandName[5].Length);
                 return CommandType.Help;
             }
-            else if (tempMessage.IndexOf('#')>=0 && Message.IndexOf('#') < 5)
+            else if (lowerMessage.IndexOf('#')>=0 && Message.IndexOf('#') < 5)
             {
                 return CommandType.Unknown;
             }
@@ -244,13 +244,13 @@ namespace BelvaVan.SmartStringHandle
         /// </summary>
         public static string CheckKeyWord(string content)
         {
-            string[] strr = content.Split(Contents.SplitChars);
+            string[] words = content.Split(Contents.SplitChars);
             string message = "";
-            for (int i = 0; i < strr.Length; i++)
+            for (int i = 0; i < words.Length; i++)
             {
-                if (strr[i] != "")
+                if (words[i] != "")
                 {
-                    message = strr[i];
+                    message = words[i];
                     break;
                 }
             }
