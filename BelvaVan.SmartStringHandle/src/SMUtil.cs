@@ -137,7 +137,7 @@ namespace BelvaVan.SmartStringHandle
                     Entry entry = new Entry();
                     // For "今天天气好，出去玩" the title is "今天天气好". Text that starts with a separator gets
                     // an empty title.
-                    entry.Title = content.Split(Contents.SplitChars)[0].ToString();
+                    entry.Title = content.Split(Contents.SplitChars)[0];
                     entry.Body = content;
                     entry.IsActive = true;
                     entry.SourceName = mobile;
@@ -223,7 +223,7 @@ namespace BelvaVan.SmartStringHandle
                 string message = "";
                 for (int i = 0; i < Contents.CommandName.Length; i++)
                 {
-                    if (Contents.CommandName[i].ToString() != "")
+                    if (Contents.CommandName[i] != "")
                     {
                         // For example: "上传短信(发送:内容),搜索电话簿(发送:?r#内容),…". Index 0 trims to "", so
                         // its entry shows no prefix.
