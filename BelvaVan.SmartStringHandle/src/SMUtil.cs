@@ -270,8 +270,7 @@ namespace BelvaVan.SmartStringHandle
         {
             // Only the exact lowercase "<br>" is replaced. Other tags and forms such as "<BR>" or
             // "<br/>" stay.
-            content = content.Replace("<br>", "\n");
-            return content;
+            return content.Replace("<br>", "\n");
         }
     }
 }
