@@ -4,7 +4,6 @@ using System.Web;
 using Thinkment.Data;
 
 using VelleRix.Utils;
-using Common = VelleRix.CD.Common;
 
 namespace VelleRix.CD.Module.CompanyInfo
 {
