@@ -219,7 +219,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// CompanyBaseInfoUsingToRecruiting uses it to decide whether states "1" and "2" may be
         /// applied.
         /// </summary>
-        public CompanyBaseInfo GetCompanyByEmnuState(string accountID)
+        public CompanyBaseInfo GetCompanyByEnumState(string accountID)
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
@@ -280,7 +280,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <summary>
         /// 审核企业资料
         /// </summary>
-        public bool OperCompanybaseInfo(string accountID, int oper)
+        public bool OperCompanyBaseInfo(string accountID, int oper)
         {
             // Account state lives in the VelleRix.CD database and company state in the
             // CompanyInfo database, so two connections with separate transactions are needed.
@@ -372,7 +372,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// 修改公司信息
         /// </summary>
         /// <param name="comBase"></param>
-        public void UpdateComPanyBaseInfo(CompanyBaseInfo comBase)
+        public void UpdateCompanyBaseInfo(CompanyBaseInfo comBase)
         {
             // No field list is passed here, unlike the other updates in this class, which name the
             // columns to write.
@@ -494,7 +494,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                             // For "1" and "2", the company changes only when its EnumState slice
                             // at Position[10] is not "00". Otherwise the account is skipped and
                             // not counted.
-                            CompanyBaseInfo  cbif = GetCompanyByEmnuState(s);
+                            CompanyBaseInfo  cbif = GetCompanyByEnumState(s);
                             if (cbif == null)
                             {
                                 continue;
@@ -510,7 +510,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                         {
                             if (state == "2")
                             {
-                                CompanyBaseInfo  cbif = GetCompanyByEmnuState(s);
+                                CompanyBaseInfo  cbif = GetCompanyByEnumState(s);
                                 if (cbif == null)
                                 {
                                     continue;
@@ -722,7 +722,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="address"></param>
         /// <returns></returns>
-        public int GetComanyCountByAdress(string address)
+        public int GetCompanyCountByAddress(string address)
         {
             List<CompanyBaseInfo> all = new List<CompanyBaseInfo>();
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
@@ -750,7 +750,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="address"></param>
         /// <param name="industryID"></param>
         /// <returns></returns>
-        public int GetComanyCountByAdress(string address,string industryID)
+        public int GetCompanyCountByAddress(string address,string industryID)
         {
             string sql = "";
             int num = 0;
@@ -855,7 +855,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             criteria.Length = 2;
             criteria.Mode = CriteriaMode.And;
 
-            // Same two-character prefix rule as GetComanyCountByAdress; a null or one-character
+            // Same two-character prefix rule as GetCompanyCountByAddress; a null or one-character
             // address throws.
             Criteria cri = new Criteria(CriteriaType.Equal, "Address", address.Substring(0, 2));
             cri.Adorn = Adorns.SubString;
@@ -890,7 +890,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 List<CompanyBaseInfo> o = new List<CompanyBaseInfo>();
                 o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                // The companies that GetComanyCountByAdress counts: the first two characters of
+                // The companies that GetCompanyCountByAddress counts: the first two characters of
                 // the address, and industryID as an industry number prefix ("001" takes in
                 // "001-002"), with substring starting at 0 on the OLE DB driver and at 1 otherwise, as there.
                 List<string> companyIDs = new List<string>();
@@ -1097,7 +1097,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(int from, int count,string emueState, string industryID, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string emueState, string industryID, string orderKey)
         {
             int recordCount = 0;
             List<CompanyBaseInfo> list=new List<CompanyBaseInfo>();
@@ -1147,7 +1147,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(int from, int count,  string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,  string orderKey)
         {
             // The excluded value is default(CompanyBaseInfoType) as converted by
             // StateManagement.ConvertEnumToStr, not a literal. orderKey names the column sorted in
@@ -1176,7 +1176,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(string industryID, int from, int count, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(string industryID, int from, int count, string orderKey)
         {
             string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
@@ -1354,7 +1354,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="count"></param>
         /// <param name="industryID"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(int from, int count,string emueState, List<string> industryID, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string emueState, List<string> industryID, string orderKey)
         {
             int recordCount = 0;
             List<CompanyBaseInfo> list = new List<CompanyBaseInfo>();

@@ -258,13 +258,13 @@ namespace VelleRix.CD.Web
                 }
                 if (count == null && cacheFlag == Jalterel.Cache.We7Cache.CacheFlag.Normal)
                 {
-                    count = CompanyBaseInfoHelper.GetComanyCountByAdress(address).ToString();
+                    count = CompanyBaseInfoHelper.GetCompanyCountByAddress(address).ToString();
                     cacheService.AddObject(key, count, true);
                 }
             }
             else
             {
-                count = CompanyBaseInfoHelper.GetComanyCountByAdress(address).ToString();
+                count = CompanyBaseInfoHelper.GetCompanyCountByAddress(address).ToString();
             }
             return Int32.Parse(count);
         }
@@ -295,13 +295,13 @@ namespace VelleRix.CD.Web
                 }
                 if (count == null && cacheFlag == Jalterel.Cache.We7Cache.CacheFlag.Normal)
                 {
-                    count = CompanyBaseInfoHelper.GetComanyCountByAdress(address, industryID).ToString();
+                    count = CompanyBaseInfoHelper.GetCompanyCountByAddress(address, industryID).ToString();
                     cacheService.AddObject(key, count, true);
                 }
             }
             else
             {
-                count = CompanyBaseInfoHelper.GetComanyCountByAdress(address, industryID).ToString();
+                count = CompanyBaseInfoHelper.GetCompanyCountByAddress(address, industryID).ToString();
             }
             return Int32.Parse(count);
         }

@@ -427,12 +427,12 @@ namespace VelleRix.CD.Web
             if (industryID != null && industryID != "")
             {
                 
-                CompanyPager.RecorderCount = CompanyBaseInfoHelper.GetComanyCountByAdress(province,industryID);
+                CompanyPager.RecorderCount = CompanyBaseInfoHelper.GetCompanyCountByAddress(province,industryID);
             }
             else
             {
                 
-                CompanyPager.RecorderCount = CompanyBaseInfoHelper.GetComanyCountByAdress(province);
+                CompanyPager.RecorderCount = CompanyBaseInfoHelper.GetCompanyCountByAddress(province);
             }
             // When the pager reports a negative Count, the page index is reset to the first page
             // before the pager is refreshed.
@@ -557,7 +557,7 @@ namespace VelleRix.CD.Web
                     industryID = IndustryHelper.GetIndustryID(IndustryType.Trim());
                     if (industryID != "")
                     {
-                        companyAllInfoList = CompanyBaseInfoHelper.GetCompanyByindustryID(industryID, CompanyPager.Begin, CompanyPager.Count, "Updated");
+                        companyAllInfoList = CompanyBaseInfoHelper.GetCompanyByIndustryID(industryID, CompanyPager.Begin, CompanyPager.Count, "Updated");
                     }
                 }
                 else

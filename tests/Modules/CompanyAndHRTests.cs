@@ -110,7 +110,7 @@ namespace VelleRix.Tests.Modules
 		public void J11_AdminStateChanges ()
 		{
 			Account a = Register ("acme", "Acme", "浙江杭州", "i1");
-			Assert.True (Companies.OperCompanybaseInfo (a.ID, 1));
+			Assert.True (Companies.OperCompanyBaseInfo (a.ID, 1));
 			Assert.Equal (0, site.Get<AccountHelper> ().GetAccount (a.ID).State);
 			Assert.Equal ("0", Companies.GetCompany (a.ID).State);
 			Assert.Equal (1, Companies.CompanyBaseInfoUsingToCommend (new List<string> { a.ID, "nobody" }, "2"));
@@ -132,17 +132,17 @@ namespace VelleRix.Tests.Modules
 			Register ("b", "Bolt", "浙江宁波", "other");
 			Register ("c", "Core", "江苏南京", green.ID);
 			Assert.Equal (3, Companies.GetCompanyCount ());
-			Assert.Equal (2, Companies.GetComanyCountByAdress ("浙江"));
+			Assert.Equal (2, Companies.GetCompanyCountByAddress ("浙江"));
 			// The given SQL reads Industry.Number as a prefix: "001" takes in "001-001".
-			Assert.Equal (1, Companies.GetComanyCountByAdress ("浙江", tea.NO));
+			Assert.Equal (1, Companies.GetCompanyCountByAddress ("浙江", tea.NO));
 			Assert.Equal (2, Companies.GetCompanyByIndustry (0, 10, "浙江").Count);
 			Assert.Equal (new[] { "Acme" }, Companies.GetCompanyByIndustry (0, 10, "浙江", tea.NO).ConvertAll (c => c.CompanyName).ToArray ());
 
 			// The industry list and its count agree, and the list pages.
 			Assert.Equal (2, Companies.GetCompanyCounts (green.ID));
-			Assert.Equal (new[] { "Core", "Acme" }, Companies.GetCompanyByindustryID (green.ID, 0, 10, "Updated").ConvertAll (c => c.CompanyName).ToArray ());
-			Assert.Equal (new[] { "Acme" }, Companies.GetCompanyByindustryID (green.ID, 1, 10, "Updated").ConvertAll (c => c.CompanyName).ToArray ());
-			Assert.Null (Companies.GetCompanyByindustryID ("none", 0, 10, "Updated"));
+			Assert.Equal (new[] { "Core", "Acme" }, Companies.GetCompanyByIndustryID (green.ID, 0, 10, "Updated").ConvertAll (c => c.CompanyName).ToArray ());
+			Assert.Equal (new[] { "Acme" }, Companies.GetCompanyByIndustryID (green.ID, 1, 10, "Updated").ConvertAll (c => c.CompanyName).ToArray ());
+			Assert.Null (Companies.GetCompanyByIndustryID ("none", 0, 10, "Updated"));
 
 			Assert.Equal (1, Companies.GetSearcherCompanyCount ("ol"));
 			Assert.Equal ("Bolt", Companies.GetCompanyBySearcherName (0, 10, "ol", "Updated") [0].CompanyName);
@@ -185,10 +185,10 @@ namespace VelleRix.Tests.Modules
 				Register (name.ToLower (), name, "浙江杭州", "i1");
 			Register ("d", "D", "浙江杭州", "i2");
 			Func<List<CompanyBaseInfo>, string> names = l => string.Join (",", l.ConvertAll (c => c.CompanyName).ToArray ());
-			Assert.Equal ("B", names (Companies.GetCompanyByindustryID (1, 1, "01", "i1", "CompanyName")));
-			Assert.Equal ("A", names (Companies.GetCompanyByindustryID (2, 5, "01", "i1", "CompanyName")));
-			Assert.Equal ("D,C", names (Companies.GetCompanyByindustryID (0, 2, "01", new List<string> { "i1", "i2" }, "CompanyName")));
-			Assert.Equal ("B,A", names (Companies.GetCompanyByindustryID (2, 2, "01", new List<string> { "i1", "i2" }, "CompanyName")));
+			Assert.Equal ("B", names (Companies.GetCompanyByIndustryID (1, 1, "01", "i1", "CompanyName")));
+			Assert.Equal ("A", names (Companies.GetCompanyByIndustryID (2, 5, "01", "i1", "CompanyName")));
+			Assert.Equal ("D,C", names (Companies.GetCompanyByIndustryID (0, 2, "01", new List<string> { "i1", "i2" }, "CompanyName")));
+			Assert.Equal ("B,A", names (Companies.GetCompanyByIndustryID (2, 2, "01", new List<string> { "i1", "i2" }, "CompanyName")));
 		}
 
 		[Fact]
