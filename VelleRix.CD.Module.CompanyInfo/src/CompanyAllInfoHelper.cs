@@ -358,7 +358,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// so companies without a contact are still listed, while Name, Remark and CompanyIcon stay
         /// unset.
         /// </summary>
-        public List<CompanyAllInfo> GetCompanyInfo(string loginName, int from, int count, string orderKey,string emueState, bool up)
+        public List<CompanyAllInfo> GetCompanyInfo(string loginName, int from, int count, string orderKey,string enumState, bool up)
         {
             List<Account> accountList = AccountHelper.GetAccountByCompanyState(loginName, from, count, orderKey, up, 1);
             CompanyBaseInfo info = null;
@@ -368,7 +368,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 foreach (Account account in accountList)
                 {
-                    info = CompanyBaseInfoHelper.GetCompany(account.ID,emueState);
+                    info = CompanyBaseInfoHelper.GetCompany(account.ID,enumState);
                     if (info != null)
                     {
                             CompanyAllInfo allInfo = new CompanyAllInfo();
@@ -391,7 +391,7 @@ namespace VelleRix.CD.Module.CompanyInfo
          /// <summary>
          /// Same as the overload above, but the base info lookup also filters by industryID.
          /// </summary>
-         public List<CompanyAllInfo> GetCompanyInfo(string loginName, int from, int count, string orderKey,string emueState, bool up,string industryID)
+         public List<CompanyAllInfo> GetCompanyInfo(string loginName, int from, int count, string orderKey,string enumState, bool up,string industryID)
         {
             List<Account> accountList = AccountHelper.GetAccountByCompanyState(loginName, from, count, orderKey, up, 1);
             CompanyBaseInfo info = null;
@@ -401,7 +401,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 foreach (Account account in accountList)
                 {
-                    info = CompanyBaseInfoHelper.GetCompany(account.ID, emueState, industryID);
+                    info = CompanyBaseInfoHelper.GetCompany(account.ID, enumState, industryID);
                     if (info != null)
                      {
                          CompanyAllInfo allInfo = new CompanyAllInfo();
@@ -426,11 +426,11 @@ namespace VelleRix.CD.Module.CompanyInfo
          /// From here on, paging is done by the base info query itself, so at most count rows come
          /// back. Every company returned is included, and Name and LoginName are never set.
          /// </summary>
-         public List<CompanyAllInfo> GetCompanyInfos(int from, int count, List<string> companuIDS)
+         public List<CompanyAllInfo> GetCompanyInfos(int from, int count, List<string> companyIDs)
          {
              List<CompanyAllInfo> allInfoList = new List<CompanyAllInfo>();
              List<CompanyBaseInfo> companyList = new List<CompanyBaseInfo>();
-             companyList = CompanyBaseInfoHelper.GetCompanyByIndustry(companuIDS, from, count);
+             companyList = CompanyBaseInfoHelper.GetCompanyByIndustry(companyIDs, from, count);
              CompanyContact contact = null;
              // A null company list gives an empty result.
              if (companyList != null)
@@ -489,11 +489,11 @@ namespace VelleRix.CD.Module.CompanyInfo
          /// only in where the string sits, so moving the string argument silently switches between
          /// the address and industry filters.
          /// </summary>
-         public List<CompanyAllInfo> GetCompanyInfos(string adress,int from, int count)
+         public List<CompanyAllInfo> GetCompanyInfos(string address,int from, int count)
          {
              List<CompanyAllInfo> allInfoList = new List<CompanyAllInfo>();
              List<CompanyBaseInfo> companyList = new List<CompanyBaseInfo>();
-             companyList = CompanyBaseInfoHelper.GetCompanyByIndustry(from, count,adress);
+             companyList = CompanyBaseInfoHelper.GetCompanyByIndustry(from, count,address);
              CompanyContact contact = null;
              if (companyList != null)
              {
@@ -519,11 +519,11 @@ namespace VelleRix.CD.Module.CompanyInfo
          /// <summary>
          /// Filters by both address and industryID.
          /// </summary>
-         public List<CompanyAllInfo> GetCompanyInfos(string adress,string industryID,int from, int count)
+         public List<CompanyAllInfo> GetCompanyInfos(string address,string industryID,int from, int count)
          {
              List<CompanyAllInfo> allInfoList = new List<CompanyAllInfo>();
              List<CompanyBaseInfo> companyList = new List<CompanyBaseInfo>();
-             companyList = CompanyBaseInfoHelper.GetCompanyByIndustry(from, count, adress,industryID);
+             companyList = CompanyBaseInfoHelper.GetCompanyByIndustry(from, count, address,industryID);
              CompanyContact contact = null;
              if (companyList != null)
              {

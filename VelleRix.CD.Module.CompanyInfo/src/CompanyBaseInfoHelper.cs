@@ -298,7 +298,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Fresh objects carrying only ID and State are enough because both updates name
             // "State" as the only field to write.
             Account account = new Account();
-            CompanyBaseInfo CompanyBaseInfo = new CompanyBaseInfo();
+            CompanyBaseInfo companyBaseInfo = new CompanyBaseInfo();
 
             try
             {
@@ -308,22 +308,22 @@ namespace VelleRix.CD.Module.CompanyInfo
                 // oper 1 sets state 0 on both records. Any other value, including 0, sets state 1.
                 if (oper == 1)
                 {
-                    CompanyBaseInfo.State = "0";
+                    companyBaseInfo.State = "0";
                     account.State = 0;
                 }
                 else
                 {
-                    CompanyBaseInfo.State = "1";
+                    companyBaseInfo.State = "1";
                     account.State = 1;
                 }
                 account.ID = accountID;
                 Assistant.Update(authIc, account, new string[] { "State" } );
                 // GetID reads outside both transactions and returns "" when the account has no
                 // company, which leaves the company update with an empty ID.
-                CompanyBaseInfo.ID = GetID(accountID);
-                CompanyBaseInfo.Updated = DateTime.Now;
+                companyBaseInfo.ID = GetID(accountID);
+                companyBaseInfo.Updated = DateTime.Now;
 
-                Assistant.Update(companyIc, CompanyBaseInfo, new string[] { "State" } );
+                Assistant.Update(companyIc, companyBaseInfo, new string[] { "State" } );
                 // The company side commits before the account side. The catch block rolls back
                 // both connections.
                 companyIc.Commit();
@@ -538,11 +538,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="accountID"></param>
         /// <returns></returns>
-        public CompanyBaseInfo GetCompany(string accountID, string emueState)
+        public CompanyBaseInfo GetCompany(string accountID, string enumState)
         {
             // Unlike the single-argument GetCompany, this one requires the slice at Position[4] to
-            // equal emueState exactly.
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            // equal enumState exactly.
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
@@ -562,11 +562,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="begin"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompany(int begin,int count, string emueState)
+        public List<CompanyBaseInfo> GetCompany(int begin,int count, string enumState)
         {
             // Newest first by Created. begin and count are passed to the store for paging, and
             // null comes back when no company has that state.
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
@@ -585,13 +585,13 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="begin"></param>
         /// <param name="count"></param>
-        /// <param name="emueState"></param>
+        /// <param name="enumState"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByType(int begin, int count, string emueState)
+        public List<CompanyBaseInfo> GetCompanyByType(int begin, int count, string enumState)
         {
-            // Excludes rows whose slice at Position[10] equals emueState, the opposite test to
+            // Excludes rows whose slice at Position[10] equals enumState, the opposite test to
             // GetCompanyByRecruiting.
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[10];
             criteria.Length = 2;
@@ -610,11 +610,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="begin"></param>
         /// <param name="count"></param>
-        /// <param name="emueState"></param>
+        /// <param name="enumState"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByRecruiting(int begin, int count, string emueState)
+        public List<CompanyBaseInfo> GetCompanyByRecruiting(int begin, int count, string enumState)
         {
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[10];
             criteria.Length = 2;
@@ -1067,16 +1067,16 @@ namespace VelleRix.CD.Module.CompanyInfo
             return this.Assistant.List<CompanyBaseInfo>(null, order);
         }
 
-        public CompanyBaseInfo GetCompany(string accountID, string emueState, string industryID)
+        public CompanyBaseInfo GetCompany(string accountID, string enumState, string industryID)
         {
             // Checks in order: the account has a company, that company is in industryID, then the
-            // Position[4] slice equals emueState. Failing any step gives null.
+            // Position[4] slice equals enumState. Failing any step gives null.
             CompanyBaseInfo company = GetCompany(accountID);
             if (company != null)
             {
                 if (CompanyIndustryHelper.ExistCompany(company.ID, industryID))
                 {
-                    Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+                    Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
                     criteria.Adorn = Adorns.SubString;
                     criteria.Start = UserEnumLibrary.Position[4];
                     criteria.Length = 2;
@@ -1097,11 +1097,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string emueState, string industryID, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string enumState, string industryID, string orderKey)
         {
             int recordCount = 0;
             List<CompanyBaseInfo> list=new List<CompanyBaseInfo>();
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
@@ -1152,8 +1152,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             // The excluded value is default(CompanyBaseInfoType) as converted by
             // StateManagement.ConvertEnumToStr, not a literal. orderKey names the column sorted in
             // descending order.
-            string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
+            string enumState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
@@ -1178,8 +1178,8 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public List<CompanyBaseInfo> GetCompanyByIndustryID(string industryID, int from, int count, string orderKey)
         {
-            string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
+            string enumState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
@@ -1214,8 +1214,8 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public List<CompanyBaseInfo> GetCompanyBySearcherName(int from, int count,string searcherName, string orderKey)
         {
-            string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
+            string enumState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
@@ -1354,11 +1354,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="count"></param>
         /// <param name="industryID"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string emueState, List<string> industryID, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string enumState, List<string> industryID, string orderKey)
         {
             int recordCount = 0;
             List<CompanyBaseInfo> list = new List<CompanyBaseInfo>();
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
             criteria.Start = UserEnumLibrary.Position[4];
             criteria.Length = 2;
