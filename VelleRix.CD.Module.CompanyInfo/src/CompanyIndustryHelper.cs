@@ -52,7 +52,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// 获取所有企业行业
         /// </summary>
         /// <returns>获取所有行业</returns>
-        public List<CompanyIndustry> GetCompanyExtendInfo()
+        public List<CompanyIndustry> GetAllCompanyIndustry()
         {
             // A None criterion with no conditions lists every company-industry link.
             Criteria criteria = new Criteria( CriteriaType.None );
