@@ -233,17 +233,17 @@ namespace VelleRix.CD.Module.CompanyInfo
         public bool DeleteCompanyInfo(string accountID)
         {
             Dictionary<string, IDatabase> dbs = base.Assistant.GetDatabases();
-            IDatabase authorityDB = dbs["VelleRix.CD.Module.CompanyInfo"];
-            IConnection cmpInfoConnection = authorityDB.DbDriver.CreateConnection(authorityDB.ConnectionString);
-            IDatabase authorityDB1 = dbs["VelleRix.CD"];
-            IConnection cmpInfoConnection1 = authorityDB1.DbDriver.CreateConnection(authorityDB1.ConnectionString);
+            IDatabase companyInfoDB = dbs["VelleRix.CD.Module.CompanyInfo"];
+            IConnection cmpInfoConnection = companyInfoDB.DbDriver.CreateConnection(companyInfoDB.ConnectionString);
+            IDatabase accountDB = dbs["VelleRix.CD"];
+            IConnection accountConnection = accountDB.DbDriver.CreateConnection(accountDB.ConnectionString);
             try
             {
                 // Transactions must be switched on before the first statement, or the deletes run
                 // outside them.
-                cmpInfoConnection1.IsTransaction = true;
+                accountConnection.IsTransaction = true;
                 cmpInfoConnection.IsTransaction = true;
-                AccountHelper.DeleteAccont(cmpInfoConnection1, accountID);
+                AccountHelper.DeleteAccont(accountConnection, accountID);
                 // Base info has to be deleted first because its returned ID is the key for
                 // deleting the contact and extended records.
                 string baseInfoID = CompanyBaseInfoHelper.DeleteCompanyBaseInfo(cmpInfoConnection, accountID);
@@ -251,13 +251,13 @@ namespace VelleRix.CD.Module.CompanyInfo
                 
                 CompanyExtendInfoHelper.DeleteCompanyExtendInfo(cmpInfoConnection, baseInfoID);
                 cmpInfoConnection.Commit();
-                cmpInfoConnection1.Commit();
+                accountConnection.Commit();
                 return true;
             }
             catch (Exception ex)
             {
                 cmpInfoConnection.Rollback();
-                cmpInfoConnection1.Rollback();
+                accountConnection.Rollback();
                 return false;
 
             }
@@ -266,7 +266,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
                 // Both connections are disposed whether the deletes succeed or fail.
                 cmpInfoConnection.Dispose();
-                cmpInfoConnection1.Dispose();
+                accountConnection.Dispose();
             }
             
         }
@@ -277,8 +277,8 @@ namespace VelleRix.CD.Module.CompanyInfo
         public bool UpdateCompanyInfo(CompanyBaseInfo companyBaseInfo, CompanyContact companyContact, CompanyExtendInfo companyExtendInfo,List<CompanyIndustry> companyIndustryList)
         {
             Dictionary<string, IDatabase> dbs = base.Assistant.GetDatabases();
-            IDatabase authorityDB = dbs["VelleRix.CD.Module.CompanyInfo"];
-            IConnection cmpInfoConnection = authorityDB.DbDriver.CreateConnection(authorityDB.ConnectionString);
+            IDatabase companyInfoDB = dbs["VelleRix.CD.Module.CompanyInfo"];
+            IConnection cmpInfoConnection = companyInfoDB.DbDriver.CreateConnection(companyInfoDB.ConnectionString);
             try
             {
                 cmpInfoConnection.IsTransaction = true;
