@@ -485,7 +485,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                         company = cbil[0];
                         if (state == "0")
                         {
-                            company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, (int)0);
+                            company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 0);
                             Assistant.Update(company, "EnumState");
                             i++;
                         }
@@ -501,7 +501,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                             }
                             else
                             {
-                                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, (int)1);
+                                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 1);
                                 Assistant.Update(company, "EnumState");
                                 i++;
                             }
@@ -517,7 +517,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                                 }
                                 else
                                 {
-                                    company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, (int)2);
+                                    company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 2);
                                     Assistant.Update(company, "EnumState");
                                     i++;
                                 }

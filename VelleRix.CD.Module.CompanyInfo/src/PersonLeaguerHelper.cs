@@ -92,7 +92,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // list. When several profiles share the AccountID, the first row listed is returned.
             if ( this.Assistant.Count<PersonLeaguer>( criteria ) > 0 )
             {
-                return this.Assistant.List<PersonLeaguer>( criteria, ( Order[] )null )[0];
+                return this.Assistant.List<PersonLeaguer>( criteria, null )[0];
             }
             else
                 return null;
@@ -216,7 +216,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             Criteria criteria = new Criteria(CriteriaType.Equals, "ID", id);
             if ( this.Assistant.Count<PersonLeaguer>( criteria ) > 0 )
             {
-                List<PersonLeaguer> list = Assistant.List<PersonLeaguer>(criteria,( Order[] )null);
+                List<PersonLeaguer> list = Assistant.List<PersonLeaguer>(criteria, null);
                 return list[0].AccountID;
             }
             return "";
