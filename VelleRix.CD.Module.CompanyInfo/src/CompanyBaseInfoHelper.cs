@@ -202,7 +202,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -223,7 +223,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[10];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -243,7 +243,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (searcherName != null && searcherName.Length > 0)
@@ -422,15 +422,15 @@ namespace VelleRix.CD.Module.CompanyInfo
                         // "0" and "1" map to 0 and 1. Every other value, null included, maps to 2.
                         if (state == "0")
                         {
-                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)0);
+                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)UserEnumLibrary.CompanyBaseInfoType.Disabled);
                         }
                         else if (state == "1")
                         {
-                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)1);
+                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)UserEnumLibrary.CompanyBaseInfoType.Enabled);
                         }
                         else
                         {
-                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)2);
+                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)UserEnumLibrary.CompanyBaseInfoType.HomeCommend);
                         }
                         // Only the EnumState column is written.
                         Assistant.Update(cbif, "EnumState");
@@ -544,7 +544,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // equal enumState exactly.
             Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Criterias.Add(new Criteria(CriteriaType.Equal, "AccountID", accountID));
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -568,7 +568,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // null comes back when no company has that state.
             Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -593,7 +593,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // GetCompanyByRecruiting.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[10];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -616,7 +616,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[10];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -656,7 +656,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // Each ID is added as an OR condition. A null list throws here, and an empty list
             // gives null, as no company is asked for.
@@ -727,7 +727,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             List<CompanyBaseInfo> all = new List<CompanyBaseInfo>();
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Mode = CriteriaMode.And;
        
@@ -851,7 +851,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Mode = CriteriaMode.And;
 
@@ -883,7 +883,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Cost grows with the total number of companies.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -941,7 +941,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // address test.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -972,7 +972,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             return this.Assistant.Count<CompanyBaseInfo>(criteria);
         }
@@ -987,7 +987,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // A null or empty name counts every company that passes the state test.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             if (searcherName != null && searcherName.Length > 0)
             {
@@ -1007,7 +1007,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // A null list from CompanyIndustryHelper gives 0 without querying.
             List<CompanyIndustry> lists = CompanyIndustryHelper.GetCompanyIndustrys(industry);
@@ -1037,7 +1037,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Non-zero only when a company with this ID passes the state test.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "ID", id);
             return Assistant.Count<CompanyBaseInfo>(criteria);
@@ -1078,7 +1078,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 {
                     Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
                     criteria.Adorn = Adorns.SubString;
-                    criteria.Start = UserEnumLibrary.Position[4];
+                    criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
                     criteria.Length = 2;
                     criteria.Criterias.Add(new Criteria(CriteriaType.Equal, "AccountID", accountID));
                     if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -1103,7 +1103,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             List<CompanyBaseInfo> list=new List<CompanyBaseInfo>();
             Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
             
@@ -1149,13 +1149,13 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,  string orderKey)
         {
-            // The excluded value is default(CompanyBaseInfoType) as converted by
+            // The excluded value is CompanyBaseInfoType.Disabled as converted by
             // StateManagement.ConvertEnumToStr, not a literal. orderKey names the column sorted in
             // descending order.
-            string enumState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
+            string enumState = StateManagement.ConvertEnumToStr(UserEnumLibrary.CompanyBaseInfoType.Disabled);
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
@@ -1178,10 +1178,10 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public List<CompanyBaseInfo> GetCompanyByIndustryID(string industryID, int from, int count, string orderKey)
         {
-            string enumState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
+            string enumState = StateManagement.ConvertEnumToStr(UserEnumLibrary.CompanyBaseInfoType.Disabled);
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // Only the companies linked to the industry, as GetCompanyCounts(industryID) counts them.
             List<CompanyIndustry> links = CompanyIndustryHelper.GetCompanyIndustrys(industryID);
@@ -1214,10 +1214,10 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public List<CompanyBaseInfo> GetCompanyBySearcherName(int from, int count,string searcherName, string orderKey)
         {
-            string enumState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
+            string enumState = StateManagement.ConvertEnumToStr(UserEnumLibrary.CompanyBaseInfoType.Disabled);
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // A null or empty searcherName lists every company that passes the state test.
             if (searcherName != null && searcherName.Length > 0)
@@ -1292,7 +1292,7 @@ namespace VelleRix.CD.Module.CompanyInfo
            
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // The Like pattern matches industryID anywhere in the IndustryID column, so "12" also
             // matches "312" or "1205".
@@ -1316,7 +1316,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // Same filter as GetCompanyInfoCountByIndustryID, newest first, and null when nothing
             // matches.
@@ -1360,7 +1360,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             List<CompanyBaseInfo> list = new List<CompanyBaseInfo>();
             Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
 
