@@ -573,8 +573,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> list = Assistant.List<CompanyBaseInfo>(criteria, order,begin,count);
-                return list;
+                return Assistant.List<CompanyBaseInfo>(criteria, order,begin,count);
             }
             else
                 return null;
@@ -598,8 +597,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> list = Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
-                return list;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
             }
             else
                 return null;
@@ -621,8 +619,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> list = Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
-                return list;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
             }
             else
                 return null;
@@ -1134,8 +1131,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                    return o;
+                    return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
                 }
             }
                 return null;
@@ -1162,8 +1158,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                    return o;
+                    return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
                 }
                 
             
@@ -1196,8 +1191,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                return o;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
             }
 
 
@@ -1228,8 +1222,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
                 Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
-                List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                return o;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
             }
 
 
@@ -1269,8 +1262,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 }
                 else
                 {
-                    List<CompanyBaseInfo> lits = Assistant.List<CompanyBaseInfo>(null, order, from, count);
-                    return lits;
+                    return Assistant.List<CompanyBaseInfo>(null, order, from, count);
                 }
 
 
@@ -1399,8 +1391,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                    return o;
+                    return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
                 }
             }
             return null;

@@ -56,8 +56,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             // A None criterion with no conditions lists every company-industry link.
             Criteria criteria = new Criteria( CriteriaType.None );
-            List<CompanyIndustry> companyIndustry = this.Assistant.List<CompanyIndustry>( criteria, null );
-            return companyIndustry;
+            return this.Assistant.List<CompanyIndustry>( criteria, null );
         }
 
         /// <summary>
@@ -72,8 +71,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // must check for null.
             if ( this.Assistant.Count<CompanyIndustry>( criteria ) > 0 )
             {
-                List<CompanyIndustry> companyIndustry = this.Assistant.List<CompanyIndustry>( criteria, null );
-                return companyIndustry;
+                return this.Assistant.List<CompanyIndustry>( criteria, null );
             }
             else
                 return null;
