@@ -750,7 +750,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         public int GetCompanyCountByAddress(string address,string industryID)
         {
             string sql = "";
-            int num = 0;
+            int count = 0;
 
             IDatabase db = Assistant.GetDatabases()["VelleRix.CD.Module.CompanyInfo"];
             string connStr = db.ConnectionString;
@@ -790,11 +790,11 @@ namespace VelleRix.CD.Module.CompanyInfo
 
                 if (str == "")
                 {
-                    num = 0;
+                    count = 0;
                 }
                 else
                 {
-                    num = Convert.ToInt32(str);
+                    count = Convert.ToInt32(str);
                 }
             }
             finally
@@ -802,7 +802,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 if (connection != null)
                     connection.Dispose();
             }
-            return num;
+            return count;
         }
         
 
@@ -885,8 +885,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> o = new List<CompanyBaseInfo>();
-                o = Assistant.List<CompanyBaseInfo>(criteria, order);
+                List<CompanyBaseInfo> companies = new List<CompanyBaseInfo>();
+                companies = Assistant.List<CompanyBaseInfo>(criteria, order);
                 // The companies that GetCompanyCountByAddress counts: the first two characters of
                 // the address, and industryID as an industry number prefix ("001" takes in
                 // "001-002"), with substring starting at 0 on the OLE DB driver and at 1 otherwise, as there.
@@ -905,7 +905,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 {
                     connection.Dispose();
                 }
-                foreach (CompanyBaseInfo c in o)
+                foreach (CompanyBaseInfo c in companies)
                 {
                     if (companyIDs.Contains(c.ID))
                     {
@@ -943,9 +943,9 @@ namespace VelleRix.CD.Module.CompanyInfo
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> o = new List<CompanyBaseInfo>();
-                o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                foreach (CompanyBaseInfo c in o)
+                List<CompanyBaseInfo> companies = new List<CompanyBaseInfo>();
+                companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                foreach (CompanyBaseInfo c in companies)
                 {
                     if (CompanyIndustryHelper.ExistCompany(c.ID, industryID))
                     {
@@ -1110,8 +1110,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                    foreach (CompanyBaseInfo c in o)
+                    List<CompanyBaseInfo> companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                    foreach (CompanyBaseInfo c in companies)
                     {
                         if (CompanyIndustryHelper.ExistCompany(c.ID, industryID))
                         {
@@ -1362,8 +1362,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                    foreach (CompanyBaseInfo c in o)
+                    List<CompanyBaseInfo> companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                    foreach (CompanyBaseInfo c in companies)
                     {
                         foreach (string str in industryID)
                         {

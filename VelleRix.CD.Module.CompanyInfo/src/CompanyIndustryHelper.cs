@@ -108,7 +108,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             // Counts distinct companies linked to any of the given industries. Example: links
             // (A,i1), (A,i2), (B,i1) with [i1,i2] give 2, since A is counted once.
-            int num = 0;
+            int count = 0;
             List<string> listCompanyBaseInfoID = new List<string>();
             Criteria criTableOr = new Criteria( CriteriaType.None );
             Criteria criCom = new Criteria( CriteriaType.None );
@@ -145,9 +145,9 @@ namespace VelleRix.CD.Module.CompanyInfo
             }
             if ( listCompanyBaseInfoID != null )
             {
-                num = listCompanyBaseInfoID.Count;
+                count = listCompanyBaseInfoID.Count;
             }
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Like GetCompanyCount, but a company is counted only when
             // CompanyBaseInfoHelper.GetCompanyCount returns more than 0 for its ID. This costs one
             // extra query per distinct company.
-            int num = 0;
+            int count = 0;
             List<string> listCompanyBaseInfoID = new List<string>();
             Criteria criTableOr = new Criteria(CriteriaType.None);
             Criteria criCom = new Criteria(CriteriaType.None);
@@ -250,12 +250,12 @@ namespace VelleRix.CD.Module.CompanyInfo
                 {
                     if (CompanyBaseInfoHelper.GetCompanyCount(cominfoID) > 0)
                     {
-                        num++;
+                        count++;
                     }
                 }
             }
 
-            return num;
+            return count;
         }
 
         /// <summary>
