@@ -202,7 +202,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -219,11 +219,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// CompanyBaseInfoUsingToRecruiting uses it to decide whether states "1" and "2" may be
         /// applied.
         /// </summary>
-        public CompanyBaseInfo GetCompanyByEmnuState(string accountID)
+        public CompanyBaseInfo GetCompanyByEnumState(string accountID)
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[10];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -243,7 +243,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (searcherName != null && searcherName.Length > 0)
@@ -280,7 +280,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <summary>
         /// 审核企业资料
         /// </summary>
-        public bool OperCompanybaseInfo(string accountID, int oper)
+        public bool OperCompanyBaseInfo(string accountID, int oper)
         {
             // Account state lives in the VelleRix.CD database and company state in the
             // CompanyInfo database, so two connections with separate transactions are needed.
@@ -298,7 +298,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Fresh objects carrying only ID and State are enough because both updates name
             // "State" as the only field to write.
             Account account = new Account();
-            CompanyBaseInfo CompanyBaseInfo = new CompanyBaseInfo();
+            CompanyBaseInfo companyBaseInfo = new CompanyBaseInfo();
 
             try
             {
@@ -308,22 +308,22 @@ namespace VelleRix.CD.Module.CompanyInfo
                 // oper 1 sets state 0 on both records. Any other value, including 0, sets state 1.
                 if (oper == 1)
                 {
-                    CompanyBaseInfo.State = "0";
+                    companyBaseInfo.State = "0";
                     account.State = 0;
                 }
                 else
                 {
-                    CompanyBaseInfo.State = "1";
+                    companyBaseInfo.State = "1";
                     account.State = 1;
                 }
                 account.ID = accountID;
                 Assistant.Update(authIc, account, new string[] { "State" } );
                 // GetID reads outside both transactions and returns "" when the account has no
                 // company, which leaves the company update with an empty ID.
-                CompanyBaseInfo.ID = GetID(accountID);
-                CompanyBaseInfo.Updated = DateTime.Now;
+                companyBaseInfo.ID = GetID(accountID);
+                companyBaseInfo.Updated = DateTime.Now;
 
-                Assistant.Update(companyIc, CompanyBaseInfo, new string[] { "State" } );
+                Assistant.Update(companyIc, companyBaseInfo, new string[] { "State" } );
                 // The company side commits before the account side. The catch block rolls back
                 // both connections.
                 companyIc.Commit();
@@ -372,7 +372,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// 修改公司信息
         /// </summary>
         /// <param name="comBase"></param>
-        public void UpdateComPanyBaseInfo(CompanyBaseInfo comBase)
+        public void UpdateCompanyBaseInfo(CompanyBaseInfo comBase)
         {
             // No field list is passed here, unlike the other updates in this class, which name the
             // columns to write.
@@ -422,15 +422,15 @@ namespace VelleRix.CD.Module.CompanyInfo
                         // "0" and "1" map to 0 and 1. Every other value, null included, maps to 2.
                         if (state == "0")
                         {
-                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)0);
+                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)UserEnumLibrary.CompanyBaseInfoType.Disabled);
                         }
                         else if (state == "1")
                         {
-                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)1);
+                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)UserEnumLibrary.CompanyBaseInfoType.Enabled);
                         }
                         else
                         {
-                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)2);
+                            cbif.EnumState = StateManagement.StateProcess(cbif.EnumState, UserEnumLibrary.Business.Commend, (int)UserEnumLibrary.CompanyBaseInfoType.HomeCommend);
                         }
                         // Only the EnumState column is written.
                         Assistant.Update(cbif, "EnumState");
@@ -485,7 +485,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                         company = cbil[0];
                         if (state == "0")
                         {
-                            company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, (int)0);
+                            company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 0);
                             Assistant.Update(company, "EnumState");
                             i++;
                         }
@@ -494,14 +494,14 @@ namespace VelleRix.CD.Module.CompanyInfo
                             // For "1" and "2", the company changes only when its EnumState slice
                             // at Position[10] is not "00". Otherwise the account is skipped and
                             // not counted.
-                            CompanyBaseInfo  cbif = GetCompanyByEmnuState(s);
+                            CompanyBaseInfo  cbif = GetCompanyByEnumState(s);
                             if (cbif == null)
                             {
                                 continue;
                             }
                             else
                             {
-                                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, (int)1);
+                                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 1);
                                 Assistant.Update(company, "EnumState");
                                 i++;
                             }
@@ -510,14 +510,14 @@ namespace VelleRix.CD.Module.CompanyInfo
                         {
                             if (state == "2")
                             {
-                                CompanyBaseInfo  cbif = GetCompanyByEmnuState(s);
+                                CompanyBaseInfo  cbif = GetCompanyByEnumState(s);
                                 if (cbif == null)
                                 {
                                     continue;
                                 }
                                 else
                                 {
-                                    company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, (int)2);
+                                    company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 2);
                                     Assistant.Update(company, "EnumState");
                                     i++;
                                 }
@@ -538,13 +538,13 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="accountID"></param>
         /// <returns></returns>
-        public CompanyBaseInfo GetCompany(string accountID, string emueState)
+        public CompanyBaseInfo GetCompany(string accountID, string enumState)
         {
             // Unlike the single-argument GetCompany, this one requires the slice at Position[4] to
-            // equal emueState exactly.
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            // equal enumState exactly.
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Criterias.Add(new Criteria(CriteriaType.Equal, "AccountID", accountID));
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -562,19 +562,18 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="begin"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompany(int begin,int count, string emueState)
+        public List<CompanyBaseInfo> GetCompany(int begin,int count, string enumState)
         {
             // Newest first by Created. begin and count are passed to the store for paging, and
             // null comes back when no company has that state.
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> list = Assistant.List<CompanyBaseInfo>(criteria, order,begin,count);
-                return list;
+                return Assistant.List<CompanyBaseInfo>(criteria, order,begin,count);
             }
             else
                 return null;
@@ -585,21 +584,20 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="begin"></param>
         /// <param name="count"></param>
-        /// <param name="emueState"></param>
+        /// <param name="enumState"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByType(int begin, int count, string emueState)
+        public List<CompanyBaseInfo> GetCompanyByType(int begin, int count, string enumState)
         {
-            // Excludes rows whose slice at Position[10] equals emueState, the opposite test to
+            // Excludes rows whose slice at Position[10] equals enumState, the opposite test to
             // GetCompanyByRecruiting.
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[10];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> list = Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
-                return list;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
             }
             else
                 return null;
@@ -610,19 +608,18 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="begin"></param>
         /// <param name="count"></param>
-        /// <param name="emueState"></param>
+        /// <param name="enumState"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByRecruiting(int begin, int count, string emueState)
+        public List<CompanyBaseInfo> GetCompanyByRecruiting(int begin, int count, string enumState)
         {
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[10];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> list = Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
-                return list;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, begin, count);
             }
             else
                 return null;
@@ -656,7 +653,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // Each ID is added as an OR condition. A null list throws here, and an empty list
             // gives null, as no company is asked for.
@@ -722,12 +719,12 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         /// <param name="address"></param>
         /// <returns></returns>
-        public int GetComanyCountByAdress(string address)
+        public int GetCompanyCountByAddress(string address)
         {
             List<CompanyBaseInfo> all = new List<CompanyBaseInfo>();
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Mode = CriteriaMode.And;
        
@@ -750,10 +747,10 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="address"></param>
         /// <param name="industryID"></param>
         /// <returns></returns>
-        public int GetComanyCountByAdress(string address,string industryID)
+        public int GetCompanyCountByAddress(string address,string industryID)
         {
             string sql = "";
-            int num = 0;
+            int count = 0;
 
             IDatabase db = Assistant.GetDatabases()["VelleRix.CD.Module.CompanyInfo"];
             string connStr = db.ConnectionString;
@@ -793,11 +790,11 @@ namespace VelleRix.CD.Module.CompanyInfo
 
                 if (str == "")
                 {
-                    num = 0;
+                    count = 0;
                 }
                 else
                 {
-                    num = Convert.ToInt32(str);
+                    count = Convert.ToInt32(str);
                 }
             }
             finally
@@ -805,7 +802,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 if (connection != null)
                     connection.Dispose();
             }
-            return num;
+            return count;
         }
         
 
@@ -851,11 +848,11 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Mode = CriteriaMode.And;
 
-            // Same two-character prefix rule as GetComanyCountByAdress; a null or one-character
+            // Same two-character prefix rule as GetCompanyCountByAddress; a null or one-character
             // address throws.
             Criteria cri = new Criteria(CriteriaType.Equal, "Address", address.Substring(0, 2));
             cri.Adorn = Adorns.SubString;
@@ -883,14 +880,14 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Cost grows with the total number of companies.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> o = new List<CompanyBaseInfo>();
-                o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                // The companies that GetComanyCountByAdress counts: the first two characters of
+                List<CompanyBaseInfo> companies = new List<CompanyBaseInfo>();
+                companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                // The companies that GetCompanyCountByAddress counts: the first two characters of
                 // the address, and industryID as an industry number prefix ("001" takes in
                 // "001-002"), with substring starting at 0 on the OLE DB driver and at 1 otherwise, as there.
                 List<string> companyIDs = new List<string>();
@@ -908,7 +905,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 {
                     connection.Dispose();
                 }
-                foreach (CompanyBaseInfo c in o)
+                foreach (CompanyBaseInfo c in companies)
                 {
                     if (companyIDs.Contains(c.ID))
                     {
@@ -941,14 +938,14 @@ namespace VelleRix.CD.Module.CompanyInfo
             // address test.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> o = new List<CompanyBaseInfo>();
-                o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                foreach (CompanyBaseInfo c in o)
+                List<CompanyBaseInfo> companies = new List<CompanyBaseInfo>();
+                companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                foreach (CompanyBaseInfo c in companies)
                 {
                     if (CompanyIndustryHelper.ExistCompany(c.ID, industryID))
                     {
@@ -972,7 +969,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             return this.Assistant.Count<CompanyBaseInfo>(criteria);
         }
@@ -987,7 +984,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // A null or empty name counts every company that passes the state test.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             if (searcherName != null && searcherName.Length > 0)
             {
@@ -1007,7 +1004,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // A null list from CompanyIndustryHelper gives 0 without querying.
             List<CompanyIndustry> lists = CompanyIndustryHelper.GetCompanyIndustrys(industry);
@@ -1037,7 +1034,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Non-zero only when a company with this ID passes the state test.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "ID", id);
             return Assistant.Count<CompanyBaseInfo>(criteria);
@@ -1067,18 +1064,18 @@ namespace VelleRix.CD.Module.CompanyInfo
             return this.Assistant.List<CompanyBaseInfo>(null, order);
         }
 
-        public CompanyBaseInfo GetCompany(string accountID, string emueState, string industryID)
+        public CompanyBaseInfo GetCompany(string accountID, string enumState, string industryID)
         {
             // Checks in order: the account has a company, that company is in industryID, then the
-            // Position[4] slice equals emueState. Failing any step gives null.
+            // Position[4] slice equals enumState. Failing any step gives null.
             CompanyBaseInfo company = GetCompany(accountID);
             if (company != null)
             {
                 if (CompanyIndustryHelper.ExistCompany(company.ID, industryID))
                 {
-                    Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+                    Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
                     criteria.Adorn = Adorns.SubString;
-                    criteria.Start = UserEnumLibrary.Position[4];
+                    criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
                     criteria.Length = 2;
                     criteria.Criterias.Add(new Criteria(CriteriaType.Equal, "AccountID", accountID));
                     if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -1097,13 +1094,13 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(int from, int count,string emueState, string industryID, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string enumState, string industryID, string orderKey)
         {
             int recordCount = 0;
             List<CompanyBaseInfo> list=new List<CompanyBaseInfo>();
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
             
@@ -1113,8 +1110,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                    foreach (CompanyBaseInfo c in o)
+                    List<CompanyBaseInfo> companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                    foreach (CompanyBaseInfo c in companies)
                     {
                         if (CompanyIndustryHelper.ExistCompany(c.ID, industryID))
                         {
@@ -1134,8 +1131,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                    return o;
+                    return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
                 }
             }
                 return null;
@@ -1147,23 +1143,22 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(int from, int count,  string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,  string orderKey)
         {
-            // The excluded value is default(CompanyBaseInfoType) as converted by
+            // The excluded value is CompanyBaseInfoType.Disabled as converted by
             // StateManagement.ConvertEnumToStr, not a literal. orderKey names the column sorted in
             // descending order.
-            string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
+            string enumState = StateManagement.ConvertEnumToStr(UserEnumLibrary.CompanyBaseInfoType.Disabled);
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
 
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                    return o;
+                    return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
                 }
                 
             
@@ -1176,12 +1171,12 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="from"></param>
         /// <param name="count"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(string industryID, int from, int count, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(string industryID, int from, int count, string orderKey)
         {
-            string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
+            string enumState = StateManagement.ConvertEnumToStr(UserEnumLibrary.CompanyBaseInfoType.Disabled);
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // Only the companies linked to the industry, as GetCompanyCounts(industryID) counts them.
             List<CompanyIndustry> links = CompanyIndustryHelper.GetCompanyIndustrys(industryID);
@@ -1196,8 +1191,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
-                List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                return o;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
             }
 
 
@@ -1214,10 +1208,10 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public List<CompanyBaseInfo> GetCompanyBySearcherName(int from, int count,string searcherName, string orderKey)
         {
-            string mueState = StateManagement.ConvertEnumToStr(default(UserEnumLibrary.CompanyBaseInfoType));
-            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", mueState);
+            string enumState = StateManagement.ConvertEnumToStr(UserEnumLibrary.CompanyBaseInfoType.Disabled);
+            Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // A null or empty searcherName lists every company that passes the state test.
             if (searcherName != null && searcherName.Length > 0)
@@ -1228,8 +1222,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
             {
                 Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
-                List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                return o;
+                return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
             }
 
 
@@ -1269,8 +1262,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 }
                 else
                 {
-                    List<CompanyBaseInfo> lits = Assistant.List<CompanyBaseInfo>(null, order, from, count);
-                    return lits;
+                    return Assistant.List<CompanyBaseInfo>(null, order, from, count);
                 }
 
 
@@ -1292,7 +1284,7 @@ namespace VelleRix.CD.Module.CompanyInfo
            
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // The Like pattern matches industryID anywhere in the IndustryID column, so "12" also
             // matches "312" or "1205".
@@ -1316,7 +1308,7 @@ namespace VelleRix.CD.Module.CompanyInfo
 
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             // Same filter as GetCompanyInfoCountByIndustryID, newest first, and null when nothing
             // matches.
@@ -1354,13 +1346,13 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="count"></param>
         /// <param name="industryID"></param>
         /// <returns></returns>
-        public List<CompanyBaseInfo> GetCompanyByindustryID(int from, int count,string emueState, List<string> industryID, string orderKey)
+        public List<CompanyBaseInfo> GetCompanyByIndustryID(int from, int count,string enumState, List<string> industryID, string orderKey)
         {
             int recordCount = 0;
             List<CompanyBaseInfo> list = new List<CompanyBaseInfo>();
-            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", emueState);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[4];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Commend];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order(orderKey, OrderMode.Desc) };
 
@@ -1370,8 +1362,8 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order);
-                    foreach (CompanyBaseInfo c in o)
+                    List<CompanyBaseInfo> companies = Assistant.List<CompanyBaseInfo>(criteria, order);
+                    foreach (CompanyBaseInfo c in companies)
                     {
                         foreach (string str in industryID)
                         {
@@ -1399,8 +1391,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
                 {
-                    List<CompanyBaseInfo> o = Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
-                    return o;
+                    return Assistant.List<CompanyBaseInfo>(criteria, order, from, count);
                 }
             }
             return null;
