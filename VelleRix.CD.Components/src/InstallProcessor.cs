@@ -3,7 +3,6 @@ using System.IO;
 using Thinkment.Data;
 using VelleRix.SM;
 using VelleRix.Utils;
-using VelleRix.CD.Common;
 using VelleRix.CD.Config ;
 
 namespace VelleRix.CD.Components

@@ -6,8 +6,6 @@ using System.Xml;
 using VelleRix.SM;
 using VelleRix.CD.Config;
 
-using VelleRix.CD.Utils;
-
 using VelleRix.Utils;
 using Thinkment.Data;
 

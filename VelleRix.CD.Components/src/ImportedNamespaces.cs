@@ -1,4 +1,0 @@
-// The namespaces this part imports that hold none of its own types: a using directive needs
-// each to exist in this assembly.
-namespace VelleRix.CD.Common { }
-namespace VelleRix.CD.Utils { }
