@@ -23,13 +23,13 @@ namespace VelleRix.CD.Components
             if (!File.Exists(xmldb))
                 return;
 
-            Thinkment.Data.ObjectAssistant assitant = new Thinkment.Data.ObjectAssistant();
+            Thinkment.Data.ObjectAssistant assistant = new Thinkment.Data.ObjectAssistant();
             // The site's data sources first: their schemas make a database that the site has not made yet.
-            assitant.LoadDataSource(Path.Combine(Config.WebPath, @"App_Data\Xml"));
-            assitant.LoadDataSource(Path.Combine(Config.WebPath, @"App_Data\DB"));
+            assistant.LoadDataSource(Path.Combine(Config.WebPath, @"App_Data\Xml"));
+            assistant.LoadDataSource(Path.Combine(Config.WebPath, @"App_Data\DB"));
             // Read from the site's existing files before they are overwritten, so each database
             // keeps its current driver and connection string in the new files.
-            Dictionary<string, Thinkment.Data.IDatabase> dbs = assitant.GetDatabases();
+            Dictionary<string, Thinkment.Data.IDatabase> dbs = assistant.GetDatabases();
 
             string template_path = Path.Combine(this.Config.DataPath, "DB");
             if (Directory.Exists(template_path))

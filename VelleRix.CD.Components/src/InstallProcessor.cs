@@ -62,9 +62,9 @@ namespace VelleRix.CD.Components
                     {
                         if (s.IndexOf(";") > 0)
                         {
-                            string s1 = s.Substring(0, s.IndexOf(";"));
-                            string s2 = s.Substring(s.IndexOf(";") + 1);
-                            helper.UpdateSystemParameter(s1, s2, this.Config.WebPath);
+                            string name = s.Substring(0, s.IndexOf(";"));
+                            string value = s.Substring(s.IndexOf(";") + 1);
+                            helper.UpdateSystemParameter(name, value, this.Config.WebPath);
                         }
                     }
                 }

@@ -97,7 +97,7 @@ namespace VelleRix.CD.Components
         {
             // 首先导入模板
             string src_path = this.Config.SourcePath;
-            string dest_path = TempaltePath;
+            string dest_path = TemplatePath;
 
             // Template files are copied before any parameter is applied.
             Helper.CopyDirectory(src_path, dest_path);
@@ -113,9 +113,9 @@ namespace VelleRix.CD.Components
                     // no semicolon, or starting with one, are skipped.
                     if (s.IndexOf(";") > 0)
                     {
-                        string s1 = s.Substring(0, s.IndexOf(";"));
-                        string s2 = s.Substring(s.IndexOf(";") + 1);
-                        helper.UpdateSystemParameter(s1, s2, this.Config.WebPath);
+                        string name = s.Substring(0, s.IndexOf(";"));
+                        string value = s.Substring(s.IndexOf(";") + 1);
+                        helper.UpdateSystemParameter(name, value, this.Config.WebPath);
                     }
                 }
             }
@@ -194,7 +194,7 @@ namespace VelleRix.CD.Components
             //模板导出
             foreach (string tfile in templates)
             {
-                string src_file = Path.Combine(TempaltePath, tfile);
+                string src_file = Path.Combine(TemplatePath, tfile);
                 string exp_dest_file = Path.Combine(exp_path, tfile);
 
                 // A template is exported only when both the file and its .xml description exist.
@@ -208,7 +208,7 @@ namespace VelleRix.CD.Components
 
                     //导出此模板所对应的数据控件
                     Template temp = new Template();
-                    temp.FromFile(TempaltePath, tfile + ".xml");
+                    temp.FromFile(TemplatePath, tfile + ".xml");
                     foreach (string s in temp.Controls)
                     {
                         if (!controls.Contains(s))
@@ -250,7 +250,7 @@ namespace VelleRix.CD.Components
             //导出xslt
             foreach (string s in dfiles)
             {
-                string src_file = Path.Combine(TempaltePath, s);
+                string src_file = Path.Combine(TemplatePath, s);
                 // Template resources go under templates\ in the export. For example, resource
                 // "s.xslt" lands at <target>\templates\s.xslt, while template "a.aspx" lands at
                 // <target>\a.aspx.
@@ -294,7 +294,7 @@ namespace VelleRix.CD.Components
             }
         }
 
-        private string TempaltePath
+        private string TemplatePath
         {
             get
             {
