@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.ComponentModel;
 using VelleRix.Utils;
-using VelleRix.AccessContol.Module.ServiceProxy;
 using System.Web;
 
 namespace VelleRix.CD.Controls

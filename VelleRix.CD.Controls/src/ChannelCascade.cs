@@ -6,11 +6,6 @@ using System.Web.UI.WebControls;
 
 using VelleRix.Utils;
 using VelleRix.CD;
-using VelleRix.CD.Common;
-using VelleRix.WebServices.IDClient;
-using VelleRix.CD.WebClientsUtilities;
-using VelleRix.ID.Core;
-using VelleRix.ID.Client.Proxy;
 
 namespace VelleRix.CD.Controls
 {

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using VelleRix.AccessContol.Module.ServiceProxy;
 using System.ComponentModel;
 
 namespace VelleRix.CD.Controls
