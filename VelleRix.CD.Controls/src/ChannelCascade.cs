@@ -397,9 +397,7 @@ namespace VelleRix.CD.Controls
 		/// </summary>
 		public virtual bool LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
 		{
-			bool returnValue=false;
-			
-			return returnValue;
+			return false;
 		}
     
 		#endregion

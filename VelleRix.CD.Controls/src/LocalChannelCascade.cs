@@ -412,9 +412,7 @@ namespace VelleRix.CD.Controls
         /// </summary>
         public virtual bool LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
         {
-            bool result = false;
-
-            return result;
+            return false;
         }
 
         #endregion
