@@ -44,8 +44,8 @@ namespace VelleRix.CD.Controls
 
                 // Session returns null when the key is absent, and "as string" also yields null
                 // when the stored value is not a string.
-                HttpContext rq = HttpContext.Current;
-                return rq.Session[AccountHelper.AccountSessionKey] as string;
+                HttpContext context = HttpContext.Current;
+                return context.Session[AccountHelper.AccountSessionKey] as string;
             }
         }
 
@@ -150,7 +150,7 @@ namespace VelleRix.CD.Controls
         protected override void Render(HtmlTextWriter output)
         {
             //输出默认的菜单,如关于.以及在线帮助
-            RenderMenuItems2(MenuItems, output);
+            RenderTopBar(MenuItems, output);
             output.WriteLine(string.Format("<UL id=\"{0}\">", ClassID));
             RenderMenuItems(MenuItems, output);
             output.WriteLine("</ul>");
@@ -220,7 +220,7 @@ namespace VelleRix.CD.Controls
                 }
             }
         }
-        private void RenderMenuItems2(List<MenuItem> items, HtmlTextWriter output)
+        private void RenderTopBar(List<MenuItem> items, HtmlTextWriter output)
         {
             // For any ParentID other than the empty GUID this method writes nothing.
             if (ParentID == Helper.EmptyGUID)

@@ -28,14 +28,14 @@ namespace VelleRix.CD.Controls
             // the selects up by it.
             get
             {
-                string tmpStr = this.ID + "NodeLevelList";
-                return (string[])ViewState[tmpStr];
+                string key = this.ID + "NodeLevelList";
+                return (string[])ViewState[key];
             }
 
             set
             {
-                string tmpStr = this.ID + "NodeLevelList";
-                ViewState[tmpStr] = value;
+                string key = this.ID + "NodeLevelList";
+                ViewState[key] = value;
             }
         }
 
@@ -47,14 +47,14 @@ namespace VelleRix.CD.Controls
         {
             get
             {
-                string tmpStr = this.ID + "ChannelList";
-                return (RemoteChannel[])ViewState[tmpStr];
+                string key = this.ID + "ChannelList";
+                return (RemoteChannel[])ViewState[key];
             }
 
             set
             {
-                string tmpStr = this.ID + "ChannelList";
-                ViewState[tmpStr] = value;
+                string key = this.ID + "ChannelList";
+                ViewState[key] = value;
             }
         }
 
@@ -265,26 +265,26 @@ namespace VelleRix.CD.Controls
 
             foreach (RemoteChannel child in list)
             {
-                string tmpNodeLevel = child.NodeLevel.ToString();
+                string nodeLevel = child.NodeLevel.ToString();
                 // A ParentID that begins with "{00000000-" marks a root channel. Substring needs
                 // at least 10 characters, so a shorter ParentID throws ArgumentOutOfRangeException
                 // and a null one throws NullReferenceException.
                 if (child.ParentID.Substring(0, "{00000000-".Length) == "{00000000-")
                 {
-                    output.WriteLine(Arr + tmpNodeLevel + "=new " + chcategory + "(null, \"" + HttpUtility.JavaScriptStringEncode(child.ID) + "\",\"" + HttpUtility.JavaScriptStringEncode(child.Name) + "\")");
+                    output.WriteLine(Arr + nodeLevel + "=new " + chcategory + "(null, \"" + HttpUtility.JavaScriptStringEncode(child.ID) + "\",\"" + HttpUtility.JavaScriptStringEncode(child.Name) + "\")");
                 }
                 else
                 {
-                    string tmpNodeLevel2 = child.ParentNodeLevel.ToString();
+                    string parentNodeLevel = child.ParentNodeLevel.ToString();
                     // The parent reference is Arr for the parent's level. It still holds the
                     // parent because the recursion writes each child right after its parent, depth
                     // first. For example, with root A at level 1, child B at level 2, then root C,
                     // B is written while Arr1 is still A.
-                    output.WriteLine(Arr + tmpNodeLevel + "=new " + chcategory + "(" + Arr + tmpNodeLevel2 + ", \"" + HttpUtility.JavaScriptStringEncode(child.ID) + "\",\"" + HttpUtility.JavaScriptStringEncode(child.Name) + "\")");
+                    output.WriteLine(Arr + nodeLevel + "=new " + chcategory + "(" + Arr + parentNodeLevel + ", \"" + HttpUtility.JavaScriptStringEncode(child.ID) + "\",\"" + HttpUtility.JavaScriptStringEncode(child.Name) + "\")");
                 }
                 // TopArr for a level collects every channel of that level under all parents, and
                 // onChangeForm searches it for the selected id.
-                output.WriteLine(TopArr + tmpNodeLevel + " = " + TopArr + tmpNodeLevel + ".concat(" + Arr + tmpNodeLevel + ")");
+                output.WriteLine(TopArr + nodeLevel + " = " + TopArr + nodeLevel + ".concat(" + Arr + nodeLevel + ")");
                 OutputJavascript(output, child.RemoteChannels);
             }
         }
