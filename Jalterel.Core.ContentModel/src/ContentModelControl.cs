@@ -147,11 +147,9 @@ namespace Jalterel.Core.ContentModel
                 // CreateChildControls each read this property again.
                 if (s == null)
                 {
-                    string inputXml = "";
                     XmlDocument doc = new XmlDocument();
                     doc.Load(XmlFile);
-                    inputXml = doc.OuterXml;
-                    return inputXml;
+                    return doc.OuterXml;
                 }
                 return s;
             }
@@ -265,12 +263,11 @@ namespace Jalterel.Core.ContentModel
                     XmlNode parentNode = xmlDoc.SelectSingleNode("/fw:Document/fw:Items", nsmgr);
                     if (parentNode.Attributes["Cols"] != null)
                     {
-                        String cssclass = base.CssClass;
                         // Pads the base class to 12 characters so the Cols value becomes a second
                         // CSS class. For example, "form" with Cols "Twice" gives "form
                         // Twice". A base class of 12 or more characters gets no separating space,
                         // so the two names run together.
-                        return cssclass.PadRight(12, ' ') + parentNode.Attributes["Cols"].Value;
+                        return base.CssClass.PadRight(12, ' ') + parentNode.Attributes["Cols"].Value;
                     }
                     return base.CssClass;
                 }
@@ -866,8 +863,7 @@ namespace Jalterel.Core.ContentModel
                     //移除掉
                     foreach (XmlNode selectedNodeTemp in selectedNodeList)
                     {
-                        XmlNode selectedNode = selectedNodeTemp;
-                        contentNode.RemoveChild(selectedNode);
+                        contentNode.RemoveChild(selectedNodeTemp);
                     }
 
                     if (c is ListControl)
@@ -909,13 +905,12 @@ namespace Jalterel.Core.ContentModel
                         {
                             foreach (string bookmark in arrBookMarks)
                             {
-                                string searchKey = (string)bookmark;
                                 // Takes the first bookmark that contains the entered text;
                                 // otherwise the text itself becomes the Value. For example, with
                                 // outKeyID "news,sports" and text "sport", Value is "sports". An
                                 // empty text is contained in every string, so it always takes the
                                 // first bookmark.
-                                if (searchKey.Contains(text))
+                                if (bookmark.Contains(text))
                                 {
                                     selectedNode.Attributes["Value"].Value = bookmark;
                                     break;
@@ -945,8 +940,7 @@ namespace Jalterel.Core.ContentModel
                     //移除掉
                     foreach (XmlNode selectedNodeTemp in selectedNodeList)
                     {
-                        XmlNode selectedNode = selectedNodeTemp;
-                        contentNode.RemoveChild(selectedNode);
+                        contentNode.RemoveChild(selectedNodeTemp);
                     }
 
                     if (c is ListControl)
@@ -983,8 +977,7 @@ namespace Jalterel.Core.ContentModel
                         {
                             foreach (string bookmark in arrBookMarks)
                             {
-                                string searchKey = (string)bookmark;
-                                if (searchKey.Contains(text))
+                                if (bookmark.Contains(text))
                                 {
                                     selectedNode.Attributes["Value"].Value = bookmark;
                                     break;
@@ -1024,8 +1017,6 @@ namespace Jalterel.Core.ContentModel
             xmlDoc.LoadXml(outputXml);
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlDoc.NameTable);
             nsmgr.AddNamespace("fw", xmlDoc.DocumentElement.NamespaceURI);
-
-            string xmlIndex = "";
 
             int indexCount = 0;
             string indexStr = "";
@@ -1073,9 +1064,7 @@ namespace Jalterel.Core.ContentModel
 
                 indexStr += selectedVal;
             }
-            xmlIndex = indexStr;
-
-            return xmlIndex;
+            return indexStr;
         }
 
         /// <summary>
@@ -1107,8 +1096,6 @@ namespace Jalterel.Core.ContentModel
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlDoc.NameTable);
             nsmgr.AddNamespace("fw", xmlDoc.DocumentElement.NamespaceURI);
 
-            String kestStr = "";
-
             //处理每一个Item
             XmlNodeList nodeList = xmlDoc.SelectNodes("/fw:Document/fw:Items/fw:Item", nsmgr);
             foreach (XmlNode itemNode in nodeList)
@@ -1135,10 +1122,9 @@ namespace Jalterel.Core.ContentModel
                     valStr += selectedNode.Attributes["Value"].Value.Trim(); 
                     firstStr = false;
                 }
-                kestStr = valStr;
                 // KeyItem Name must be unique across items, since Hashtable.Add throws on a
                 // duplicate. Multiple values are joined with ';'.
-                itemsKeys.Add(fName, kestStr);
+                itemsKeys.Add(fName, valStr);
             }
 
             //初始化文章关键字 Hasttable
