@@ -28,7 +28,7 @@ namespace Jalterel.Core.ContentModel
         /// <summary>
         /// Without SetCriteriaType, the condition compares for equality.
         /// </summary>
-        string setCrteriaType = "=";
+        string criteriaType = "=";
         #endregion
 
         #region "Public Property"
@@ -47,7 +47,7 @@ namespace Jalterel.Core.ContentModel
         /// </summary>
         public Ixdario.Data.CriteriaType GetCriteriaType
         {
-            get { return GetCriteriaTypex(setCrteriaType); }
+            get { return ParseCriteriaType(criteriaType); }
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Jalterel.Core.ContentModel
         /// </summary>
         public string SetCriteriaType
         {
-            set { setCrteriaType = value; }
+            set { criteriaType = value; }
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Jalterel.Core.ContentModel
         /// <summary>
         /// Get CriteriaType
         /// </summary>
-        private Ixdario.Data.CriteriaType GetCriteriaTypex(string type)
+        private Ixdario.Data.CriteriaType ParseCriteriaType(string type)
         {
             // Upper-casing lets "like" and "not like" match. Any unknown string falls back to EQ.
             // A null string cannot be read here.
@@ -482,7 +482,7 @@ namespace Jalterel.Core.ContentModel
             XmlNodeList nodeList = xmlDoc.SelectNodes("/fw:Document/fw:Items/fw:Item", nsmgr);
             TableRow tRow = null;
             TableCell tCell = null;
-            String itemLable;
+            String itemLabel;
 
             short pCols = 0;
             short rest = 0;
@@ -543,12 +543,12 @@ namespace Jalterel.Core.ContentModel
                 // Every Item must have a Label. Its text becomes the key in ctrlList and is later
                 // matched in XPath by GetControlsValue, so labels must be unique within the
                 // template.
-                itemLable = chNode.SelectSingleNode("fw:Label", nsmgr).InnerText;
-                tCell.Text = itemLable;
+                itemLabel = chNode.SelectSingleNode("fw:Label", nsmgr).InnerText;
+                tCell.Text = itemLabel;
                 tRow.Cells.Add(tCell);
 
                 //'Content Column
-                WebControl c = CreateCtrlForContent(chNode, nsmgr, ref ctrlList, itemLable, false);
+                WebControl c = CreateCtrlForContent(chNode, nsmgr, ref ctrlList, itemLabel, false);
 
                 tCell = new TableCell();
                 tCell.EnableViewState = this.EnableViewState;
@@ -575,7 +575,7 @@ namespace Jalterel.Core.ContentModel
                     {
                         // addition=true makes the registry key label + "_Add". GetControlsValue
                         // relies on this to write into Additional/Content.
-                        c = CreateCtrlForContent(additionalNode, nsmgr, ref ctrlList, itemLable, true);
+                        c = CreateCtrlForContent(additionalNode, nsmgr, ref ctrlList, itemLabel, true);
                         tCell.Controls.Add(c);
                     }
                 }
@@ -629,8 +629,8 @@ namespace Jalterel.Core.ContentModel
                     int i = url.LastIndexOf('/') + 1;
                     int j = url.IndexOf(".html") - i;
                     string front = url.Substring(i, j);
-                    string manu = Helper.GUIDToFormatString(urlStr[1]);
-                    url = url.Replace(front, manu);
+                    string guid = Helper.GUIDToFormatString(urlStr[1]);
+                    url = url.Replace(front, guid);
                     hpl.NavigateUrl = url;
                     c = hpl;
                 }
