@@ -1,5 +1,4 @@
 using System;
-using Thinkment;
 
 namespace VelleRix.WF
 {

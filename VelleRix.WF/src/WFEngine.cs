@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Thinkment;
 using Thinkment.Data;
 using VelleRix.WF;
 
