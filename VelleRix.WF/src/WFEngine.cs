@@ -109,9 +109,7 @@ namespace VelleRix.WF
             this.Assistant.Insert(t);
             // Re-read from the store rather than built from t, so the result matches the stored
             // row.
-            WFTask task = GetTask(t.ID, false);
-
-            return task;
+            return GetTask(t.ID, false);
         }
 
         /// <summary>
@@ -427,8 +425,7 @@ namespace VelleRix.WF
             WFStep cs = t.CurrentStep;
             WFProcess p = GetProcess(t.ProcessID);
 
-            WFNode cn = p.QueryNode(cs.NodeID);
-            return cn;
+            return p.QueryNode(cs.NodeID);
 
         }
 
