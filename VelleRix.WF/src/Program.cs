@@ -69,12 +69,12 @@ namespace VelleRix.WF
         /// <summary>
         /// Each level is indented two more spaces than its parent.
         /// </summary>
-        private static void ShowNode(WFNode node, String prex)
+        private static void ShowNode(WFNode node, String prefix)
         {
-            Console.WriteLine("{0}{1}", prex, node.Name);
+            Console.WriteLine("{0}{1}", prefix, node.Name);
             foreach (WFNode n in node.Nodes)
             {
-                ShowNode(n, prex + "  ");
+                ShowNode(n, prefix + "  ");
             }
         }
     }

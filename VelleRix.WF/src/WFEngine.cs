@@ -34,9 +34,9 @@ namespace VelleRix.WF
         {
 
             Criteria c = new Criteria(CriteriaType.Propertys, "AccountID", account);
-            List<Task> taws= Assistant.List<Task>(c,null);
+            List<Task> tasks= Assistant.List<Task>(c,null);
             List<WFTask> wts = new List<WFTask>();
-            foreach (Task t in taws)
+            foreach (Task t in tasks)
             {
                 WFTask wt = new WFTask();
                 wt.FromTask(t);
