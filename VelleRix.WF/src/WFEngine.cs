@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Thinkment;
 using Thinkment.Data;
 using VelleRix.WF;
 
@@ -35,9 +34,9 @@ namespace VelleRix.WF
         {
 
             Criteria c = new Criteria(CriteriaType.Propertys, "AccountID", account);
-            List<Task> taws= Assistant.List<Task>(c,null);
+            List<Task> tasks= Assistant.List<Task>(c,null);
             List<WFTask> wts = new List<WFTask>();
-            foreach (Task t in taws)
+            foreach (Task t in tasks)
             {
                 WFTask wt = new WFTask();
                 wt.FromTask(t);
@@ -110,9 +109,7 @@ namespace VelleRix.WF
             this.Assistant.Insert(t);
             // Re-read from the store rather than built from t, so the result matches the stored
             // row.
-            WFTask task = GetTask(t.ID, false);
-
-            return task;
+            return GetTask(t.ID, false);
         }
 
         /// <summary>
@@ -428,8 +425,7 @@ namespace VelleRix.WF
             WFStep cs = t.CurrentStep;
             WFProcess p = GetProcess(t.ProcessID);
 
-            WFNode cn = p.QueryNode(cs.NodeID);
-            return cn;
+            return p.QueryNode(cs.NodeID);
 
         }
 
