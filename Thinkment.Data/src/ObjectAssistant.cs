@@ -445,7 +445,7 @@ namespace Thinkment.Data
 				case CriteriaType.Equal: op = " = "; break;
 				case CriteriaType.NotEqual: op = " <> "; break;
 				case CriteriaType.Like: op = " LIKE "; break;
-				case CriteriaType.GreatThan: op = " > "; break;
+				case CriteriaType.GreaterThan: op = " > "; break;
 				case CriteriaType.LessThan: op = " < "; break;
 				case CriteriaType.LessThanOrEqual: op = " <= "; break;
 				default: throw new NotSupportedException("Criteria type " + criteria.Type);

@@ -194,7 +194,7 @@ namespace VelleRix.CD.Components
         /// </summary>
         private void AddChannel(Channel ch)
         {
-            Criteria c = new Criteria(CriteriaType.Equals, "ID", ch.ID);
+            Criteria c = new Criteria(CriteriaType.Equal, "ID", ch.ID);
 
             if (helper.Assistant.Count<Channel>(c) == 0)
             {

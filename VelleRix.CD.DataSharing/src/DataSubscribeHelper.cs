@@ -43,10 +43,10 @@ namespace VelleRix.CD.DataSharing
                     bool hasBills = true;
 
                     //数据状态为已发布的，发送部分的数据
-                    Criteria overdueCri = new Criteria(CriteriaType.GreatThan, "Overdue", curTime);
+                    Criteria overdueCri = new Criteria(CriteriaType.GreaterThan, "Overdue", curTime);
                     string publishState = "0100";
-                    Criteria editstateCri = new Criteria(CriteriaType.Equals, "EnumState", publishState);
-                    editstateCri.Adorn = Adorns.Right;
+                    Criteria editstateCri = new Criteria(CriteriaType.Equal, "EnumState", publishState);
+                    editstateCri.Adorn = Adorns.SubString;
                     editstateCri.Start = 4;
                     editstateCri.Length = 4;
                     overdueCri.Criterias.Add(editstateCri);
@@ -62,7 +62,7 @@ namespace VelleRix.CD.DataSharing
                     List<string> billIDs = new List<string>();
                     foreach (DeliveryBill bill in billDistributes)
                     {
-                        Criteria deliveryCri = new Criteria(CriteriaType.Equals, "DeliveryBillID", bill.BillID);
+                        Criteria deliveryCri = new Criteria(CriteriaType.Equal, "DeliveryBillID", bill.BillID);
                         List<ShareData> shareDatas = Assistant.List<ShareData>(deliveryCri, null);
 
 
@@ -135,7 +135,7 @@ namespace VelleRix.CD.DataSharing
                     foreach (string billID in billIDs)
                     {
                         string[] fields = new string[] { "EnumState" };
-                        Criteria deliveryCri = new Criteria(CriteriaType.Equals, "BillID", billID);
+                        Criteria deliveryCri = new Criteria(CriteriaType.Equal, "BillID", billID);
                         List<DeliveryBill> deliveryBillDistributes = Assistant.List<DeliveryBill>(deliveryCri, null);
                         if (deliveryBillDistributes != null && deliveryBillDistributes.Count > 0)
                         {
@@ -149,7 +149,7 @@ namespace VelleRix.CD.DataSharing
                         }
 
                         //更新数据分发
-                        deliveryCri = new Criteria(CriteriaType.Equals, "DeliveryBillID", billID);
+                        deliveryCri = new Criteria(CriteriaType.Equal, "DeliveryBillID", billID);
                         List<ShareData> shareDatas = Assistant.List<ShareData>(deliveryCri, null);
                         if (shareDatas != null && shareDatas.Count > 0)
                         {
@@ -338,12 +338,12 @@ namespace VelleRix.CD.DataSharing
             Type type = obj.GetType();
             string objID = (string)type.GetProperty("ID").GetValue(obj, null);
             bool isExist = false;
-            Criteria cri = new Criteria(CriteriaType.Equals, "ID", objID);
+            Criteria cri = new Criteria(CriteriaType.Equal, "ID", objID);
             isExist = Assistant.Count<T>(cri) > 0;
             string className = type.ToString();
             if (className == "VelleRix.CD.Article")
             {
-                Criteria cri1 = new Criteria(CriteriaType.Equals, "ID", ownerID);
+                Criteria cri1 = new Criteria(CriteriaType.Equal, "ID", ownerID);
                 List<VelleRix.CD.Channel> channels = oa.List<Channel>(cri1, null);
 
                 Article current = (Article)obj;

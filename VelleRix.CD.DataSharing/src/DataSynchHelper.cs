@@ -30,10 +30,10 @@ namespace VelleRix.CD.DataSharing
                 DateTime now = DateTime.Now;
 
                 //获取状态为未完成上传的数据
-                Criteria criteria = new Criteria(CriteriaType.Middle, "Overdue", now);
+                Criteria criteria = new Criteria(CriteriaType.GreaterThan, "Overdue", now);
                 string state = "0000";
                 Criteria criteria2 = new Criteria(CriteriaType.Equal, "EnumState", state);
-                criteria2.Adorn = Adorns.AStart;
+                criteria2.Adorn = Adorns.SubString;
                 criteria2.Start = 0;
                 criteria2.Length = 4;
                 criteria.Criterias.Add(criteria2);               
@@ -45,10 +45,10 @@ namespace VelleRix.CD.DataSharing
                     dataState = false;
                 }
 
-                criteria = new Criteria(CriteriaType.Middle, "Overdue", now);
+                criteria = new Criteria(CriteriaType.GreaterThan, "Overdue", now);
                 state = "0000";
                 criteria2 = new Criteria(CriteriaType.Equal, "EnumState", state);
-                criteria2.Adorn = Adorns.AStart;
+                criteria2.Adorn = Adorns.SubString;
                 criteria2.Start = 4;
                 criteria2.Length = 4;
                 criteria.Criterias.Add(criteria2);

@@ -87,7 +87,7 @@ namespace VelleRix.CD.DataSharing
         /// <returns></returns>
         public IndustryMapping GetIndustryMappingByIndustryID(string industryID)
         {
-            Criteria cri = new Criteria(CriteriaType.Equals, "IndustryID", industryID);
+            Criteria cri = new Criteria(CriteriaType.Equal, "IndustryID", industryID);
             List<IndustryMapping> mappings = Assistant.List<IndustryMapping>(cri, null);
 
             return mappings != null && mappings.Count > 0 ? mappings[0] : null;
@@ -99,7 +99,7 @@ namespace VelleRix.CD.DataSharing
         /// <returns></returns>
         public IndustryMapping GetIndustryMappingByTagIndustryID(string tagIndustryID)
         {
-            Criteria cri = new Criteria(CriteriaType.Equals, "TagID", tagIndustryID);
+            Criteria cri = new Criteria(CriteriaType.Equal, "TagID", tagIndustryID);
             List<IndustryMapping> mappings = Assistant.List<IndustryMapping>(cri, null);
 
             return mappings != null && mappings.Count > 0 ? mappings[0] : null;

@@ -327,7 +327,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 // this connection, inside its transaction, then each entry is inserted. An empty
                 // list leaves the company with no industry rows. A null list throws inside the try,
                 // which leads to rollback and false.
-                base.Assistant.DeleteList<CompanyIndustry>(cmpInfoConnection, new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyBaseInfo.ID));
+                base.Assistant.DeleteList<CompanyIndustry>(cmpInfoConnection, new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyBaseInfo.ID));
                 foreach (CompanyIndustry compindus in companyIndustryList)
                 {
                     base.Assistant.Insert(cmpInfoConnection, compindus, null);

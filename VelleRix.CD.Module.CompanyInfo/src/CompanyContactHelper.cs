@@ -42,7 +42,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public CompanyContact GetCompanyContact(string companyBaseInfoID)
         {
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyBaseInfoID);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyBaseInfoID);
             // The count and the list are separate queries. With several matching rows, the first
             // one listed is returned, and no order is given.
             if (Assistant.Count<CompanyContact>(c) > 0)
@@ -60,7 +60,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public CompanyContact GetContact(string companyID)
         {
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyID);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyID);
             if (Assistant.Count<CompanyContact>(c) > 0)
             {
                 List<CompanyContact> companyContact = Assistant.List<CompanyContact>(c, null, 0, 1);
@@ -76,7 +76,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public bool DeleteCompanyContact(IConnection ic,string companyID)
         {
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyID);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyID);
             if (Assistant.Count<CompanyContact>(c) > 0)
             {
                 List<CompanyContact> companyContact = Assistant.List<CompanyContact>(c, null);
@@ -105,7 +105,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         public string  GetContactNames(string id)
         {
             // The lookup is by the contact's own ID, not by CompanyBaseInfoID.
-            Criteria c = new Criteria(CriteriaType.Equals, "ID", id);
+            Criteria c = new Criteria(CriteriaType.Equal, "ID", id);
             List<CompanyContact> company = Assistant.List<CompanyContact>(c, null);
             if (company.Count > 0)
             {
@@ -126,7 +126,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         public bool ExistnterEmail(string email,string id)
         {
             // True means the e-mail is free to use, despite the method name.
-            Criteria c = new Criteria(CriteriaType.Equals, "Email", email);
+            Criteria c = new Criteria(CriteriaType.Equal, "Email", email);
             // A null or empty id stands for a new contact, so any existing row with this e-mail
             // makes it taken.
             if (id == "" || id == null)
@@ -140,7 +140,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 // For an existing contact, its own row is excluded. If only contact X uses the
                 // e-mail, checking with id X returns true and checking with id Y returns false.
-                c.Add(CriteriaType.NotEqualsWith, "ID", id);
+                c.Add(CriteriaType.NotEqual, "ID", id);
                 if (Assistant.Count<CompanyContact>(c) == 0)
                 {
                     return true;

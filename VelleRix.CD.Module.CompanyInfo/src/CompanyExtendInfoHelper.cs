@@ -39,7 +39,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             // With several matching rows only the first listed is returned, and no order is given.
             // Returns null when none match.
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyInfoID);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyInfoID);
             if (Assistant.Count<CompanyExtendInfo>(c) > 0)
             {
                 List<CompanyExtendInfo> extendInfo = Assistant.List<CompanyExtendInfo>(c, null, 0, 1);
@@ -55,7 +55,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns></returns>
         public bool DeleteCompanyExtendInfo(IConnection ic, string companyID)
         {
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyID);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyID);
             if (Assistant.Count<CompanyExtendInfo>(c) > 0)
             {
                 List<CompanyExtendInfo> extend = Assistant.List<CompanyExtendInfo>(c, null);

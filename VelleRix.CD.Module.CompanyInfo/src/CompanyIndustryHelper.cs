@@ -66,7 +66,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns>指定公司的所属行业</returns>
         public List<CompanyIndustry> GetCompanyIndustry( string companyID )
         {
-            Criteria criteria = new Criteria( CriteriaType.Equals, "CompanyBaseInfoID", companyID );
+            Criteria criteria = new Criteria( CriteriaType.Equal, "CompanyBaseInfoID", companyID );
             // Returns null, not an empty list, when the company has no industry links. Callers
             // must check for null.
             if ( this.Assistant.Count<CompanyIndustry>( criteria ) > 0 )
@@ -86,7 +86,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             // Unlike GetCompanyIndustry, this returns an empty list when nothing matches.
             // Duplicate industry IDs are kept as stored.
-            Criteria criteria = new Criteria( CriteriaType.Equals, "CompanyBaseInfoID", companyID );
+            Criteria criteria = new Criteria( CriteriaType.Equal, "CompanyBaseInfoID", companyID );
             List<string> listID = new List<string>();
             if ( this.Assistant.Count<CompanyIndustry>( criteria ) > 0 )
             {
@@ -116,7 +116,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             foreach ( string industryID in listString )
             {
                 criCom.Mode = CriteriaMode.Or;
-                criCom.AddOr( CriteriaType.Equals, "IndustryID", industryID );
+                criCom.AddOr( CriteriaType.Equal, "IndustryID", industryID );
                 criTableOr.Criterias.Add( criCom );
             }
 
@@ -167,7 +167,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             foreach ( string industryID in listString )
             {
                 criCom.Mode = CriteriaMode.Or;
-                criCom.AddOr( CriteriaType.Equals, "IndustryID", industryID );
+                criCom.AddOr( CriteriaType.Equal, "IndustryID", industryID );
                 criTableOr.Criterias.Add( criCom );
             }
 
@@ -218,7 +218,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             foreach (string industryID in listString)
             {
                 criCom.Mode = CriteriaMode.Or;
-                criCom.AddOr(CriteriaType.Equals, "IndustryID", industryID);
+                criCom.AddOr(CriteriaType.Equal, "IndustryID", industryID);
                 criTableOr.Criterias.Add(criCom);
             }
 
@@ -264,7 +264,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="companyID"></param>
         public void DeleteIndustry( string companyID )
         {
-            Criteria cri = new Criteria( CriteriaType.Equals,"CompanyBaseInfoID",companyID);
+            Criteria cri = new Criteria( CriteriaType.Equal,"CompanyBaseInfoID",companyID);
             // Removes every industry link of the company. Nothing is deleted when none exist.
             if ( this.Assistant.Count<CompanyIndustry>( cri ) > 0 )
             {
@@ -279,8 +279,8 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// </summary>
         public bool ExistCompany( string companyID,string industryID)
         {
-            Criteria criteria = new Criteria(CriteriaType.Equals, "CompanyBaseInfoID", companyID);
-            criteria.Add( CriteriaType.Equals, "IndustryID", industryID);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "CompanyBaseInfoID", companyID);
+            criteria.Add( CriteriaType.Equal, "IndustryID", industryID);
             if ( this.Assistant.Count<CompanyIndustry>( criteria ) > 0 )
                 return true;
             return false;
@@ -289,7 +289,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         public List<CompanyIndustry> GetCompanyIndustrys( string industryID )
         {
             // Returns null rather than an empty list when the industry has no links.
-            Criteria criteria = new Criteria(CriteriaType.Equals, "IndustryID", industryID);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "IndustryID", industryID);
             if ( this.Assistant.Count<CompanyIndustry>( criteria ) > 0 )
                 return this.Assistant.List<CompanyIndustry>( criteria, null );
             return null;

@@ -87,7 +87,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <returns>商家基本信息</returns>
         public PersonLeaguer GetPersonLeaguer( string accountID )
         {
-            Criteria criteria = new Criteria(CriteriaType.Equals, "AccountID", accountID);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "AccountID", accountID);
             // Counting first makes an unknown account return null instead of indexing an empty
             // list. When several profiles share the AccountID, the first row listed is returned.
             if ( this.Assistant.Count<PersonLeaguer>( criteria ) > 0 )
@@ -182,7 +182,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 a.ID = id;
                 PersonLeaguer per = new PersonLeaguer();
                 per.ID = id;
-                Criteria cri = new Criteria( CriteriaType.Equals, "AccountID", id);
+                Criteria cri = new Criteria( CriteriaType.Equal, "AccountID", id);
                 // Profiles are deleted before the account they point to.
                 this.Assistant.DeleteList<PersonLeaguer>(connection,cri);
                 this.Assistant.Delete(connection2, a);
@@ -213,7 +213,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             // This looks up by profile ID, not account ID. It returns "" rather than null when
             // nothing matches.
-            Criteria criteria = new Criteria(CriteriaType.Equals, "ID", id);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "ID", id);
             if ( this.Assistant.Count<PersonLeaguer>( criteria ) > 0 )
             {
                 List<PersonLeaguer> list = Assistant.List<PersonLeaguer>(criteria, null);
@@ -244,7 +244,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         public bool ExistnterPersonLeaguer( string name )
         {
             // True means the name is NOT in use, so callers treat true as "free to register".
-            Criteria criteria = new Criteria(CriteriaType.Equals, "Name", name);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "Name", name);
             if ( this.Assistant.Count<PersonLeaguer>( criteria ) == 0)
             {
                 return true;
@@ -259,7 +259,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         public List<PersonLeaguer> GetAllPersonLeaguer()
         {
             // No filter is applied; the newest created comes first.
-            Order[] o  = new Order[] { new Order("Created",OrderMode.DESC)};
+            Order[] o  = new Order[] { new Order("Created",OrderMode.Desc)};
             return this.Assistant.List<PersonLeaguer>( null, o);
         }
 
@@ -274,7 +274,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // True means no profile holds this email. With an id given, that record itself is
             // excluded, so editing a profile that keeps its own email still returns true. A null
             // or "" id checks all profiles.
-            Criteria criteria = new Criteria( CriteriaType.Equals, "Email", email );
+            Criteria criteria = new Criteria( CriteriaType.Equal, "Email", email );
             if ( id == "" || id == null )
             {
                 if ( this.Assistant.Count<PersonLeaguer>( criteria ) == 0 )
@@ -284,7 +284,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             }
             else
             {
-                criteria.Add( CriteriaType.NotEquals, "ID", id );
+                criteria.Add( CriteriaType.NotEqual, "ID", id );
                 if ( this.Assistant.Count<PersonLeaguer>( criteria ) == 0 )
                 {
                     return true;

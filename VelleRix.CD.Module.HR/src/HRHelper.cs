@@ -91,7 +91,7 @@ namespace VelleRix.CD.Module.HR
         {
             // Newest first. from and count page through that order; from 20 with count 10 gives
             // the third page of ten.
-            Order[] orders = new Order[] { new Order("CreateTime", OrderMode.DESC) };
+            Order[] orders = new Order[] { new Order("CreateTime", OrderMode.Desc) };
             return Assistant.List<HR_PersonalInformation>(null, orders, from, count);
         }
 
@@ -103,7 +103,7 @@ namespace VelleRix.CD.Module.HR
         public List<HR_PersonalInformation> GetPerInfo(string ID)
         {
             // Filters on ID alone, so disabled resumes are returned too.
-            Criteria c = new Criteria(CriteriaType.Equals, "ID", ID);
+            Criteria c = new Criteria(CriteriaType.Equal, "ID", ID);
             return Assistant.List<HR_PersonalInformation>(c, null);
         }
 
@@ -115,7 +115,7 @@ namespace VelleRix.CD.Module.HR
         public List<Bridge> GetCompanyPersonalID(string id)
         {
             List<Bridge> HRBridge = new List<Bridge>();
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyInfoID", id);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyInfoID", id);
             // Counting first means List runs only when rows exist.
             if (Assistant.Count<Bridge>(c) > 0)
             {
@@ -170,11 +170,11 @@ namespace VelleRix.CD.Module.HR
             // Derives companyID the same way as AddGetResume, so both methods agree on which row
             // counts as an existing invitation.
             string companyID = RecruitingHelper.GetRecruiting(recruitingID).CompanyID;
-            Criteria c = new Criteria(CriteriaType.Equals, "CompanyInfoID", companyID);
+            Criteria c = new Criteria(CriteriaType.Equal, "CompanyInfoID", companyID);
             // The nested criteria narrow the company filter to one person and one job, and all
             // three must match.
-            c.Criterias.Add(new Criteria(CriteriaType.Equals, "HR_PersonalInformationID", accountID));
-            c.Criterias.Add(new Criteria(CriteriaType.Equals, "RecruitingID", recruitingID));
+            c.Criterias.Add(new Criteria(CriteriaType.Equal, "HR_PersonalInformationID", accountID));
+            c.Criterias.Add(new Criteria(CriteriaType.Equal, "RecruitingID", recruitingID));
             if (Assistant.Count<Bridge>(c) > 0)
             {
                 return true;
@@ -199,11 +199,11 @@ namespace VelleRix.CD.Module.HR
             // state 0 lists the account's own resumes. Any other value takes the company path.
             if (state == 0)
             {
-                Criteria c = new Criteria(CriteriaType.Equals, "AccountID", accountID);
+                Criteria c = new Criteria(CriteriaType.Equal, "AccountID", accountID);
                 // No resumes for this account gives null, not an empty list.
                 if (Assistant.Count<HR_PersonalInformation>(c) > 0)
                 {
-                    Order[] orders = new Order[] { new Order("CreateTime", OrderMode.DESC) };
+                    Order[] orders = new Order[] { new Order("CreateTime", OrderMode.Desc) };
                     return Assistant.List<HR_PersonalInformation>(c, orders, from, count);
                 }
                 else
@@ -219,16 +219,16 @@ namespace VelleRix.CD.Module.HR
                 List<Bridge> HRBridge = GetCompanyPersonalID(id);
                 if (HRBridge != null)
                 {
-                    Criteria c1 = new Criteria(CriteriaType.Null);
+                    Criteria c1 = new Criteria(CriteriaType.None);
                     // Adds one AccountID term per bridge row (the person AddGetResume stored),
                     // so rows for a and b give AccountID = a OR AccountID = b. HRBridge is never
                     // empty here because GetCompanyPersonalID returns null instead.
                     foreach (Bridge bri in HRBridge)
                     {
                         c1.Mode = CriteriaMode.Or;
-                        c1.AddOr(CriteriaType.Equals, "AccountID", bri.HR_PersonalInformationID);
+                        c1.AddOr(CriteriaType.Equal, "AccountID", bri.HR_PersonalInformationID);
                     }
-                    Order[] orders = new Order[] { new Order("CreateTime", OrderMode.DESC) };
+                    Order[] orders = new Order[] { new Order("CreateTime", OrderMode.Desc) };
                     if (Assistant.Count<HR_PersonalInformation>(c1) > 0)
                     {
                         HRPerInfo = Assistant.List<HR_PersonalInformation>(c1, orders, from, count);
@@ -257,7 +257,7 @@ namespace VelleRix.CD.Module.HR
             // other value falls through to the total count.
             if (type == 0)
             {
-                Criteria c = new Criteria(CriteriaType.Equals, "AccountID", accountID);
+                Criteria c = new Criteria(CriteriaType.Equal, "AccountID", accountID);
                 return Assistant.Count<HR_PersonalInformation>(c);
             }
             if (type == 1)
@@ -269,11 +269,11 @@ namespace VelleRix.CD.Module.HR
                 {
                     // Builds the same OR filter as GetPersonalInformation, so the count matches
                     // the listed rows.
-                    Criteria c1 = new Criteria(CriteriaType.Null);
+                    Criteria c1 = new Criteria(CriteriaType.None);
                     foreach (Bridge bri in HRBridge)
                     {
                         c1.Mode = CriteriaMode.Or;
-                        c1.AddOr(CriteriaType.Equals, "AccountID", bri.HR_PersonalInformationID);
+                        c1.AddOr(CriteriaType.Equal, "AccountID", bri.HR_PersonalInformationID);
                     }
                     return Assistant.Count<HR_PersonalInformation>(c1);
                 }
@@ -377,9 +377,9 @@ namespace VelleRix.CD.Module.HR
         public List<HR_Education> GetEducation(string ID)
         {
             // Oldest study first, unlike resume lists, which are newest first.
-            Order[] orders = new Order[] { new Order("StartTime", OrderMode.ASC) };
+            Order[] orders = new Order[] { new Order("StartTime", OrderMode.Asc) };
             // ID here is the resume ID, matched against PersonalInfoID.
-            Criteria c = new Criteria(CriteriaType.Equals, "PersonalInfoID", ID);
+            Criteria c = new Criteria(CriteriaType.Equal, "PersonalInfoID", ID);
             return Assistant.List<HR_Education>(c, orders);
         }
 
@@ -412,8 +412,8 @@ namespace VelleRix.CD.Module.HR
         public List<HR_JobExperience> GetJob(string ID)
         {
             // Earliest job first.
-            Order[] orders = new Order[] { new Order("JobStartTime", OrderMode.ASC) };
-            Criteria c = new Criteria(CriteriaType.Equals, "PersonalInfoID", ID);
+            Order[] orders = new Order[] { new Order("JobStartTime", OrderMode.Asc) };
+            Criteria c = new Criteria(CriteriaType.Equal, "PersonalInfoID", ID);
             return Assistant.List<HR_JobExperience>(c, orders);
         }
     }

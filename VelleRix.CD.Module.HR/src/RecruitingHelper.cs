@@ -16,14 +16,14 @@ namespace VelleRix.CD.Module.HR
         /// <summary>The job with this ID, or null.</summary>
         public Recruiting GetRecruiting(string id)
         {
-            List<Recruiting> list = Assistant.List<Recruiting>(new Criteria(CriteriaType.Equals, "ID", id), null, 0, 1);
+            List<Recruiting> list = Assistant.List<Recruiting>(new Criteria(CriteriaType.Equal, "ID", id), null, 0, 1);
             return list.Count > 0 ? list[0] : null;
         }
 
         /// <summary>The jobs of the company (its CompanyBaseInfo.ID), newest first.</summary>
         public List<Recruiting> GetRecruitings(string companyID)
         {
-            return Assistant.List<Recruiting>(new Criteria(CriteriaType.Equals, "CompanyID", companyID), Orders(2));
+            return Assistant.List<Recruiting>(new Criteria(CriteriaType.Equal, "CompanyID", companyID), Orders(2));
         }
 
         /// <summary>A page of all jobs, newest first.</summary>

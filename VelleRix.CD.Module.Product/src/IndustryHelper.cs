@@ -33,7 +33,7 @@ namespace VelleRix.CD.Module.Product
         {
             // This count only gates the query. If no row has a NodeLevel, the method returns null
             // rather than an empty dictionary.
-            Criteria create = new Criteria(CriteriaType.NotEquals, "NodeLevel", null);
+            Criteria create = new Criteria(CriteriaType.NotEqual, "NodeLevel", null);
 
             // NodeLevel and IfLeaf are selected, with Distinct, so one row comes back per level
             // and leaf flag.
@@ -122,7 +122,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns></returns>
         public List<Industry> GetIndustrys(string parentID,bool OnlyInUser)
         {
-            Criteria create1 = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+            Criteria create1 = new Criteria(CriteriaType.Equal, "ParentID", parentID);
 
             // With true, every state except Delete passes, so states other than InUse are included
             // too. With false, only InUse passes. Both compare only the two characters of
@@ -130,8 +130,8 @@ namespace VelleRix.CD.Module.Product
             if (OnlyInUser)
             {
                 string state = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.Delete);
-                Criteria create = new Criteria(CriteriaType.NotEquals, "EnumState", state);
-                create.Adorn = Adorns.Substring;
+                Criteria create = new Criteria(CriteriaType.NotEqual, "EnumState", state);
+                create.Adorn = Adorns.SubString;
                 create.Start = UserEnumLibrary.Position[3];
                 create.Length=2;
                 create1.Criterias.Add(create);
@@ -139,8 +139,8 @@ namespace VelleRix.CD.Module.Product
             else
             {
                 string state = StateManagement.ConvertEnumToStr(UserEnumLibrary.IndustryType.InUse);
-                Criteria create = new Criteria(CriteriaType.Equals, "EnumState", state);
-                create.Adorn = Adorns.Substring;
+                Criteria create = new Criteria(CriteriaType.Equal, "EnumState", state);
+                create.Adorn = Adorns.SubString;
                 create.Start = UserEnumLibrary.Position[3];
                 create.Length = 2;
                 create1.Criterias.Add(create);
@@ -177,7 +177,7 @@ namespace VelleRix.CD.Module.Product
                         if (industryID != null && industryID != string.Empty)
                         {
                             Order[] orders = new Order[] { new Order("ID") };
-                            Criteria create = new Criteria(CriteriaType.Equals, "ID", industryID);
+                            Criteria create = new Criteria(CriteriaType.Equal, "ID", industryID);
                             List<Industry> industrysInCache = Assistant.List<Industry>(create, orders);
                             if (industrysInCache.Count > 0)
                             {
@@ -248,7 +248,7 @@ namespace VelleRix.CD.Module.Product
             // exist both give "".
             if (parentID != Helper.EmptyGUID)
             {
-                Criteria create = new Criteria(CriteriaType.Equals, "ID", parentID);
+                Criteria create = new Criteria(CriteriaType.Equal, "ID", parentID);
                 if (Assistant.Count<Industry>(create) > 0)
                 {
                     // Only the NO column is fetched.
@@ -267,7 +267,7 @@ namespace VelleRix.CD.Module.Product
         {
             // Returns the next three-digit sequence for a new child of parentID. A parent with no
             // children gives "001".
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 List<Industry> list = Assistant.List<Industry>(create,null,0,0,new string[] { "NO" });
@@ -316,7 +316,7 @@ namespace VelleRix.CD.Module.Product
         {
             // Recursive, depth-first: all descendants are deleted before the node itself. Rows are
             // matched by ParentID only, whatever their state.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", IndustryID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ParentID", IndustryID);
             List<Industry> list = Assistant.List<Industry>(create,null,0,0, new string[] { "ID", "Title" });
             foreach (Industry industry in list)
             {
@@ -349,7 +349,7 @@ namespace VelleRix.CD.Module.Product
         {
             // True when at least one row names parentID as its parent, with no state filter, so
             // deleted children count too.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 return true;
@@ -365,7 +365,7 @@ namespace VelleRix.CD.Module.Product
         {
             // The level is compared as text, e.g. "2". Returns null, not an empty list, when no
             // row has that level.
-            Criteria create = new Criteria(CriteriaType.Equals, "NodeLevel", layer);
+            Criteria create = new Criteria(CriteriaType.Equal, "NodeLevel", layer);
             if (Assistant.Count<Industry>(create) == 0)
             {
                 return null;//如果指定层次不存在则返回NULL
@@ -382,7 +382,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns></returns>
         public string GetName(string id)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "ID", id);
+            Criteria create = new Criteria(CriteriaType.Equal, "ID", id);
             if (Assistant.Count<Industry>(create)>0)
             {
                 List<Industry> list = Assistant.List<Industry>(create);
@@ -418,7 +418,7 @@ namespace VelleRix.CD.Module.Product
         public List<Industry> GetIndustry()
         {
             // An always-true criteria, so every row is returned regardless of state.
-            Criteria create = new Criteria(CriteriaType.True);
+            Criteria create = new Criteria(CriteriaType.None);
             return Assistant.List<Industry>(create);
         }
 
@@ -429,7 +429,7 @@ namespace VelleRix.CD.Module.Product
         public List<Industry> GetAllChildIndustrys()
         {
             // Leaves are rows with IfLeaf "1". Returns null when there are none.
-            Criteria create = new Criteria(CriteriaType.Equals, "IfLeaf", "1");
+            Criteria create = new Criteria(CriteriaType.Equal, "IfLeaf", "1");
             Order[] orders = new Order[] { new Order("ID") };
             if (Assistant.Count<Industry>(create) > 0)
                 return Assistant.List<Industry>(create, orders);
@@ -444,7 +444,7 @@ namespace VelleRix.CD.Module.Product
         {
             // Root categories are the rows whose ParentID is the fixed root parent ID also checked
             // in GetParentNo.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", Helper.EmptyGUID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ParentID", Helper.EmptyGUID);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 return Assistant.List<Industry>(create);
@@ -478,7 +478,7 @@ namespace VelleRix.CD.Module.Product
             // Depth-first: leaf children are appended to SubIDs, and other children are descended
             // into. A parentID with no children leaves SubIDs unchanged, as does a non-leaf child
             // that has no children of its own.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 List<Industry> list = Assistant.List<Industry>(create);
@@ -506,7 +506,7 @@ namespace VelleRix.CD.Module.Product
 
             // Unlike GetAllLastByParentID, a parentID with no children appends itself, so a leaf
             // yields its own ID. Deeper levels are still walked through GetAllLastByParentID.
-            Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ParentID", parentID);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 List<Industry> list = Assistant.List<Industry>(create);
@@ -536,7 +536,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns></returns>
         public Industry GetIndustry(string id)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "ID", id);
+            Criteria create = new Criteria(CriteriaType.Equal, "ID", id);
             if (Assistant.Count<Industry>(create)>0)
             {
                 List<Industry> list = Assistant.List<Industry>(create);
@@ -551,7 +551,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns>工业分类编号</returns>
         public string GetIndustryNO(string industryname)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "Title", industryname);
+            Criteria create = new Criteria(CriteriaType.Equal, "Title", industryname);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 List<Industry> list = Assistant.List<Industry>(create);
@@ -577,7 +577,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns></returns>
         public string GetIndustryID(string IndustryName)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "Title", IndustryName);
+            Criteria create = new Criteria(CriteriaType.Equal, "Title", IndustryName);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 List<Industry> list = Assistant.List<Industry>(create);
@@ -621,7 +621,7 @@ namespace VelleRix.CD.Module.Product
             string parentID = GetIndustryID(IndustryName);
             if (parentID != "")
             {
-                Criteria create = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+                Criteria create = new Criteria(CriteriaType.Equal, "ParentID", parentID);
                 if (Assistant.Count<Industry>(create) > 0)
                 {
                     List<Industry> list = Assistant.List<Industry>(create);
@@ -653,7 +653,7 @@ namespace VelleRix.CD.Module.Product
         public string GetFullUrl(string id)
         {
             Industry industry = new Industry();
-            Criteria create = new Criteria(CriteriaType.Equals, "ID", id);
+            Criteria create = new Criteria(CriteriaType.Equal, "ID", id);
             if (Assistant.Count<Industry>(create) > 0)
             {
                 industry = Assistant.List<Industry>(create)[0];

@@ -402,7 +402,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns></returns>
         public string GetXmlTemplate(string articleID)
         {
-            Criteria articleCriteria = new Criteria(CriteriaType.Equals, "ID", articleID);
+            Criteria articleCriteria = new Criteria(CriteriaType.Equal, "ID", articleID);
             // An empty string is returned when the article or its industry is missing. The
             // template is stored in the industry's Description.
             if (Assistant.Count<VelleRix.CD.Article>(articleCriteria) <= 0)
@@ -412,7 +412,7 @@ namespace VelleRix.CD.Module.Product
             // 获取当前文章所属的行业
             string industryID = Assistant.List<VelleRix.CD.Article>(articleCriteria, null)[0].IndustryID;
 
-            Criteria industryCriteria = new Criteria(CriteriaType.Equals, "ID", industryID);
+            Criteria industryCriteria = new Criteria(CriteriaType.Equal, "ID", industryID);
             if (Assistant.Count<Industry>(industryCriteria) <= 0)
             {
                 return String.Empty;
@@ -430,7 +430,7 @@ namespace VelleRix.CD.Module.Product
         {
             // Only the first ProductInfo row for the article is read. An empty string means no
             // attributes have been saved yet.
-            Criteria attrCriteria = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+            Criteria attrCriteria = new Criteria(CriteriaType.Equal, "ArticleID", articleID);
             if (Assistant.Count<ProductInfo>(attrCriteria) <= 0)
             {
                 return String.Empty;
@@ -447,14 +447,14 @@ namespace VelleRix.CD.Module.Product
         {
             ProductInfo productInfo = null;
             Article articleInfo = null;
-            Criteria attrCriteria = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+            Criteria attrCriteria = new Criteria(CriteriaType.Equal, "ArticleID", articleID);
             try
             {
                 // With no existing ProductInfo row, a new one is inserted. Otherwise only its
                 // Attributes column is updated.
                 if (Assistant.Count<ProductInfo>(attrCriteria) <= 0)
                 {
-                    Criteria articleCriteria = new Criteria(CriteriaType.Equals, "ID", articleID);
+                    Criteria articleCriteria = new Criteria(CriteriaType.Equal, "ID", articleID);
                     if (Assistant.Count<Article>(articleCriteria) <= 0)
                     {
                         throw new Exception("文章主表信息已经不存在或数据已经被破坏！");
@@ -475,7 +475,7 @@ namespace VelleRix.CD.Module.Product
                 {
                     productInfo = Assistant.List<ProductInfo>(attrCriteria, null)[0];
                     productInfo.Attributes = xmlData;
-                    Criteria articleCriteria = new Criteria(CriteriaType.Equals, "ID", articleID);
+                    Criteria articleCriteria = new Criteria(CriteriaType.Equal, "ID", articleID);
 
                     if (Assistant.Count<Article>(articleCriteria) <= 0)
                     {

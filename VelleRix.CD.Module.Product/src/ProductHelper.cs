@@ -26,7 +26,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns>返回产品单价</returns>
         public string GetProductPrice(string articleID)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ArticleID", articleID);
             if (Assistant.Count<ProductInfo>(create) > 0)
             {
                 List<ProductInfo> list = Assistant.List<ProductInfo>(create);
@@ -38,7 +38,7 @@ namespace VelleRix.CD.Module.Product
 
         public ProductInfo GetProductByArticleID(string articleID)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ArticleID", articleID);
             if (Assistant.Count<ProductInfo>(create) > 0)
             {
                 List<ProductInfo> list = Assistant.List<ProductInfo>(create);
@@ -49,7 +49,7 @@ namespace VelleRix.CD.Module.Product
 
         public void EditOrInsertProduct(ProductInfo pi, string articleID)
         {
-            Criteria create = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+            Criteria create = new Criteria(CriteriaType.Equal, "ArticleID", articleID);
             pi.ArticleID = articleID;
             //如果存在则更新该文章关联的产品信息。
             if (Assistant.Count<ProductInfo>(create) > 0)

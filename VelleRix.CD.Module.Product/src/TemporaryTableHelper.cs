@@ -19,7 +19,7 @@ namespace VelleRix.CD.Module.Product
         {
             // Returns true when no category names this id as ParentID, that is, when it is a
             // bottom node.
-            Criteria criteria = new Criteria(CriteriaType.Equals, "ParentID", industryID);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "ParentID", industryID);
             List<Industry> children = Assistant.List<Industry>(criteria, null);
             if (children.Count > 0)
             {
@@ -36,7 +36,7 @@ namespace VelleRix.CD.Module.Product
         /// <returns></returns>
         private ProductAttribute GetProductAttribute(string industryID)
         {
-            Criteria criteria = new Criteria(CriteriaType.Equals, "IndustryID", industryID);
+            Criteria criteria = new Criteria(CriteriaType.Equal, "IndustryID", industryID);
             // If several attribute rows match, only the first is used; if none match, the result
             // is null.
             List<ProductAttribute> productAttributeInfo = Assistant.List<ProductAttribute>(criteria, null);

@@ -464,22 +464,22 @@ namespace VelleRix.CD.Web
         /// </summary>
         private List<Channel> GetChannelsByChannelID(string channelID)
         {
-            Thinkment.Data.Criteria criteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.And);
+            Thinkment.Data.Criteria criteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.None);
             Thinkment.Data.Order[] orders = new Thinkment.Data.Order[] { new Thinkment.Data.Order("Index") };
-            criteria.Add(Thinkment.Data.CriteriaType.Equals, "State", (int)ChannelStates.Normal);
+            criteria.Add(Thinkment.Data.CriteriaType.Equal, "State", (int)ChannelStates.Normal);
 
             //如果同时设置了Level属性和ParentID属性，则ParentID的绑定有效
             if (ParentID != null && ParentID.Length > 0)
             {
-                criteria.Add(Thinkment.Data.CriteriaType.Equals, "ParentID", ParentID);
+                criteria.Add(Thinkment.Data.CriteriaType.Equal, "ParentID", ParentID);
             }
             else if (Level != null && Level.Length > 0 && !VelleRix.Helper.IsEmptyID(ChannelID))
             {
-                criteria.Add(Thinkment.Data.CriteriaType.Equals, "ParentID", GetParentIDByLevel(channelID, Level));
+                criteria.Add(Thinkment.Data.CriteriaType.Equal, "ParentID", GetParentIDByLevel(channelID, Level));
             }
             else if (channelID != null && channelID.Length > 0)
             {
-                criteria.Add(Thinkment.Data.CriteriaType.Equals, "ParentID", channelID);
+                criteria.Add(Thinkment.Data.CriteriaType.Equal, "ParentID", channelID);
             }
             // OrderIndex "-1" sorts by Name instead of Index.
             if (OrderIndex != null && OrderIndex == "-1")
@@ -493,7 +493,7 @@ namespace VelleRix.CD.Web
                 && DisplayParentChannel == "-1"
                 && ChannelHelper.Assistant.Count<Channel>(criteria) <= 0)
             {
-                Thinkment.Data.Criteria findCriteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.Equals, "ID", channelID);
+                Thinkment.Data.Criteria findCriteria = new Thinkment.Data.Criteria(Thinkment.Data.CriteriaType.Equal, "ID", channelID);
                 //查找父栏目的父栏目
                 List<Channel> parentChannel = ChannelHelper.Assistant.List<Channel>(findCriteria, null);
                 if (parentChannel != null && parentChannel.Count > 0)

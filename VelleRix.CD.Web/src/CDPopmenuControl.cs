@@ -322,23 +322,23 @@ namespace VelleRix.CD.Web
         private List<Channel> GetChannels()
         {
             // Only channels in the Normal state are listed.
-            Criteria c = new Criteria(CriteriaType.And);
+            Criteria c = new Criteria(CriteriaType.None);
             Order[] oc = { new Order("Index") };
-            c.Add(CriteriaType.Equals, "State", (int)ChannelStates.Normal);
+            c.Add(CriteriaType.Equal, "State", (int)ChannelStates.Normal);
 
             // The parent is chosen in this order: an explicit ParentID, then the ancestor picked
             // by Level, then the current channel itself.
             if (ParentID != null && ParentID.Length > 0)
             {
-                c.Add(CriteriaType.Equals, "ParentID", ParentID);
+                c.Add(CriteriaType.Equal, "ParentID", ParentID);
             }
             else if (Level != null && Level.Length > 0)
             {
-                c.Add(CriteriaType.Equals, "ParentID", GetParentIDByLevel(ChannelID, Level));
+                c.Add(CriteriaType.Equal, "ParentID", GetParentIDByLevel(ChannelID, Level));
             }
             else
             {
-                c.Add(CriteriaType.Equals, "ParentID", ChannelID);
+                c.Add(CriteriaType.Equal, "ParentID", ChannelID);
             }
 
             // "-1" orders by name; otherwise by the Index field.

@@ -316,22 +316,22 @@ namespace VelleRix.CD.Web
             Order[] orders = new Order[] { new Order("Index") };
 
             // Only channels whose State is 1 are listed.
-            criteria.Add(CriteriaType.Equals, "State", (int)ChannelStates.Normal);//找出有效的频道列表
+            criteria.Add(CriteriaType.Equal, "State", (int)ChannelStates.Normal);//找出有效的频道列表
 
             // The parent is chosen in this order: ParentID if set, then the ancestor picked by
             // Level, then the channel named in the URL.
             if (ParentID != null && ParentID.Length > 0)
             {
-                criteria.Add(CriteriaType.Equals, "ParentID", ParentID);
+                criteria.Add(CriteriaType.Equal, "ParentID", ParentID);
             }
             else
                 if (Level != null && Level.Length > 0)//如果指定了级数就找出相应的父节点
                 {
-                    criteria.Add(CriteriaType.Equals, "ParentID", GetParentIDByLevel(ChannelID, Level));
+                    criteria.Add(CriteriaType.Equal, "ParentID", GetParentIDByLevel(ChannelID, Level));
                 }
                 else//如果没定义就按照URL上传递的名称
                 {
-                    criteria.Add(CriteriaType.Equals, "ParentID", ChannelID);
+                    criteria.Add(CriteriaType.Equal, "ParentID", ChannelID);
                 }
 
             // "-1" sorts by Name; otherwise the sort is by Index.

@@ -33,7 +33,7 @@ namespace VelleRix.WF
         public WFTask[] GetAccountTasks(string account)
         {
 
-            Criteria c = new Criteria(CriteriaType.Propertys, "AccountID", account);
+            Criteria c = new Criteria(CriteriaType.Equal, "AccountID", account);
             List<Task> tasks= Assistant.List<Task>(c,null);
             List<WFTask> wts = new List<WFTask>();
             foreach (Task t in tasks)
@@ -51,8 +51,8 @@ namespace VelleRix.WF
         /// </summary>
         public WFTask[] GetAccountActiveTasks(string account)
         {
-            Criteria c = new Criteria(CriteriaType.Propertys, "AccountID", account);
-            c.Criterias.Add(new Criteria(CriteriaType.Propertys, "State", WFState.Ready));
+            Criteria c = new Criteria(CriteriaType.Equal, "AccountID", account);
+            c.Criterias.Add(new Criteria(CriteriaType.Equal, "State", WFState.Ready));
             List<Mark> marks = Assistant.List<Mark>(c, null);
             List<WFTask> ts = new List<WFTask>();
             if (marks.Count > 0)
@@ -76,12 +76,12 @@ namespace VelleRix.WF
         /// </summary>
         public WFTask[] GetActivityTasksByAccount(String accountID, bool loadNodes)
         {
-            Criteria c = new Criteria(CriteriaType.Propertys, "AccountID", accountID);
+            Criteria c = new Criteria(CriteriaType.Equal, "AccountID", accountID);
             c.Mode = CriteriaMode.And;
             Criteria sc = new Criteria(CriteriaType.None);
             sc.Mode = CriteriaMode.Or;
-            sc.Criterias.Add(new Criteria(CriteriaType.Propertys, "State", (Int32)WFState.Waiting));
-            sc.Criterias.Add(new Criteria(CriteriaType.Propertys, "State", (Int32)WFState.Ready));
+            sc.Criterias.Add(new Criteria(CriteriaType.Equal, "State", (Int32)WFState.Waiting));
+            sc.Criterias.Add(new Criteria(CriteriaType.Equal, "State", (Int32)WFState.Ready));
             c.Criterias.Add(sc);
 
             return GetTasks(c, new Order[] { new Order("Started") },
@@ -117,10 +117,10 @@ namespace VelleRix.WF
         /// </summary>
         public WFTask[] GetActiveTasks(bool loadNodes)
         {
-            Criteria c = new Criteria(CriteriaType.Propertys, "State", (Int32)WFState.Ready);
+            Criteria c = new Criteria(CriteriaType.Equal, "State", (Int32)WFState.Ready);
             c.Mode = CriteriaMode.Or;
 
-            c.Criterias.Add(new Criteria(CriteriaType.Propertys, "State", (Int32)WFState.Waiting));
+            c.Criterias.Add(new Criteria(CriteriaType.Equal, "State", (Int32)WFState.Waiting));
 
             return GetTasks(c, new Order[] { new Order("ID") }, loadNodes);
         }
@@ -237,7 +237,7 @@ namespace VelleRix.WF
             m.Updated = DateTime.Now;
             m.AccountID = accountID;
 
-            Criteria c = new Criteria(CriteriaType.Propertys, "ID", markID);
+            Criteria c = new Criteria(CriteriaType.Equal, "ID", markID);
 
             this.Assistant.Update(m, new String[] { "State",
                 "Description",
@@ -301,7 +301,7 @@ namespace VelleRix.WF
             this.Assistant.Select(t, new String[] { "State" });
             t.State = (Int32)state;
 
-            Criteria c = new Criteria(CriteriaType.Propertys, "ID", t.ID);
+            Criteria c = new Criteria(CriteriaType.Equal, "ID", t.ID);
             this.Assistant.Update(t, new String[] { "State" }, c);
         }
 
@@ -364,7 +364,7 @@ namespace VelleRix.WF
         {
             WFProcess p = GetProcess(wt.ProcessID);
 
-            Criteria c = new Criteria(CriteriaType.Propertys, "TaskID", wt.ID);
+            Criteria c = new Criteria(CriteriaType.Equal, "TaskID", wt.ID);
             Order[] o = new Order[] { new Order("Index") };
             List<Step> ss = this.Assistant.List<Step>(c, o);
             
@@ -380,7 +380,7 @@ namespace VelleRix.WF
                 //From node.
                 ws.Maximum = wn.Maximum;
                 ws.Minimum = wn.Minimum;
-                c = new Criteria(CriteriaType.Propertys, "StepID", ds.ID);
+                c = new Criteria(CriteriaType.Equal, "StepID", ds.ID);
                 List<Mark> ms = this.Assistant.List<Mark>(c, null);
                 //Load marks in step.
                 foreach (Mark dm in ms)
@@ -483,7 +483,7 @@ namespace VelleRix.WF
             s.ID = stepID;
             s.State = (Int32)state;
 
-            Criteria c = new Criteria(CriteriaType.Propertys, "ID", s.ID);
+            Criteria c = new Criteria(CriteriaType.Equal, "ID", s.ID);
             this.Assistant.Update(s, new String[] { "State" }, c);
 
             this.Assistant.Select(s);
@@ -565,8 +565,8 @@ namespace VelleRix.WF
         /// </summary>
         private void BuildNode(List<WFNode> nodes, String processID, String parentID)
         {
-            Criteria c = new Criteria(CriteriaType.Propertys, "ProcessID", processID);
-            c.Criterias.Add(new Criteria( CriteriaType.Propertys, "ParentID", parentID));
+            Criteria c = new Criteria(CriteriaType.Equal, "ProcessID", processID);
+            c.Criterias.Add(new Criteria( CriteriaType.Equal, "ParentID", parentID));
             Order[] o = new Order[]{new Order("Index")};
             List<Node> ns = Assistant.List<Node>(c, o);
 
@@ -590,7 +590,7 @@ namespace VelleRix.WF
 
                 //增加节点的签名
 
-                c = new Criteria(CriteriaType.Propertys, "NodeID", n.ID);
+                c = new Criteria(CriteriaType.Equal, "NodeID", n.ID);
                 List<Sign> s = Assistant.List<Sign>(c, null);
 
                 foreach (Sign ss in s)

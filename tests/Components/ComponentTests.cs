@@ -149,7 +149,7 @@ namespace VelleRix.Tests.Components
 			oa.Update (new Channel { ID = "A", ParentID = Top, Name = "changed" });
 			Host (Manifest ("Channels"), "Import", site, "-source", temp.File ("out"));
 			Assert.Equal ("A,B,C,D", ChannelIDs (site));
-			Assert.Equal ("nA", oa.List<Channel> (new Criteria (CriteriaType.Equals, "ID", "A")) [0].Name);
+			Assert.Equal ("nA", oa.List<Channel> (new Criteria (CriteriaType.Equal, "ID", "A")) [0].Name);
 
 			// A failure is logged in the site's log and reaches the host.
 			Assert.Throws<FileNotFoundException> (() => Host (Manifest ("Channels"), "Import", site, "-source", temp.Path));

@@ -163,7 +163,7 @@ namespace VelleRix.Tests.Content
 			Helper<StatisticsHelper> ().AddStatistics (pv, "1", B);
 			Helper<StatisticsHelper> ().AddStatistics (pv, "1", B);
 			Assert.Equal (2, Helper<ArticleHelper> ().GetArticle ("1").Clicks);
-			Assert.Equal (2, oa.Count<Statistics> (new Criteria (CriteriaType.Equals, "VisitorID", pv.ID)));
+			Assert.Equal (2, oa.Count<Statistics> (new Criteria (CriteriaType.Equal, "VisitorID", pv.ID)));
 			Assert.Equal (2030, oa.List<PageVisitor> (null) [0].OnlineTime.Year);
 		}
 

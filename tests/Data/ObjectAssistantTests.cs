@@ -98,16 +98,16 @@ namespace VelleRix.Tests.Data
 		public void CriteriaGroupsJoinByMode ()
 		{
 			// Own condition OR child, with an enum value.
-			Criteria c = new Criteria (CriteriaType.Propertys, "State", OrmState.Ready);
+			Criteria c = new Criteria (CriteriaType.Equal, "State", OrmState.Ready);
 			c.Mode = CriteriaMode.Or;
-			c.Criterias.Add (new Criteria (CriteriaType.Propertys, "State", OrmState.Waiting));
+			c.Criterias.Add (new Criteria (CriteriaType.Equal, "State", OrmState.Waiting));
 			Assert.Equal ("1,2", IDs (oa.List<OrmItem> (c, new Order [] { new Order ("ID") })));
 
 			// A pure group ORs its children; AddOr children are one OR group ANDed with the own condition.
 			Criteria g = new Criteria (CriteriaType.None);
 			g.Mode = CriteriaMode.Or;
-			g.Add (CriteriaType.Equals, "ID", "1");
-			g.Add (CriteriaType.Equals, "ID", "3");
+			g.Add (CriteriaType.Equal, "ID", "1");
+			g.Add (CriteriaType.Equal, "ID", "3");
 			Assert.Equal (2, oa.Count<OrmItem> (g));
 			Criteria a = new Criteria (CriteriaType.NotEqual, "Name", "x");
 			a.Mode = CriteriaMode.Or;
@@ -116,22 +116,22 @@ namespace VelleRix.Tests.Data
 			Assert.Equal ("1", IDs (oa.List<OrmItem> (a, null)));
 
 			// And is the default; a group node added twice changes nothing.
-			Criteria n = new Criteria (CriteriaType.And);
+			Criteria n = new Criteria (CriteriaType.None);
 			n.Add (CriteriaType.LessThan, "Updated", t0.AddHours (36));
 			n.Criterias.Add (g);
 			n.Criterias.Add (g);
 			Assert.Equal ("1", IDs (oa.List<OrmItem> (n)));
 
-			Assert.Equal (2, oa.Count<OrmItem> (new Criteria (CriteriaType.NotEquals, "Code", null)));
+			Assert.Equal (2, oa.Count<OrmItem> (new Criteria (CriteriaType.NotEqual, "Code", null)));
 			Assert.Equal (1, oa.Count<OrmItem> (new Criteria (CriteriaType.Equal, "Code", null)));
-			Assert.Equal (3, oa.Count<OrmItem> (new Criteria (CriteriaType.True)));
+			Assert.Equal (3, oa.Count<OrmItem> (new Criteria (CriteriaType.None)));
 		}
 
 		[Fact]
 		public void SubstringAdornComparesFromZeroBasedStart ()
 		{
 			Criteria c = new Criteria (CriteriaType.Equal, "Code", "01");
-			c.Adorn = Adorns.AStart;
+			c.Adorn = Adorns.SubString;
 			c.Start = 2;
 			c.Length = 2;
 			Assert.Equal ("2", IDs (oa.List<OrmItem> (c)));
@@ -142,7 +142,7 @@ namespace VelleRix.Tests.Data
 		[Fact]
 		public void PagingAndCountZero ()
 		{
-			Order [] byIndex = { new Order ("Index", OrderMode.DESC) };
+			Order [] byIndex = { new Order ("Index", OrderMode.Desc) };
 			Assert.Equal ("3", IDs (oa.List<OrmItem> (null, byIndex, 1, 1)));
 			Assert.Equal ("3,2", IDs (oa.List<OrmItem> (null, byIndex, 1, 0)));
 			Assert.Equal ("1,3,2", IDs (oa.List<OrmItem> (null, byIndex, 0, 0)));
@@ -151,7 +151,7 @@ namespace VelleRix.Tests.Data
 		[Fact]
 		public void FieldListsLimitColumnsReadAndWritten ()
 		{
-			OrmItem only = oa.List<OrmItem> (new Criteria (CriteriaType.Equals, "ID", "1"), null, 0, 0, "Name") [0];
+			OrmItem only = oa.List<OrmItem> (new Criteria (CriteriaType.Equal, "ID", "1"), null, 0, 0, "Name") [0];
 			Assert.Null (only.ID);
 			Assert.Equal ("a", only.Name);
 			Assert.Equal (default (DateTime), only.Updated);
@@ -176,7 +176,7 @@ namespace VelleRix.Tests.Data
 		[Fact]
 		public void UpdateByCriteriaWritesEveryMatchingRow ()
 		{
-			Criteria c = new Criteria (CriteriaType.NotEquals, "ID", "1");
+			Criteria c = new Criteria (CriteriaType.NotEqual, "ID", "1");
 			Assert.Equal (2, oa.Update (new OrmItem { ID = "1", State = OrmState.Ready }, new string [] { "State" }, c));
 			Assert.Equal (3, oa.Count<OrmItem> (new Criteria (CriteriaType.Equal, "State", OrmState.Ready)));
 			Assert.Equal ("x", oa.List<OrmItem> (new Criteria (CriteriaType.Equal, "ID", "3")) [0].Name);

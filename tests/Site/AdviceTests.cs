@@ -28,7 +28,7 @@ namespace VelleRix.Tests.Site
 		public AdviceTests (SiteFixture site)
 		{
 			this.site = site;
-			if (site.Assistant.Count<Channel> (new Criteria (CriteriaType.Equals, "ID", AdviceType)) == 0)
+			if (site.Assistant.Count<Channel> (new Criteria (CriteriaType.Equal, "ID", AdviceType)) == 0)
 				site.Assistant.Insert (new Channel { ID = AdviceType, ParentID = VelleRix.Helper.EmptyGUID, Name = "留言反馈", ChannelName = "advice", State = 1, FullUrl = "/advice/" });
 		}
 
@@ -67,7 +67,7 @@ namespace VelleRix.Tests.Site
 			Reply filtered = Submit (site.Get ("/advice/"), Add + "AdviceContentModelControl$AdviceTitle", "有违禁词", Add + "AdviceContentModelControl$AdviceContent", "x",
 				Add + "ValidateTextBox", Captcha (), Add + "SaveButton", "提交");
 			Assert.Contains ("不能包括违禁关键字", filtered.Body);
-			Assert.Equal (0, site.Assistant.Count<Advice> (new Criteria (CriteriaType.Like, "Title", "%违禁%")) + site.Assistant.Count<Advice> (new Criteria (CriteriaType.Equals, "Title", "验证码错")));
+			Assert.Equal (0, site.Assistant.Count<Advice> (new Criteria (CriteriaType.Like, "Title", "%违禁%")) + site.Assistant.Count<Advice> (new Criteria (CriteriaType.Equal, "Title", "验证码错")));
 			// The database refuses the advice: the form says so and stays.
 			Sql ("CREATE TRIGGER NoAdvice BEFORE INSERT ON [Advice] WHEN NEW.[Title] = '存不下' BEGIN SELECT RAISE(ABORT, 'full'); END");
 			try {
@@ -274,7 +274,7 @@ void Page_Load (object s, EventArgs e) {
 
 		Advice AdviceBySN (int sn)
 		{
-			return site.Assistant.List<Advice> (new Criteria (CriteriaType.Equals, "SN", sn), null) [0];
+			return site.Assistant.List<Advice> (new Criteria (CriteriaType.Equal, "SN", sn), null) [0];
 		}
 
 		Account SignIn (string loginName)

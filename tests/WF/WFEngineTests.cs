@@ -111,7 +111,7 @@ namespace VelleRix.Tests.WF
 			t = Engine.GetTask (t.ID, true);
 			Assert.Equal (WFState.Finished, t.State);
 			Assert.Equal (WFState.Finished, t.CurrentStep.State);
-			Assert.Equal (new[] { 1, 2, 3 }, we.Assistant.List<Step> (new Criteria (CriteriaType.Propertys, "TaskID", t.ID), new[] { new Order ("Index") }).Select (s => s.Index));
+			Assert.Equal (new[] { 1, 2, 3 }, we.Assistant.List<Step> (new Criteria (CriteriaType.Equal, "TaskID", t.ID), new[] { new Order ("Index") }).Select (s => s.Index));
 			Assert.Empty (Engine.GetActiveTasks (false));
 			Assert.Throws<Exception> (() => Engine.MarkStep (t.ID, MarkOf (t, 0), "s4", ""));
 		}

@@ -23,7 +23,7 @@ namespace VelleRix.CD
 
 		public Article GetArticle(string id)
 		{
-			List<Article> list = Assistant.List<Article>(new Criteria(CriteriaType.Equals, "ID", id));
+			List<Article> list = Assistant.List<Article>(new Criteria(CriteriaType.Equal, "ID", id));
 			return list.Count > 0 ? list[0] : null;
 		}
 
@@ -88,7 +88,7 @@ namespace VelleRix.CD
 		{
 			Criteria c = ChannelCriteria(channelID, withSubChannels, onlyApproved);
 			if (atHome)
-				c.Add(CriteriaType.Equals, "IsShow", 1);
+				c.Add(CriteriaType.Equal, "IsShow", 1);
 			if (withImage)
 				c.Criterias.Add(WithImage());
 			AddTag(c, tag);
@@ -101,7 +101,7 @@ namespace VelleRix.CD
 			Criteria c = ChannelCriteria(channelID, withSubChannels, true);
 			c.Criterias.Add(WithImage());
 			if (articleSource > 100)
-				c.Add(CriteriaType.Equals, "IsShow", 1);
+				c.Add(CriteriaType.Equal, "IsShow", 1);
 			return Assistant.List<Article>(c, Orders(orderKey), from, count, fields);
 		}
 
@@ -144,16 +144,16 @@ namespace VelleRix.CD
 			if (!string.IsNullOrEmpty(author))
 				c.Add(CriteriaType.Like, "Author", "%" + author + "%");
 			if (begin > DateTime.MinValue)
-				c.Add(CriteriaType.GreatThan, "Updated", begin);
+				c.Add(CriteriaType.GreaterThan, "Updated", begin);
 			if (end < DateTime.MaxValue)
 				c.Add(CriteriaType.LessThan, "Updated", end);
 			if (articleType >= 0)
 				c.Criterias.Add(Slot(Business.Article, articleType.ToString("00")));
 			if (state >= 0)
-				c.Add(CriteriaType.Equals, "State", state);
+				c.Add(CriteriaType.Equal, "State", state);
 			int model;
 			if (int.TryParse(informationType, out model) && model >= 0)
-				c.Add(CriteriaType.Equals, "ContentType", model.ToString("00"));
+				c.Add(CriteriaType.Equal, "ContentType", model.ToString("00"));
 			return c;
 		}
 
@@ -227,7 +227,7 @@ namespace VelleRix.CD
 		{
 			Criteria c = ChannelCriteria(query.ChannelID, false, query.State != ArticleStates.All);
 			if (!string.IsNullOrEmpty(query.EnumState))
-				c.Add(CriteriaType.Equals, "ContentType", query.EnumState);
+				c.Add(CriteriaType.Equal, "ContentType", query.EnumState);
 			return c;
 		}
 
@@ -342,21 +342,21 @@ namespace VelleRix.CD
 		Criteria CompanyCriteria(string accountID, string type)
 		{
 			Criteria c = ProductCriteria(type, null, null, null, false);
-			c.Add(CriteriaType.Equals, "AccountID", accountID);
+			c.Add(CriteriaType.Equal, "AccountID", accountID);
 			return c;
 		}
 
 		Criteria ProductCriteria(string type, string searchKey, string industryID, string tag, bool atHome)
 		{
 			Criteria c = new Criteria(CriteriaType.None);
-			c.Add(CriteriaType.Equals, "State", 1);
+			c.Add(CriteriaType.Equal, "State", 1);
 			c.Criterias.Add(Slot(Business.CompanyProduct, type));
 			if (!string.IsNullOrEmpty(searchKey))
 				c.Add(CriteriaType.Like, "Title", "%" + searchKey + "%");
 			if (!string.IsNullOrEmpty(industryID))
-				c.Add(CriteriaType.Equals, "IndustryID", industryID);
+				c.Add(CriteriaType.Equal, "IndustryID", industryID);
 			if (atHome)
-				c.Add(CriteriaType.Equals, "IsShow", 1);
+				c.Add(CriteriaType.Equal, "IsShow", 1);
 			AddTag(c, tag);
 			return c;
 		}
@@ -425,7 +425,7 @@ namespace VelleRix.CD
 		Criteria ShopCriteria(string accountID, string infoType, int kind, string parentID, string searchKey, bool onlyApproved)
 		{
 			Criteria c = ChannelCriteria(parentID, false, onlyApproved);
-			c.Add(CriteriaType.Equals, "AccountID", accountID);
+			c.Add(CriteriaType.Equal, "AccountID", accountID);
 			c.Criterias.Add(Slot(kind == 0 ? Business.CompanyProduct : Business.Article, infoType));
 			if (kind == 1)
 				c.Criterias.Add(WithImage());
@@ -437,7 +437,7 @@ namespace VelleRix.CD
 		static void AddHome(Criteria c, string homeRecommend)
 		{
 			if (homeRecommend == StateManagement.ConvertEnumToStr(UserEnumLibrary.HomeRecommend.ShowAtHome))
-				c.Add(CriteriaType.Equals, "IsShow", 1);
+				c.Add(CriteriaType.Equal, "IsShow", 1);
 		}
 
 		#endregion
@@ -454,14 +454,14 @@ namespace VelleRix.CD
 		{
 			Criteria c = new Criteria(CriteriaType.None);
 			if (onlyApproved)
-				c.Add(CriteriaType.Equals, "State", 1);
+				c.Add(CriteriaType.Equal, "State", 1);
 			if (!string.IsNullOrEmpty(channelID))
 			{
-				Criteria owners = new Criteria(CriteriaType.Equals, "OwnerID", channelID);
+				Criteria owners = new Criteria(CriteriaType.Equal, "OwnerID", channelID);
 				owners.Mode = CriteriaMode.Or;
 				if (withSubChannels)
 					foreach (Channel ch in Channels.GetSubChannelList(channelID, true))
-						owners.Add(CriteriaType.Equals, "OwnerID", ch.ID);
+						owners.Add(CriteriaType.Equal, "OwnerID", ch.ID);
 				c.Criterias.Add(owners);
 			}
 			return c;
@@ -470,7 +470,7 @@ namespace VelleRix.CD
 		/// <summary>The two-digit slot of EnumState that the Business value names equals code.</summary>
 		static Criteria Slot(Business slot, string code)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "EnumState", code);
+			Criteria c = new Criteria(CriteriaType.Equal, "EnumState", code);
 			c.Adorn = Adorns.SubString;
 			c.Start = UserEnumLibrary.Position[(int)slot];
 			c.Length = 2;
@@ -479,8 +479,8 @@ namespace VelleRix.CD
 
 		static Criteria WithImage()
 		{
-			Criteria c = new Criteria(CriteriaType.NotEquals, "Thumbnail", null);
-			c.Add(CriteriaType.NotEquals, "Thumbnail", "");
+			Criteria c = new Criteria(CriteriaType.NotEqual, "Thumbnail", null);
+			c.Add(CriteriaType.NotEqual, "Thumbnail", "");
 			return c;
 		}
 

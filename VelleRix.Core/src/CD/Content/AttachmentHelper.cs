@@ -19,7 +19,7 @@ namespace VelleRix.CD
 		/// <summary>The attachments of an article, oldest first (an empty list when none).</summary>
 		public List<Attachment> GetAttachments(string articleID)
 		{
-			return Assistant.List<Attachment>(new Criteria(CriteriaType.Equals, "ArticleID", articleID),
+			return Assistant.List<Attachment>(new Criteria(CriteriaType.Equal, "ArticleID", articleID),
 				new Order[] { new Order("Created") });
 		}
 

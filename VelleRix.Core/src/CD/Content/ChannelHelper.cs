@@ -15,7 +15,7 @@ namespace VelleRix.CD
 		/// <summary>The channel with the given fields read (all for none), or null.</summary>
 		public Channel GetChannel(string id, params string[] fields)
 		{
-			List<Channel> list = Assistant.List<Channel>(new Criteria(CriteriaType.Equals, "ID", id), null, 0, 1, fields);
+			List<Channel> list = Assistant.List<Channel>(new Criteria(CriteriaType.Equal, "ID", id), null, 0, 1, fields);
 			return list.Count > 0 ? list[0] : null;
 		}
 
@@ -28,9 +28,9 @@ namespace VelleRix.CD
 		/// <summary>The children of a channel, only those in the Normal state when onlyNormal is true.</summary>
 		public List<Channel> GetChannels(string parentID, bool onlyNormal)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "ParentID", parentID);
+			Criteria c = new Criteria(CriteriaType.Equal, "ParentID", parentID);
 			if (onlyNormal)
-				c.Add(CriteriaType.Equals, "State", (int)ChannelStates.Normal);
+				c.Add(CriteriaType.Equal, "State", (int)ChannelStates.Normal);
 			return Assistant.List<Channel>(c, new Order[] { new Order("Index") });
 		}
 
@@ -97,7 +97,7 @@ namespace VelleRix.CD
 
 		string FindID(string field, string value)
 		{
-			List<Channel> list = Assistant.List<Channel>(new Criteria(CriteriaType.Equals, field, value), null, 0, 1, "ID");
+			List<Channel> list = Assistant.List<Channel>(new Criteria(CriteriaType.Equal, field, value), null, 0, 1, "ID");
 			return list.Count > 0 ? list[0].ID : "";
 		}
 
@@ -110,11 +110,11 @@ namespace VelleRix.CD
 		/// <summary>The first count (0: all) Normal channels carrying the tag, by Index.</summary>
 		public List<Channel> QueryTopPhotos(string tag, int count)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "State", (int)ChannelStates.Normal);
+			Criteria c = new Criteria(CriteriaType.Equal, "State", (int)ChannelStates.Normal);
 			List<Channel> list = Assistant.List<Channel>(c, new Order[] { new Order("Index") });
 			if (!string.IsNullOrEmpty(tag))
 			{
-				List<ChannelTag> tags = Assistant.List<ChannelTag>(new Criteria(CriteriaType.Equals, "Identifier", tag));
+				List<ChannelTag> tags = Assistant.List<ChannelTag>(new Criteria(CriteriaType.Equal, "Identifier", tag));
 				list = list.FindAll(ch => tags.Exists(t => t.ChannelID == ch.ID));
 			}
 			if (count > 0 && list.Count > count)
@@ -125,7 +125,7 @@ namespace VelleRix.CD
 		/// <summary>The tags of a channel.</summary>
 		public List<ChannelTag> GetTags(string channelID)
 		{
-			return Assistant.List<ChannelTag>(new Criteria(CriteriaType.Equals, "ChannelID", channelID));
+			return Assistant.List<ChannelTag>(new Criteria(CriteriaType.Equal, "ChannelID", channelID));
 		}
 
 		public List<ChannelTag> GetAllTags()

@@ -49,13 +49,13 @@ namespace VelleRix.CD
 		{
 			if (fields != null && fields.Length == 0)
 				fields = null;
-			List<Account> list = Assistant.List<Account>(new Criteria(CriteriaType.Equals, "ID", id), null, 0, 1, fields);
+			List<Account> list = Assistant.List<Account>(new Criteria(CriteriaType.Equal, "ID", id), null, 0, 1, fields);
 			return list.Count > 0 ? list[0] : null;
 		}
 
 		public Account GetAccountByLoginName(string loginName)
 		{
-			List<Account> list = Assistant.List<Account>(new Criteria(CriteriaType.Equals, "LoginName", loginName), null, 0, 1);
+			List<Account> list = Assistant.List<Account>(new Criteria(CriteriaType.Equal, "LoginName", loginName), null, 0, 1);
 			return list.Count > 0 ? list[0] : null;
 		}
 
@@ -69,14 +69,14 @@ namespace VelleRix.CD
 		/// <summary>Removes the account and its role memberships.</summary>
 		public void DeleteAccont(string accountID)
 		{
-			Assistant.DeleteList<AccountRole>(new Criteria(CriteriaType.Equals, "AccountID", accountID));
+			Assistant.DeleteList<AccountRole>(new Criteria(CriteriaType.Equal, "AccountID", accountID));
 			Assistant.Delete(new Account { ID = accountID });
 		}
 
 		/// <summary>Removes the account and its role memberships inside the caller's transaction.</summary>
 		public void DeleteAccont(IConnection conn, string accountID)
 		{
-			Assistant.DeleteList<AccountRole>(conn, new Criteria(CriteriaType.Equals, "AccountID", accountID));
+			Assistant.DeleteList<AccountRole>(conn, new Criteria(CriteriaType.Equal, "AccountID", accountID));
 			Assistant.Delete(conn, new Account { ID = accountID });
 		}
 
@@ -86,7 +86,7 @@ namespace VelleRix.CD
 		/// </summary>
 		public List<Account> GetAccountByCompanyState(string loginName, int from, int count, string orderKey, bool up, int companyState)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "CompanyState", companyState);
+			Criteria c = new Criteria(CriteriaType.Equal, "CompanyState", companyState);
 			if (!string.IsNullOrEmpty(loginName))
 				c.Add(CriteriaType.Like, "LoginName", "%" + loginName + "%");
 			Order[] o = { new Order(string.IsNullOrEmpty(orderKey) ? "Created" : orderKey, up ? OrderMode.Asc : OrderMode.Desc) };
@@ -101,28 +101,28 @@ namespace VelleRix.CD
 		/// <summary>Gives the account the role; an existing membership is kept as it is.</summary>
 		public void AssignAccountRole(string accountID, string roleID)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "AccountID", accountID);
-			c.Add(CriteriaType.Equals, "RoleID", roleID);
+			Criteria c = new Criteria(CriteriaType.Equal, "AccountID", accountID);
+			c.Add(CriteriaType.Equal, "RoleID", roleID);
 			if (Assistant.Count<AccountRole>(c) == 0)
 				Assistant.Insert(new AccountRole { ID = Helper.CreateNewID(), AccountID = accountID, RoleID = roleID });
 		}
 
 		public List<AccountRole> GetAccountRolesByRoleID(string roleID)
 		{
-			return Assistant.List<AccountRole>(new Criteria(CriteriaType.Equals, "RoleID", roleID), null);
+			return Assistant.List<AccountRole>(new Criteria(CriteriaType.Equal, "RoleID", roleID), null);
 		}
 
 		/// <summary>The role with this title, or null.</summary>
 		public Role GetRoleBytitle(string title)
 		{
-			List<Role> list = Assistant.List<Role>(new Criteria(CriteriaType.Equals, "Title", title), null, 0, 1);
+			List<Role> list = Assistant.List<Role>(new Criteria(CriteriaType.Equal, "Title", title), null, 0, 1);
 			return list.Count > 0 ? list[0] : null;
 		}
 
 		/// <summary>The member roles offered at registration, by name.</summary>
 		public List<Role> GetLeaguerRoles()
 		{
-			return Assistant.List<Role>(new Criteria(CriteriaType.Equals, "RoleType", 1), new Order[] { new Order("Name") });
+			return Assistant.List<Role>(new Criteria(CriteriaType.Equal, "RoleType", 1), new Order[] { new Order("Name") });
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace VelleRix.CD
 		/// <summary>The advice, or null.</summary>
 		public Advice GetAdvice(string id)
 		{
-			List<Advice> list = Assistant.List<Advice>(new Criteria(CriteriaType.Equals, "ID", id), null, 0, 1);
+			List<Advice> list = Assistant.List<Advice>(new Criteria(CriteriaType.Equal, "ID", id), null, 0, 1);
 			return list.Count > 0 ? list[0] : null;
 		}
 
@@ -42,13 +42,13 @@ namespace VelleRix.CD
 		/// <summary>The number of advices the account has written.</summary>
 		public int GetAdviceCountByAccount(string accountID)
 		{
-			return Assistant.Count<Advice>(new Criteria(CriteriaType.Equals, "UserID", accountID));
+			return Assistant.Count<Advice>(new Criteria(CriteriaType.Equal, "UserID", accountID));
 		}
 
 		/// <summary>A page of the account's advices, newest first; never null.</summary>
 		public List<Advice> GetAdvicesByAccount(string accountID, int from, int count)
 		{
-			return Assistant.List<Advice>(new Criteria(CriteriaType.Equals, "UserID", accountID), new Order[] { new Order("CreateDate", OrderMode.Desc) }, from, count);
+			return Assistant.List<Advice>(new Criteria(CriteriaType.Equal, "UserID", accountID), new Order[] { new Order("CreateDate", OrderMode.Desc) }, from, count);
 		}
 
 		public void DeleteAdvice(List<string> ids)
@@ -80,21 +80,21 @@ namespace VelleRix.CD
 		{
 			Criteria c = new Criteria(CriteriaType.None);
 			if (!string.IsNullOrEmpty(q.AdviceTypeID))
-				c.Add(CriteriaType.Equals, "TypeID", q.AdviceTypeID);
+				c.Add(CriteriaType.Equal, "TypeID", q.AdviceTypeID);
 			if (q.SN > 0)
-				c.Add(CriteriaType.Equals, "SN", q.SN);
+				c.Add(CriteriaType.Equal, "SN", q.SN);
 			if (!string.IsNullOrEmpty(q.Title))
 				c.Add(CriteriaType.Like, "Title", "%" + q.Title + "%");
 			if (q.IsShow == PasswordLookup)
 			{
 				if (q.SN <= 0 && string.IsNullOrEmpty(q.Title))
 					return null;
-				c.Add(CriteriaType.Equals, "MyQueryPwd", q.MyQueryPwd ?? "");
+				c.Add(CriteriaType.Equal, "MyQueryPwd", q.MyQueryPwd ?? "");
 			}
 			else
 			{
-				c.Add(CriteriaType.Equals, "State", q.State);
-				c.Add(CriteriaType.Equals, "IsShow", q.IsShow);
+				c.Add(CriteriaType.Equal, "State", q.State);
+				c.Add(CriteriaType.Equal, "IsShow", q.IsShow);
 			}
 			return c;
 		}

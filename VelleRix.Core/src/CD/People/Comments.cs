@@ -42,9 +42,9 @@ namespace VelleRix.CD
 
 		static Criteria ArticleCriteria(string articleID, bool readyOnly)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "ArticleID", articleID);
+			Criteria c = new Criteria(CriteriaType.Equal, "ArticleID", articleID);
 			if (readyOnly)
-				c.Add(CriteriaType.Equals, "State", (int)ResObjectState.Ready);
+				c.Add(CriteriaType.Equal, "State", (int)ResObjectState.Ready);
 			return c;
 		}
 

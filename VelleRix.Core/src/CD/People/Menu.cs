@@ -34,7 +34,7 @@ namespace VelleRix.CD
 		/// <summary>The entries under parentID in Index order, each with its whole sub-tree in Items; never null.</summary>
 		public List<MenuItem> GetMenuList(string parentID)
 		{
-			List<MenuItem> list = Assistant.List<MenuItem>(new Criteria(CriteriaType.Equals, "ParentID", parentID), new Order[] { new Order("Index") });
+			List<MenuItem> list = Assistant.List<MenuItem>(new Criteria(CriteriaType.Equal, "ParentID", parentID), new Order[] { new Order("Index") });
 			foreach (MenuItem item in list)
 				item.Items.AddRange(GetMenuList(item.ID));
 			return list;

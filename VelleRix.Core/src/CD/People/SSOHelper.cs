@@ -64,7 +64,7 @@ namespace VelleRix.CD
 		/// <summary>Inserts the row or, when its ID is stored already, overwrites it; returns 1.</summary>
 		int Save<T>(T row, string id)
 		{
-			if (Assistant.Count<T>(new Criteria(CriteriaType.Equals, "ID", id)) > 0)
+			if (Assistant.Count<T>(new Criteria(CriteriaType.Equal, "ID", id)) > 0)
 				Assistant.Update(row);
 			else
 				Assistant.Insert(row);
@@ -92,7 +92,7 @@ namespace VelleRix.CD
 			{
 				foreach (AccountRole ar in Accounts.GetAccountRolesByRoleID(roleID))
 				{
-					Assistant.DeleteList<UsersAlliance>(new Criteria(CriteriaType.Equals, "AccountID", ar.AccountID));
+					Assistant.DeleteList<UsersAlliance>(new Criteria(CriteriaType.Equal, "AccountID", ar.AccountID));
 					Accounts.DeleteAccont(ar.AccountID);
 				}
 				Assistant.Delete(new Role { ID = roleID });
@@ -113,7 +113,7 @@ namespace VelleRix.CD
 		/// <summary>Removes the binding; false when there was none.</summary>
 		public bool DelInsertAlliance(string id)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "ID", id);
+			Criteria c = new Criteria(CriteriaType.Equal, "ID", id);
 			if (Assistant.Count<UsersAlliance>(c) == 0)
 				return false;
 			Assistant.DeleteList<UsersAlliance>(c);

@@ -31,8 +31,8 @@ namespace VelleRix.CD
 		/// <summary>The account's shop setting of this name, or null when it has none.</summary>
 		public string GetValues(string accountID, string key)
 		{
-			Criteria c = new Criteria(CriteriaType.Equals, "AccountID", accountID);
-			c.Add(CriteriaType.Equals, "Name", key);
+			Criteria c = new Criteria(CriteriaType.Equal, "AccountID", accountID);
+			c.Add(CriteriaType.Equal, "Name", key);
 			List<ShopValue> list = Assistant.List<ShopValue>(c, null, 0, 1);
 			return list.Count > 0 ? list[0].Value : null;
 		}
