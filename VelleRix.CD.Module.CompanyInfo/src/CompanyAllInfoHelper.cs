@@ -243,7 +243,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 // outside them.
                 accountConnection.IsTransaction = true;
                 cmpInfoConnection.IsTransaction = true;
-                AccountHelper.DeleteAccont(accountConnection, accountID);
+                AccountHelper.DeleteAccount(accountConnection, accountID);
                 // Base info has to be deleted first because its returned ID is the key for
                 // deleting the contact and extended records.
                 string baseInfoID = CompanyBaseInfoHelper.DeleteCompanyBaseInfo(cmpInfoConnection, accountID);

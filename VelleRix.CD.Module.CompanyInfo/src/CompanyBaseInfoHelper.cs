@@ -132,7 +132,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                 try
                 {
                     //以上过程如果出现失败，则删除添加的帐户。
-                    AccountHelper.DeleteAccont(account.ID);
+                    AccountHelper.DeleteAccount(account.ID);
                 }
                 catch (Exception)
                 {
@@ -223,7 +223,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", "00");
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recruiting];
             criteria.Length = 2;
             criteria.Add(CriteriaType.Equal, "AccountID", accountID);
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -447,7 +447,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         /// <param name="accountID"></param>
         public void CompanyBaseInfoRecruiting(string accountID)
         {
-            // Sets the Recuiting flag to 1 without testing the slice at Position[10]. The batch
+            // Sets the Recruiting flag to 1 without testing the slice at Position[10]. The batch
             // method below tests it for "1" and "2".
             CompanyBaseInfo company = new CompanyBaseInfo();
             
@@ -456,7 +456,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             {
                 List<CompanyBaseInfo> cbil = Assistant.List<CompanyBaseInfo>(criteria);
                 company = cbil[0];
-                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 1);
+                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recruiting, 1);
                 Assistant.Update(company, "EnumState");
             }
         }
@@ -485,7 +485,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                         company = cbil[0];
                         if (state == "0")
                         {
-                            company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 0);
+                            company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recruiting, 0);
                             Assistant.Update(company, "EnumState");
                             i++;
                         }
@@ -501,7 +501,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                             }
                             else
                             {
-                                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 1);
+                                company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recruiting, 1);
                                 Assistant.Update(company, "EnumState");
                                 i++;
                             }
@@ -517,7 +517,7 @@ namespace VelleRix.CD.Module.CompanyInfo
                                 }
                                 else
                                 {
-                                    company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recuiting, 2);
+                                    company.EnumState = StateManagement.StateProcess(company.EnumState, UserEnumLibrary.Business.Recruiting, 2);
                                     Assistant.Update(company, "EnumState");
                                     i++;
                                 }
@@ -592,7 +592,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // GetCompanyByRecruiting.
             Criteria criteria = new Criteria(CriteriaType.NotEqual, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recruiting];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -614,7 +614,7 @@ namespace VelleRix.CD.Module.CompanyInfo
         {
             Criteria criteria = new Criteria(CriteriaType.Equal, "EnumState", enumState);
             criteria.Adorn = Adorns.SubString;
-            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recuiting];
+            criteria.Start = UserEnumLibrary.Position[(int)UserEnumLibrary.Business.Recruiting];
             criteria.Length = 2;
             Order[] order = new Order[] { new Order("Created", OrderMode.Desc) };
             if (Assistant.Count<CompanyBaseInfo>(criteria) > 0)
@@ -684,7 +684,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             List<CompanyBaseInfo> all = new List<CompanyBaseInfo>();
             // A role title with no matching role, or a role with no holders, gives null instead of
             // a company list.
-            Role companyRole = AccountHelper.GetRoleBytitle(companyType);
+            Role companyRole = AccountHelper.GetRoleByTitle(companyType);
             List<AccountRole> accountRoles = new List<AccountRole>();
             if (companyRole != null)
             {
@@ -817,7 +817,7 @@ namespace VelleRix.CD.Module.CompanyInfo
             // Counts companies whose AccountID belongs to any holder of the role titled
             // companyType. With no role or no holder, criteria gets no AccountID condition and the
             // count is 0, as GetCompanyByIndustry(companyType, ...) then lists none.
-            Role companyRole = AccountHelper.GetRoleBytitle(companyType);
+            Role companyRole = AccountHelper.GetRoleByTitle(companyType);
             List<AccountRole> accountRoles = new List<AccountRole>();
             if (companyRole != null)
             {

@@ -386,7 +386,7 @@ namespace VelleRix.CD.Web
             }
             //当前栏目下的信息数量
             int ArticleCount;
-            ArticleCount = ArticleHelper.QueryArtilceCount(Helper.IsEmptyID(this.BindColumnID) ? ChannelID : this.BindColumnID, true);
+            ArticleCount = ArticleHelper.QueryArticleCount(Helper.IsEmptyID(this.BindColumnID) ? ChannelID : this.BindColumnID, true);
             this.NextLinkButton.Visible = CurArticleCount < ArticleCount - 1;
 
         }

@@ -109,7 +109,7 @@ namespace VelleRix.CD.Web
             {
                 Jalterel.Cache.We7Cache cache = Jalterel.Cache.We7Cache.GetCacheService();
                 Jalterel.Cache.We7Cache.CacheFlag cacheValue = Jalterel.Cache.We7Cache.CacheFlag.ToDo;
-                string pureArticleID = VelleRix.Helper.RemoveBrarket(!string.IsNullOrEmpty(ArticleIDByRedirect) ? ArticleIDByRedirect : ArticleID);
+                string pureArticleID = VelleRix.Helper.RemoveBracket(!string.IsNullOrEmpty(ArticleIDByRedirect) ? ArticleIDByRedirect : ArticleID);
                 string CacheKey = string.Format(Jalterel.Cache.CacheKeyConstants.Para_CDCommentsListControl_Comments, pureArticleID, Pager.PageIndex);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(CacheKey, cache);
                 comments = cache.RetrieveObject(CacheKey) as System.Collections.Generic.List<Comments>;

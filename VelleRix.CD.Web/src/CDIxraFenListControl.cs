@@ -467,19 +467,19 @@ namespace VelleRix.CD.Web
                 CurrentQuery.State = ArticleStates.All;
                 // pager
                 ArticleUPager.PageIndex = PageNumber;
-                ArticleUPager.ItemCount = ArticleHelper.QueryArtilcesByChannel(CurrentQuery, 0, 0, headers, QueryXML, queryPath).Rows.Count;
+                ArticleUPager.ItemCount = ArticleHelper.QueryArticlesByChannel(CurrentQuery, 0, 0, headers, QueryXML, queryPath).Rows.Count;
                 // Braces already in the URL are doubled so the pager can use it as a format string
                 // with {0} standing for the page number.
                 ArticleUPager.UrlFormat = Helper.AddParamToUrl(Request.RawUrl.Replace("{", "{{").Replace("}", "}}"), "pg", "{0}");
                 ArticleUPager.PrefixText = "共 " + ArticleUPager.MaxPages + "  页 ·   第 " + ArticleUPager.PageIndex + "  页 · ";
 
                 // The pager's Begin is reduced by one to give the query its starting row.
-                dt = ArticleHelper.QueryArtilcesByChannel(CurrentQuery, ArticleUPager.Begin - 1, ArticleUPager.Count, headers, QueryXML, queryPath);
+                dt = ArticleHelper.QueryArticlesByChannel(CurrentQuery, ArticleUPager.Begin - 1, ArticleUPager.Count, headers, QueryXML, queryPath);
             }
             else
             {
                 ArticleUPager.Visible = false;
-                dt = ArticleHelper.QueryArtilcesByChannel(CurrentQuery, 0, PageSize, headers, QueryXML, queryPath);
+                dt = ArticleHelper.QueryArticlesByChannel(CurrentQuery, 0, PageSize, headers, QueryXML, queryPath);
             }
 
             // The ID column is overwritten with the entry's page URL, channel path plus formatted

@@ -283,7 +283,7 @@ namespace VelleRix.CD.Web
             {
                 Jalterel.Cache.We7Cache cacheService = Jalterel.Cache.We7Cache.GetCacheService();
                 Jalterel.Cache.We7Cache.CacheFlag cacheFlag = Jalterel.Cache.We7Cache.CacheFlag.Normal;
-                string strIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
+                string strIndustryID = VelleRix.Helper.RemoveBracket(industryID);
                 string key = string.Format(
                     Jalterel.Cache.CacheKeyConstants.Para_CDMODCompanyByProvinceControl_ProductCount, address, strIndustryID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(key, cacheService);

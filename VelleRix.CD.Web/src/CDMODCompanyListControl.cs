@@ -385,9 +385,9 @@ namespace VelleRix.CD.Web
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
                 Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
-                // The cache key uses the ID after RemoveBrarket, while the database query below
+                // The cache key uses the ID after RemoveBracket, while the database query below
                 // receives industryID unchanged.
-                string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
+                string tempIndustryID = VelleRix.Helper.RemoveBracket(industryID);
                 // Province, industry, page index and control ID all vary the key, so each page of
                 // each filter is cached on its own.
                 string cacheKey = string.Format(CacheKeyConstants.Para_CDMODCompanyListControl_DataGridViewByprovince, province, tempIndustryID, CompanyPager.PageIndex, this.ID);
@@ -597,7 +597,7 @@ namespace VelleRix.CD.Web
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
                 Jalterel.Cache.We7Cache.CacheFlag flag = We7Cache.CacheFlag.None;
-                string tempIndustryID = VelleRix.Helper.RemoveBrarket(industryID);
+                string tempIndustryID = VelleRix.Helper.RemoveBracket(industryID);
                 string cacheKey = string.Format( CacheKeyConstants.Para_CDMODCompanyListControl_DataGridViewByIndustryID,tempIndustryID,CompanyPager.PageIndex,this.ID);
                 Jalterel.Cache.CachesFileMonitor.CheckAndRemoveCache(cacheKey, cacheService);
 

@@ -448,7 +448,7 @@ namespace VelleRix.CD.Web
                 _IndustryID = "";
                 if (IndustryTypeID != null)
                 {
-                    _IndustryID = VelleRix.Helper.RemoveBrarket(IndustryTypeID);
+                    _IndustryID = VelleRix.Helper.RemoveBracket(IndustryTypeID);
                 }
                 // This key holds only the industry ID, not this.ID, so every control instance
                 // shares the cached Industry for an ID.
@@ -574,9 +574,9 @@ namespace VelleRix.CD.Web
             {
                 We7Cache cacheService = We7Cache.GetCacheService();
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
-                string _IndustryID = VelleRix.Helper.RemoveBrarket(industryID);
+                string _IndustryID = VelleRix.Helper.RemoveBracket(industryID);
                 //在没有筛选的情况下数据到首页
-                string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_AritcleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex, SearcherKey);
+                string articleListKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_ArticleList, this.ID, _IndustryID, levelType, PhotosPager.PageIndex, SearcherKey);
                 //检查缓存是否文件失效
                 CachesFileMonitor.CheckAndRemoveCache(articleListKey, cacheService);
 
@@ -769,10 +769,10 @@ namespace VelleRix.CD.Web
                     {
                         We7Cache cacheService = We7Cache.GetCacheService();
                         We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
-                        string _IndustryID = VelleRix.Helper.RemoveBrarket(industryId);
+                        string _IndustryID = VelleRix.Helper.RemoveBracket(industryId);
                         // The key holds the control ID, industry ID and page index, so each merged
                         // page is cached on its own.
-                        string articleDataKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_Aritcle, this.ID, _IndustryID, PhotosPager.PageIndex);
+                        string articleDataKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_Article, this.ID, _IndustryID, PhotosPager.PageIndex);
                         //检查缓存是否文件失效
                         CachesFileMonitor.CheckAndRemoveCache(articleDataKey, cacheService);
 
@@ -849,7 +849,7 @@ namespace VelleRix.CD.Web
                 {
                     We7Cache cacheService = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
-                    string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
+                    string _AccountID = VelleRix.Helper.RemoveBracket(accountID);
                     String companyNameKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyName, _AccountID);
                     //检查缓存是否文件失效
                     CachesFileMonitor.CheckAndRemoveCache(companyNameKey, cacheService);
@@ -910,7 +910,7 @@ namespace VelleRix.CD.Web
                 {
                     We7Cache cacheService = We7Cache.GetCacheService();
                     We7Cache.CacheFlag flag = We7Cache.CacheFlag.NullFlag;
-                    string _AccountID = VelleRix.Helper.RemoveBrarket(accountID);
+                    string _AccountID = VelleRix.Helper.RemoveBracket(accountID);
                     String companyAddressKey = String.Format(CacheKeyConstants.Para_CDMODProductListControl_CompanyAddress, _AccountID);
                     //检查缓存是否文件失效
                     CachesFileMonitor.CheckAndRemoveCache(companyAddressKey, cacheService);

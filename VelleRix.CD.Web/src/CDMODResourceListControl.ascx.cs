@@ -436,7 +436,7 @@ namespace VelleRix.CD.Web
 
             // Uses the same filters as the page query below, so the pager total matches the rows
             // it pages over.
-            this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll
+            this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArticleCountByAll
                 (this.ColumnID, keyValue, null
                 , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt, this.InformationType);
 
@@ -447,7 +447,7 @@ namespace VelleRix.CD.Web
             // for the query.
             this.ArticlesPager.FreshMyself();
 
-            articles = this.ArticleHelper.QueryArtilcesByAll(this.ColumnID, keyValue, null
+            articles = this.ArticleHelper.QueryArticlesByAll(this.ColumnID, keyValue, null
                 , DateTime.MinValue, DateTime.MaxValue, -1, status, showSubArt
                 , ArticlesPager.Begin, ArticlesPager.Count, null, sortKey, false, this.InformationType);
 

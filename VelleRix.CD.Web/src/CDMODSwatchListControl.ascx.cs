@@ -164,7 +164,7 @@ namespace VelleRix.CD.Web
             #region SeachMainArticle
             // The record count is set before FreshMyself, and the page query below reads Begin and
             // Count from the refreshed pager.
-            ArticlesPager.RecorderCount = ArticleHelper.QueryArtilceCountByAll(ColumnID,
+            ArticlesPager.RecorderCount = ArticleHelper.QueryArticleCountByAll(ColumnID,
                 null,
                 null,
                 DateTime.MinValue,
@@ -173,7 +173,7 @@ namespace VelleRix.CD.Web
             PagerDiv.Visible = (ArticlesPager.RecorderCount > PageSize ? true : false);
             ArticlesPager.PageSize = PageSize;
             ArticlesPager.FreshMyself();
-            checkedArticles = ArticleHelper.QueryArtilcesByAll(ColumnID,
+            checkedArticles = ArticleHelper.QueryArticlesByAll(ColumnID,
                 null
                 , null
                 , DateTime.MinValue

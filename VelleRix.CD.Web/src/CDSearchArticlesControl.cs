@@ -333,7 +333,7 @@ namespace VelleRix.CD.Web
                 We7Cache cacheService = We7Cache.GetCacheService();
                 //保存数据源状态的变量,用变量来判断是否有缓存权限
                 We7Cache.CacheFlag flag = We7Cache.CacheFlag.CacheState;
-                string cacheKey = string.Format(CacheKeyConstants.Para_CDSearchArticlesControl_Aritcle, this.ID,
+                string cacheKey = string.Format(CacheKeyConstants.Para_CDSearchArticlesControl_Article, this.ID,
                     ArticlesPager.PageIndex) + string.Join("|", ChannelID, KeyWord, Author, BeginDate, EndDate);
                 list = cacheService.RetrieveObject(cacheKey) as List<Article>;
 
@@ -345,11 +345,11 @@ namespace VelleRix.CD.Web
 
                 if (list == null && flag == We7Cache.CacheFlag.CacheState)
                 {
-                    this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll(
+                    this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArticleCountByAll(
                         ChannelID, KeyWord, Author, BeginDate, EndDate, 0, 1, true);
 
                     //Updated递减
-                    list = ArticleHelper.QueryArtilcesByAll(ChannelID, KeyWord, Author, BeginDate, EndDate,
+                    list = ArticleHelper.QueryArticlesByAll(ChannelID, KeyWord, Author, BeginDate, EndDate,
                         0, 1, true, ArticlesPager.Begin, ArticlesPager.Count, null, "Updated", false);
 
                     DateTime now = System.DateTime.Now;
@@ -388,7 +388,7 @@ namespace VelleRix.CD.Web
             }
             else
             {
-                this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArtilceCountByAll(
+                this.ArticlesPager.RecorderCount = this.ArticleHelper.QueryArticleCountByAll(
                     ChannelID, KeyWord, Author, BeginDate, EndDate, 0, 1, true);
 
                 if (PageSize > 0)
@@ -396,7 +396,7 @@ namespace VelleRix.CD.Web
                     this.PagerDiv.Visible = this.ArticlesPager.RecorderCount > PageSize;
                 }
                 //Updated递减
-                list = ArticleHelper.QueryArtilcesByAll(ChannelID, KeyWord, Author, BeginDate, EndDate,
+                list = ArticleHelper.QueryArticlesByAll(ChannelID, KeyWord, Author, BeginDate, EndDate,
                     0, 1, true, ArticlesPager.Begin, ArticlesPager.Count, null, "Updated", false);
 
                 DateTime now = System.DateTime.Now;

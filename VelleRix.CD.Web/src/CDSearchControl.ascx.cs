@@ -18,7 +18,7 @@ namespace VelleRix.CD.Web
 
         public void Binding()
         {
-            GridView1.DataSource = ArticleHelper.QueryArtilcesByAll(null, Header.Text.Trim(), null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false, 0, 0, null, "Updated", false);
+            GridView1.DataSource = ArticleHelper.QueryArticlesByAll(null, Header.Text.Trim(), null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false, 0, 0, null, "Updated", false);
             GridView1.DataBind();
         }
 

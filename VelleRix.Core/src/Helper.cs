@@ -35,7 +35,7 @@ namespace VelleRix
 		{
 			if (guid == null)
 				return "";
-			return RemoveBrarket(guid).Replace("-", "_");
+			return RemoveBracket(guid).Replace("-", "_");
 		}
 
 		/// <summary>True when the text is a GUID, braced or not.</summary>
@@ -52,7 +52,7 @@ namespace VelleRix
 		}
 
 		/// <summary>The text without '{' and '}'.</summary>
-		public static string RemoveBrarket(string text)
+		public static string RemoveBracket(string text)
 		{
 			if (text == null)
 				return null;

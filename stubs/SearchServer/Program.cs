@@ -31,9 +31,9 @@ namespace SearchServer
 			Entities.SearchResult result = new Entities.SearchResult();
 			if (string.IsNullOrEmpty(query.Keywords))
 				return result;
-			result.RecordCount = articles.QueryArtilceCountByAll("", query.Keywords, null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false);
+			result.RecordCount = articles.QueryArticleCountByAll("", query.Keywords, null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false);
 			int from = (Math.Max(query.PageIndex, 1) - 1) * query.PageCount;
-			foreach (Article a in articles.QueryArtilcesByAll("", query.Keywords, null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false, from, query.PageCount, null, "Updated", false))
+			foreach (Article a in articles.QueryArticlesByAll("", query.Keywords, null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false, from, query.PageCount, null, "Updated", false))
 				result.ArticleList.Add(new Entities.Article { ArticleTitle = a.Title, ArticleContent = a.Description, ArticleUrl = a.ChannelFullUrl + a.ID + ".html" });
 			return result;
 		}

@@ -99,10 +99,10 @@ namespace VelleRix.Tests.Content
 			string supply = StateManagement.ConvertEnumToStr (EnumLibrary.ProductInfoType.Supply);
 
 			// Approved only, newest first, paged.
-			Assert.Equal (3, h.QueryArtilceCount (B, true));
+			Assert.Equal (3, h.QueryArticleCount (B, true));
 			Assert.Equal ("2", IDs (h.QueryArticles (B, 1, 1, null, true), a => a.ID));
-			Assert.Equal (4, h.QueryArtilceCountByAll (B, "title", null, DateTime.MinValue, DateTime.MaxValue, -1, 1, true, null));
-			Assert.Equal (3, h.QueryArtilceCountByAll (B, "title", null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false, null));
+			Assert.Equal (4, h.QueryArticleCountByAll (B, "title", null, DateTime.MinValue, DateTime.MaxValue, -1, 1, true, null));
+			Assert.Equal (3, h.QueryArticleCountByAll (B, "title", null, DateTime.MinValue, DateTime.MaxValue, -1, 1, false, null));
 			// Product type, search key, industry and tag.
 			Assert.Equal (3, h.ProductCount (supply));
 			Assert.Equal (1, h.ProductCount (supply, "title 2"));
@@ -126,11 +126,11 @@ namespace VelleRix.Tests.Content
 			ArticleQuery q = new ArticleQuery { ChannelID = B, OrderKey = "Updated", OrderDesc = true, State = ArticleStates.All };
 			ArticleHelper h = Helper<ArticleHelper> ();
 
-			Assert.Equal (3, h.QueryArtilceCountByAll (q));
-			DataTable t = h.QueryArtilcesByChannel (q, 0, 10, new [] { "ID", "Title" }, string.Format (model, "X"), folder.File ("list.xml"));
+			Assert.Equal (3, h.QueryArticleCountByAll (q));
+			DataTable t = h.QueryArticlesByChannel (q, 0, 10, new [] { "ID", "Title" }, string.Format (model, "X"), folder.File ("list.xml"));
 			Assert.Equal (2, t.Rows.Count);
 			Assert.Equal ("X", t.Rows [0] ["City"]);
-			Assert.Equal (1, h.QueryArtilcesByChannel (q, 1, 10, new [] { "ID" }, string.Format (model, "X"), folder.Path).Rows.Count);
+			Assert.Equal (1, h.QueryArticlesByChannel (q, 1, 10, new [] { "ID" }, string.Format (model, "X"), folder.Path).Rows.Count);
 
 			XmlNodeList detail = Helper<ArticleModelHelper> ().GetExhibitionDetail ((string)t.Rows [0] ["ID"]);
 			Assert.Equal ("City", detail [0].ChildNodes [1].InnerText);

@@ -26,7 +26,7 @@ namespace VelleRix.Tests.Core
 		{
 			// A record without a state gets a full one; each business writes only its own slot.
 			string state = StateManagement.StateProcess (null, EnumLibrary.Business.Commend, 2);
-			state = StateManagement.StateProcess (state, EnumLibrary.Business.Recuiting, 1);
+			state = StateManagement.StateProcess (state, EnumLibrary.Business.Recruiting, 1);
 			Assert.Equal (20, state.Length);
 			Assert.Equal (StateManagement.ConvertEnumToStr (EnumLibrary.CompanyBaseInfoType.HomeCommend),
 				state.Substring (EnumLibrary.Position [4], 2));

@@ -64,7 +64,7 @@ namespace VelleRix.Tests.People
 			Assert.False (CDHelper.Instance.AdminPasswordIsValid (""));
 
 			h.AssignAccountRole (a.ID, "r");
-			h.DeleteAccont (a.ID);
+			h.DeleteAccount (a.ID);
 			Assert.Null (h.GetAccount (a.ID));
 			Assert.Empty (h.GetAccountRolesByRoleID ("r"));
 		}
@@ -82,9 +82,9 @@ namespace VelleRix.Tests.People
 			Assert.True (h.IsValidPassword (h.GetAccountByLoginName ("vip1"), "p"));
 			oa.Insert (new Role { ID = "admin", Name = "Admin", Title = "管理员" });
 
-			Role vip = h.GetRoleBytitle ("VIP会员");
+			Role vip = h.GetRoleByTitle ("VIP会员");
 			Assert.Equal ("vip", vip.ID);
-			Assert.Null (h.GetRoleBytitle ("none"));
+			Assert.Null (h.GetRoleByTitle ("none"));
 			h.AssignAccountRole ("a2", "vip");
 			h.AssignAccountRole ("a2", "vip");
 			Assert.Equal (new[] { "a1", "a2" }, h.GetAccountRolesByRoleID ("vip").ConvertAll (r => r.AccountID).ToArray ());
@@ -105,7 +105,7 @@ namespace VelleRix.Tests.People
 			Assert.False (sso.DelInsertAlliance ("u1"));
 			sso.DelRoleAndAccount (new[] { "g" });
 			Assert.Null (h.GetAccount (groupAccount));
-			Assert.Null (h.GetRoleBytitle ("Group"));
+			Assert.Null (h.GetRoleByTitle ("Group"));
 		}
 
 		[Fact]

@@ -17,7 +17,7 @@ namespace VelleRix.CD
 		public static class Business
 		{
 			public const VelleRix.UserEnumLibrary.Business Commend = VelleRix.UserEnumLibrary.Business.Commend;
-			public const VelleRix.UserEnumLibrary.Business Recuiting = VelleRix.UserEnumLibrary.Business.Recuiting;
+			public const VelleRix.UserEnumLibrary.Business Recruiting = VelleRix.UserEnumLibrary.Business.Recruiting;
 		}
 
 		/// <summary>ArticleType members used through this class.</summary>

@@ -17,7 +17,7 @@ namespace VelleRix.UserEnumLibrary
 		/// <summary>Channel partnership (from the ID centre): SiteAutoUsering.</summary>
 		ChannelPartnership_AutoUsering = 5,
 		/// <summary>Company: its recruiting (RecruitingType).</summary>
-		Recuiting = 10
+		Recruiting = 10
 	}
 
 	/// <summary>The kind of an article (slot Business.Article).</summary>

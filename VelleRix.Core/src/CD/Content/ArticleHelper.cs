@@ -61,7 +61,7 @@ namespace VelleRix.CD
 
 		#region channel lists
 
-		public int QueryArtilceCount(string channelID, bool onlyApproved)
+		public int QueryArticleCount(string channelID, bool onlyApproved)
 		{
 			return Assistant.Count<Article>(ChannelCriteria(channelID, false, onlyApproved));
 		}
@@ -69,7 +69,7 @@ namespace VelleRix.CD
 		/// <summary>Approved articles of the channel.</summary>
 		public int GetArticleCountByOwnerID(string channelID)
 		{
-			return QueryArtilceCount(channelID, true);
+			return QueryArticleCount(channelID, true);
 		}
 
 		/// <summary>Articles of a channel, newest first.</summary>
@@ -109,9 +109,9 @@ namespace VelleRix.CD
 
 		#region search
 
-		public int QueryArtilceCountByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels)
+		public int QueryArticleCountByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels)
 		{
-			return QueryArtilceCountByAll(channelID, keyword, author, begin, end, articleType, state, withSubChannels, null);
+			return QueryArticleCountByAll(channelID, keyword, author, begin, end, articleType, state, withSubChannels, null);
 		}
 
 		/// <summary>
@@ -119,17 +119,17 @@ namespace VelleRix.CD
 		/// author, updated between begin and end; articleType is an ArticleType (-1: any), state
 		/// the State (-1: any), informationType a content-model type (null, "" or negative: any).
 		/// </summary>
-		public int QueryArtilceCountByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels, string informationType)
+		public int QueryArticleCountByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels, string informationType)
 		{
 			return Assistant.Count<Article>(SearchCriteria(channelID, keyword, author, begin, end, articleType, state, withSubChannels, informationType));
 		}
 
-		public List<Article> QueryArtilcesByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels, int from, int count, string[] fields, string orderKey, bool ascending)
+		public List<Article> QueryArticlesByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels, int from, int count, string[] fields, string orderKey, bool ascending)
 		{
-			return QueryArtilcesByAll(channelID, keyword, author, begin, end, articleType, state, withSubChannels, from, count, fields, orderKey, ascending, null);
+			return QueryArticlesByAll(channelID, keyword, author, begin, end, articleType, state, withSubChannels, from, count, fields, orderKey, ascending, null);
 		}
 
-		public List<Article> QueryArtilcesByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels, int from, int count, string[] fields, string orderKey, bool ascending, string informationType)
+		public List<Article> QueryArticlesByAll(string channelID, string keyword, string author, DateTime begin, DateTime end, int articleType, int state, bool withSubChannels, int from, int count, string[] fields, string orderKey, bool ascending, string informationType)
 		{
 			Criteria c = SearchCriteria(channelID, keyword, author, begin, end, articleType, state, withSubChannels, informationType);
 			Order[] o = { new Order(orderKey, ascending ? OrderMode.Asc : OrderMode.Desc) };
@@ -162,7 +162,7 @@ namespace VelleRix.CD
 		#region content-model queries
 
 		/// <summary>Articles of query.ChannelID of the type query.EnumState ("" for all).</summary>
-		public int QueryArtilceCountByAll(ArticleQuery query)
+		public int QueryArticleCountByAll(ArticleQuery query)
 		{
 			return Assistant.Count<Article>(QueryCriteria(query));
 		}
@@ -174,7 +174,7 @@ namespace VelleRix.CD
 		/// plus one per FieldItem/@FieldName of the list document at listXmlPath (when that file
 		/// exists), holding the article's selected text of that field.
 		/// </summary>
-		public DataTable QueryArtilcesByChannel(ArticleQuery query, int from, int count, string[] columns, string queryXml, string listXmlPath)
+		public DataTable QueryArticlesByChannel(ArticleQuery query, int from, int count, string[] columns, string queryXml, string listXmlPath)
 		{
 			Dictionary<string, string> wanted = new Dictionary<string, string>();
 			foreach (XmlElement item in ModelItems(queryXml))

@@ -67,14 +67,14 @@ namespace VelleRix.CD
 		}
 
 		/// <summary>Removes the account and its role memberships.</summary>
-		public void DeleteAccont(string accountID)
+		public void DeleteAccount(string accountID)
 		{
 			Assistant.DeleteList<AccountRole>(new Criteria(CriteriaType.Equal, "AccountID", accountID));
 			Assistant.Delete(new Account { ID = accountID });
 		}
 
 		/// <summary>Removes the account and its role memberships inside the caller's transaction.</summary>
-		public void DeleteAccont(IConnection conn, string accountID)
+		public void DeleteAccount(IConnection conn, string accountID)
 		{
 			Assistant.DeleteList<AccountRole>(conn, new Criteria(CriteriaType.Equal, "AccountID", accountID));
 			Assistant.Delete(conn, new Account { ID = accountID });
@@ -113,7 +113,7 @@ namespace VelleRix.CD
 		}
 
 		/// <summary>The role with this title, or null.</summary>
-		public Role GetRoleBytitle(string title)
+		public Role GetRoleByTitle(string title)
 		{
 			List<Role> list = Assistant.List<Role>(new Criteria(CriteriaType.Equal, "Title", title), null, 0, 1);
 			return list.Count > 0 ? list[0] : null;

@@ -93,7 +93,7 @@ namespace VelleRix.CD
 				foreach (AccountRole ar in Accounts.GetAccountRolesByRoleID(roleID))
 				{
 					Assistant.DeleteList<UsersAlliance>(new Criteria(CriteriaType.Equal, "AccountID", ar.AccountID));
-					Accounts.DeleteAccont(ar.AccountID);
+					Accounts.DeleteAccount(ar.AccountID);
 				}
 				Assistant.Delete(new Role { ID = roleID });
 			}

@@ -21,8 +21,8 @@ namespace Jalterel.Cache
 		public const string Para_CDMODCompanyTypeControl_BindingControls = "CDMODCompanyTypeControl_BindingControls_{0}";
 		public const string Para_CDMODIndustryTypeCountControl_ListIndustry = "CDMODIndustryTypeCountControl_ListIndustry_{0}";
 		public const string Para_CDMODProductListByCompanyControl_ProductListDataList = "CDMODProductListByCompanyControl_ProductListDataList_{0}_{1}";
-		public const string Para_CDMODProductListControl_Aritcle = "CDMODProductListControl_Aritcle_{0}_{1}_{2}";
-		public const string Para_CDMODProductListControl_AritcleList = "CDMODProductListControl_AritcleList_{0}_{1}_{2}_{3}_{4}";
+		public const string Para_CDMODProductListControl_Article = "CDMODProductListControl_Aritcle_{0}_{1}_{2}";
+		public const string Para_CDMODProductListControl_ArticleList = "CDMODProductListControl_AritcleList_{0}_{1}_{2}_{3}_{4}";
 		public const string Para_CDMODProductListControl_CompanyAddress = "CDMODProductListControl_CompanyAddress_{0}";
 		public const string Para_CDMODProductListControl_CompanyName = "CDMODProductListControl_CompanyName_{0}";
 		public const string Para_CDMODProductListControl_Industry = "CDMODProductListControl_Industry_{0}";
@@ -39,7 +39,7 @@ namespace Jalterel.Cache
 		public const string Para_CDNavigationControl_BuildImageMenuString = "CDNavigationControl_BuildImageMenuString_{0}_{1}";
 		public const string Para_CDNavigationControl_BuildNavString = "CDNavigationControl_BuildNavString_{0}_{1}";
 		public const string Para_CDPhotoMarqueeControl_Photos = "CDPhotoMarqueeControl_Photos_{0}";
-		public const string Para_CDSearchArticlesControl_Aritcle = "CDSearchArticlesControl_Aritcle_{0}_{1}";
+		public const string Para_CDSearchArticlesControl_Article = "CDSearchArticlesControl_Aritcle_{0}_{1}";
 		public const string Para_CDSpecialTopicControl_Photo = "CDSpecialTopicControl_Photo_{0}";
 	}
 }
