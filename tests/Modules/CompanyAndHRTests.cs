@@ -8,7 +8,7 @@ using Xunit;
 
 namespace VelleRix.Tests.Modules
 {
-	/// <summary>The jobs of the company-info (016) and HR (002) helpers, as the site gets them from its HelperFactory.</summary>
+	/// <summary>The jobs of the company-info and HR helpers, as the site gets them from its HelperFactory.</summary>
 	public class CompanyAndHRTests : IDisposable
 	{
 		/// <summary>An EnumState with the company slot enabled ("01") and the recruiting slot "01".</summary>
@@ -23,7 +23,7 @@ namespace VelleRix.Tests.Modules
 
 		CompanyBaseInfoHelper Companies { get { return site.Get<CompanyBaseInfoHelper> (); } }
 
-		/// <summary>Registers a company account through AddCompanyBaseInfo (J7).</summary>
+		/// <summary>Registers a company account through AddCompanyBaseInfo.</summary>
 		Account Register (string login, string name, string address, string industryID)
 		{
 			Account a = new Account { LoginName = login, Password = "pw", CompanyState = 1, State = 1 };
@@ -34,7 +34,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J7_RegisterCompanyAndCheckNameAndMail ()
+		public void RegisterCompanyAndCheckNameAndMail ()
 		{
 			Account a = Register ("acme", "Acme", "浙江杭州", "i1");
 			CompanyBaseInfo c = Companies.GetCompany (a.ID);
@@ -55,7 +55,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J8_ReadOneCompanyProfile ()
+		public void ReadOneCompanyProfile ()
 		{
 			Account a = Register ("acme", "Acme", "浙江杭州", "i1");
 			string id = Companies.GetID (a.ID);
@@ -75,7 +75,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J9_EditCompanyProfile ()
+		public void EditCompanyProfile ()
 		{
 			Account a = Register ("acme", "Acme", "浙江杭州", "i1");
 			CompanyBaseInfo c = Companies.GetCompany (a.ID);
@@ -95,7 +95,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J10_DeleteCompany ()
+		public void DeleteCompany ()
 		{
 			Account a = Register ("acme", "Acme", "浙江杭州", "i1");
 			string id = Companies.GetID (a.ID);
@@ -107,7 +107,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J11_AdminStateChanges ()
+		public void AdminStateChanges ()
 		{
 			Account a = Register ("acme", "Acme", "浙江杭州", "i1");
 			Assert.True (Companies.OperCompanyBaseInfo (a.ID, 1));
@@ -123,7 +123,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J12_PublicCompanyListsAndCounts ()
+		public void PublicCompanyListsAndCounts ()
 		{
 			IndustryHelper tree = site.Get<IndustryHelper> ();
 			Industry tea = tree.AddIndustry (new Industry { Title = "Tea" }, VelleRix.Helper.EmptyGUID);
@@ -150,7 +150,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J13_AdminOverviewRows ()
+		public void AdminOverviewRows ()
 		{
 			Register ("acme", "Acme", "浙江杭州", "i1");
 			Register ("bolt", "Bolt", "浙江宁波", "i1");
@@ -211,7 +211,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J14_PersonMembers ()
+		public void PersonMembers ()
 		{
 			PersonLeaguerHelper people = site.Get<PersonLeaguerHelper> ();
 			Account a = new Account { ID = VelleRix.Helper.CreateNewID (), LoginName = "li", CompanyState = 0 };
@@ -231,7 +231,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J1_J6_KeepResumeRecords ()
+		public void KeepResumeRecords ()
 		{
 			HRHelper hr = site.Get<HRHelper> ();
 			hr.AddResume (new HR_PersonalInformation { ID = "r1", AccountID = "p1", Name = "Li" });
@@ -244,12 +244,12 @@ namespace VelleRix.Tests.Modules
 			Assert.Equal ("Wang/2/p1", r.Name + "/" + r.EnumState + "/" + r.AccountID);
 			hr.DeleteResume ("r1");
 			Assert.Empty (hr.GetPerInfo ("r1"));
-			// J6: the data classes' page names.
+			// The data classes' page names.
 			Assert.Equal ("a_b.html", new Bidding { ID = "{a-b}" }.FullUrl);
 		}
 
 		[Fact]
-		public void J2_J5_ResumeListsAndCompanyInvitations ()
+		public void ResumeListsAndCompanyInvitations ()
 		{
 			HRHelper hr = site.Get<HRHelper> ();
 			foreach (string id in new[] { "r1", "r2", "r3" })
@@ -261,7 +261,7 @@ namespace VelleRix.Tests.Modules
 			Assert.Equal (2, hr.GetResumeNumber ("p1", 0));
 			Assert.Equal (3, hr.GetResumeNumber ("p1", 9));
 
-			// J5: company "acme" invites person p3 for its job; its resume view then shows p3's resume.
+			// Company "acme" invites person p3 for its job; its resume view then shows p3's resume.
 			Account acme = Register ("acme", "Acme", "浙江杭州", "i1");
 			string companyID = Companies.GetID (acme.ID);
 			site.Assistant.Insert (new Recruiting { ID = "job1", CompanyID = companyID, JobName = "Tea taster", CreatTime = DateTime.Now });
@@ -274,7 +274,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J3_J4_ResumeEducationAndWorkEntries ()
+		public void ResumeEducationAndWorkEntries ()
 		{
 			HRHelper hr = site.Get<HRHelper> ();
 			hr.AddEducation (new HR_Education { PersonalInfoID = "r1", School = "B", StartTime = new DateTime (2004, 9, 1) });

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace VelleRix.Tests.Modules
 {
-	/// <summary>The jobs J1–J13 of the product helpers (011), as the site gets them from its HelperFactory.</summary>
+	/// <summary>The jobs of the product helpers, as the site gets them from its HelperFactory.</summary>
 	public class ProductTests : IDisposable
 	{
 		const string Template = "<Document xmlns=\"urn:product\"><Items>"
@@ -41,7 +41,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J1_J2_ProductDataOfAnArticle ()
+		public void ProductDataOfAnArticle ()
 		{
 			ProductHelper products = site.Get<ProductHelper> ();
 			Assert.Equal ("", products.GetProductPrice ("a1"));
@@ -56,7 +56,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J3_J4_J5_AttributeFormFromXmlAndBack ()
+		public void AttributeFormFromXmlAndBack ()
 		{
 			ProductAttributeHelper form = site.Get<ProductAttributeHelper> ();
 			Assert.True (form.ValidateXmlData (Template, false));
@@ -87,7 +87,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J6_AttributeTemplateAndData ()
+		public void AttributeTemplateAndData ()
 		{
 			Grow ();
 			green.Description = Template;
@@ -107,7 +107,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J7_BottomNodeAndAttributeTable ()
+		public void BottomNodeAndAttributeTable ()
 		{
 			Grow ();
 			TemporaryTableHelper t = site.Get<TemporaryTableHelper> ();
@@ -136,7 +136,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J8_IndustryTreeReads ()
+		public void IndustryTreeReads ()
 		{
 			Assert.Null (Tree.GetLevelsAndLeafs ());
 			Grow ();
@@ -162,7 +162,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J9_J10_IndustryLookupsAndMaintenance ()
+		public void IndustryLookupsAndMaintenance ()
 		{
 			Grow ();
 			Assert.Equal ("001/001-001/001-002/2", tea.NO + "/" + green.NO + "/" + black.NO + "/" + black.NodeLevel);
@@ -185,7 +185,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J11_DescendantCollection ()
+		public void DescendantCollection ()
 		{
 			Grow ();
 			IndustryHelper t = Tree;
@@ -199,7 +199,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J12_ProductCountStatistics ()
+		public void ProductCountStatistics ()
 		{
 			Grow ();
 			// Two approved supply articles (product type "01") in Green and one in Black.
@@ -212,7 +212,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J13_IndustryCascadePicker ()
+		public void IndustryCascadePicker ()
 		{
 			Grow ();
 			IndustryCascadeHelper cascade = site.Get<IndustryCascadeHelper> ();
@@ -270,7 +270,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J13_PickerListsTitlesAsTextAndWorksWithOneLevel ()
+		public void PickerListsTitlesAsTextAndWorksWithOneLevel ()
 		{
 			Industry tea = Tree.AddIndustry (new Industry { Title = "Tea \"1\" </script><script>x", IfLeaf = "0", EnumState = "00" }, VelleRix.Helper.EmptyGUID);
 			Tree.AddIndustry (new Industry { Title = "Coffee", IfLeaf = "0", EnumState = "00" }, VelleRix.Helper.EmptyGUID);
@@ -280,7 +280,7 @@ namespace VelleRix.Tests.Modules
 		}
 
 		[Fact]
-		public void J13_PickerPostsTheChosenLeafOfAMiddleList ()
+		public void PickerPostsTheChosenLeafOfAMiddleList ()
 		{
 			Grow ();
 			Industry oolong = Tree.AddIndustry (new Industry { Title = "Oolong", IfLeaf = "0", EnumState = "00" }, tea.ID);
