@@ -1,4 +1,4 @@
-// Stands in for the blog framework that the SMS handler (004) was written against: its posts and
+// Stands in for the blog framework that the SMS handler (BelvaVan.SmartStringHandle) was written against: its posts and
 // phone cards.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stands in for the blog framework that the SMS handler (004) was written against: blog settings,
+// Stands in for the blog framework that the SMS handler (BelvaVan.SmartStringHandle) was written against: blog settings,
 // here the blog bound to a mobile number.
 using System.Globalization;
 using System.Xml;

@@ -1,4 +1,4 @@
-// Stands in for the blog framework that the SMS handler (004) was written against: posts, phone
+// Stands in for the blog framework that the SMS handler (BelvaVan.SmartStringHandle) was written against: posts, phone
 // cards and account charges, kept in its store (Data.Common.Store).
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Stands in for the blog framework that the SMS handler (004) was written against: its data layer,
+// Stands in for the blog framework that the SMS handler (BelvaVan.SmartStringHandle) was written against: its data layer,
 // here one XML file holding the blogs bound to mobile numbers, their posts, phone cards and charges.
 using System.IO;
 using System.Xml;

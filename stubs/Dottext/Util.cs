@@ -1,4 +1,4 @@
-// Stands in for the blog framework that the SMS handler (004) was written against: its helpers.
+// Stands in for the blog framework that the SMS handler (BelvaVan.SmartStringHandle) was written against: its helpers.
 using System.Configuration;
 
 namespace Dottext.Framework.Util

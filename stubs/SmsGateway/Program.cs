@@ -1,5 +1,5 @@
 // Stands in for the SMS gateway (a device-side host) that hands each incoming text message to the
-// handler of 004 and sends its reply back: here the message comes from the command line and the
+// handler (BelvaVan.SmartStringHandle) and sends its reply back: here the message comes from the command line and the
 // reply is printed and charged.
 using System;
 using BelvaVan.SmartStringHandle;

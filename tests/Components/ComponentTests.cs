@@ -9,7 +9,7 @@ using Xunit;
 
 namespace VelleRix.Tests.Components
 {
-	/// <summary>The jobs of 014's processors, each run through the example host on temporary site folders.</summary>
+	/// <summary>The jobs of the site components' processors (VelleRix.CD.Components), each run through the example host on temporary site folders.</summary>
 	public class ComponentTests : IDisposable
 	{
 		readonly TempFolder temp = new TempFolder ();

@@ -8,7 +8,7 @@ using Xunit;
 namespace VelleRix.Tests.WF
 {
 	/// <summary>
-	/// The engine on a fresh SQLite database made from 007's shipped schema. The process "Leave" is
+	/// The engine on a fresh SQLite database made from VelleRix.WF's shipped schema. The process "Leave" is
 	/// A (signs s1 required, s2 optional; Min 1, Max 2) → B (s3 required) → C (s4 required) or D.
 	/// </summary>
 	public class WFEngineTests : IDisposable
